@@ -1,0 +1,44 @@
+using STUDIO.Core.DataStructures.Trees.Ops;
+using RenraNex.IO.Export.Trees.Ops.Group;
+using RenraNex.Members;
+using RenraNex.UI.Recipes.Core.Params.Simple;
+using RenraNex.UI.Recipes.Core.Steps;
+
+namespace RenraNex.UI.Recipes.Core.Kits.MemberTrees.Steps.Group;
+
+/// <summary>
+/// Edits the name given to the tree level that grouping by machine creates.
+/// </summary>
+public class GroupByMachineStep : StepBase<ITreeOp<Member>>
+{
+    private TextParam _level;
+
+    public GroupByMachineStep()
+        : base("GroupByMachine", "Group By Machine", "Group") { }
+
+    protected override void RegisterParams(ParamManager p)
+    {
+        // The level name starts as "Machine" when a step is new.
+        _level = p.AddText("Level name", "Level", "Label", "Machine", false);
+    }
+
+    public override ITreeOp<Member> ToOp()
+    {
+        var op = new GroupByMachine() { LevelName = _level.Value };
+        return op;
+    }
+
+    /// <summary>
+    /// Returns false for any other op type, so the editor can try the next registered step.
+    /// </summary>
+    public override bool TryLoadFrom(ITreeOp<Member> op)
+    {
+        if (op is GroupByMachine gs)
+        {
+            _level.Value = gs.LevelName;
+            return true;
+        }
+
+        return false;
+    }
+}

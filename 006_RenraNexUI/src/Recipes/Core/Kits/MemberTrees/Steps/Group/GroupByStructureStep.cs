@@ -1,0 +1,43 @@
+using STUDIO.Core.DataStructures.Trees.Ops;
+using RenraNex.IO.Export.Trees.Ops.Group;
+using RenraNex.Members;
+using RenraNex.UI.Recipes.Core.Params.Simple;
+using RenraNex.UI.Recipes.Core.Steps;
+
+namespace RenraNex.UI.Recipes.Core.Kits.MemberTrees.Steps.Group;
+
+/// <summary>
+/// Edits the name given to the tree level that grouping by structure creates.
+/// </summary>
+public class GroupByStructureStep : StepBase<ITreeOp<Member>>
+{
+    private TextParam _level;
+
+    public GroupByStructureStep()
+        : base("GroupByStructure", "Group By Structure", "Group") { }
+
+    protected override void RegisterParams(ParamManager p)
+    {
+        _level = p.AddText("Level name", "Level", "Label", "Structure", false);
+    }
+
+    public override ITreeOp<Member> ToOp()
+    {
+        var op = new GroupByStructure() { LevelName = _level.Value };
+        return op;
+    }
+
+    /// <summary>
+    /// Returns false for any other op type, so the editor can try the next registered step.
+    /// </summary>
+    public override bool TryLoadFrom(ITreeOp<Member> op)
+    {
+        if (op is GroupByStructure gs)
+        {
+            _level.Value = gs.LevelName;
+            return true;
+        }
+
+        return false;
+    }
+}

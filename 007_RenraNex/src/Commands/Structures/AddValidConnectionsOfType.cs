@@ -1,0 +1,44 @@
+using System;
+using System.Text.Json.Serialization;
+using STUDIO.Core.Utility.Interfaces;
+using RenraNex.Changes.Structures;
+using RenraNex.Commands.Utilities;
+using RenraNex.Connections;
+using RenraNex.Projects;
+using RenraNex.Structures;
+
+namespace RenraNex.Commands.Structures;
+
+[Serializable]
+[JsonDerivedType(typeof(AddValidConnectionsOfType), "RenraNex.Commands.Structures.AddValidConnectionsOfType")]
+public class AddValidConnectionsOfType : StructureReplacingCommandBase
+{
+	public Guid ConnectionTypeId { get; set; }
+
+	public AddValidConnectionsOfType(Guid structureId, Guid connectionTypeId)
+		: base(structureId)
+	{
+		ConnectionTypeId = connectionTypeId;
+	}
+
+	protected override bool ModifyStructure(Structure newStructure)
+	{
+		// A type missing from the project is copied in from the type library first; this asset
+		// addition is not reversed by Undo.
+		if (!RenraNexProject.ActiveProject.ConnectionTypes.TryGet(ConnectionTypeId, out var item))
+		{
+			item = TypeLibrary.Instance.ConnectionTypes.Get(ConnectionTypeId);
+			if (item == null)
+			{
+				throw new InvalidOperationException("Could not find connection type.");
+			}
+			RenraNexProject.ActiveProject.AddAsset<IConnectionType>(item);
+		}
+		double distanceTolerance = RenraNexProject.ActiveProject.DistanceTolerance;
+		double angularTolerance = RenraNexProject.ActiveProject.AngularTolerance;
+		new global::RenraNex.Changes.Structures.ConnectMembers(item, distanceTolerance, angularTolerance).Apply(newStructure);
+		// The Regenerate result is ignored, so this command always reports success.
+		newStructure.Regenerate();
+		return true;
+	}
+}

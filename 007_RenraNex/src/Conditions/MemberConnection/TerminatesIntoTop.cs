@@ -1,0 +1,50 @@
+using RenraNex.Connections;
+using RenraNex.Members;
+using STUDIO.Core.Conditions;
+using STUDIO.Core.Geometry;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace RenraNex.Conditions.MemberConnection
+{
+    /// <summary>
+    /// Passes when the member lies mostly above the middle plane of the other member, which is read
+    /// as meeting it from the top.
+    /// </summary>
+    [Serializable]
+    public class TerminatesIntoTop : Condition<MemberConnectionPair>
+    {
+        public override bool Check(MemberConnectionPair value)
+        {
+            return Check(value.Member, value.Connection);
+        }
+        public static bool Check(Member member, Connection connection)
+        {
+
+            var other = connection.GetOtherMember(member);
+
+
+            var profile = connection.GetInvolvedSegment(member.Id);
+
+            var top = member.GetPlane(YJustification.Top, connection.GetConnectionParameter(member.Id));
+            var bottom = member.GetPlane(YJustification.Bottom, connection.GetConnectionParameter(member.Id));
+
+            List<Point3d> points = new();
+            points.AddRange(profile.Axis.Points.Select(top.Project));
+            points.AddRange(profile.Axis.Points.Select(bottom.Project));
+
+
+            var plane = other.GetPlane(YJustification.Middle, connection.GetConnectionParameter(other.Id));
+
+            var domain = new Domain(
+                points.Select(point => plane.GetRelativeCoordinatesOf(point).Z)
+                );
+
+            // Holds when the depth above the plane is at least the depth below; a member exactly
+            // centered on the plane also satisfies TerminatesIntoBottom.
+            return domain.Max >= Math.Abs(domain.Min);
+
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace RenraNex.Stud.IO.FrameCad.Spec
+{
+    /// <summary>
+    /// Imperial is the default value.
+    /// </summary>
+    public enum XmlUnits
+    {
+        Imperial,
+        Metric
+    }
+}

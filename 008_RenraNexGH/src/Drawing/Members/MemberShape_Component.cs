@@ -1,0 +1,72 @@
+using System;
+
+using Grasshopper.Kernel;
+
+using STUDIO.Core.Drawings.Style;
+using STUDIO.GH.Drawings;
+using STUDIO.GH.Params;
+
+using RenraNex.Drawings.Members;
+using RenraNex.GH.Base;
+using RenraNex.GH.Base.Attributes;
+using RenraNex.GH.Core.Resources;
+
+namespace RenraNexGH.Drawing.Members
+{
+    /// <summary>
+    /// Draws the shape of a member
+    /// </summary>
+    public class MemberShape_Component : MemberDrawingGeneratorComponentBase
+    {
+        /// <summary>
+        /// Must equal the single Color Rule input registered below.
+        /// </summary>
+        protected override int BaseInputCount => 1;
+        public override GH_Exposure Exposure => GH_Exposure.primary;
+
+        protected override System.Drawing.Bitmap Icon => RenraNexGHResources.RenraNex_Red;
+
+        public override Guid ComponentGuid => new Guid("6555A1DD-1F9F-4204-BD8F-2CEFBCEFA556");
+
+        public MemberShape_Component() : base("[Member] Shape", "Shape", "Draws the shape of a member", "RenraNex.Drawings", "Members")
+        {
+        }
+
+        protected override void RegisterInputParams(GH_InputParamManager pManager)
+        {
+            // Its default of 0 selects colouring by assembly.
+            pManager.AddIntegerParameter("Color Rule", "C", "Color By Rule", GH_ParamAccess.item, 0); // Optional.
+
+            for (int i = 0; i < pManager.ParamCount; i++)
+            {
+                pManager[i].Optional = true;
+            }
+        }
+
+        /// <summary>
+        /// Any integer outside 0 to 4, negative ones included, falls through to uniform colouring.
+        /// </summary>
+        protected override STUDIO.Core.Drawings.IDrawingGenerator<RenraNex.Members.Member> CreateBase(IGH_DataAccess DA)
+        {
+            int colorRule = 0;
+            DA.GetData(0, ref colorRule);
+
+            // The rule numbers 0 to 4 are shown to users, so reordering these arms changes saved
+            // definitions.
+            RenraNex.Members.ColorRules.IColorByRule<RenraNex.Members.Member> colorRuleType = colorRule switch
+            {
+                0 => new RenraNex.Members.ColorRules.ByAssembly(),
+                1 => new RenraNex.Members.ColorRules.BySelf(),
+                2 => new RenraNex.Members.ColorRules.ByStructure(),
+                3 => new RenraNex.Members.ColorRules.ByType(),
+                4 => new RenraNex.Members.ColorRules.ByGauge(),
+                _ => new RenraNex.Members.ColorRules.Uniform()
+            };
+
+            return new MemberShape()
+            {
+                ColorRule = colorRuleType
+            };
+        }
+    }
+}

@@ -1,0 +1,87 @@
+using Grasshopper.Kernel;
+using Rhino.Geometry;
+using STUDIO.Core.Geometry;
+using STUDIO.GH.Components;
+using STUDIO.RhinoCommon.Extensions;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using GH_IO.Serialization;
+
+namespace RenraNexGH.Members
+{
+    /// <summary>
+    /// Adds one operation of a single type at every point where any input curve crosses the
+    /// member's axis.
+    /// </summary>
+    public class AddStudOperationsOnCurves_Component : STUDIOLicensedComponent
+    {
+
+        public AddStudOperationsOnCurves_Component() : base(
+            name: "Add Stud Operations On Curves",
+            nickname: "OpCrv",
+            description: "Adds a stud operation to a member where it intersects any of the provided curves",
+            category: "RenraNex",
+            subCategory: "01_Members")
+        { }
+
+        public override GH_Exposure Exposure => GH_Exposure.tertiary;
+
+        protected override void RegisterInputParams(GH_InputParamManager pManager)
+        {
+            pManager.AddParameter(new RenraNex.GH.Core.Params.Member_Param(), "Member", "M", "Member to add operations to", GH_ParamAccess.item);
+            pManager.AddCurveParameter("Curves", "C", "Curves used to generate operation locations", GH_ParamAccess.list);
+            pManager.AddTextParameter("Type", "T", "Type of operation to be added", GH_ParamAccess.item);
+        }
+
+        protected override void RegisterOutputParams(GH_OutputParamManager pManager)
+        {
+            pManager.AddParameter(new RenraNex.GH.Core.Params.Member_Param(), "Member", "M", "Member with added operations", GH_ParamAccess.item);
+        }
+
+        protected override void SolveInstance(IGH_DataAccess DA)
+        {
+            RenraNex.GH.Core.Params.GH_Member gH_MemberGoo = null;
+            List<Curve> lines = new List<Curve>();
+            string type = string.Empty;
+
+            if (!DA.GetData(0, ref gH_MemberGoo)) return;
+            if (!DA.GetDataList(1, lines)) return;
+            if (!DA.GetData(2, ref type)) return;
+
+
+            // Work on a copy so the upstream member, which other components may share, is left
+            // unchanged.
+            var member = gH_MemberGoo.Value.Duplicate();
+
+            // One tolerance is used both for finding intersections and for merging overlaps, so
+            // results follow the active document's units.
+            var absoluteTolerance = Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance;
+            foreach (var line in lines)
+            {
+                var axis = member.Axis.ToCurve();
+                // Only point events are kept; where a curve runs along the axis the overlap adds
+                // no operation.
+                var intersections = Rhino.Geometry.Intersect.Intersection.CurveCurve(line, axis, absoluteTolerance, absoluteTolerance).Where(i => i.IsPoint);
+                var points = intersections.Select(i => i.PointA.ToTriple());
+                foreach (var point in points)
+                {
+                    // The axis parameter is scaled by the axis length to give a distance along the
+                    // member, e.g. 0.25 on a 2400 axis gives 600.
+                    var distance = (member.Axis.ParameterAtPoint(point) * member.Axis.Length);
+                    var newOperation = new RenraNex.Operations.StudOperation(type, distance);
+                    // A curve that crosses the axis several times adds one operation per crossing,
+                    // and a point hit by two curves is added twice.
+                    member.AddOperation(newOperation);
+                }
+            }
+
+            var returnComponent = new RenraNex.GH.Core.Params.GH_Member(member);
+            DA.SetData(0, returnComponent);
+        }
+
+        protected override System.Drawing.Bitmap Icon => RenraNex.GH.Core.Resources.RenraNexGHResources.AddOperation;
+
+        public override Guid ComponentGuid => new Guid("150B486E-946E-4971-98EB-DEFD2B182964");
+    }
+}

@@ -1,0 +1,71 @@
+using System;
+using System.Linq;
+using Grasshopper.Kernel;
+using RenraNexGH.Params;
+using RenraNex.Members;
+using RenraNex.Operations;
+using STUDIO.RhinoCommon.Extensions;
+using System.Drawing;
+using STUDIO.GH.Components;
+
+namespace RenraNexGH.Members
+{
+  /// <summary>
+  /// Exposes the face curves of a member's stud profile as separate outputs, one per face.
+  /// </summary>
+  public class GetDetailMemberGeometry_Component : STUDIOLicensedComponent
+  {
+    public GetDetailMemberGeometry_Component()
+      : base(
+        "Get Member Detail",
+        "MemDet",
+        "Get detailed geometric represenation of a member",
+        "RenraNex", "01_Members")
+    { }
+
+    public override GH_Exposure Exposure => GH_Exposure.tertiary;
+
+    protected override void RegisterInputParams(GH_Component.GH_InputParamManager pManager)
+    {
+      pManager.AddParameter(new Member_Param(), "Member", "M", "Member to get Geometry", GH_ParamAccess.item);
+    }
+
+    protected override void RegisterOutputParams(GH_Component.GH_OutputParamManager pManager)
+    {
+      pManager.AddBrepParameter("Member Brep", "B", "Member brep", GH_ParamAccess.list);
+      pManager.AddCurveParameter("Web Curves", "W", "Web curves", GH_ParamAccess.list);
+      pManager.AddCurveParameter("Left Flange Curves", "LF", "Web curves", GH_ParamAccess.list);
+      pManager.AddCurveParameter("Right Flange Curves", "RF", "Web curves", GH_ParamAccess.list);
+      pManager.AddCurveParameter("Left Lip Curves", "LL", "Web curves", GH_ParamAccess.list);
+      pManager.AddCurveParameter("Right Lip Curves", "RL", "Web curves", GH_ParamAccess.list);
+    }
+
+    protected override void SolveInstance(IGH_DataAccess DA)
+    {
+      Member_GH memberGH = null;
+
+      // With no member connected the component stops and sets no outputs.
+      if (!DA.GetData(0, ref memberGH)) return;
+
+      Member member = memberGH.Value;
+
+      // Builds the per-face operation curves from the member; every face read below must be
+      // present in FaceCurves or the lookup throws.
+      StudMemberTypeHelpers.OperationCurves3d operationCurves =
+        new StudMemberTypeHelpers.OperationCurves3d(member);
+
+      // Output 0 (Member Brep) is never assigned here, so it stays empty; curve outputs start at
+      // index 1.
+      DA.SetDataList(1, operationCurves.FaceCurves[StudProfileFace.Web].Select(c => c.ToCurve()));
+      DA.SetDataList(2, operationCurves.FaceCurves[StudProfileFace.FlangeLeft].Select(c => c.ToCurve()));
+      DA.SetDataList(3, operationCurves.FaceCurves[StudProfileFace.FlangeRight].Select(c => c.ToCurve()));
+      DA.SetDataList(4, operationCurves.FaceCurves[StudProfileFace.LipLeft].Select(c => c.ToCurve()));
+      DA.SetDataList(5, operationCurves.FaceCurves[StudProfileFace.LipRight].Select(c => c.ToCurve()));
+
+    }
+
+    protected override Bitmap Icon => RenraNexGH_Resources.GetMemberGeometry;
+
+    public override Guid ComponentGuid => new Guid("74d7a8eb-9d70-4287-b0fa-24a4e8fd59cd");
+  }
+}

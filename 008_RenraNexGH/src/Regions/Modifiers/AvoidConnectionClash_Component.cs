@@ -1,0 +1,51 @@
+using Grasshopper.Kernel;
+using STUDIO.GH.Components;
+using RenraNex.GH.Core.Params;
+using RenraNex.Regions.Builders;
+using RenraNex.Regions.Modifiers;
+
+namespace RenraNexGH.Regions.Modifiers
+{
+    /// <summary>
+    /// Component for creating a RenraNex/AvoidConnectionClash.
+    /// </summary>
+    public class AvoidConnectionClash_Component : STUDIOLicensedComponent
+    {
+        /// <summary>
+        /// Construct a new instance.
+        /// </summary>
+        public AvoidConnectionClash_Component() : base("[MOD] Avoid Connection Clash", "NoClash", "Offsets a member to avoid clashes", "RenraNex", "04_Regions") { }
+
+        /// <inheritdoc/>
+        public override GH_Exposure Exposure => GH_Exposure.septenary;
+
+        /// <inheritdoc/>
+        protected override void RegisterInputParams(GH_InputParamManager pManager)
+        {
+        }
+
+        /// <inheritdoc/>
+        protected override void RegisterOutputParams(GH_OutputParamManager pManager)
+        {
+            // With no inputs, this modifier carries no offset or settings; it is the same on every
+            // solve.
+            pManager.AddParameter(new RegionMemberModifier_Param(), "Modifier", "M", "Modifier", GH_ParamAccess.item);
+        }
+
+        /// <inheritdoc/>
+        protected override void SolveInstance(IGH_DataAccess DA)
+        {
+            // A new AvoidConnectionClash is made on each solve so no instance is shared between
+            // solutions.
+            GH_RegionMemberModifier gH_Modifier = new GH_RegionMemberModifier(new AvoidConnectionClash());
+
+            DA.SetData(0, gH_Modifier);
+        }
+
+        /// <inheritdoc/>
+        protected override System.Drawing.Bitmap Icon => RenraNex.GH.Core.Resources.RenraNexGHResources.RenraNex_Red;
+
+        /// <inheritdoc/>
+        public override System.Guid ComponentGuid => new System.Guid("D2CD8009-81E1-4E7F-B5D7-8081ABC9EF81");
+    }
+}

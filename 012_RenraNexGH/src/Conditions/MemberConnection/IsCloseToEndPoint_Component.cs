@@ -1,0 +1,61 @@
+using System;
+using System.Drawing;
+using Grasshopper.Kernel;
+using RenraNex.GH.Core.Resources;
+using RenraNex.Conditions.MemberConnection;
+using STUDIO.GH.Params;
+using RenraNex.Lines.Intersections;
+using STUDIO.GH.Components;
+
+namespace RenraNex.GH.Conditions.MemberConnection
+{
+    /// <summary>
+    /// Component that builds a member-connection condition testing a connection's proximity to the
+    /// member's start and/or end point.
+    /// </summary>
+    public class IsCloseToEndPoint_Component : STUDIOLicensedComponent
+    {
+
+        public IsCloseToEndPoint_Component()
+          : base("(Member-Connection) Is Close To End Point", "DToEnd", "Condition that checks whether a connection is less than the given distance to an end point of the member.",
+                "RenraNex", "Conditions")
+        { }
+
+        public override GH_Exposure Exposure => GH_Exposure.quinary;
+
+        protected override void RegisterInputParams(GH_Component.GH_InputParamManager pManager)
+        {
+            pManager.AddNumberParameter("Too Close Distance", "D", "Too Close distance to end point", GH_ParamAccess.item, 5.0);
+            pManager.AddBooleanParameter("Consider Start", "S", "Consider start point", GH_ParamAccess.item, true);
+            pManager.AddBooleanParameter("Consider End", "E", "Consider end point", GH_ParamAccess.item, true);
+        }
+
+        protected override void RegisterOutputParams(GH_Component.GH_OutputParamManager pManager)
+        {
+            pManager.AddParameter(new Condition_Param(), "Condition", "C", "Condition", GH_ParamAccess.item);
+        }
+
+        protected override void SolveInstance(IGH_DataAccess DA)
+        {
+            double distance = 5.0;
+            bool cStart = true;
+            bool cEnd = true;
+
+            // Defaults cover every input, so the condition is always produced even with nothing
+            // connected.
+            DA.GetData(0, ref distance);
+            DA.GetData(1, ref cStart);
+            DA.GetData(2, ref cEnd);
+
+            // Shares its name with the member-operation variant; the namespace import decides
+            // which class is built.
+            IsCloseToEndPoint cond = new IsCloseToEndPoint(distance, cStart, cEnd);
+
+            DA.SetData(0, new GH_Condition(cond));
+        }
+
+        protected override System.Drawing.Bitmap Icon => RenraNexGHResources.RenraNex_Red;
+       
+        public override Guid ComponentGuid => new Guid("14E445D6-CC96-4C67-90E6-5456EC419E5C");
+    }
+}

@@ -1,0 +1,55 @@
+using Grasshopper.Kernel;
+using STUDIO.GH.Components;
+using STUDIO.GH.Params;
+using RenraNex.Conditions.Loads;
+using RenraNex.GH.Conditions.Loads;
+using RenraNex.GH.Core.Resources;
+using RenraNex.Loads;
+using RenraNex.Loads.Surface;
+using RenraNex.Load.Surface.Directions;
+using RenraNex.Conditions.MemberTypes;
+using RenraNex.GH.Core.Params;
+using STUDIO.Core.Conditions;
+using RenraNex.Conditions;
+using System.Drawing;
+
+namespace RenraNex.GH.Obsolete
+{
+  /// <summary>
+  /// Hidden component with no inputs that outputs a condition testing whether a member type is HSS.
+  /// </summary>
+  public class IsHssMemberType_Component_OBSOLETE : STUDIOLicensedComponent
+  {
+    public IsHssMemberType_Component_OBSOLETE()
+      : base("(MemberType) Is HSS", "IsHSS",
+          "Condition that tests whether the member type is an Hss MemberType",
+          "RenraNex", "Conditions")
+    {
+    }
+
+    public override GH_Exposure Exposure => GH_Exposure.hidden;
+
+    protected override void RegisterInputParams(GH_InputParamManager pManager)
+    {
+    }
+
+    protected override void RegisterOutputParams(GH_OutputParamManager pManager)
+    {
+      pManager.AddParameter(new Condition_Param(), "Condition", "C", "Condition", GH_ParamAccess.item);
+    }
+
+    protected override void SolveInstance(IGH_DataAccess DA)
+    {
+      // A new condition is made on every solve; it carries no settings.
+      IsHssMemberType condition = new IsHssMemberType();
+      DA.SetData(0, new GH_Condition(condition));
+    }
+
+    protected override Bitmap Icon => RenraNexGHResources.RenraNex_Red;
+
+    /// <summary>
+    /// The Guid must stay the same so saved definitions still resolve to this component.
+    /// </summary>
+    public override System.Guid ComponentGuid => new System.Guid("37782598-CA1C-492D-84C9-586DFCAF3198");
+  }
+}

@@ -1,0 +1,49 @@
+using Grasshopper.Kernel;
+using STUDIO.GH.Components;
+using Rhino.Geometry;
+using STUDIO.RhinoCommon.Extensions;
+using System;
+using System.Drawing;
+using System.Linq;
+using RenraNex.GH.Core.Params;
+using RenraNex.Members;
+using RenraNex;
+using RenraNex.Regions.Modifiers;
+using RenraNex.GH.Core.Resources;
+
+namespace RenraNex.GH.Regions.Modifiers
+{
+    /// <summary>
+    /// Parameterless component that outputs a MoveToFront modifier; it has no inputs, so every
+    /// solve yields a fresh modifier instance.
+    /// </summary>
+    public class MoveToFront_Component : STUDIOLicensedComponent
+    {
+        public MoveToFront_Component() : base("[MOD] Move To Front", "Front", "Moves a member from the center to the front face of the region", "RenraNex", "04_Regions") { }
+
+        public override GH_Exposure Exposure => GH_Exposure.hidden;
+
+        protected override void RegisterInputParams(GH_InputParamManager pManager)
+        {
+
+        }
+
+        protected override void RegisterOutputParams(GH_OutputParamManager pManager)
+        {
+            pManager.AddParameter(new RegionMemberModifier_Param(), "Modifier", "M", "Modifier", GH_ParamAccess.item);
+        }
+
+        protected override void SolveInstance(IGH_DataAccess DA)
+        {
+            DA.SetData(0, new GH_RegionMemberModifier(new MoveToFront()));
+        }
+
+        protected override Bitmap Icon => RenraNexGHResources.RenraNex_Red;
+
+        /// <summary>
+        /// Grasshopper identifies saved components by this GUID, so changing it breaks existing
+        /// definitions that use the component.
+        /// </summary>
+        public override Guid ComponentGuid => new Guid("16405729-45E6-4172-A390-D87D6404B9E6");
+    }
+}
