@@ -1,7 +1,6 @@
 using Eto.Forms;
 using RenraNex.Assemblies;
 using RenraNex.Model;
-using RenraNex.Presets;
 using RenraNex.Projects;
 using RenraNex.UI.Components;
 using RenraNex.UI.ViewModels;

@@ -3,8 +3,6 @@ using STUDIO.Core.DataStructures.Trees;
 using RenraNex.Assemblies;
 using RenraNex.IO.Export.Trees.Ops.Group;
 using RenraNex.Members;
-using RenraNex.Queries.Sorters.Assemblies;
-using RenraNex.Queries.Sorters.Members;
 using RenraNex.UI.ViewModels;
 
 namespace RenraNex.UI.Components;

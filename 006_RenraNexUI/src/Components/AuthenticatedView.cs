@@ -1,6 +1,5 @@
 using Eto.Forms;
 using RenraNex.Projects;
-using RenraNex.Queries.Materials;
 using RenraNex.UI.ViewModels;
 
 namespace RenraNex.UI.Components;

@@ -1,5 +1,4 @@
 using RenraNex.Assemblies;
-using RenraNex.Database.Query;
 using RenraNex.IO.Export;
 using RenraNex.Logging;
 using RenraNex.Serialization;

@@ -1,8 +1,6 @@
 using Eto.Drawing;
 using Eto.Forms;
-using RenraNex.Aggregation;
 using RenraNex.Assemblies;
-using RenraNex.Fabrication;
 using RenraNex.IO.Export;
 using RenraNex.Serialization;
 using RenraNex.Structures;

@@ -1,7 +1,6 @@
 using Eto.Drawing;
 using Eto.Forms;
 using RenraNex.Logging;
-using RenraNex.Presets;
 using RenraNex.Projects;
 using RenraNex.Serialization;
 using RenraNex.UI.Components;

@@ -9,16 +9,10 @@ using STUDIO.Core.DataStructures.Trees.TreeGridViews;
 using STUDIO.Core.Geometry;
 using STUDIO.Core.Sorting;
 using STUDIO.Core.Utility.Interfaces;
-using RenraNex.Analysis.Properties.TreeNodes;
 using RenraNex.Assemblies;
-using RenraNex.Builders;
-using RenraNex.Geometry.Points;
-using RenraNex.Geometry.Polylines.Nodes;
-using RenraNex.Materials;
 using RenraNex.Members;
 using RenraNex.Projects;
 using RenraNex.Queries.Properties.Members;
-using RenraNex.Queries.Sorters.Members;
 using RenraNex.Structures;
 using RenraNex.UI.ViewModels;
 

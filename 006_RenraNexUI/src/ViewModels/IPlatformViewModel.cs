@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using RenraNex.UI.Utilities;
 using RenraNex.Projects;
-using RenraNex.Projects.PanelObjects;
 
 namespace RenraNex.UI.ViewModels;
 

@@ -6,7 +6,6 @@ using System;
 using System.Text.Json.Serialization;
 using RenraNex.Assemblies;
 using RenraNex.Members;
-using RenraNex.Modifications;
 using RenraNex.Operations;
 using RenraNex.Operations.StudOperations;
 

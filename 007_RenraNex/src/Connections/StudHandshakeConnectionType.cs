@@ -6,7 +6,6 @@ using STUDIO.Core;
 using STUDIO.Core.Geometry;
 using RenraNex.Members;
 using RenraNex.Operations;
-using RenraNex.Operations.CommandOperations;
 using RenraNex.Operations.StudOperations;
 using RenraNex.Utility;
 

@@ -16,7 +16,6 @@ using RenraNex.Machines;
 using RenraNex.Members;
 using RenraNex.Operations;
 using RenraNex.Operations.StudOperations;
-using RenraNex.Orders;
 using RenraNex.Projects;
 using RenraNex.Transforms;
 using System.Text.Json.Serialization;

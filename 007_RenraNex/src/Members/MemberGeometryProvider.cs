@@ -1,5 +1,4 @@
 using STUDIO.Core.Geometry;
-using RenraNex.Tubing;
 using System;
 
 namespace RenraNex.Members

@@ -4,7 +4,6 @@ using STUDIO.Core.Geometry.Units;
 using STUDIO.Core.Utility.Interfaces;
 using RenraNex.Connections;
 using RenraNex.Machines;
-using RenraNex.Manufacturing;
 using RenraNex.Members;
 using RenraNex.Serialization;
 using RenraNex.Structures;
@@ -17,7 +16,6 @@ using System.Linq;
 using System.Reflection;
 using System.Text.Json;
 using System.Text.Json.Serialization;
-using RenraNex.Properties;
 using STUDIO.Core.Geometry.Space;
 
 namespace RenraNex.Projects

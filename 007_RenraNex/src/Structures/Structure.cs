@@ -8,7 +8,6 @@ using STUDIO.Core.Geometry;
 using STUDIO.Core.Numerical;
 using STUDIO.Core.Utility.Interfaces;
 using STUDIO.Core.Visualization;
-using static RenraNex.Tools.ValidationTools.ValidationTools;
 using STUDIO.Core.Definitions;
 using System.Text.Json.Serialization;
 using RenraNex.Serialization;

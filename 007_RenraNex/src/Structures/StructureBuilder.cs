@@ -6,7 +6,6 @@ using System.Linq;
 using STUDIO.Core.Algorithms.Csp.State;
 using RenraNex.Connections;
 using RenraNex.Connections.ConnectionGenerators;
-using RenraNex.Members.Properties;
 using RenraNex.Model.Solver;
 using RenraNex.Projects;
 using STUDIO.Core.Definitions;

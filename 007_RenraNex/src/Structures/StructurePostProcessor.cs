@@ -1,6 +1,5 @@
 using RenraNex.Comparers.Members;
 using RenraNex.Members;
-using RenraNex.Parts;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -1,6 +1,5 @@
 using RenraNex.Assemblies;
 using RenraNex.Changes.Structures;
-using RenraNex.Compute.Transform;
 using RenraNex.Structures;
 using RenraNex.Members;
 using STUDIO.Core.Geometry;

@@ -1,7 +1,5 @@
 using RenraNex.Logging;
 using RenraNex.Projects;
-using RenraNex.Web.Assemblies;
-using RenraNex.Web.ModelView;
 using STUDIO.Core.Geometry;
 using STUDIO.MaterialProperties;
 using System;

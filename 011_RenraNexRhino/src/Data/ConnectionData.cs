@@ -1,7 +1,6 @@
 using Rhino.DocObjects;
 using Rhino.Geometry;
 using Rhino.Runtime.InteropWrappers;
-using RenraNex.BaseTypes;
 using RenraNex.Connections;
 using RenraNex.Members;
 using RenraNex.Projects;

@@ -2,7 +2,6 @@ using Eto.Forms;
 using Rhino.UI;
 using STUDIO.Auth.UI;
 using STUDIO.RhinoCommon.Auth;
-using RenraNex.Properties;
 using RenraNex.UI.Components;
 using System;
 using System.ComponentModel;

@@ -1,7 +1,6 @@
 using Grasshopper.Kernel;
 using STUDIO.GH.Components;
 using STUDIO.GH.Components.Attributes;
-using RenraNex.GH.Core.Families;
 using RenraNex.GH.Core.Params;
 using RenraNex.GH.Core.Resources;
 using RenraNex.Projects;

@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using System.Linq;
 using STUDIO.RhinoCommon.Drawings.Generators;
 using System.Windows.Forms;
-using RenraNex.Attributes.Drawings;
 using RenraNex.GH.Core.Resources;
 using System.Drawing;
 

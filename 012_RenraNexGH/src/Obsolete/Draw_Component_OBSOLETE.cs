@@ -6,7 +6,6 @@ using STUDIO.GH.Drawings;
 using STUDIO.GH.Params;
 using STUDIO.RhinoCommon.Drawings;
 using STUDIO.RhinoCommon.Extensions;
-using RenraNex.Attributes.Drawings;
 using RenraNex.GH.Core.Resources;
 using System;
 using System.Collections.Generic;

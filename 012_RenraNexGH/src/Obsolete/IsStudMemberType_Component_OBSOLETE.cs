@@ -1,12 +1,7 @@
 using Grasshopper.Kernel;
 using STUDIO.GH.Components;
 using STUDIO.GH.Params;
-using RenraNex.Conditions.Loads;
-using RenraNex.GH.Conditions.Loads;
 using RenraNex.GH.Core.Resources;
-using RenraNex.Loads;
-using RenraNex.Loads.Surface;
-using RenraNex.Load.Surface.Directions;
 using RenraNex.Conditions.MemberTypes;
 using RenraNex.GH.Core.Params;
 using STUDIO.Core.Conditions;

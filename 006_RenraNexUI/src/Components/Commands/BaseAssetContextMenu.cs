@@ -1,5 +1,4 @@
 using Eto.Forms;
-using RenraNex.Items;
 using RenraNex.Machines;
 using RenraNex.Projects;
 using RenraNex.UI.ViewModels;

@@ -1,7 +1,6 @@
 using Eto.Drawing;
 using Eto.Forms;
 using RenraNex.Connections;
-using RenraNex.Items;
 using RenraNex.Machines;
 using RenraNex.Members;
 using RenraNex.Projects;

@@ -6,8 +6,6 @@ using RenraNex.Stud.MemberTypes;
 using STUDIO.Core.Geometry.Units;
 using RenraNex.UI.ViewModels;
 using System.Drawing;
-using static RenraNex.UI.Components.Forms.Tables.Table;
-using RenraNex.UI.ViewModels.Objects;
 using RenraNex.Stud.Machines;
 using Eto.Forms;
 using Eto.Drawing;

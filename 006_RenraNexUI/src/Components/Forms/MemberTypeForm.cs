@@ -8,8 +8,6 @@ using RenraNex.Stud.MemberTypes;
 using STUDIO.Core.Geometry.Units;
 using RenraNex.UI.ViewModels;
 using System.Drawing;
-using static RenraNex.UI.Components.Forms.Tables.Table;
-using RenraNex.UI.ViewModels.Objects;
 using Eto.Forms;
 
 namespace RenraNex.UI.Components.Forms

@@ -9,7 +9,6 @@ using Eto.Drawing;
 using Eto.Forms;
 using RenraNex.Projects;
 using RenraNex.UI.Components.Panels;
-using RenraNex.Colors;
 
 namespace RenraNex.UI.Components.Forms
 {

@@ -4,7 +4,6 @@ using RenraNex.Members;
 using RenraNex.Projects;
 using RenraNex.UI.Components.Base;
 using RenraNex.UI.ViewModels;
-using RenraNex.UI.Views.Base;
 using System;
 using System.Linq;
 

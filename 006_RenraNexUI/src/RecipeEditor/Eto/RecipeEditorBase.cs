@@ -4,7 +4,6 @@ using System.Collections.Specialized;
 using System.Linq;
 using Eto.Drawing;
 using Eto.Forms;
-using RenraNex.UI.Recipes.Core.Composition;
 using RenraNex.UI.Recipes.Core.Params;
 using RenraNex.UI.Recipes.Core.Params.Render;
 using RenraNex.UI.Recipes.Core.Steps;

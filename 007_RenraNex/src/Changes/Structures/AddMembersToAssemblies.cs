@@ -1,8 +1,5 @@
 using RenraNex.Assemblies;
 using RenraNex.Members;
-using RenraNex.Members.DetailGenerators.Assemblies;
-using RenraNex.Members.DetailGenerators.Assemblies.Frames.Creators;
-using RenraNex.Members.MemberTypes;
 using RenraNex.Structures;
 using STUDIO.Core.Changes;
 using System;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using RenraNex.Operations;
 using RenraNex.Projects;
-using RenraNex.Serialization.Json;
 using RenraNex.Structures;
 using System.Text.Json.Serialization;
 

@@ -5,7 +5,6 @@ using System.Text.Json.Serialization;
 using STUDIO.Core.Utility.Interfaces;
 using RenraNex.Changes.Structures;
 using RenraNex.Commands.Utilities;
-using RenraNex.Helpers;
 using RenraNex.Members;
 using RenraNex.Structures;
 

@@ -4,8 +4,6 @@ using System.Text.Json.Serialization;
 using STUDIO.Core.Protocols.Replaying;
 using RenraNex.Commands.Utilities;
 using RenraNex.Structures;
-using RenraNex.Structures.Handlers;
-using RenraNex.Structures.Handlers.Parameters;
 using RenraNex.Structures.Helpers;
 
 namespace RenraNex.Commands.Structures

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using RenraNex.BuildingObjects.Components;
 using RenraNex.Connections;
 using STUDIO.Core.Conditions;
 using STUDIO.Core.Geometry;

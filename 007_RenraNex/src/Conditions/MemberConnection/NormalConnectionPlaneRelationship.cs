@@ -1,4 +1,3 @@
-using RenraNex.BuildingObjects.Components;
 using RenraNex.Connections;
 using RenraNex.Members;
 using RenraNex.Projects;

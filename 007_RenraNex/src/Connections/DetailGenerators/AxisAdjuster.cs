@@ -2,7 +2,6 @@ using STUDIO.Core.Geometry;
 using STUDIO.Core.Serialization.Discriminated;
 using RenraNex.Conditions;
 using RenraNex.Conditions.MemberConnection;
-using RenraNex.Connections.Expressions;
 using RenraNex.Members;
 using RenraNex.Model;
 using System.Text.Json.Serialization;

@@ -1,7 +1,5 @@
-using RenraNex.Connections.DetailGenerators.Adjusters;
 using RenraNex.Conditions.MemberConnection;
 using RenraNex.Members;
-using RenraNex.Members.Profiles;
 using RenraNex.Projects;
 using STUDIO.Core.Conditions;
 using STUDIO.Core.Geometry;

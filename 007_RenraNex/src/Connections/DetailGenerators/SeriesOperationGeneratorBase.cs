@@ -1,7 +1,6 @@
 using RenraNex.Conditions.MemberConnection;
 using RenraNex.Machines;
 using RenraNex.Members;
-using RenraNex.Members.Profiles;
 using RenraNex.Projects;
 using STUDIO.Core.Conditions;
 using STUDIO.Core.Geometry;

@@ -1,4 +1,3 @@
-using RenraNex.Connections.DetailGenerators.Adjusters;
 using RenraNex.Conditions.MemberConnection;
 using RenraNex.Members;
 using RenraNex.Operations;

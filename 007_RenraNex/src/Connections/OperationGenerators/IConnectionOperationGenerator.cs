@@ -1,6 +1,5 @@
 using RenraNex.Members;
 using RenraNex.Operations;
-using RenraNex.Serialization.Json;
 using System.Collections.Generic;
 using System.Text.Json.Serialization;
 using STUDIO.Core.Serialization;

@@ -6,7 +6,6 @@ using RenraNex.Members;
 using RenraNex.Connections.OperationGenerators.Conditions;
 using RenraNex.Operations;
 using RenraNex.Projects;
-using RenraNex.Serialization.Json;
 using STUDIO.Core.Geometry;
 
 namespace RenraNex.Connections.StudInPlane

@@ -1,6 +1,5 @@
 using RenraNex.Members;
 using RenraNex.Projects;
-using RenraNex.Serialization.Json;
 using System;
 using System.Linq;
 using System.Text.Json.Serialization;

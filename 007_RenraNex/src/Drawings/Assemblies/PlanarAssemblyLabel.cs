@@ -8,7 +8,6 @@ using STUDIO.Core.Drawings.Style;
 using STUDIO.Core.Geometry;
 using RenraNex.Assemblies;
 using RenraNex.Members.ColorRules;
-using RenraNex.Members.Drawing;
 using RenraNex.Projects;
 
 namespace RenraNex.Drawings.Assemblies

@@ -7,7 +7,6 @@ using STUDIO.Core.Visualization;
 using STUDIO.Core.Geometry;
 using STUDIO.Core.Geometry.CurveHelpers;
 using RenraNex.Members;
-using RenraNex.Configs;
 using RenraNex.Members.ColorRules;
 using System.Drawing;
 

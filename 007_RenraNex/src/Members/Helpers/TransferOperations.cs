@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using STUDIO.Core.Geometry;
-using RenraNex.Members.Policies.Operations;
 using RenraNex.Operations;
 using RenraNex.Projects;
 

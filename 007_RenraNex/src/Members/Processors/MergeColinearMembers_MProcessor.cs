@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using RenraNex.Comparers.Geometry;
 using RenraNex.Connections;
-using RenraNex.Core.Interfaces.Connections;
 using RenraNex.Members.Helpers;
 using RenraNex.Projects;
 using STUDIO.Core.Geometry;

@@ -3,7 +3,6 @@ using STUDIO.Core.Geometry.Units;
 using STUDIO.Core.Infastructure;
 using STUDIO.Core.UnitsAware;
 using RenraNex.Members;
-using RenraNex.Projects.Types.UI;
 using RenraNex.Regions;
 using RenraNex.Regions.BoundaryStrategies;
 using RenraNex.Regions.DivideStrategies;

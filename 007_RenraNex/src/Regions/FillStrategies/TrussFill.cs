@@ -6,7 +6,6 @@ using System.Linq;
 using System.Text.Json.Serialization;
 using STUDIO.Core.Geometry.Subdivision;
 using STUDIO.Core.Geometry.Subdivision.PSubOperators;
-using RenraNex.Regions.Partition.NumberPartitionStrategies;
 using STUDIO.Core.Geometry.Intersect;
 using STUDIO.Core.Geometry.Intersect.Rays.RayLineStrategies;
 using STUDIO.Core.Geometry.Utility.Comparers;
@@ -21,7 +20,6 @@ using STUDIO.Core.Geometry.Domains.NumberDomains;
 using STUDIO.Core.Graphs;
 using RenraNex.Regions.FillStrategies.Truss;
 using RenraNex.Members;
-using RenraNex.Regions.FillStrategies.TrussAxisFill;
 
 namespace RenraNex.Regions.FillStrategies
 {

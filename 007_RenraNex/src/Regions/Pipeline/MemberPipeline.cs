@@ -1,6 +1,4 @@
 using RenraNex.Members;
-using RenraNex.Members.Modifiers;
-using RenraNex.Members.MemberTypes;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,7 +8,6 @@ using STUDIO.Core.Geometry.Intersect.Subdivision;
 using STUDIO.Core.Geometry.Intersect;
 using RenraNex.Regions.Builders;
 using RenraNex.Regions.Utility;
-using RenraNex.Building;
 
 namespace RenraNex.Regions.Pipeline
 {

@@ -1,5 +1,4 @@
 using RenraNex.Assemblies;
-using RenraNex.Connections.Geometry.Vertices;
 using RenraNex.Members;
 using RenraNex.Members.Processors;
 using RenraNex.Structures;

@@ -2,7 +2,6 @@ using STUDIO.Core.Geometry;
 using STUDIO.Core.Geometry.DoublyConnectedEdgeList;
 using STUDIO.Core.Geometry.Rays.LineStrategies;
 using STUDIO.Core.Geometry.Intersect.Rays;
-using RenraNex.Regions.Strategies.Ray.Postprocessor;
 using STUDIO.Core.Geometry.Subdivision;
 using System;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ using RenraNex.Connections;
 using RenraNex.Commands;
 using STUDIO.Core.Conditions;
 using RenraNex.Members;
-using RenraNex.Relationships;
 using RenraNex.Structures.Changes;
 using System;
 using STUDIO.Core.Geometry;

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using RenraNex.Commands;
 using STUDIO.Core.Extensions;
 using System.Collections.Concurrent;
-using RenraNex.Relationships;
 
 namespace RenraNex.Structures.Changes
 {

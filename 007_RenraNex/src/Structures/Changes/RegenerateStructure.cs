@@ -8,7 +8,6 @@ using RenraNex.Commands;
 using RenraNex.Connections;
 using RenraNex.Conditions.MemberOperation;
 using RenraNex.Members;
-using RenraNex.Members.Abstractions;
 
 using RenraNex.Operations;
 

@@ -1,7 +1,6 @@
 using RenraNex.Assemblies;
 using RenraNex.Connections;
 using RenraNex.Members;
-using RenraNex.Utilities;
 using STUDIO.Core.Utility.Interfaces;
 using System;
 using System.Collections.Generic;

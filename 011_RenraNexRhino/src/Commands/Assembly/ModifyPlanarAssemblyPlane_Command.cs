@@ -8,7 +8,6 @@ using RenraNex.Commands.Assemblies;
 using RenraNex.Members;
 using RenraNex.Model;
 using RenraNex.Rhino.Data;
-using RenraNex.Rhino.View;
 using System.Linq;
 
 namespace RenraNex.Rhino.Commands.Assembly

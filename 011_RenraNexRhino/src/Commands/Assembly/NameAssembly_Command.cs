@@ -7,7 +7,6 @@ using RenraNex.Commands.Assemblies;
 using RenraNex.Members;
 using RenraNex.Model;
 using RenraNex.Rhino.Data;
-using RenraNex.Rhino.View;
 using System;
 using System.Linq;
 

@@ -8,7 +8,6 @@ using System.Net.Security;
 using Rhino.Input.Custom;
 using RenraNex.Rhino.Data;
 using RenraNex.Commands;
-using RenraNex.Rhino.Utility;
 using STUDIO.Core.Geometry.Subdivision;
 using RenraNex.Commands.Regions;
 using RenraNex.Commands.Structures;

@@ -5,7 +5,6 @@ using RenraNex.Model;
 using RenraNex.Projects;
 using RenraNex.Rhino.Core;
 using RenraNex.Rhino.Data;
-using RenraNex.UI.ViewModel;
 using System.Collections.Generic;
 using System.Linq;
 

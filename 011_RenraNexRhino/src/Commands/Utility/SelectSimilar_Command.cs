@@ -7,7 +7,6 @@ using RenraNex.Members.Helpers;
 using RenraNex.Projects;
 using RenraNex.Rhino.Core;
 using RenraNex.Rhino.Data;
-using RenraNex.UI.ViewModel;
 using System.Linq;
 
 namespace RenraNex.Rhino.Commands.Utility

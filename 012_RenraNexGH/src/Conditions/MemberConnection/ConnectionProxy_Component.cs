@@ -4,7 +4,6 @@ using Grasshopper.Kernel;
 using RenraNex.GH.Core.Resources;
 using STUDIO.GH.Params;
 using RenraNex.Conditions.MemberConnection;
-using RenraNex.Lines.Intersections;
 using STUDIO.GH.Components;
 
 namespace RenraNex.GH.Conditions.MemberConnection

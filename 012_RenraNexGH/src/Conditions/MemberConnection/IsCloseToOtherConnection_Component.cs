@@ -5,7 +5,6 @@ using RenraNex.GH.Core.Resources;
 using RenraNex.Conditions.MemberConnection;
 using STUDIO.Core.Conditions.Primitives;
 using STUDIO.GH.Params;
-using RenraNex.Lines.Intersections;
 using STUDIO.Core.Conditions;
 using STUDIO.GH.Components;
 

@@ -3,7 +3,6 @@ using System.Drawing;
 using Grasshopper.Kernel;
 using RenraNex.GH.Core.Resources;
 
-using RenraNex.Lines.Intersections;
 using RenraNex.Conditions.MemberConnection;
 using Rhino.Geometry;
 using STUDIO.GH.Params;

@@ -7,7 +7,6 @@ using STUDIO.GH.Drawings;
 using STUDIO.GH.Params;
 using STUDIO.RhinoCommon.Extensions;
 using RenraNex.GH.Core.Resources;
-using RenraNex.UI.Components.Reports.Drawings;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -3,7 +3,6 @@ using STUDIO.GH.Components;
 using STUDIO.GH.Drawings;
 using STUDIO.GH.Params;
 using RenraNex.GH.Core.Resources;
-using RenraNex.UI.Components.Reports.Drawings;
 using System;
 using System.Drawing;
 

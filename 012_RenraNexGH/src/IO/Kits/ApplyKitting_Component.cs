@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using Grasshopper.Kernel;
 using STUDIO.GH.Components;
-using RenraNex.GH.Core.OpSets;
 using RenraNex.GH.Core.Params;
 using RenraNex.GH.Core.Resources;
 using RenraNex.Stud.IO.Export.Ordering.Kits;

@@ -13,7 +13,6 @@ using STUDIO.GH.Components;
 using STUDIO.GH.Components.Attributes;
 using STUDIO.GH.Params;
 using RenraNex.GH.Base;
-using RenraNex.GH.Base.Params;
 using RenraNex.GH.Core.Params;
 using RenraNex.GH.Core.Resources;
 using RenraNex.IO.Export.Schedules.Members;

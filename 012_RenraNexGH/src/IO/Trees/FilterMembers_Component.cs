@@ -1,14 +1,12 @@
 using Grasshopper.Kernel;
 using RenraNex.GH.Core.Params;
 using RenraNex.Members;
-using RenraNex.UI.Dialogs;
 using STUDIO.Core.Conditions;
 using STUDIO.Core.DataStructures.Primitives;
 using STUDIO.Core.DataStructures.Trees.Ops;
 using STUDIO.GH.Components;
 using STUDIO.GH.Params;
 using System;
-using RenraNex.Projects.Parameters;
 using STUDIO.Core.IO.Parquet.Schemas;
 using Eto.Forms;
 using Grasshopper;

@@ -13,7 +13,6 @@ using RenraNex.Members.DetailGenerators.Intersectors;
 using RenraNex.Operations;
 using RenraNex.Projects;
 using RenraNex.Structures;
-using RenraNex.Tolerances;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

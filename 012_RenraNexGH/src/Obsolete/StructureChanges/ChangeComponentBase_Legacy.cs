@@ -11,7 +11,6 @@ using RenraNex.Changes.Members;
 using RenraNex.Changes.Structures;
 using RenraNex.Changes.Structures.Proxies;
 using RenraNex.GH.Core.Resources;
-using RenraNex.GH.Core.Utility;
 using RenraNex.Members;
 using RenraNex.Structures;
 using System;

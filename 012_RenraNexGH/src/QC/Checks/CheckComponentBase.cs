@@ -1,7 +1,6 @@
 using Grasshopper.Kernel;
 using STUDIO.GH.Components;
 using RenraNex.GH.Core.Params;
-using RenraNex.GH.Core.Attributes;
 using RenraNex.GH.Core.Resources;
 using RenraNex.Utility.QC.Assembly;
 

@@ -4,7 +4,6 @@ using STUDIO.GH.Params;
 using STUDIO.Core.Conditions;
 using RenraNex.GH.Core;
 using RenraNex.GH.Core.Params;
-using RenraNex.GH.Core.Attributes;
 using RenraNex.GH.Core.Resources;
 using RenraNex.Utility.QC;
 using STUDIO.Core.Geometry;

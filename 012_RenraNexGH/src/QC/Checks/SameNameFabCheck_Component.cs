@@ -2,7 +2,6 @@ using System;
 using Grasshopper.Kernel;
 using STUDIO.GH.Components;
 using RenraNex.GH.Core.Params;
-using RenraNex.GH.Core.Attributes;
 using RenraNex.Utility.QC.Assembly;
 using RenraNex.GH.Core.Resources;
 

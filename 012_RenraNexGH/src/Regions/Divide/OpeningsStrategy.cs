@@ -4,7 +4,6 @@ using STUDIO.Core.Geometry;
 using STUDIO.Core.Geometry.DoublyConnectedEdgeList;
 using STUDIO.Core.Geometry.Subdivision;
 using STUDIO.GH.Params;
-using RenraNex.GH.Core.Components.Regions.Divide;
 using RenraNex.GH.Core.Params;
 using RenraNex.GH.Core.Resources;
 using RenraNex.Regions.Strategies.Divide.Openings;

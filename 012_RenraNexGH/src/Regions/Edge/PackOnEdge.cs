@@ -1,11 +1,8 @@
 using Grasshopper.Kernel;
 using STUDIO.GH.Params;
 using STUDIO.GH.Attributes;
-using RenraNex.GH.Core.Attributes;
-using RenraNex.GH.Core.Components.Regions.Edge;
 using RenraNex.GH.Core.Params;
 using RenraNex.GH.Core.Resources;
-using RenraNex.Regions.Primitives;
 using RenraNex.Regions.Strategies.Edge;
 using System;
 using System.Drawing;

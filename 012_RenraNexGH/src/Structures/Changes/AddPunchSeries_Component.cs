@@ -7,13 +7,10 @@ using STUDIO.GH.Components.Keyed.Extensions;
 
 using RenraNex.Changes.Members;
 using RenraNex.Changes.Structures.Proxies;
-using RenraNex.Conditions.Assemblies;
 using RenraNex.Conditions.Members;
 using RenraNex.Conditions.MemberOperation;
-using RenraNex.Fasteners.Operations;
 using RenraNex.GH.Core.Components.Changes;
 using RenraNex.GH.Core.Components.Extensions;
-using RenraNex.GH.Core.Components.Keyed.Extensions;
 using RenraNex.GH.Core.Resources;
 using RenraNex.Members;
 using RenraNex.Operations;
@@ -21,7 +18,6 @@ using RenraNex.Structures;
 
 using Grasshopper.Kernel;
 using RenraNex.Projects;
-using RenraNex.Changes.Drawings.Proxies;
 using STUDIO.Core.Algorithms.DomainSpaces.Distribution;
 
 namespace RenraNex.GH.Structures.Changes

@@ -5,7 +5,6 @@ using STUDIO.GH.Components.Keyed;
 
 using RenraNex.Changes.Members;
 using RenraNex.Changes.Structures.Proxies;
-using RenraNex.Conditions.Assemblies;
 using RenraNex.GH.Core.Components.Changes;
 using RenraNex.GH.Core.Components.Extensions;
 using RenraNex.GH.Core.Resources;

@@ -7,7 +7,6 @@ using STUDIO.GH.Components.Keyed;
 
 using RenraNex.Changes.Structures.Proxies;
 using RenraNex.GH.Core.Components.Changes;
-using RenraNex.GH.Core.Components.Keyed.Extensions;
 using RenraNex.GH.Core.Resources;
 using RenraNex.Structures;
 using RenraNex.Assemblies;

@@ -7,11 +7,9 @@ using STUDIO.GH.Components.Keyed.Extensions;
 
 using RenraNex.Changes.Members;
 using RenraNex.Changes.Structures.Proxies;
-using RenraNex.Conditions.Assemblies;
 using RenraNex.Conditions.Members;
 using RenraNex.GH.Core.Components.Changes;
 using RenraNex.GH.Core.Components.Extensions;
-using RenraNex.GH.Core.Components.Keyed.Extensions;
 using RenraNex.GH.Core.Resources;
 using RenraNex.Members;
 using RenraNex.Structures;

@@ -2,7 +2,6 @@ using Autodesk.Revit.DB;
 using STUDIO.GH.Components.Keyed;
 using STUDIO.GH.Components.Keyed.Specs;
 using STUDIO.GH.Components.Keyed.Mappings;
-using RenraNex.Revit.Interop.FromRevit.Utilities;
 using RenraNex.Revit.GH.Params;
 using RenraNex.Revit.GH.Utilities;
 

@@ -5,7 +5,6 @@ using RenraNex.GH.Core.Resources;
 using RenraNex.Members;
 using RenraNex.Revit.GH.Params;
 using RenraNex.Revit.Interop.FromRevit;
-using RenraNex.Revit.Interop.FromRevit.Utilities;
 using System;
 
 namespace RenraNex.Revit.GH.Components.FromRevit

@@ -7,14 +7,12 @@ using STUDIO.Core.Conditions.Composites;
 using STUDIO.Core.Conditions.Primitives;
 using STUDIO.Core.Geometry;
 using RenraNex.Conditions.Members;
-using RenraNex.Members.SegmentFactories;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using RenraNex.Assemblies;
 using STUDIO.Core.Geometry.Intersect;
 using STUDIO.Core.Geometry.Intersect.Results;
-using RenraNex.Projects.Extensions;
 
 namespace RenraNex.Sandbox.GH.Mellafen.Functions
 {

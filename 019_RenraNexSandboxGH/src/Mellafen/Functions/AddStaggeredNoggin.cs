@@ -9,7 +9,6 @@ using RenraNex.Structures;
 using RenraNex.Sandbox.GH.Mellafen.Model;
 using System.Collections.Generic;
 using System.Linq;
-using RenraNex.Members.SegmentFactories;
 
 namespace RenraNex.Sandbox.GH.Mellafen.Functions
 {

@@ -1,5 +1,4 @@
 using STUDIO.Core.Utility.Interfaces;
-using RenraNex.Exceptions;
 using RenraNex.Projects;
 using System.Collections.Generic;
 

@@ -3,8 +3,6 @@ using STUDIO.Core.Geometry.DoublyConnectedEdgeList;
 using STUDIO.Core.Geometry.Intersect;
 using STUDIO.Core.Geometry.Subdivision;
 using RenraNex.Regions.Utility;
-using RenraNex.Regions.Visitors;
-using RenraNex.Regions.Visitors.ByRecipeVisitor;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,3 @@
-using RenraNex.Members.AxisLines;
-using RenraNex.Members.Params;
 using RenraNex.Regions.Builders;
 using RenraNex.Regions.Pipeline;
 using RenraNex.Regions.Pipeline.Members.AxisInitializers;

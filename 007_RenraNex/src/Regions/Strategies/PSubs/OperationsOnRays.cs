@@ -1,6 +1,5 @@
 using RenraNex.Conditions;
 using RenraNex.Conditions.MemberOperation;
-using RenraNex.Members.AxisLines;
 using RenraNex.Operations;
 using RenraNex.Regions.Pipeline;
 using RenraNex.Regions.Utility;

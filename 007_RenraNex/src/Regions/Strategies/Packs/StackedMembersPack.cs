@@ -6,7 +6,6 @@ using RenraNex.Projects;
 using RenraNex.Regions.Builders;
 using RenraNex.Regions.Modifiers;
 using RenraNex.Regions.Pipeline;
-using RenraNex.Regions.Pipeline.Operations;
 using RenraNex.Regions.Utility;
 using System;
 using System.Collections.Generic;

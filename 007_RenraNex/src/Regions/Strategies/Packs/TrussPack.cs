@@ -1,11 +1,8 @@
 using STUDIO.Core.Geometry.DoublyConnectedEdgeList;
 using STUDIO.Core.Serialization.Discriminated;
-using RenraNex.Members.Fabrication;
 using RenraNex.Regions.Pipeline;
-using RenraNex.Regions.Pipeline.Operations;
 using RenraNex.Regions.Strategies.Component;
 using RenraNex.Regions.Strategies.Face;
-using RenraNex.Regions.Strategies.FaceDecorators;
 using System;
 using System.Text.Json.Serialization;
 

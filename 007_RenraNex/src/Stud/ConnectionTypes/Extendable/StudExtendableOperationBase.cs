@@ -3,7 +3,6 @@ using RenraNex.Connections.DetailGenerators;
 using RenraNex.Members;
 using RenraNex.Operations;
 using RenraNex.Stud.MemberTypes;
-using RenraNex.Stud.Subassemblies;
 using System.Collections.Generic;
 using System.Linq;
 

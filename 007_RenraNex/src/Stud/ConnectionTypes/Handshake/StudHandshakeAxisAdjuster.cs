@@ -6,7 +6,6 @@ using System.Linq;
 using System.Text.Json.Serialization;
 using STUDIO.Core.Geometry;
 using RenraNex.Projects;
-using RenraNex.Operations.Status;
 using STUDIO.Core.Conditions;
 using RenraNex.Conditions.MemberConnection;
 using RenraNex.Stud.ConnectionTypes.Shared;

@@ -8,8 +8,6 @@ using RenraNex.Conditions.MemberConnection;
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Serialization;
-using RenraNex.Model.Solver.Constraints.Properties;
-using RenraNex.Conditions.MemberConnection.MemberType;
 
 namespace RenraNex.Stud.ConnectionTypes.Handshake
 {

@@ -6,7 +6,6 @@ using RenraNex.Conditions;
 using RenraNex.Conditions.MemberConnection;
 using RenraNex.Connections;
 using RenraNex.Connections.ConnectionGenerators;
-using RenraNex.Geometry;
 using RenraNex.Members;
 using RenraNex.Members.DetailGenerators.Intersectors;
 using RenraNex.Members.Helpers;

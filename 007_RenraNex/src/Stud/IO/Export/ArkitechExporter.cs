@@ -6,7 +6,6 @@ using System.Text.Json.Serialization;
 using STUDIO.Core.Export;
 using STUDIO.Core.Geometry.Units;
 using RenraNex.Assemblies;
-using RenraNex.Extensions;
 using RenraNex.IO.Export;
 using RenraNex.Machines;
 using RenraNex.Members;

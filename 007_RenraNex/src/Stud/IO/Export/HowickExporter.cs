@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text.Json.Serialization;
 using STUDIO.Core.Export;
 using STUDIO.Core.Geometry.Units;
-using RenraNex.Extensions;
 using RenraNex.IO.Export;
 using RenraNex.Members;
 

@@ -4,7 +4,6 @@ using System.Text.Json.Serialization;
 using STUDIO.Core.Export;
 using STUDIO.Core.Geometry.Units;
 using STUDIO.Core.Utility.Interfaces;
-using RenraNex.Extensions;
 using RenraNex.IO.Export;
 using RenraNex.Members;
 

@@ -8,7 +8,6 @@ using RenraNex.Comparers.Members;
 using RenraNex.IO.Export;
 using RenraNex.Machines;
 using RenraNex.Members;
-using RenraNex.Profiles;
 
 namespace RenraNex.Stud.IO.Export
 {

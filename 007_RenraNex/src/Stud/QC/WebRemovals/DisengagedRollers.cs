@@ -2,7 +2,6 @@ using STUDIO.Core.Geometry;
 using RenraNex.Assemblies;
 using RenraNex.Members;
 using RenraNex.Operations;
-using RenraNex.Operations.Machine1d;
 using RenraNex.Stud.Machines;
 using RenraNex.Stud.MemberTypes;
 using RenraNex.Stud.QC.WebRemovals.Waste;

@@ -1,9 +1,7 @@
 using STUDIO.Core.Geometry;
-using RenraNex.Axes;
 using RenraNex.Connections;
 using RenraNex.Connections.DetailGenerators;
 using RenraNex.Conditions.MemberConnection;
-using RenraNex.Importers.IDeax.CustomPunches;
 using RenraNex.Members;
 using RenraNex.Operations;
 using RenraNex.Projects;

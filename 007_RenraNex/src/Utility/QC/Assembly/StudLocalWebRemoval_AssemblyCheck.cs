@@ -1,5 +1,4 @@
 using RenraNex.Assemblies;
-using RenraNex.QC;
 using System.Collections.Generic;
 using System.Linq;
 using RenraNex.Logging;

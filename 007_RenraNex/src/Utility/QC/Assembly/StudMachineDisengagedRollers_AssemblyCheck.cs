@@ -1,5 +1,4 @@
 #region Using Statements
-using Renranex.Utility.Health;
 using RenraNex.Members;
 using System.Collections.Generic;
 using System.Linq;

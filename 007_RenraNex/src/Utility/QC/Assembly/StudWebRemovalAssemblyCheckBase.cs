@@ -1,6 +1,5 @@
 using RenraNex.Assemblies;
 using RenraNex.Members;
-using RenraNex.QC;
 using STUDIO.Core.DataStructures;
 using STUDIO.Core.Geometry;
 using STUDIO.Core.Utility.Constants;

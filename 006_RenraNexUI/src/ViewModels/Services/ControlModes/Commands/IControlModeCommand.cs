@@ -1,4 +1,3 @@
-using RenraNex.Utilities;
 
 namespace RenraNex.UI.ViewModels.Services.ControlModes.Commands;
 

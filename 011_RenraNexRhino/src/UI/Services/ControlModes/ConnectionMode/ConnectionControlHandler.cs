@@ -4,7 +4,6 @@ using RenraNex.Commands;
 using RenraNex.Commands.Structures;
 using RenraNex.Connections;
 using RenraNex.Rhino.Data;
-using RenraNex.BaseTypes;
 using RenraNex.Members;
 using RenraNex.Projects;
 using RenraNex.UI.ViewModels.Services.ControlModes;

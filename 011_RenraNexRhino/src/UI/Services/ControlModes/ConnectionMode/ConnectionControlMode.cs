@@ -1,5 +1,4 @@
 using Rhino;
-using RenraNex.BaseTypes;
 using RenraNex.Connections;
 using RenraNex.Members;
 using RenraNex.Rhino.Data;

@@ -1,11 +1,8 @@
-using RenraNex.Demos;
 using RenraNex.Drawings;
 using RenraNex.Drawings.Members;
-using RenraNex.Drawings.Trees;
 using RenraNex.Members;
 using RenraNex.Members.ColorRules;
 using RenraNex.Members.Transforms;
-using RenraNex.Stud.Objects.Tree;
 using STUDIO.Core.DataStructures.Attributes;
 using STUDIO.Core.DataStructures.Trees;
 using STUDIO.Core.DataStructures.Trees.Utilities;

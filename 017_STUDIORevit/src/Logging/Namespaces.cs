@@ -1,0 +1,2 @@
+// Imported by callers (003 CompositeConverter) without using any type from it.
+namespace STUDIO.Revit.Logging { }
