@@ -12,6 +12,6 @@ namespace STUDIO.RhinoCommon.Drawings.Writers;
 /// </summary>
 public class Arc2dWriter : RhinoCurveWriterBase<Arc2d>
 {
-    protected override IEnumerable<Curve> BuildCurves(Arc2d g)
+    protected override IEnumerable<Rhino.Geometry.Curve> BuildCurves(Arc2d g)
         => [g.To3d(Core.Geometry.Plane.XY).ToRhinoCurve()];
 }

@@ -12,7 +12,7 @@ namespace STUDIO.RhinoCommon.Drawings.Writers;
 /// </summary>
 public class Circle2dWriter : RhinoCurveWriterBase<Circle2d>
 {
-    protected override IEnumerable<Curve> BuildCurves(Circle2d g)
+    protected override IEnumerable<Rhino.Geometry.Curve> BuildCurves(Circle2d g)
     {
         var inner = g.To3d(Core.Geometry.Plane.XY);
         // The circle keeps the plane from the 3D conversion, so its centre and orientation come

@@ -12,6 +12,6 @@ namespace STUDIO.RhinoCommon.Drawings.Writers;
 /// </summary>
 public class PolyCurve2dWriter : RhinoCurveWriterBase<PolyCurve2d>
 {
-    protected override IEnumerable<Curve> BuildCurves(PolyCurve2d g)
+    protected override IEnumerable<Rhino.Geometry.Curve> BuildCurves(PolyCurve2d g)
         => [g.To3d(Core.Geometry.Plane.XY).ToRhinoCurve()];
 }

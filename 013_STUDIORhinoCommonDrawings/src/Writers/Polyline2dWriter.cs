@@ -12,6 +12,6 @@ namespace STUDIO.RhinoCommon.Drawings.Writers;
 /// </summary>
 public class Polyline2dWriter : RhinoCurveWriterBase<Polyline2d>
 {
-    protected override IEnumerable<Curve> BuildCurves(Polyline2d g)
+    protected override IEnumerable<Rhino.Geometry.Curve> BuildCurves(Polyline2d g)
         => [g.To3d().ToRhinoCurve()];
 }

@@ -8,6 +8,6 @@ namespace STUDIO.RhinoCommon.Drawings.Writers;
 
 public class Rectangle2dWriter : RhinoCurveWriterBase<Rectangle2d>
 {
-    protected override IEnumerable<Curve> BuildCurves(Rectangle2d g)
+    protected override IEnumerable<Rhino.Geometry.Curve> BuildCurves(Rectangle2d g)
         => [g.ToPolyline2d().To3d().ToRhinoCurve()];
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using RenraNex.Members;
 using RenraNex.Projects;
-using STUDIO.Auth.Utility;
 using STUDIO.Core.Comparers;
 using STUDIO.Core.Geometry;
 using STUDIO.Core.Geometry.Comparers;

@@ -4,7 +4,7 @@ namespace RenraNex.Conditions.Connections
 {
 
     using RenraNex.Connections;
-    using Members;
+    using RenraNex.Members;
     using Projects;
 
     /// <summary>

@@ -1,6 +1,6 @@
 using System.Text.Json.Serialization;
 
-namespace RenraNex.Stud.Operations
+namespace RenraNex.Stud
 {
     /// <summary>
     /// Serialized by name, so renaming a member breaks stored JSON, but reordering does not.

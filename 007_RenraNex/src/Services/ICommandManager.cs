@@ -1,0 +1,4 @@
+namespace RenraNex.Services
+{
+    public interface ICommandManager { }
+}

@@ -1,0 +1,30 @@
+// Values given to variables (keyed by variable instance).
+namespace STUDIO.Core.Algorithms.Csp
+{
+    public class Assignment
+    {
+        private readonly Dictionary<IVariable, object> _values = new Dictionary<IVariable, object>();
+
+        public Assignment()
+        {
+        }
+
+        public Assignment(Assignment other)
+        {
+            _values = new Dictionary<IVariable, object>(other._values);
+        }
+
+        public int Count => _values.Count;
+
+        public void Assign<TObj, TVal>(IVariable<TObj, TVal> variable, TVal value) => _values[variable] = value;
+
+        // Throws KeyNotFoundException when the variable is not assigned.
+        public TVal GetValue<TObj, TVal>(IVariable<TObj, TVal> variable) => (TVal)_values[variable];
+
+        public bool IsAssigned(IVariable variable) => _values.ContainsKey(variable);
+
+        internal void Set(IVariable variable, object value) => _values[variable] = value;
+
+        internal void Unassign(IVariable variable) => _values.Remove(variable);
+    }
+}

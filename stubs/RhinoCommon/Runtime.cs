@@ -1,0 +1,15 @@
+// Stand-in for RhinoCommon (Rhino is not available here): plain data only.
+namespace Rhino.Runtime.InteropWrappers
+{
+    /// <summary>A string handed between managed and native code (plain managed string here).</summary>
+    public class StringWrapper : IDisposable
+    {
+        public StringWrapper() { }
+        public StringWrapper(string s) { Value = s; }
+        public string ToString(bool dummy) => Value;
+        public override string ToString() => Value;
+        public void SetString(string s) => Value = s;
+        public string Value { get; private set; }
+        public void Dispose() { }
+    }
+}
