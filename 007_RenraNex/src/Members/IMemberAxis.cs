@@ -19,6 +19,7 @@ namespace RenraNex.Members
         /// Gives the normal at a parameter on the axis.
         /// </summary>
         Vector3d NormalAt(double parameter);
+        Vector3d DirectionAtParameter(double parameter);
 
         /// <summary>
         /// Extensions are set per end, so each end can be lengthened independently.

@@ -53,6 +53,7 @@ namespace STUDIO.Core.Algorithms.Csp
                 }
             }
 
+            int total = variables.Distinct().Count();
             var assignment = new Assignment();
             var stack = new List<Frame>();
             bool descend = true;
@@ -64,11 +65,11 @@ namespace STUDIO.Core.Algorithms.Csp
 
                 if (descend)
                 {
-                    if (assignment.Count == variables.Count)
+                    if (assignment.Count == total)
                         return assignment;
-                    var next = _strategy != null
-                        ? _strategy.SelectUnassignedVariable(problem, assignment)
-                        : variables.First(v => !assignment.IsAssigned(v));
+                    var next = _strategy?.SelectUnassignedVariable(problem, assignment);
+                    if (next == null || assignment.IsAssigned(next))
+                        next = variables.First(v => !assignment.IsAssigned(v));
                     stack.Add(new Frame(next));
                     descend = false;
                 }
@@ -91,7 +92,7 @@ namespace STUDIO.Core.Algorithms.Csp
                 top.Next++;
                 StepTaken?.Invoke(problem, new Assignment(assignment));
 
-                if (IsConsistent(top.Variable, assignment, byVariable, unnamed, variables.Count))
+                if (IsConsistent(top.Variable, assignment, byVariable, unnamed, total))
                     descend = true;
             }
         }

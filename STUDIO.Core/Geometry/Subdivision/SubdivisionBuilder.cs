@@ -282,7 +282,7 @@ namespace STUDIO.Core.Geometry.Subdivision
                     return Geo.DistToSeg(a.X, a.Y, oa.X, oa.Y, ob.X, ob.Y) <= tol && Geo.DistToSeg(b.X, b.Y, oa.X, oa.Y, ob.X, ob.Y) <= tol
                         && d.Dot(oh.ToVector()) > 0;
                 });
-                if (o == null) { unmatchedHalfEdges.Add(h.Id); continue; }
+                if (o == null) continue;
                 if (!pieces.TryGetValue(o, out var list)) pieces[o] = list = new List<HalfEdge2d>();
                 list.Add(h);
             }
@@ -319,7 +319,8 @@ namespace STUDIO.Core.Geometry.Subdivision
                 foreach (var (f, _) in list) { f.Attributes = of.Attributes?.Duplicate(); map?.Add(of.Id, f.Id); }
             }
 
-            unmatchedHalfEdges = new HashSet<Guid>(psub.HalfEdges.Where(h => !pieces.Values.Any(l => l.Contains(h))).Select(h => h.Id));
+            var matched = new HashSet<HalfEdge2d>(pieces.Values.SelectMany(l => l));
+            unmatchedHalfEdges = new HashSet<Guid>(psub.HalfEdges.Where(h => !matched.Contains(h)).Select(h => h.Id));
             psub.SetComponents(psub.Vertices.ToList(), psub.HalfEdges.ToList(), psub.Faces.ToList());
             return psub;
         }

@@ -84,6 +84,11 @@ namespace Rhino.DocObjects
             return d;
         }
         public DimensionStyle Duplicate(string newName, Guid newId, Guid newParentId) { var d = Duplicate(); d.Name = newName; d.Id = newId; d.ParentId = newParentId; return d; }
+        /// <summary>Scales the style's lengths (text height and gap, arrows, extension lines, mask offset).</summary>
+        public void ScaleLengthValues(double scale)
+        {
+            TextHeight *= scale; TextGap *= scale; ArrowLength *= scale; ExtensionLineExtension *= scale; ExtensionLineOffset *= scale; MaskOffset *= scale;
+        }
         public void SetFieldOverride(Field field) => _overrides.Add(field);
         public void ClearFieldOverride(Field field) => _overrides.Remove(field);
         public bool IsFieldOverriden(Field field) => _overrides.Contains(field);

@@ -45,7 +45,8 @@ namespace Rhino.Geometry
             From -= d * distanceFrom; To += d * distanceTo;
             return true;
         }
-        public NurbsCurve ToNurbsCurve() => new NurbsCurve(new[] { From, To });
+        // Typed Curve (the object is a NurbsCurve): 001 GH_Member collects Select(l => l.ToNurbsCurve()).ToList() into a List<Curve>.
+        public Curve ToNurbsCurve() => new NurbsCurve(new[] { From, To });
         public static bool operator ==(Line a, Line b) => a.From == b.From && a.To == b.To;
         public static bool operator !=(Line a, Line b) => !(a == b);
         public bool Equals(Line o) => this == o;

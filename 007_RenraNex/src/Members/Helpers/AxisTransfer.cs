@@ -20,7 +20,7 @@ namespace RenraNex.Members.Helpers
 
         public bool CreateNewMember { get; set; } = true;
 
-        public AxisTransfer(Member fromMember, List<IMemberAxis> toAxes, double tolerance, Transform transform)
+        public AxisTransfer(Member fromMember, List<IMemberAxis> toAxes, double tolerance, Transform transform = null)
         {
             _fromMember = fromMember;
             // The source axis is duplicated because the source member's Axis may be replaced when
