@@ -16,5 +16,9 @@ namespace STUDIO.Core.Conditions
         /// <summary>The condition must not hold.</summary>
         public static ICondition<T> Not<T>(this ICondition<T> condition)
             => new NotCondition<T>(condition);
+
+        /// <summary>The values for which the condition holds, in their order.</summary>
+        public static IEnumerable<T> Filter<T>(this ICondition<T> condition, IEnumerable<T> values)
+            => values.Where(condition.Check);
     }
 }

@@ -80,8 +80,8 @@ namespace STUDIO.Core.Geometry
             return l2 < Tolerance.ZeroLength ? 0 : (p - Origin).Dot(Direction) / l2;
         }
 
-        // Decision: a positive distance shifts the ray to its left (Direction.GetNormal()).
-        public Ray2d Offset(double distance) => new Ray2d(Origin + Direction.GetNormal().Normalized() * distance, Direction.Duplicate());
+        // A positive distance shifts the ray to its right (jamb, header and wall-fill rays in 007 rely on it).
+        public Ray2d Offset(double distance) => new Ray2d(Origin - Direction.GetNormal().Normalized() * distance, Direction.Duplicate());
 
         // The segment from Origin to Origin + Direction, placed on the plane.
         public Line To3d(Plane plane) => ((Line2d)this).To3d(plane);

@@ -56,7 +56,6 @@ namespace Rhino
         public static event EventHandler Initialized;
         public static event EventHandler Idle;
         public static event EventHandler Closing;
-        public static event EventHandler AppSettingsChanged;
 
         /// <summary>Raised once by the host when start-up is over.</summary>
         public static void RaiseInitialized()

@@ -243,11 +243,9 @@ namespace Rhino
         public static event EventHandler<DocumentSaveEventArgs> BeginSaveDocument;
         public static event EventHandler<DocumentSaveEventArgs> EndSaveDocument;
         public static event EventHandler<DocumentEventArgs> DocumentPropertiesChanged;
-        public static event EventHandler<DocumentEventArgs> ActiveDocumentChanged;
         public static event EventHandler<RhinoObjectEventArgs> AddRhinoObject;
         public static event EventHandler<RhinoObjectEventArgs> DeleteRhinoObject;
         public static event EventHandler<RhinoObjectEventArgs> UndeleteRhinoObject;
-        public static event EventHandler<RhinoObjectEventArgs> PurgeRhinoObject;
         public static event EventHandler<RhinoReplaceObjectEventArgs> ReplaceRhinoObject;
         public static event EventHandler<RhinoObjectSelectionEventArgs> SelectObjects;
         public static event EventHandler<RhinoObjectSelectionEventArgs> DeselectObjects;

@@ -15,17 +15,12 @@ namespace Autodesk.Revit.DB
     /// </summary>
     public class LocationCurve : Location
     {
-        private Curve _curve;
         private readonly List<Element>[] _joined = { new List<Element>(), new List<Element>() };
         private readonly JoinType[] _joinTypes = { JoinType.Abut, JoinType.Abut };
 
-        internal LocationCurve(Curve curve) { _curve = curve; }
+        internal LocationCurve(Curve curve) { Curve = curve; }
 
-        public Curve Curve
-        {
-            get => _curve;
-            set { var old = _curve; Owner?.Document?.Modify(() => _curve = old); _curve = value; }
-        }
+        public Curve Curve { get; }
 
         public ElementArray get_ElementsAtJoin(int end)
         {
@@ -54,7 +49,7 @@ namespace Autodesk.Revit.DB
             _joinTypes[end] = type;
         }
 
-        /// <summary>As in Revit, an end that has joins lists its own element too, first.</summary>
+        /// <summary>As in Revit, an end that has joins also lists its own element (here first).</summary>
         internal void AddJoin(int end, Element element)
         {
             var old = _joined[end];

@@ -75,7 +75,6 @@ namespace Rhino.Commands
 
         public static event EventHandler<CommandEventArgs> BeginCommand;
         public static event EventHandler<CommandEventArgs> EndCommand;
-        public static event EventHandler<CommandEventArgs> UndoRedo;
 
         /// <summary>Runs the command in the document inside one undo record, raising BeginCommand and EndCommand.</summary>
         internal Result Run(RhinoDoc doc, RunMode mode)

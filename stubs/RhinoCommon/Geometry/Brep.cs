@@ -470,8 +470,29 @@ namespace Rhino.Geometry
         }
         public static Brep[] CreateOffsetBrep(Brep brep, double distance, bool solid, bool extend, bool shrink, double tolerance, out Brep[] outBlends, out Brep[] outWalls)
             => CreateOffsetBrep(brep, distance, solid, extend, tolerance, out outBlends, out outWalls);
-        /// <summary>Needs a geometry kernel. Simplest usable result: the first set unchanged.</summary>
-        public static Brep[] CreateBooleanDifference(IEnumerable<Brep> firstSet, IEnumerable<Brep> secondSet, double tolerance) => firstSet?.Where(b => b != null).Select(b => b.DuplicateBrep()).ToArray();
+        /// <summary>Needs a geometry kernel for solids. Done here only for planar faces: a face of the second set that lies in
+        /// a face of the first set and inside its outer loop becomes a hole of it; everything else is left unchanged.</summary>
+        public static Brep[] CreateBooleanDifference(IEnumerable<Brep> firstSet, IEnumerable<Brep> secondSet, double tolerance)
+        {
+            var result = firstSet?.Where(b => b != null).Select(b => b.DuplicateBrep()).ToArray();
+            if (result == null) return null;
+            var cutters = secondSet?.Where(b => b != null).SelectMany(b => b.FaceList).ToList() ?? new List<BrepFace>();
+            var tol = Math.Max(tolerance, 1e-9);
+            foreach (var f in result.SelectMany(b => b.FaceList))
+            {
+                var pl = f.FacePlane;
+                if (!pl.IsValid) continue;
+                foreach (var g in cutters)
+                {
+                    if (!g.Outer.All(p => Math.Abs(pl.DistanceTo(p)) <= tol && Curve.PolygonContains(f.Outer, p, pl))) continue;
+                    var hole = new List<Point3d>(g.Outer);
+                    if (Curve.SignedArea(hole, pl) > 0) hole.Reverse();
+                    f.Holes.Add(hole);
+                }
+                f.RebuildGrid();
+            }
+            return result;
+        }
         public static Brep[] CreateBooleanDifference(Brep firstBrep, Brep secondBrep, double tolerance) => new[] { firstBrep.DuplicateBrep() };
         /// <summary>Needs a geometry kernel. Simplest usable result: the inputs joined where they touch.</summary>
         public static Brep[] CreateBooleanUnion(IEnumerable<Brep> breps, double tolerance) => JoinBreps(breps, tolerance);

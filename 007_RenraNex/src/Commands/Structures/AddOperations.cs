@@ -24,7 +24,7 @@ public class AddOperations : StructureReplacingCommandBase
 	{
 		foreach (AddOperation operationGenerator in OperationGenerators)
 		{
-			foreach (Members.Member member in newStructure.Members)
+			foreach (RenraNex.Members.Member member in newStructure.Members)
 			{
 				operationGenerator.Apply(member);
 			}

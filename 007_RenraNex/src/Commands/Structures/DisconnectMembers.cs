@@ -40,7 +40,7 @@ public class DisconnectMembers : StructureReplacingCommandBase
 		IEnumerable<Connection> oldConnections = from c in list.SelectMany((Member m) => m.Connections).Distinct()
 			where c.MemberIds.All((Guid id) => memberIdSet.Contains(id))
 			select c;
-		RemoveConnections.Execute(newStructure, oldConnections);
+		RenraNex.Changes.Structures.RemoveConnections.Execute(newStructure, oldConnections);
 		return newStructure.Regenerate();
 	}
 }

@@ -25,7 +25,7 @@ public class FlipMemberNormal : StructureReplacingCommandBase
 			throw new InvalidOperationException("Could not find member with the given ID in the structure.");
 		}
 		// Negating the normal of every segment reverses the member's facing.
-		foreach (Members.MemberSegment segment in item.Axis.Segments)
+		foreach (RenraNex.Members.MemberSegment segment in item.Axis.Segments)
 		{
 			segment.Normal *= -1.0;
 		}

@@ -10,6 +10,7 @@ namespace RenraNex.Conditions.MemberConnection
   public enum ConnectionPlaneRelationship
   {
     OutOfPlane,
-    InPlane
+    InPlane,
+    Parallel
   }
 }

@@ -54,18 +54,18 @@ namespace RenraNex.Connections.DetailGenerators
 				// AxisEnd cases fix only one justification; the other keeps the default of
 				// ConnectionPoint.AxisEnd.
 				case XYPoint.AxisEndLeft:
-					return ConnectionPoint.AxisEnd(member, c, tolerance, justX: XJustification.Left);
+					return ConnectionPoint.AxisEnd(member, c, tolerance, xJust: XJustification.Left);
 				case XYPoint.AxisEndCenter:
-					return ConnectionPoint.AxisEnd(member, c, tolerance, justX: XJustification.Center);
+					return ConnectionPoint.AxisEnd(member, c, tolerance, xJust: XJustification.Center);
 				case XYPoint.AxisEndRight:
-					return ConnectionPoint.AxisEnd(member, c, tolerance, justX: XJustification.Right);
+					return ConnectionPoint.AxisEnd(member, c, tolerance, xJust: XJustification.Right);
 
 				case XYPoint.AxisEndBottom:
-					return ConnectionPoint.AxisEnd(member, c, tolerance, justY: YJustification.Bottom);
+					return ConnectionPoint.AxisEnd(member, c, tolerance, yJust: YJustification.Bottom);
 				case XYPoint.AxisEndMiddle:
-					return ConnectionPoint.AxisEnd(member, c, tolerance, justY: YJustification.Middle);
+					return ConnectionPoint.AxisEnd(member, c, tolerance, yJust: YJustification.Middle);
 				case XYPoint.AxisEndTop:
-					return ConnectionPoint.AxisEnd(member, c, tolerance, justY: YJustification.Top);
+					return ConnectionPoint.AxisEnd(member, c, tolerance, yJust: YJustification.Top);
 
 				case XYPoint.OverlapStart:
 				case XYPoint.OverlapEnd:

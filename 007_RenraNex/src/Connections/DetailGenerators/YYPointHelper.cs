@@ -42,11 +42,11 @@ namespace RenraNex.Connections.DetailGenerators
 					return ConnectionPoint.Corner(c, member, other, YJustification.Middle, YJustification.Middle);
 
 				case YYPoint.AxisEndBottom:
-					return ConnectionPoint.AxisEnd(member, c, tolerance, justY: YJustification.Bottom);
+					return ConnectionPoint.AxisEnd(member, c, tolerance, yJust: YJustification.Bottom);
 				case YYPoint.AxisEndMiddle:
-					return ConnectionPoint.AxisEnd(member, c, tolerance, justY: YJustification.Middle);
+					return ConnectionPoint.AxisEnd(member, c, tolerance, yJust: YJustification.Middle);
 				case YYPoint.AxisEndTop:
-					return ConnectionPoint.AxisEnd(member, c, tolerance, justY: YJustification.Top);
+					return ConnectionPoint.AxisEnd(member, c, tolerance, yJust: YJustification.Top);
 
 				case YYPoint.OverlapStart:
 				case YYPoint.OverlapEnd:

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using STUDIO.Core.Conditions;
+using STUDIO.Core.Conditions.Primitives;
 using RenraNex.Conditions.MemberConnection;
 using RenraNex.Connections;
 using RenraNex.Members;

@@ -56,7 +56,7 @@ namespace RenraNex.Regions.Utility
 
             // A missing condition becomes an always-true condition, so every selected component
             // passes and Condition is never null.
-            Condition = condition ?? new STUDIO.Core.Conditions.TrueCondition<TComponent>();
+            Condition = condition ?? new STUDIO.Core.Conditions.Primitives.TrueCondition<TComponent>();
         }       
     }
 

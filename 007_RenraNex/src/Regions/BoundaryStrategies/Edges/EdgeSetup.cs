@@ -1,6 +1,7 @@
 using System.Text.Json.Serialization;
 using STUDIO.Core.Utility.Interfaces;
 using STUDIO.Core.Conditions;
+using STUDIO.Core.Conditions.Primitives;
 using STUDIO.Core.Geometry.DoublyConnectedEdgeList;
 using STUDIO.Core.Geometry;
 using STUDIO.Core.Serialization;

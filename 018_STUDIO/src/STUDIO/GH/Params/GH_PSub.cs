@@ -16,6 +16,8 @@ using PlaneStudio = STUDIO.Core.Geometry.Plane;
 using Plane = Rhino.Geometry.Plane;
 using Point3d = Rhino.Geometry.Point3d;
 using Line = Rhino.Geometry.Line;
+using Transform = Rhino.Geometry.Transform;
+using Polyline = Rhino.Geometry.Polyline;
 
 namespace STUDIO.GH.Params
 {

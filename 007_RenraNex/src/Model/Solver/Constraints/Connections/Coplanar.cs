@@ -87,6 +87,15 @@ namespace RenraNex.Model.Solver.Constraints.Connections
 
         double Tolerance;
 
+        public CoplanarConstraint(CoplanarBase<TJustification> owner, Connection connection,
+            List<IVariable<(Member member, MemberSegment segment), Vector3d>> normalVariables,
+            List<IVariable<Member, IMemberType>> memberTypeVariables,
+            List<IVariable<Member, TJustification>> justificationVariables, double tolerance)
+        {
+            _owner = owner; _connection = connection; NormalVariables = normalVariables;
+            MemberTypeVariables = memberTypeVariables; JustificationVariables = justificationVariables; Tolerance = tolerance;
+        }
+
         /// <summary>
         /// Reads every variable through GetValue, so the members' normal, type and justification
         /// values must be assigned before this is built.

@@ -67,6 +67,8 @@ namespace STUDIO.GH.Components.Keyed
         {
             return new GooItemAccessor<TGoo, TValue>(key, this);
         }
+        public GooItemAccessor<STUDIO.GH.Params.GH_Condition<T>, STUDIO.Core.Conditions.ICondition<T>> Condition<T>(string key)
+            => Item<STUDIO.GH.Params.GH_Condition<T>, STUDIO.Core.Conditions.ICondition<T>>(key);
 
         public GooListAccessor<TGoo, TValue> List<TGoo, TValue>(string key)
             where TGoo : GH_Goo<TValue>, new()

@@ -97,6 +97,8 @@ namespace STUDIO.GH.Components.Keyed
             Add(spec);
             return new ParamBuilder<TParam>(spec, this);
         }
+        public ParamBuilder<STUDIO.GH.Params.Condition_Param<T>> AddCondition<T>(string name, string nickName, string description)
+            => Add<STUDIO.GH.Params.Condition_Param<T>>(name, nickName, description);
 
         public PersistentParamBuilder<TParam, TGoo, TValue> Add<TParam, TGoo, TValue>(
               string name

@@ -13,6 +13,8 @@ namespace STUDIO.GH.Params.Base
     public abstract class GH_InterfaceGooBase<TBase> : GH_Goo<TBase>
         where TBase : class
     {
+        protected GH_InterfaceGooBase() { }
+        protected GH_InterfaceGooBase(TBase value) : base(value) { }
         protected abstract GH_InterfaceGooBase<TBase> Create(TBase value);
         /// <summary>
         /// A wrapper is valid only when it holds a value.
@@ -35,6 +37,8 @@ namespace STUDIO.GH.Params.Base
         where TBase : class
         where TGen : class, TBase
     {
+        protected GH_GenericInterfaceGooBaseIn() { }
+        protected GH_GenericInterfaceGooBaseIn(TGen value) : base(value) { }
         protected abstract GH_GenericInterfaceGooBaseIn<TBase, TArg, TGen> Create(TGen value);
         protected abstract GH_InterfaceGooBase<TBase> CreateNonGeneric(TBase value);
         public override bool IsValid => Value != null;
