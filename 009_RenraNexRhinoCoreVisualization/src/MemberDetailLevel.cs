@@ -5,6 +5,7 @@ namespace RenraNex.Rhino.Core.Visualization
     /// </summary>
     public enum MemberDetailLevel
     {
-        Analytical, MeshOnly, MeshAndOperations, DetailMeshAndOperations, FullDetailMeshAndOperations
+        Analytical, MeshOnly, MeshAndOperations, DetailMeshAndOperations, FullDetailMeshAndOperations,
+        None, Bound, Label, Full
     }
 }

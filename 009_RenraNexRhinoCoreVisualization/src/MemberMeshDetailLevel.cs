@@ -5,6 +5,7 @@ namespace RenraNex.Rhino.Core.Visualization
     /// </summary>
     public enum MemberMeshDetailLevel
     {
-        Low, Medium, High
+        Low, Medium, High,
+        Minimum = Low
     }
 }

@@ -19,6 +19,7 @@ using Rhino.Geometry;
 using RenraNex.Rhino.Core.Visualization;
 
 using Box = STUDIO.Core.Geometry.Box;
+using Transform = Rhino.Geometry.Transform;
 
 namespace RenraNex.Rhino.Core.Visualization
 {

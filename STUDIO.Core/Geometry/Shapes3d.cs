@@ -149,6 +149,24 @@ namespace STUDIO.Core.Geometry
             return new Polyline(corners.Select(c => (Triple)BasePlane.Orient(new Point3d(c.Item1, c.Item2, 0))));
         }
 
+        // Separating axes of two rectangles seen in this one's plane: they overlap when every axis
+        // (the two X and Y directions) shows a common span longer than the tolerance.
+        public bool Overlaps(Rectangle other, double tolerance)
+        {
+            var a = ToPolyline().Points.Select(p => BasePlane.GetRelativeCoordinatesOf(p)).ToList();
+            var b = other.ToPolyline().Points.Select(p => BasePlane.GetRelativeCoordinatesOf(p)).ToList();
+            foreach (var poly in new[] { a, b })
+                for (int i = 0; i < 2; i++)
+                {
+                    double ax = poly[i + 1].X - poly[i].X, ay = poly[i + 1].Y - poly[i].Y, len = Math.Sqrt(ax * ax + ay * ay);
+                    if (len < Tolerance.ZeroLength) continue;
+                    var pa = a.Select(p => (p.X * ax + p.Y * ay) / len).ToList();
+                    var pb = b.Select(p => (p.X * ax + p.Y * ay) / len).ToList();
+                    if (Math.Min(pa.Max(), pb.Max()) - Math.Max(pa.Min(), pb.Min()) <= tolerance) return false;
+                }
+            return true;
+        }
+
         protected override Point3d GetStart() => ToPolyline().Start;
         protected override Point3d GetEnd() => ToPolyline().End;
         [JsonIgnore] public override List<Line> Segments => ToPolyline().Segments;

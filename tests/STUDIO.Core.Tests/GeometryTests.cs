@@ -5,6 +5,7 @@ using STUDIO.Core.Geometry.Intersect;
 using STUDIO.Core.Geometry.Intersect.Line2dIntersection;
 using STUDIO.Core.Geometry.Intersect.Results;
 using STUDIO.Core.Geometry.Units;
+using STUDIO.Core.Geometry.Units.Utilities;
 using Xunit;
 
 namespace STUDIO.Core.Tests
@@ -61,6 +62,19 @@ namespace STUDIO.Core.Tests
             var p = new Point3d(1, 0, 0);
             p.Transform(Transform.CreateScale(2) * Transform.CreateTranslation(new Vector3d(0, 0, 1)));
             Near(2, 0, 1, p);
+        }
+
+        [Fact]
+        public void PointEqualityIsTolerantAndNullSafe()
+        {
+            Point3d none = null;
+            Assert.True(none == null);
+            Assert.False(new Point3d(1, 2, 3) == none);
+            // Within the absolute tolerance (0.001) points are equal, and duplicates collapse in a set.
+            Assert.True(new Point3d(1, 2, 3) == new Point3d(1.0005, 2, 3));
+            Assert.True(new Point3d(1, 2, 3) != new Point3d(1.002, 2, 3));
+            Assert.Equal(2, new HashSet<Point3d> { new Point3d(0, 0, 0), new Point3d(0, 0.0004, 0), new Point3d(5, 0, 0) }.Count);
+            Assert.True(new Point2d(1, 1).Equals(new Point2d(1, 1.0009)));
         }
 
         [Fact]
@@ -206,6 +220,23 @@ namespace STUDIO.Core.Tests
             // Converting there and back is the identity.
             Assert.Equal(1, LengthUnitHelpers.GetConversionFactor(LengthUnits.Yard, LengthUnits.Centimeter)
                             * LengthUnitHelpers.GetConversionFactor(LengthUnits.Centimeter, LengthUnits.Yard), 12);
+        }
+
+        private static string Fmt(string code, double value, LengthUnits units) =>
+            string.Format(LengthFormatProvider.Instance, "{0:" + code + "}", new Length(value, units));
+
+        [Fact]
+        public void LengthFormatsForSchedulesAndDimensions()
+        {
+            // Feet and inches to a 16th (the schedule default), from inches and from millimetres.
+            Assert.Equal("5'-3 1/16\"", Fmt("FI16", 63.0625, LengthUnits.Inches));
+            Assert.Equal("1'-0\"", Fmt("FI16", 11.99, LengthUnits.Inch));            // rounding carries into the foot
+            Assert.Equal("3'-3 3/8\"", Fmt("FI16", 1000, LengthUnits.Millimeters));
+            // Inches with reduced fractions; fractional-inch units show as eighths by default.
+            Assert.Equal("2 1/2\"", Fmt("I32", 2.5, LengthUnits.Inches));
+            Assert.Equal("3 1/8\"", new Length(3.1, LengthUnits.US_Imperial_Fractional_Inch_8).ToString());
+            // Any other code is a number format in the length's own units.
+            Assert.Equal("1200.50", Fmt("0.00", 1200.5, LengthUnits.Millimeters));
         }
     }
 }

@@ -98,7 +98,7 @@ namespace RenraNex.GH.Core.Params
                 att_Members.Name = member.Name;
                 att_Operations.Name = member.Name;
 
-                foreach (Brep body in RhinoMemberVisualizer.GetBreps(member))
+                foreach (Brep body in RhinoMemberVisualizer.GetBreps(member, MemberMeshDetailLevel.High))
                     obj_guid = doc.Objects.AddBrep(body, att_Members);
 
                 foreach (Curve centerline in RhinoMemberVisualizer.GetCurves(member))
@@ -160,7 +160,7 @@ namespace RenraNex.GH.Core.Params
 
             // obj_guid keeps only the last body or centerline added; it stays Guid.Empty if the
             // member yields no geometry.
-            foreach (Brep body in RhinoMemberVisualizer.GetBreps(member))
+            foreach (Brep body in RhinoMemberVisualizer.GetBreps(member, MemberMeshDetailLevel.High))
                 obj_guid = doc.Objects.AddBrep(body, att_Member);
 
             foreach (Curve centerline in RhinoMemberVisualizer.GetCurves(member))

@@ -35,7 +35,7 @@ namespace RenraNex.GH.Core.Params
                     // empty mesh, not null.
                     foreach (Member member in Value.GetMembers())
                     {
-                        Mesh memberMesh = RhinoMemberVisualizer.GetMesh(member);
+                        Mesh memberMesh = RhinoMemberVisualizer.GetMesh(member, MemberMeshDetailLevel.High);
                         if (memberMesh != null) _assemblyMesh.Append(memberMesh);
                     }
                 }

@@ -46,7 +46,7 @@ namespace RenraNex.GH.Core.Params
         /// High-detail mesh, built on first use; while the visualizer returns null, each access
         /// asks again.
         /// </summary>
-        private Mesh? MemberMesh => _memberMesh ??= RhinoMemberVisualizer.GetMesh(Value, MemberMeshDetailLevel.HQ);
+        private Mesh? MemberMesh => _memberMesh ??= RhinoMemberVisualizer.GetMesh(Value, MemberMeshDetailLevel.High);
         /// <summary>
         /// Hard edges are derived from the cached mesh and stay null while there is no mesh.
         /// </summary>

@@ -53,14 +53,14 @@ namespace RenraNex.GH.Core.Params
         }
 
         /// <inheritdoc/>
-        public void BakeGeometry(Rhino.RhinoDoc doc, List<Guid> obj_ids)
+        public void BakeGeometry(global::Rhino.RhinoDoc doc, List<Guid> obj_ids)
         {
             // This overload forwards with null attributes.
             BakeGeometry(doc, null, obj_ids);
         }
 
         /// <inheritdoc/>
-        public void BakeGeometry(Rhino.RhinoDoc doc, ObjectAttributes att, List<Guid> obj_ids)
+        public void BakeGeometry(global::Rhino.RhinoDoc doc, ObjectAttributes att, List<Guid> obj_ids)
         {
             // Ids are gathered locally and appended to obj_ids in one step after the loop.
             List<Guid> add = new List<Guid>();

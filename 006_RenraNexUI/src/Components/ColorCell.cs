@@ -7,6 +7,7 @@ using RenraNex.Logging;
 using RenraNex.Members;
 using RenraNex.Projects;
 using RenraNex.Regions;
+using Region = RenraNex.Regions.Region;
 using RenraNex.Structures;
 using RenraNex.UI.ViewModels;
 

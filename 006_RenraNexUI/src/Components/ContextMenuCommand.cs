@@ -4,6 +4,8 @@ using STUDIO.Core.DataStructures;
 using RenraNex.Connections;
 using RenraNex.Machines;
 using RenraNex.Members;
+using RenraNex.Stud.Machines;
+using RenraNex.Stud.MemberTypes;
 using RenraNex.Projects;
 using RenraNex.UI.Components.Forms;
 using RenraNex.UI.ViewModels;
@@ -81,7 +83,7 @@ namespace RenraNex.UI.Components
                     SFObjectForm = new MemberTypeForm(viewModel, asset as StudMemberType);
                     break;
                 case CategoryType.ConnectionTypes:
-                    asset = (hostData as Table<ConnectionType>).Get(id);
+                    asset = (hostData as Table<IConnectionType>).Get(id);
                     assetName = (asset as ConnectionType).Name;
                     SFObjectForm = new ConnectionTypeForm(viewModel, asset as ConnectionType);
                     break;
@@ -252,29 +254,29 @@ namespace RenraNex.UI.Components
                         // GetUserAssets and PutUserAssets work on the whole category, so only this
                         // user's assets go back to the server and built-in types are never part of
                         // the payload.
-                        StudMachine[] updatedMachines = await Api.Post<StudMachine[]>(Api.ApiType.Orchestrator, "GetUserAssets", categoryArg);
+                        StudMachine[] updatedMachines = await Api.Post<StudMachine[]>(Api.ApiType.TypeScriptApi, "GetUserAssets", categoryArg);
                         assetArray = updatedMachines;
                         // The array is fetched from the server just before the put so the whole
                         // category is written back; the put replaces the full list, not a single
                         // item.
                         StudMachine[] tempMachineArray = UpdateTypeFromUIValues(assetArray, formData) as StudMachine[];
                         dataArg = System.Text.Json.JsonSerializer.Serialize<dynamic>(new { type = typeCategory.ToString(), objects = tempMachineArray });
-                        await Api.Post<bool>(Api.ApiType.Orchestrator, "PutUserAssets", dataArg);
+                        await Api.Post<bool>(Api.ApiType.TypeScriptApi, "PutUserAssets", dataArg);
 
                         break;
                     case CategoryType.MemberTypes:
-                        MemberType[] updatedMemberTypes = await Api.Post<MemberType[]>(Api.ApiType.Orchestrator, "GetUserAssets", categoryArg);
+                        MemberType[] updatedMemberTypes = await Api.Post<MemberType[]>(Api.ApiType.TypeScriptApi, "GetUserAssets", categoryArg);
                         assetArray = updatedMemberTypes;
                         MemberType[] tempMemberArray = UpdateTypeFromUIValues(assetArray, formData) as MemberType[];
                         dataArg = System.Text.Json.JsonSerializer.Serialize<dynamic>(new { type = typeCategory.ToString(), objects = tempMemberArray });
-                        await Api.Post<bool>(Api.ApiType.Orchestrator, "PutUserAssets", dataArg);
+                        await Api.Post<bool>(Api.ApiType.TypeScriptApi, "PutUserAssets", dataArg);
                         break;
                     case CategoryType.ConnectionTypes:
-                        ConnectionType[] updatedConnectionTypes = await Api.Post<ConnectionType[]>(Api.ApiType.Orchestrator, "GetUserAssets", categoryArg);
+                        ConnectionType[] updatedConnectionTypes = await Api.Post<ConnectionType[]>(Api.ApiType.TypeScriptApi, "GetUserAssets", categoryArg);
                         assetArray = updatedConnectionTypes;
                         ConnectionType[] tempConnectionArray = UpdateTypeFromUIValues(assetArray, formData) as ConnectionType[];
                         dataArg = System.Text.Json.JsonSerializer.Serialize<dynamic>(new { type = typeCategory.ToString(), objects = tempConnectionArray });
-                        await Api.Post<bool>(Api.ApiType.Orchestrator, "PutUserAssets", dataArg);
+                        await Api.Post<bool>(Api.ApiType.TypeScriptApi, "PutUserAssets", dataArg);
                         break;
                     default:
                         Log.Error(viewModel.ActiveProject, "5ACD556E-894C-42A1-9BFE-F6D8B7D90C00", ("Unknown asset type category."));
@@ -321,7 +323,7 @@ namespace RenraNex.UI.Components
         /// </summary>
         private RenraNexObject[] UpdateTypeFromUIValues(RenraNexObject[] assetArray, SFObjectForm formData)
         {
-            RenraNexObject updatedObject = formData.GetModifiedObject();
+            RenraNexObject updatedObject = (RenraNexObject)formData.GetModifiedObject();
 
             // Matching is by Id only; if the edited object is not in the server list the array is
             // returned unchanged, so the put rewrites the existing assets without the edit.
@@ -358,7 +360,7 @@ namespace RenraNex.UI.Components
                 // The id is the list's selected key as a string, the same key parsed into the Guid
                 // used for the built-in check.
                 string assetArg = System.Text.Json.JsonSerializer.Serialize(new { type = typeCategory.ToString(), id = hostListBox.SelectedKey });
-                bool result = await Api.Post<bool>(Api.ApiType.Orchestrator, "DeleteUserAssets", assetArg);
+                bool result = await Api.Post<bool>(Api.ApiType.TypeScriptApi, "DeleteUserAssets", assetArg);
 
                 // The refresh runs whatever the delete result was, and that result is passed back
                 // to the caller only.
@@ -429,30 +431,30 @@ namespace RenraNex.UI.Components
                         machineClone.Id = Guid.NewGuid();
                         // The clone is appended to the server's current list, not to the local
                         // library, so the put keeps user assets the local copy may not have yet.
-                        List<StudMachine> updatedMachines = (await Api.Post<StudMachine[]>(Api.ApiType.Orchestrator, "GetUserAssets", categoryArg)).ToList();
+                        List<StudMachine> updatedMachines = (await Api.Post<StudMachine[]>(Api.ApiType.TypeScriptApi, "GetUserAssets", categoryArg)).ToList();
                         updatedMachines.Add(machineClone);
                         dataArg = JsonSerializer.Serialize<dynamic>(new { type = typeCategory.ToString(), objects = updatedMachines.ToArray() });
-                        writeResult = await Api.Post<bool>(Api.ApiType.Orchestrator, "PutUserAssets", dataArg);
+                        writeResult = await Api.Post<bool>(Api.ApiType.TypeScriptApi, "PutUserAssets", dataArg);
                         break;
                     case CategoryType.MemberTypes:
                         IMemberType sourceMember = TypeLibrary.Instance.MemberTypes.Get(id);
                         MemberType memberClone = JsonSerializer.Deserialize<MemberType>(JsonSerializer.Serialize(sourceMember));
                         memberClone.Name = newAssetName;
                         memberClone.Id = Guid.NewGuid();
-                        List<MemberType> updatedMemberTypes = (await Api.Post<MemberType[]>(Api.ApiType.Orchestrator, "GetUserAssets", categoryArg)).ToList();
+                        List<MemberType> updatedMemberTypes = (await Api.Post<MemberType[]>(Api.ApiType.TypeScriptApi, "GetUserAssets", categoryArg)).ToList();
                         updatedMemberTypes.Add(memberClone);
                         dataArg = JsonSerializer.Serialize<dynamic>(new { type = typeCategory.ToString(), objects = updatedMemberTypes.ToArray() });
-                        writeResult = await Api.Post<bool>(Api.ApiType.Orchestrator, "PutUserAssets", dataArg);
+                        writeResult = await Api.Post<bool>(Api.ApiType.TypeScriptApi, "PutUserAssets", dataArg);
                         break;
                     case CategoryType.ConnectionTypes:
-                        ConnectionType sourceConnection = TypeLibrary.Instance.ConnectionTypes.Get(id);
+                        ConnectionType sourceConnection = (ConnectionType)TypeLibrary.Instance.ConnectionTypes.Get(id);
                         ConnectionType connectionClone = JsonSerializer.Deserialize<ConnectionType>(JsonSerializer.Serialize(sourceConnection));
                         connectionClone.Name = newAssetName;
                         connectionClone.Id = Guid.NewGuid();
-                        List<ConnectionType> updatedConnectionTypes = (await Api.Post<ConnectionType[]>(Api.ApiType.Orchestrator, "GetUserAssets", categoryArg)).ToList();
+                        List<ConnectionType> updatedConnectionTypes = (await Api.Post<ConnectionType[]>(Api.ApiType.TypeScriptApi, "GetUserAssets", categoryArg)).ToList();
                         updatedConnectionTypes.Add(connectionClone);
                         dataArg = JsonSerializer.Serialize<dynamic>(new { type = typeCategory.ToString(), objects = updatedConnectionTypes.ToArray() });
-                        writeResult = await Api.Post<bool>(Api.ApiType.Orchestrator, "PutUserAssets", dataArg);
+                        writeResult = await Api.Post<bool>(Api.ApiType.TypeScriptApi, "PutUserAssets", dataArg);
                         break;
                     default:
                         Log.Error(viewModel.ActiveProject, "B0267274-CDB1-43B8-9898-93702FAA69F6", ("Unknown asset type category."));

@@ -14,6 +14,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Timers;
+using Timer = System.Timers.Timer;
 
 namespace RenraNex.UI.Components
 {

@@ -90,7 +90,7 @@ namespace RenraNex.UI.Components
       Expander memberTypesInfoExpander = new Expander() { Header = new Label { Text = "Member Types" }, Expanded = memberTypesPanelExpanded, Content = new GroupBox() { Content = memberTypesListBox } };
       memberTypesInfoExpander.ExpandedChanged += (expander, e) => { memberTypesPanelExpanded = (expander as Expander).Expanded; };
 
-      Table<ConnectionType> connectionTypes = TypeLibrary.Instance.ConnectionTypes;
+      Table<IConnectionType> connectionTypes = TypeLibrary.Instance.ConnectionTypes;
       IEnumerable<ListItem> connectionTypeItems = connectionTypes.Select(connectionType => new ListItem { Key = connectionType.Id.ToString(), Text = connectionType.Name });
       connectionTypesListBox = new ListBox() { DataStore = connectionTypeItems };
       connectionTypesListBox.ContextMenu = this.BuildContextMenu(CategoryType.ConnectionTypes);

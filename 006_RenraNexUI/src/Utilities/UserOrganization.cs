@@ -28,7 +28,7 @@ namespace RenraNex.UI.Utilities
             {
                 try
                 {
-                    var response = await Api.Get<OrganizationInfo>(Api.ApiType.StatusContainer, "GetUserOrganization");
+                    var response = await Api.Get<OrganizationInfo>(Api.ApiType.TypeScriptApi, "GetUserOrganization");
                     // A missing response or an empty id both count as no organisation.
                     if (response != null && response.id != "")
                     {

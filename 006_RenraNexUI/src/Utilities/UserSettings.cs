@@ -23,7 +23,7 @@ namespace RenraNex.UI.Utilities
                 // The request body is a serialized tuple, which System.Text.Json writes as an
                 // object with Item1 and Item2 properties.
                 var requestParams = JsonSerializer.Serialize(Tuple.Create("User", "Settings"));
-                var response = await Api.Post<UserSettings>(Api.ApiType.StatusContainer, "GetAssets", requestParams);
+                var response = await Api.Post<UserSettings>(Api.ApiType.TypeScriptApi, "GetAssets", requestParams);
 
                 // On a null response the current settings are left unchanged and the user is told.
                 if (response != null)
@@ -55,7 +55,7 @@ namespace RenraNex.UI.Utilities
                 // Item3 carries the settings object alongside the same asset key used when
                 // loading.
                 var requestParams = JsonSerializer.Serialize(Tuple.Create("User", "Settings", viewModel.UserSettings));
-                var response = await Api.Post<bool>(Api.ApiType.StatusContainer, "PutAssets", requestParams);
+                var response = await Api.Post<bool>(Api.ApiType.TypeScriptApi, "PutAssets", requestParams);
 
                 if (!response)
                 {

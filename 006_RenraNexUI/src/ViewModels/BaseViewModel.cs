@@ -27,7 +27,7 @@ namespace RenraNex.UI.ViewModels
     /// Base for screen view models: collects ids of structures changed in the active project, then
     /// after each executed command syncs the view map and the selection to the project.
     /// </summary>
-    public abstract class BaseViewModel : INotifyPropertyChanged
+    public abstract class BaseViewModel : INotifyPropertyChanged, IPlatformViewModel
     {
         public OrganizationInfo OrganizationInfo { get; set; }
 
@@ -359,7 +359,7 @@ namespace RenraNex.UI.ViewModels
 
             foreach (var structure in structures)
             {
-                if (!HealthCheck.RunHealthCheck(structure, ref error))
+                if (!HealthCheck.RunHealthCheck(structure, out error))
                 {
                     successful = false;
                     result.AppendLine($"Structure {structure.Name}: \n");
@@ -399,12 +399,12 @@ namespace RenraNex.UI.ViewModels
                             RenraNexProject.ActiveProject.
                             Structures.Get((this.SelectedObject as Region).Id) as Region;
                     }
-                    else if (t.BaseType == typeof(Assembly))
+                    else if (t.BaseType == typeof(IAssembly))
                     {
                         SelectedObject =
                             RenraNexProject.ActiveProject.
-                            Structures.Get((this.SelectedObject as Assembly).Parent.Id).
-                            Assemblies.Get(this.SelectedObject.Id) as Assembly;
+                            Structures.Get((this.SelectedObject as IAssembly).Parent.Id).
+                            Assemblies.Get(this.SelectedObject.Id) as IAssembly;
                     }
                     else if (t == typeof(Member))
                     {

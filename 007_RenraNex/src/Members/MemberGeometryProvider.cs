@@ -1,4 +1,5 @@
 using STUDIO.Core.Geometry;
+using Intersect = STUDIO.Core.Geometry.Intersect;
 using System;
 
 namespace RenraNex.Members

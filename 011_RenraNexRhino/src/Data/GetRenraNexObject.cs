@@ -36,14 +36,14 @@ namespace RenraNex.Rhino.Data
             // Completing the Get
             GetMultiple(minimumNumber, maximumNumer);
 
-            if (CommandResult() != Result.Success)
+            if (CommandResult() != global::Rhino.Commands.Result.Success)
             {
                 return CommandResult();
             }
 
             if (Object(0) == null)
             {
-                return Result.Nothing;
+                return global::Rhino.Commands.Result.Nothing;
             }
 
             // Get our object into our userData
@@ -57,10 +57,10 @@ namespace RenraNex.Rhino.Data
 
             if (renraNexGetResults == null || renraNexGetResults.Count == 0)
             {
-                return Result.Nothing;
+                return global::Rhino.Commands.Result.Nothing;
             }
 
-            return Result.Success;
+            return global::Rhino.Commands.Result.Success;
         }
     }
 
@@ -89,14 +89,14 @@ namespace RenraNex.Rhino.Data
             // Completing the Get
             GetMultiple(minimumNumber, maximumNumer);
 
-            if (CommandResult() != Result.Success)
+            if (CommandResult() != global::Rhino.Commands.Result.Success)
             {
                 return CommandResult();
             }
 
             if (Object(0) == null)
             {
-                return Result.Nothing;
+                return global::Rhino.Commands.Result.Nothing;
             }
 
             for (int i = 0; i < ObjectCount; i++)
@@ -107,10 +107,10 @@ namespace RenraNex.Rhino.Data
 
             if (renraNexGetResults == null || renraNexGetResults.Count == 0)
             {
-                return Result.Nothing;
+                return global::Rhino.Commands.Result.Nothing;
             }
 
-            return Result.Success;
+            return global::Rhino.Commands.Result.Success;
         }
     }
 

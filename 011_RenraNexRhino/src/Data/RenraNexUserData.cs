@@ -30,6 +30,13 @@ namespace RenraNex.Rhino.Data
     public RenraNexUserData()
     { }
 
+    protected RenraNexUserData(TSFObject renraNexObject, Guid structureId)
+    {
+      RenraNexObject = renraNexObject;
+      RenraNexObjectId = renraNexObject.Id;
+      StructureId = structureId;
+    }
+
     /// <summary>
     /// Swaps the deserialized copy for the live instance in the given project, so edits reach the
     /// project object.

@@ -52,7 +52,7 @@ namespace RenraNex.Rhino.UI
             if (isAuthenticated)
             {
                 // Initialization runs only when authentication succeeded at startup.
-                vm.Initialized();
+                vm.InitializeBase();
             }
 
             this.UnLoad += RenraNexRhinoView_UnLoad;

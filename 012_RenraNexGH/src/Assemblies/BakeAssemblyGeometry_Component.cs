@@ -55,7 +55,7 @@ namespace RenraNex.GH.Assemblies
             {
                 // Baking runs on every solve while Bake stays true, so each recompute adds another
                 // copy to the document.
-                BakeUtility.BakeAssembly(assembly, RhinoDoc.ActiveDoc, null, ref groupId);
+                BakeUtility.BakeAssembly(assembly, RhinoDoc.ActiveDoc, null, out groupId);
             }
         }
 

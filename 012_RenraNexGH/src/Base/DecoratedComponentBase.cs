@@ -71,7 +71,7 @@ namespace RenraNex.GH.Base
 
         public abstract IGH_Param CreateParameter(GH_ParameterSide side, int index);
 
-        protected static IGH_Param SetupParm(IGH_Param param, string name, string nickName, string description, GH_ParamAccess access, bool optional)
+        protected static IGH_Param SetupParm(IGH_Param param, string name, string nickName, string description, GH_ParamAccess access, bool optional = true)
         {
             param.Name = name;
             param.NickName = nickName;

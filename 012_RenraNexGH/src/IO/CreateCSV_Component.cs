@@ -51,7 +51,7 @@ namespace RenraNex.GH.IO
             string delimeter = ",";
             DA.GetData(0, ref name);
             DA.GetData(1, ref header);
-            DA.GetDataList(2, (ICollection<GH_CSVRow>)rows);
+            DA.GetDataList(2, rows);
             DA.GetData(3, ref delimeter);
             CSV csv = new CSV();
             // An empty name keeps whatever default name the new CSV already has.

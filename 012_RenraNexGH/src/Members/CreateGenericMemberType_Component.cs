@@ -51,7 +51,7 @@ public class CreateGenericMemberType_Component : STUDIO.GH.Components.STUDIOLice
 	protected override void SolveInstance(IGH_DataAccess DA)
 	{
 		string name = string.Empty;
-		Rhino.Geometry.Curve? profileCurve = null;
+		global::Rhino.Geometry.Curve? profileCurve = null;
 
 		// Both inputs are required; a missing one leaves the output empty.
 		if (!DA.GetData(0, ref name))

@@ -104,7 +104,7 @@ public class CreateGenericStudMemberType_Component : STUDIO.GH.Components.STUDIO
 
 		// The parsed text must match a StudSection member name exactly, case included; "C", "U"
 		// and "R" are the values named in the input description.
-		StudSection sectionType = StudSection.Lipped;
+		StudSection sectionType = StudSection.C;
 		try
 		{
 			sectionType = (StudSection)Enum.Parse(typeof(StudSection), _sectionType);

@@ -8,6 +8,8 @@ using RenraNex.Members;
 using STUDIO.Core.Geometry;
 using STUDIO.GH.Components;
 using STUDIO.RhinoCommon.Extensions;
+using Curve = Rhino.Geometry.Curve;
+using Vector3d = Rhino.Geometry.Vector3d;
 
 namespace RenraNex.GH.Members
 {

@@ -77,7 +77,7 @@ public class AddOrReplaceMembers_Component_OBSOLETE : STUDIOLicensedComponent
             {
                 // Invalid members are accepted rather than rejected, so bad geometry still ends up
                 // in the structure.
-                AddMembers.Execute(newStructure, membersToAdd, allowInvalidMembers: true);
+                AddMembers.Execute(newStructure, membersToAdd);
 
                 // Regenerates before assigning members to assemblies so that step sees the newly
                 // added members.

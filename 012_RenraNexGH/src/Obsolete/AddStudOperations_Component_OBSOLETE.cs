@@ -86,7 +86,7 @@ public class AddStudOperations_Component_OBSOLETE : STUDIOLicensedComponent
         // all three and tolerances 0, 1, 1.
         for (int i = 0, l = Math.Max(geometries.Count, operationTypes.Count); i < l; i++)
         {
-            var operation = new Machine1dPunch(operationTypes[Math.Min(i, operationTypes.Count - 1)]);
+            var operation = new Machine1dPunch(operationTypes[Math.Min(i, operationTypes.Count - 1)], 0, OperationSource.User, Guid.Empty);
             double tolerance = tolerances[Math.Min(i, tolerances.Count - 1)];
             // Geometry that cannot become an intersector is skipped with a warning, and the other
             // items are still applied.

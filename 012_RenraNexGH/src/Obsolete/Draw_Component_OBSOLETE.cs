@@ -35,7 +35,7 @@ namespace RenraNex.GH.Obsolete
             pManager.AddGenericParameter("Object", "O", "Object to draw", GH_ParamAccess.item);
             pManager.AddParameter(new DrawingGenerator_Param(), "Drawing Generators", "G", "Drawing generators", GH_ParamAccess.list);
             pManager.AddPlaneParameter("View Plane", "VP", "View Plane", GH_ParamAccess.item);
-            pManager.AddPlaneParameter("Drawing Plane", "DP", "Drawing Plane", GH_ParamAccess.item, Rhino.Geometry.Plane.WorldXY);
+            pManager.AddPlaneParameter("Drawing Plane", "DP", "Drawing Plane", GH_ParamAccess.item, global::Rhino.Geometry.Plane.WorldXY);
             pManager.AddNumberParameter("X Justification", "X", "X Justification", GH_ParamAccess.item, 0.5);
             pManager.AddNumberParameter("Y Justification", "Y", "Y Justification", GH_ParamAccess.item, 0.5);
             // Drawing plane and both justifications are optional and fall back to world XY and
@@ -54,8 +54,8 @@ namespace RenraNex.GH.Obsolete
         {
             IGH_Goo wrappedProxyObject = null;
             List<GH_DrawingGenerator> drawingGenerators = new List<GH_DrawingGenerator>();
-            Rhino.Geometry.Plane viewPlane = Rhino.Geometry.Plane.Unset;
-            Rhino.Geometry.Plane drawingPlane = Rhino.Geometry.Plane.WorldXY;
+            global::Rhino.Geometry.Plane viewPlane = global::Rhino.Geometry.Plane.Unset;
+            global::Rhino.Geometry.Plane drawingPlane = global::Rhino.Geometry.Plane.WorldXY;
             double justificationX = 0.5;
             double justificationY = 0.5;
 

@@ -13,8 +13,7 @@ namespace STUDIO.Core.Geometry.Intersect
             double tol = Settings.ActiveSettings.AbsoluteTolerance;
             foreach (var (box, other) in new[] { (a, b), (b, a) })
                 foreach (var edge in Edges(box))
-                    if (CurveBox.IntersectSegment(edge, other, 0, out var hits))
-                        foreach (var h in hits)
+                    if (CurveBox.IntersectSegment(edge, other, 0, out var h))
                             foreach (var p in h is Curve3dHit.OverlapHit o ? new[] { o.Start, o.End } : new[] { ((Curve3dHit.PointHit)h).Point })
                                 if (!points.Any(q => q.DistanceTo(p) <= tol)) points.Add(p);
             return points.Count > 0;

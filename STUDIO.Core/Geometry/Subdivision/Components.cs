@@ -59,7 +59,7 @@ namespace STUDIO.Core.Geometry.Subdivision
         /// The run of half-edges joined end to end with this one along one straight line: this
         /// edge first, then the run forward (Next), then the run backward (Prev).
         /// </summary>
-        public IEnumerable<HalfEdge2d> GetContinuousColinearHalfedges()
+        public List<HalfEdge2d> GetContinuousColinearHalfedges()
         {
             var result = new List<HalfEdge2d> { this };
             var e = this;

@@ -12,6 +12,7 @@ using System.Reflection;
 using System.ComponentModel;
 using System.Windows.Input;
 using Eto.Forms;
+using Eto.Drawing;
 
 namespace RenraNex.UI.Components.Base
 {
@@ -343,8 +344,8 @@ namespace RenraNex.UI.Components.Base
                     if (typeLibrary.AssetClassMap.TryGetValue(newGuid, out AssetClass assetClass))
                     {
                         //check which classes we want to add
-                        if ((assetClass == AssetClass.LocalUser && assetFilter.UserTypesVisible) ||
-                            (assetClass == AssetClass.GlobalUser && assetFilter.GlobalTypesVisible) ||
+                        if ((assetClass == AssetClass.User && assetFilter.UserTypesVisible) ||
+                            (assetClass == AssetClass.Global && assetFilter.GlobalTypesVisible) ||
                             (assetClass == AssetClass.Organization && assetFilter.OrganizationTypesVisible) ||
                             (assetClass == AssetClass.Local && assetFilter.LocalTypesVisible))
                         {

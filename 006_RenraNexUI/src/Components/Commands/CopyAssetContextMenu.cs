@@ -109,7 +109,7 @@ namespace RenraNex.UI.Components.Commands
                         CopyToProj<IMemberType>(assetName);
                         break;
                     case "ConnectionTypes":
-                        CopyToProj<ConnectionType>(assetName);
+                        CopyToProj<IConnectionType>(assetName);
                         break;
                     case "Recipes":
                         CopyToProj<Regions.Recipe>(assetName);

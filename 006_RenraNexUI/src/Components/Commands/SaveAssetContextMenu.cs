@@ -149,7 +149,7 @@ namespace RenraNex.UI.Components.Commands
       });
 
       // A null response from GetAssets makes Where throw, which Clone reports as an error.
-      List<T> readResult = (await Api.Post<T[]>(ApiType.Legacy, "GetAssets", readJsonString)).Where(a => a.Id != AssetId).ToList();
+      List<T> readResult = (await Api.Post<T[]>(ApiType.TypeScriptApi, "GetAssets", readJsonString)).Where(a => a.Id != AssetId).ToList();
 
       // Append current
       readResult.Add(asset);
@@ -164,7 +164,7 @@ namespace RenraNex.UI.Components.Commands
 
       // PutAssets receives the full list, so any asset missing from the read result would be
       // dropped from the library.
-      return await Api.Post<bool>(ApiType.Legacy, "PutAssets", putJsonString);
+      return await Api.Post<bool>(ApiType.TypeScriptApi, "PutAssets", putJsonString);
     }
 
     private async System.Threading.Tasks.Task<bool> Clone()

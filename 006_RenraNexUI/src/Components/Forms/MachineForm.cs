@@ -37,7 +37,7 @@ namespace RenraNex.UI.Components.Forms
             NameTextBox.TextBinding.BindDataContext((StudMachine m) => m.Name);
             // Eto colours use 0–1 float channels and System.Drawing uses 0–255 bytes, so each
             // channel is divided by 255 (R 128 becomes about 0.502). Alpha is always shown as 1.
-            ColorPicker.BindDataContext(c => c.Value, property: Binding.Property((StudMachine m) => m.Color).Convert(c => new Eto.Drawing.Color(c.R / 255f, c.G / 255f, c.B / 255f, 1.0f)));
+            ColorPicker.BindDataContext(c => c.Value, Binding.Property((StudMachine m) => m.Color).Convert(c => new Eto.Drawing.Color(c.R / 255f, c.G / 255f, c.B / 255f, 1.0f)));
             // Numbers are shown as text. GetModifiedObject parses them back from the text boxes
             // rather than through these bindings.
             WidthTextBox.TextBinding.BindDataContext((StudMachine m) => m.Width.ToString());

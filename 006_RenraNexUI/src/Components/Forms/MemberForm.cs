@@ -16,7 +16,7 @@ namespace RenraNex.UI.Components.Forms
     /// Unlike the other forms, the DataContext here is the platform view model, and the member
     /// being edited is its SelectedObject.
     /// </summary>
-    public class MemberForm : SFObjectForm
+    public partial class MemberForm : SFObjectForm
     {
         public TableLayout Layout { get; }
 
@@ -61,7 +61,7 @@ namespace RenraNex.UI.Components.Forms
             modifiedMember.Color = ColorPicker.Value.ToSD();
             // The drop-down index is used directly as an index into ActiveProject.MemberTypes, so
             // both must list types in the same order.
-            modifiedMember.MemberTypeId = RenraNexProject.ActiveProject.MemberTypes[MemberTypeDropDown.SelectedIndex].Id;
+            modifiedMember.MemberTypeId = RenraNexProject.ActiveProject.MemberTypes.ElementAt(MemberTypeDropDown.SelectedIndex).Id;
             // NumericStepper.Value is a double, and the cast truncates toward zero (2.9 becomes
             // 2).
             modifiedMember.Priority = (int)PriorityNumericStepper.Value;

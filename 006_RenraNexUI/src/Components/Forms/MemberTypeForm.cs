@@ -40,7 +40,7 @@ namespace RenraNex.UI.Components.Forms
             NameTextBox.TextBinding.BindDataContext((StudMemberType mt) => mt.Name);
             // Byte channels (0–255) are scaled to Eto's 0–1 floats, for example 255 becomes 1.0.
             // Alpha is always 1.
-            ColorPicker.BindDataContext(c => c.Value, property: Binding.Property((StudMemberType mt) => mt.Color).Convert(c => new Eto.Drawing.Color(c.R / 255f, c.G / 255f, c.B / 255f, 1.0f)));
+            ColorPicker.BindDataContext(c => c.Value, Binding.Property((StudMemberType mt) => mt.Color).Convert(c => new Eto.Drawing.Color(c.R / 255f, c.G / 255f, c.B / 255f, 1.0f)));
             List<string> sectionNames = Enum.GetNames(typeof(StudSection)).ToList();
             SectionDropDown.Bind(dd => dd.DataStore, sectionNames, si => si);
             // The name lookup relies on Enum.GetNames and Enum.GetValues sharing one order, so

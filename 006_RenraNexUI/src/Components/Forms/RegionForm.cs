@@ -3,6 +3,7 @@ using Eto.Forms;
 using RenraNex.Assemblies;
 using RenraNex.Projects;
 using RenraNex.Regions;
+using Region = RenraNex.Regions.Region;
 using RenraNex.UI.ViewModels;
 using System.Linq;
 

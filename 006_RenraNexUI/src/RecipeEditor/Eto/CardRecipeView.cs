@@ -43,7 +43,7 @@ namespace RenraNex.UI.RecipeEditor.Eto
                 }
 
                 // keep the right edge neat
-                childrenStack.Items.Add(new StackLayoutItem(expand: true));
+                childrenStack.Items.Add(new StackLayoutItem(null, expand: true));
 
                 // Create the card first
                 card = CreateBaseCard(vm);

@@ -1,3 +1,4 @@
+using RenraNex.Machines;
 using RenraNex.Members;
 using RenraNex.Operations;
 using STUDIO.Core.Changes;

@@ -50,7 +50,7 @@ namespace RenraNex.Commands.Members
             //Duplicate structure for undo command
             _originalStructure = structure;
 
-            var duplicate = _originalStructure.Duplicate();
+            var duplicate = _originalStructure.DuplicateStructure();
 
             //Add operation to member
             foreach (var memberId in MemberIds)

@@ -1,5 +1,6 @@
 using STUDIO.Core.DataStructures.Attributes;
 using STUDIO.Core.Drawings;
+using STUDIO.Core.Drawings.Style;
 using STUDIO.Core.Geometry;
 using RenraNex.Members;
 using System;

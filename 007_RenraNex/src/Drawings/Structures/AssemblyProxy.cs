@@ -1,5 +1,6 @@
 using STUDIO.Core.Drawings;
 using STUDIO.Core.Drawings.Generators;
+using STUDIO.Core.Drawings.Generators.Points;
 using RenraNex.Assemblies;
 using RenraNex.Structures;
 using System.Collections.Generic;

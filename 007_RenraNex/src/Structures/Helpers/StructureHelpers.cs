@@ -285,7 +285,7 @@ namespace RenraNex.Structures.Helpers
         {
             List<Structure> extractedStructures = new List<Structure>();
             foreach (ICondition<Member> condition in conditions) {
-                Structure tempStructure = structure.DuplicateStructure();
+                Structure tempStructure = structure.Duplicate();
                 ExtractMembers(tempStructure, tempStructure.Members.Where(condition.Check).Select(m => m.Id), out Structure extractedStructure);
                 extractedStructures.Add(extractedStructure);
             }

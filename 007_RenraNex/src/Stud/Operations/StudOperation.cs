@@ -19,7 +19,7 @@ namespace RenraNex.Stud.Operations
                 // The type is looked up on every read from the active project's machine by name,
                 // so it follows the project and machine rather than a stored reference.
                 var machine = (Machines.StudMachine)RenraNexProject.ActiveProject.Machines[MachineId];
-                return machine?.GetOperation(Name);
+                return machine?.GetOperation(Name) as IStudOperationType;
             }
             set
             {

@@ -29,8 +29,8 @@ namespace RenraNex.Rhino.Commands.Assembly
             // Maximum count of 0 means no upper limit on the selection.
             var result = new GetMemberObject().
                 GetRenraNexObjects("Select at least one member from each assembly to modify",
-                minimumObjectCount: 1,
-                maximumObjectCount: 0,
+                minimumNumber: 1,
+                maximumNumer: 0,
                 out var members);
             if (result is not Result.Success) return result;
 

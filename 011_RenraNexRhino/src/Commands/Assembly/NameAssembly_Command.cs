@@ -28,8 +28,8 @@ namespace RenraNex.Rhino.Commands.Assembly
 
             var result = new GetMemberObject().
                 GetRenraNexObjects("Select at least one member from each assembly to name",
-                minimumObjectCount: 1,
-                maximumObjectCount: 0,
+                minimumNumber: 1,
+                maximumNumer: 0,
                 out var members);
             if (result is not Result.Success) return result;
 

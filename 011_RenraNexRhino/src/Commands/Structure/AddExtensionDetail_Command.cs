@@ -23,6 +23,7 @@ using GeometryConversions = STUDIO.RhinoCommon.Extensions.GeometryConversions;
 
 namespace RenraNex.Rhino.Commands.Structure
 {
+    using Member = RenraNex.Members.Member;
     /// <summary>
     /// Builds one AddExtensionDetail command per distinct structure among the picked members, all
     /// sharing the same detail setups built from the current option values.

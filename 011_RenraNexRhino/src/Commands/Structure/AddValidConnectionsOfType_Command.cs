@@ -80,7 +80,7 @@ namespace RenraNex.Rhino.Commands.Structure
                             var index = option.CurrentListOptionIndex;
                             // The index refers to the full ConnectionTypes list, the same list the
                             // option labels came from.
-                            type = connectionTypes[index];
+                            type = connectionTypes.ElementAt(index);
                             continue;
                         }
                     }

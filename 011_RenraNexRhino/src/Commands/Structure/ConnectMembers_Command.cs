@@ -79,7 +79,7 @@ namespace RenraNex.Rhino.Commands.Structure
                         if (option.Index == cOption)
                         {
                             int index = option.CurrentListOptionIndex;
-                            connectionType = connectionTypes[index];
+                            connectionType = connectionTypes.ElementAt(index);
                             continue;
                         }
                     }

@@ -14,9 +14,11 @@ using STUDIO.Core.Geometry;
 using STUDIO.RhinoCommon.Extensions;
 using System.Collections.Generic;
 using System.Linq;
+using Curve = Rhino.Geometry.Curve;
 
 namespace RenraNex.Rhino.Commands.Structure
 {
+    using Member = RenraNex.Members.Member;
     /// <summary>
     /// Turns picked curves into members of a new structure, remembering the chosen member type for
     /// the next run.

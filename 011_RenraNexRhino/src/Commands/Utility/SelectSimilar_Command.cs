@@ -11,6 +11,7 @@ using System.Linq;
 
 namespace RenraNex.Rhino.Commands.Utility
 {
+    using Member = RenraNex.Members.Member;
   public class SelectSimilar_Command : Command
   {
     /// <summary>

@@ -33,11 +33,11 @@ public class IsMemberTypeType_Component : STUDIO.GH.Components.Keyed.KeyedCompon
         // Each option maps a display key to a Type; adding a member type class here makes it
         // selectable, and renaming a key may change what stored selections resolve to.
         registry.AddOption<Type>("Type", "T", "The type to check for.",
-            Option.Factory<Type>("CRC", () => typeof(CrcMemberType)),
+            new[] { Option.Factory<Type>("CRC", () => typeof(CrcMemberType)),
             Option.Factory<Type>("Generic", () => typeof(GenericMemberType)),
             Option.Factory<Type>("HSS", () => typeof(HssMemberType)),
             Option.Factory<Type>("Strut", () => typeof(StrutMemberType)),
-            Option.Factory<Type>("Stud", () => typeof(StudMemberType)));
+            Option.Factory<Type>("Stud", () => typeof(StudMemberType)) });
     }
 
     protected sealed override void RegisterOutputSpecs(ParamRegistry registry)

@@ -28,9 +28,9 @@ public class IsStudMemberTypeSection_Component : STUDIO.GH.Components.Keyed.Keye
     {
         // Display keys differ from the enum names: "C" is MultiWeb, "U" is Track and "R" is Rack.
         registry.AddOption<StudSection>("Section", "S", "The stud section to check for.",
-            Option.Value("C", StudSection.MultiWeb),
-            Option.Value("U", StudSection.Track),
-            Option.Value("R", StudSection.Rack));
+            new[] { Option.Value("C", StudSection.C),
+            Option.Value("U", StudSection.U),
+            Option.Value("R", StudSection.R) });
     }
 
     protected sealed override void RegisterOutputSpecs(ParamRegistry registry)

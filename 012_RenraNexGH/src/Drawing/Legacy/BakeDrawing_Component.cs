@@ -16,7 +16,7 @@ namespace RenraNex.GH.Drawing.Legacy
             nickname: "BakeDraw",
             description: "Bake a drawing to Rhino",
             category: "RenraNex",
-            subCategory: "07_Drawing")
+            subcategory: "07_Drawing")
         {
         }
 

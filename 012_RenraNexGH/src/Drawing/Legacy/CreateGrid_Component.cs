@@ -11,6 +11,7 @@ using STUDIO.GH.Components;
 using STUDIO.GH.Drawings;
 using STUDIO.RhinoCommon;
 using STUDIO.RhinoCommon.Drawings;
+using Grid = STUDIO.RhinoCommon.Drawings.Grid;
 
 namespace RenraNex.GH.Drawing.Legacy
 {
@@ -25,7 +26,7 @@ namespace RenraNex.GH.Drawing.Legacy
             nickname: "Grid",
             description: "Create a grid of geometry",
             category: "RenraNex",
-            subCategory: "07_Drawing")
+            subcategory: "07_Drawing")
         {
         }
 

@@ -19,7 +19,7 @@ namespace RenraNex.GH.Drawing.Legacy
             nickname: "Table",
             description: "Create a bakeable table",
             category: "RenraNex",
-            subCategory: "07_Drawing")
+            subcategory: "07_Drawing")
         {
         }
 

@@ -18,8 +18,8 @@ namespace RenraNex.GH.Drawing.Members
     public abstract class MemberDrawingGeneratorComponentBase : DecoratedComponentBase<IDrawingGenerator<Member>, GH_DrawingGenerator<Member>>
     {
         protected sealed override int MaxDecoratorCount => 2;
-        public MemberDrawingGeneratorComponentBase(string name, string nickname, string description, string category, string subcategory) : base(name, nickname,
-            description, category, subcategory)
+        public MemberDrawingGeneratorComponentBase(string name, string nickname, string description, string category, string subCategory) : base(name, nickname,
+            description, category, subCategory)
         {
         }
 

@@ -64,7 +64,7 @@ namespace RenraNex.GH.Drawing.Members
             DA.GetData(4, ref textStyle_gh);
 
             // A null text style wrapper yields a null TextStyle here rather than an exception.
-            return new Drawings.MemberLabel()
+            return new Drawings.Members.MemberLabel()
             {
                 Clearance = clearance,
                 XJustification = xJustification,

@@ -52,7 +52,7 @@ namespace RenraNex.GH.Drawing.Members
                 _ => (IColorByRule<Member>)new Uniform(),
             };
 
-            return new Drawings.MemberShape()
+            return new Drawings.Members.MemberShape()
             {
                 ColorRule = colorRule
             };

@@ -42,7 +42,7 @@ namespace RenraNex.GH.Drawing.Members
         {
             var condition_gh = new GH_Condition<Operations.IOperation>();
             DA.GetData(0, ref condition_gh);
-            var drawing = new Drawings.OperationCurves();
+            var drawing = new Drawings.Members.OperationCurves();
             // With no condition supplied, OperationCondition is left unset so the drawing keeps
             // its own default.
             var condition = condition_gh?.Value;

@@ -70,11 +70,11 @@ namespace RenraNex.GH.Drawing.Members
 
             // An empty list means full coverage: bottom to top and left to right.
             if (coverageY.Count == 0)
-                coverageY = new List<YJustification>(2) { YJustification.BOTTOM, YJustification.TOP };
+                coverageY = new List<YJustification>(2) { YJustification.Bottom, YJustification.Top };
             if (coverageX.Count == 0)
-                coverageX = new List<XJustification>(2) { XJustification.LEFT, XJustification.RIGHT };
+                coverageX = new List<XJustification>(2) { XJustification.Left, XJustification.Right };
 
-            return new Drawings.OperationRectangle()
+            return new Drawings.Members.OperationRectangle()
             {
                 Condition = condition,
                 YCoverage = coverageY,

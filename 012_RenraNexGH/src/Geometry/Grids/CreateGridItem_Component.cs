@@ -9,6 +9,8 @@ using STUDIO.RhinoCommon.Extensions;
 using STUDIO.Core.Geometry;
 using STUDIO.Core.Geometry.Layout;
 using STUDIO.Core.Geometry.Exceptions;
+using Plane = Rhino.Geometry.Plane;
+using Box = Rhino.Geometry.Box;
 
 namespace RenraNex.GH.Geometry.Grids
 {

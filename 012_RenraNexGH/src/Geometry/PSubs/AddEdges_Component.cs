@@ -35,7 +35,7 @@ namespace RenraNex.GH.Geometry.PSubs
         protected override void SolveInstance(IGH_DataAccess DA)
         {
             GH_PSub inputPSub = new GH_PSub();
-            List<Rhino.Geometry.Line> lines = new List<Rhino.Geometry.Line>();
+            List<global::Rhino.Geometry.Line> lines = new List<global::Rhino.Geometry.Line>();
 
             if (!DA.GetData(0, ref inputPSub)) return;
             // An empty line list ends the solve, so no output is produced instead of an unchanged

@@ -20,7 +20,7 @@ namespace RenraNex.GH.Geometry.PSubs
             nickname: "OffsetHE",
             description: "Split a face by offsetting a half edge",
             category: "STUDIO",
-            subCategory: "PSub")
+            subcategory: "PSub")
         {
         }
 

@@ -73,10 +73,10 @@ namespace RenraNex.GH.IO.Trees
                 _ => TreeFactory.Build(
                         asmbls.SelectMany(s => s.Value.GetMembers()),
                         ops,
-                        m => m.Name,
-                        "Root",
-                        "Root",
-                        "Root")
+                        getName: m => m.Name,
+                        name: "Root",
+                        type: "Root",
+                        assembly: "Root")
             };
 
             if (tree == null) { return; }

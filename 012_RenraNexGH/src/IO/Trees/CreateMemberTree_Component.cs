@@ -110,10 +110,10 @@ namespace RenraNex.GH.IO.Trees
                 1 => MemberTreeFactory.FromAssembly(assemblies.First().Value, opList),
                 _ => TreeFactory.Build(assemblies.SelectMany(s => s.Value.GetMembers())
                                             , opList
-                                            , m => m.Name
-                                            , "Root"
-                                            , "Root"
-                                            , "Root")
+                                            , getName: m => m.Name
+                                            , name: "Root"
+                                            , type: "Root"
+                                            , assembly: "Root")
             };
 
             // Reached only when the assembly list is empty, leaving the output unset.

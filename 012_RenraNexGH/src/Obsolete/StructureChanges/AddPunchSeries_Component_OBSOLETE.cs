@@ -91,7 +91,7 @@ namespace RenraNex.GH.Obsolete.StructureChanges
             for (int i = 0; i < count; i++)
             {
 
-                Machine1dPunch operation = new Machine1dPunch(operationTypes[Math.Min(i, operationTypes.Count - 1)], 0.0);
+                Machine1dPunch operation = new Machine1dPunch(operationTypes[Math.Min(i, operationTypes.Count - 1)], 0.0, OperationSource.User, Guid.Empty);
                 GH_MemberIntersector intersector = intersectors[Math.Min(i, intersectors.Count - 1)];
                 // One change per pair. With no operation condition connected, all operations are
                 // kept.

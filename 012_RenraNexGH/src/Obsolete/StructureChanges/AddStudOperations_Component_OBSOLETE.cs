@@ -82,7 +82,7 @@ namespace RenraNex.GH.Obsolete.StructureChanges
             {
                 // Each pairing gets a fresh punch of the chosen type, with 0 as its numeric
                 // argument and an empty Guid.
-                var op = new Machine1dPunch(operationTypes[Math.Min(i, operationTypes.Count - 1)], 0, OperationSource.Standard, Guid.Empty);
+                var op = new Machine1dPunch(operationTypes[Math.Min(i, operationTypes.Count - 1)], 0, OperationSource.User, Guid.Empty);
                 var intersector = intersectors[Math.Min(i, intersectors.Count - 1)];
 
                 // With no member condition, every member is eligible.

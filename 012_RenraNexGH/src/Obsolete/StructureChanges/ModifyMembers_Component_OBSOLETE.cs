@@ -60,7 +60,7 @@ namespace RenraNex.GH.Obsolete.StructureChanges
     protected override IChange<Structure> GetChange(IGH_DataAccess DA)
     {
       string N = null;
-      Rhino.Geometry.Vector3d? V = null;
+      global::Rhino.Geometry.Vector3d? V = null;
       // MT starts as an empty wrapper rather than null, so an unconnected input gives MemberType =
       // MT.Value.
       GH_MemberType MT = new GH_MemberType();

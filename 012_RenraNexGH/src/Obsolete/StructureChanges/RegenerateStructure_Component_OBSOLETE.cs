@@ -36,7 +36,7 @@ namespace RenraNex.GH.Obsolete.StructureChanges
     {
       // Both flags are on, so assemblies are regenerated and the structure is resolved in a single
       // change.
-      return new RegenerateStructure(try_regenerate_assembly: true, try_resolve_structure: true);
+      return new RegenerateStructure(true, true);
     }
   }
 }

@@ -66,7 +66,7 @@ namespace RenraNex.GH.Regions.Main
 
                 // Without a recipe input, the first recipe in the type library is used, wrapped as
                 // a temporary asset; an empty library makes First throw, which the catch reports.
-                Asset<Recipe> r  = new Asset<Recipe>(ghRecipe?.Value ?? TypeLibrary.Instance.Recipes.First(),AssetSource.Temporary);
+                Asset<Recipe> r  = new Asset<Recipe>(ghRecipe?.Value ?? TypeLibrary.Instance.Recipes.First(),AssetSource.Local);
 
                 var region = new RenraNex.Regions.Region(r, subdivision, ghPSub.Plane3d.ToStudioPlane());
                 region.Name = name;

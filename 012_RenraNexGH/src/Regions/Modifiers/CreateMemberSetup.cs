@@ -56,7 +56,7 @@ namespace RenraNex.GH.Regions.Modifiers
             GH_MemberSetup input = new GH_MemberSetup();
             IMemberType inputMemberType = null;
             int inputPriority = int.MinValue;
-            Rhino.Geometry.Vector3d inputNormal = Rhino.Geometry.Vector3d.Unset;
+            global::Rhino.Geometry.Vector3d inputNormal = global::Rhino.Geometry.Vector3d.Unset;
             int inputX = 1;
             int inputY = 0;
             List<GH_RegionMemberModifier> inputModifiers = new List<GH_RegionMemberModifier>();

@@ -26,8 +26,8 @@ namespace RenraNex.GH.Regions.Modifiers
         {
             // Defaults are the region plane's Y axis and a 0 to 10 range, so the component works
             // with no inputs connected.
-            pManager.AddVectorParameter("Primary Direction", "D", "Primary direction, relative to region plane.", GH_ParamAccess.item, new Rhino.Geometry.Vector3d(0, 1, 0));
-            pManager.AddIntervalParameter("Priority Range", "R", "Range of priority values to apply", GH_ParamAccess.item, new Rhino.Geometry.Interval(0, 10));
+            pManager.AddVectorParameter("Primary Direction", "D", "Primary direction, relative to region plane.", GH_ParamAccess.item, new global::Rhino.Geometry.Vector3d(0, 1, 0));
+            pManager.AddIntervalParameter("Priority Range", "R", "Range of priority values to apply", GH_ParamAccess.item, new global::Rhino.Geometry.Interval(0, 10));
             // With Absolute true, an axis and its reverse score the same; with it false, an axis
             // opposite the direction gets a negative dot product, for example -1 rather than 1.
             pManager.AddBooleanParameter("Absolute", "A", "Priority is calculated based on axis dot product with primary direction. " +
@@ -41,8 +41,8 @@ namespace RenraNex.GH.Regions.Modifiers
 
         protected override void SolveInstance(IGH_DataAccess DA)
         {
-            Rhino.Geometry.Vector3d inputPrimaryDirection = Rhino.Geometry.Vector3d.Unset;
-            Rhino.Geometry.Interval inputRange = new Rhino.Geometry.Interval(0, 10);
+            global::Rhino.Geometry.Vector3d inputPrimaryDirection = global::Rhino.Geometry.Vector3d.Unset;
+            global::Rhino.Geometry.Interval inputRange = new global::Rhino.Geometry.Interval(0, 10);
             bool inputAbsolute = true;
 
             // Each input has a default, so these early returns fire only when data cannot be read,

@@ -75,7 +75,7 @@ namespace RenraNex.GH.Structures.Changes
             if (access.HasErrors)
                 return null;
 
-            var operation = new Machine1dPunch(operationType);
+            var operation = new Machine1dPunch(operationType, 0, OperationSource.User, Guid.Empty);
 
             // The second argument to CoverSpace is passed as true; minOverlap sets the minimum
             // overlap between neighbouring punches, 0 by default.

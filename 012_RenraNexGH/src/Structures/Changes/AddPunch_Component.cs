@@ -66,7 +66,7 @@ namespace RenraNex.GH.Structures.Changes
             if (access.HasErrors)
                 return null;
 
-            var operation = new Machine1dPunch(operationType);
+            var operation = new Machine1dPunch(operationType, 0, OperationSource.User, Guid.Empty);
 
             // Unlike the series component, this adds one operation per intersection, with no
             // distributor.

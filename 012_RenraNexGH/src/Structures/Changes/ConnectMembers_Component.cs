@@ -40,7 +40,7 @@ namespace RenraNex.GH.Structures.Changes
         protected override void RegisterChangeInputParams(ParamRegistry registry)
         {
             registry.AddConnectionType("Connection Type", "CT", "Connection type to generate and add to structure");
-            registry.AddCondition<Members.Member>("Member Condition", "MC", "Condition to filter which members to consider for connections").Optional();
+            registry.AddCondition<global::RenraNex.Members.Member>("Member Condition", "MC", "Condition to filter which members to consider for connections").Optional();
             registry.AddNumber("Distance Tolerance", "DT", "Tolerance for distance constraints").Optional();
             registry.AddNumber("Angular Tolerance", "AT", "Tolerance for angular constraints").Optional();
         }
@@ -54,7 +54,7 @@ namespace RenraNex.GH.Structures.Changes
             var connection_type = access.ConnectionType("Connection Type").Get();
             // A missing condition becomes null, which is passed through to ConnectMembers
             // unchanged.
-            var condition = access.Condition<Members.Member>("Member Condition").OrNull();
+            var condition = access.Condition<global::RenraNex.Members.Member>("Member Condition").OrNull();
             // Unset tolerances fall back to the active project's values, so results follow the
             // project settings unless overridden here. ActiveProject is read on every solve.
             double distance_tolerance = access.Number("Distance Tolerance").Or(RenraNexProject.ActiveProject.DistanceTolerance);

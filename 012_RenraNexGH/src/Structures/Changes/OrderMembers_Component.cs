@@ -36,7 +36,7 @@ namespace RenraNex.GH.Structures.Changes
 
         protected override void RegisterChangeInputParams(ParamRegistry registry)
         {
-            registry.AddCondition<Members.Member>("Member Conditions", "C", "Member Conditions").AsList();
+            registry.AddCondition<global::RenraNex.Members.Member>("Member Conditions", "C", "Member Conditions").AsList();
         }
 
         /// <summary>
@@ -45,7 +45,7 @@ namespace RenraNex.GH.Structures.Changes
         /// </summary>
         protected override IChange<Structure> GetChange(ParamAccess access)
         {
-            var conditions = access.ConditionList<Members.Member>("Member Conditions").Get();
+            var conditions = access.ConditionList<global::RenraNex.Members.Member>("Member Conditions").Get();
             if (access.HasErrors) return null;
 
             // ReorderMembers receives the conditions in list order, so rearranging the input list

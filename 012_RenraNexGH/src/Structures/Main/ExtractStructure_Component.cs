@@ -65,7 +65,7 @@ namespace RenraNex.GH.Structures.Main
 
             // Unlike the deconstruct component, there is no null guard here, so a structure Goo
             // without a value will throw.
-            var extracted_stuctures = gh_structure.Value.ExtractStructures(
+            var extracted_stuctures = StructureHelpers.ExtractStructures(gh_structure.Value, 
                 gh_conditions.Select(c => c.Value));
 
 

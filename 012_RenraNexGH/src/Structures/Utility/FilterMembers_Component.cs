@@ -31,7 +31,7 @@ namespace RenraNex.GH.Structures.Utility
         protected override void RegisterInputParams(GH_InputParamManager pManager)
         {
             pManager.AddParameter(new Structure_Param(), "Structure", "S", "Structure to get object from", GH_ParamAccess.item);
-            pManager.AddParameter(new Condition_Param<Members.Member>(), "Member Condition", "C", "Member Condition", GH_ParamAccess.item);
+            pManager.AddParameter(new Condition_Param<global::RenraNex.Members.Member>(), "Member Condition", "C", "Member Condition", GH_ParamAccess.item);
         }
 
         protected override void RegisterOutputParams(GH_OutputParamManager pManager)
@@ -43,7 +43,7 @@ namespace RenraNex.GH.Structures.Utility
         {
             GH_Structure ghStructure = new GH_Structure();
 
-            GH_Condition<Members.Member> ghCondition = new GH_Condition<Members.Member>();
+            GH_Condition<global::RenraNex.Members.Member> ghCondition = new GH_Condition<global::RenraNex.Members.Member>();
 
             // Both inputs are required; if either is missing the solve stops before the condition
             // is evaluated.

@@ -26,12 +26,13 @@ namespace STUDIO.Core.Drawings.Generators.Dims
             Normal = Direction.GetNormal();
             var tolerance = Settings.ActiveSettings.AbsoluteTolerance;
             Points = new List<Point2d>();
-            foreach (var p in points.Where(p => p != null).OrderBy(p => p.Dot(Direction)))
+            var all = points.Where(p => p != null).ToList();
+            foreach (var p in all.OrderBy(p => p.Dot(Direction)))
             {
                 if (Points.Count == 0 || p.Dot(Direction) - Points[Points.Count - 1].Dot(Direction) > tolerance)
                     Points.Add(p);
             }
-            Level = origin != null ? origin.Dot(Normal) : (Points.Count > 0 ? Points.Max(p => p.Dot(Normal)) : 0);
+            Level = origin != null ? origin.Dot(Normal) : (all.Count > 0 ? all.Max(p => p.Dot(Normal)) : 0);
         }
 
         public Vector2d Direction { get; }

@@ -52,9 +52,9 @@ namespace STUDIO.Core.Geometry.Intersect.Results
     {
         // The part of a segment inside the box (grown by tolerance): an OverlapHit, or a PointHit
         // when it only touches. True when there is a hit.
-        public static bool IntersectSegment(Line line, Box box, double tolerance, out List<Curve3dHit> hits)
+        public static bool IntersectSegment(Line line, Box box, double tolerance, out Curve3dHit hit)
         {
-            hits = new List<Curve3dHit>();
+            hit = null;
             var a = box.BasePlane.GetRelativeCoordinatesOf(line.Start);
             var b = box.BasePlane.GetRelativeCoordinatesOf(line.End);
             double t0 = 0, t1 = 1;
@@ -72,8 +72,7 @@ namespace STUDIO.Core.Geometry.Intersect.Results
                 if (t0 > t1) return false;
             }
             var s = line.PointAtParameter(t0); var e = line.PointAtParameter(t1);
-            if (s.DistanceTo(e) <= tolerance) hits.Add(new Curve3dHit.PointHit(s, t0));
-            else hits.Add(new Curve3dHit.OverlapHit(s, e, t0, t1));
+            hit = s.DistanceTo(e) <= tolerance ? new Curve3dHit.PointHit(s, t0) : new Curve3dHit.OverlapHit(s, e, t0, t1);
             return true;
         }
     }

@@ -20,7 +20,7 @@ namespace RenraNex.UI.Recipes.Eto.Kits
             var editor = ui.CreateEditor(core);
             var preview = ui.CreatePreview(core);
 
-            return new Window.RecipeEditorWindow<TOp>(core.Title, reg, factory, editor,toolbarTabs:null, preview: preview);
+            return new Window.RecipeEditorWindow<TOp>(core.Title, reg, factory, editor,cardTabRegistry:null, preview: preview);
         }
     }
 }

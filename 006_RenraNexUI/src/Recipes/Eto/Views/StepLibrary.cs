@@ -73,9 +73,9 @@ namespace RenraNex.UI.Recipes.Eto.Views
                                            .OrderBy(g => g.Key, StringComparer.CurrentCultureIgnoreCase))
             {
                 var gNode = new TreeGridItem { Values = new object[] { group.Key }, Tag = new NodeData { IsGroup = true, Text = group.Key } };
-                foreach (var s in group.OrderBy(s => s.label, StringComparer.CurrentCultureIgnoreCase))
+                foreach (var s in group.OrderBy(s => s.name, StringComparer.CurrentCultureIgnoreCase))
                 {
-                    gNode.Children.Add(new TreeGridItem { Values = new object[] { s.label }, Tag = new NodeData { IsGroup = false, TypeId = s.typeId, Text = s.label } });
+                    gNode.Children.Add(new TreeGridItem { Values = new object[] { s.name }, Tag = new NodeData { IsGroup = false, TypeId = s.typeId, Text = s.name } });
                 }
                 root.Children.Add(gNode);
             }

@@ -137,7 +137,7 @@ namespace RenraNex.UI.Recipes.Eto.Window
             if (step == null) return;
 
             // Passing a null position lets the view model choose where the step goes.
-            _viewModel.Add(step, at: null);
+            _viewModel.Add(step, index: null);
         }
     }
 }

@@ -85,7 +85,7 @@ namespace RenraNex.Stud.ConnectionTypes.InPlane
                 StudMachine studMachine = memberType2.StudMachine;
                 double num3 = studMachine == null ? memberType2.Height : studMachine.FlangeHeight;
                 double num4 = num3 / memberType2.Height / 2.0;
-                Point3d point3d = ConnectionPoint.JustifiedYY(connection, member, otherMember, num2, 0.0, num4);
+                Point3d point3d = ConnectionPoint.JustifiedYY(connection, member, otherMember, num2, 0.0, num4, 0.0);
                 // For angled joints the member runs DimpleExtension beyond the point where the two
                 // flange centre lines meet.
                 num1 = extensionRay.ParameterAtPoint(point3d) + DimpleExtension;

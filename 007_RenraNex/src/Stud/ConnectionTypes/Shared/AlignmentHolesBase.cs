@@ -21,6 +21,13 @@ namespace RenraNex.Stud.ConnectionTypes.Shared
     {
         protected abstract List<Type> AllowedOperationTypes { get; }
 
+        [System.Text.Json.Serialization.JsonConverter(typeof(STUDIO.Core.Serialization.ColorJsonConverter))]
+        public System.Drawing.Color Color { get; set; }
+
+        protected AlignmentHolesBase() { }
+
+        protected AlignmentHolesBase(System.Drawing.Color color) { Color = color; }
+
         public void Execute(Connection connection)
         {
             // Exactly two members are required, because the hole points come from intersecting one
@@ -50,7 +57,7 @@ namespace RenraNex.Stud.ConnectionTypes.Shared
             // Each shared point is projected onto the member's own involved segment before it is
             // turned into a parameter, so both members get holes at the same spot in space.
             foreach (double num in points.Select(p => involvedSegment.Axis.ClosestPointOnLine(p, false)).Select(p => member.Axis.ParameterAtPoint(p)))
-                member.Operations.Add(new Machine1dPunch(opType, num, OperationSource.Connection, (int?)connection.Id));
+                member.Operations.Add(new Machine1dPunch(opType, num, OperationSource.Connection, connection.Id));
         }
 
         protected virtual IEnumerable<double> GetOffsets(

@@ -73,7 +73,7 @@ namespace RenraNex.Stud.Functions.AdjacencyOrdering
         /// each paired with its flip flag, reordered so that the weight of satisfied
         /// AdjacencyRules is maximised.
         /// </summary>
-        public List<(Member, bool)> Solve(IEnumerable<Member> members)
+        public List<(Member Member, bool Flip)> Solve(IEnumerable<Member> members)
         {
             var list = members.ToList();
             int n = list.Count;

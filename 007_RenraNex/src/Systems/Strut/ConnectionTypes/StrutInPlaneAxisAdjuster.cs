@@ -3,7 +3,6 @@ using STUDIO.Core.Utility.Interfaces;
 using RenraNex.Connections;
 using RenraNex.Connections.DetailGenerators;
 using RenraNex.Conditions.MemberConnection;
-using MemberConnection = RenraNex.Conditions.MemberConnection;
 using RenraNex.Members;
 using RenraNex.Projects;
 using RenraNex.Utility;

@@ -26,7 +26,7 @@ namespace RenraNex.Utility.QC.Assembly
             string message = "";
             List<Point3d> problemMemberLocations = new List<Point3d>();
 
-            MemberFabricationEqualityComparer comparer = new MemberFabricationEqualityComparer(Tolerance: Tolerance, ConsiderLengths: true)
+            MemberFabricationEqualityComparer comparer = new MemberFabricationEqualityComparer(Tolerance, false)
             { ConsiderAssemblyOrientation = ConsiderAssemblyOrientation };
 
             // Only names used by two or more members are examined. Names are compared by exact,

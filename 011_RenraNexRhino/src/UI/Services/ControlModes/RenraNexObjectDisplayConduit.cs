@@ -30,6 +30,13 @@ namespace RenraNex.Rhino.UI.Services.ControlModes
             ShouldRefresh = false;
         }
 
+        public virtual void Add(TSFObject renraNexObject)
+        {
+            _objects[renraNexObject.Id] = renraNexObject;
+            if (!_objectStates.ContainsKey(renraNexObject.Id)) _objectStates[renraNexObject.Id] = new ControlState();
+            ShouldRefresh = true;
+        }
+
         public virtual void Remove(Guid renraNexObjectId)
         {
             _objectStates.Remove(renraNexObjectId);

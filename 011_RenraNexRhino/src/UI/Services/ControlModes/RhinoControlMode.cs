@@ -124,6 +124,12 @@ namespace RenraNex.Rhino.UI.Services.ControlModes
         }
 
         /// <inheritdoc />
+        protected override void OnStateChange(RichControlBinding<TSFObject, RhinoObject, Guid> binding, ControlState state)
+        {
+            if (binding.RenraNexObject != null) _displayConduit?.SetDisplayState(binding.RenraNexObject.Id, state);
+        }
+
+        /// <inheritdoc />
         protected override void OnRefreshDisplay(RhinoDoc doc, bool force)
         {
             _displayConduit?.Refresh(force);

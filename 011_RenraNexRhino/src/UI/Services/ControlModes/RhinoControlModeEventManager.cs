@@ -236,7 +236,7 @@ namespace RenraNex.Rhino.UI.Services.ControlModes
         /// </summary>
         protected override void OnCommandExecuted(object sender, CommandExecutedEventArgs e)
         {
-            if (e.ExecutionType == CommandExecutionType.Enqueue)
+            if (e.ExecutionType == CommandExecutionType.Execute)
                 RhinoDoc.ActiveDoc.AddCustomUndoEvent("RenraNexCommand", OnCustomUndo);
 
             base.OnCommandExecuted(sender, e);

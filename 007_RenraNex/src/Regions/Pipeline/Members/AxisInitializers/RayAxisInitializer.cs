@@ -16,7 +16,7 @@ namespace RenraNex.Regions.Pipeline.Members.AxisInitializers
         public bool IntersectAxes { get; set; }
         public ICondition<Face2d> FaceFilter { get; set; }
 
-        public RayAxisInitializer(Ray2d ray, IRayLineStrategy lineStrategy, bool intersectEdges, bool intersectAxes, ICondition<Face2d> faceFilter)
+        public RayAxisInitializer(Ray2d ray, IRayLineStrategy lineStrategy, bool intersectEdges = true, bool intersectAxes = false, ICondition<Face2d> faceFilter = null)
         {
             Ray = ray;
             LineStrategy = lineStrategy;

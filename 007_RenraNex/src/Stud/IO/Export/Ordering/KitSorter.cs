@@ -5,7 +5,6 @@ using RenraNex.Members;
 using RenraNex.Operations;
 using RenraNex.Stud.IO.Export.Ordering.Kits;
 using RenraNex.Stud.IO.Export.Ordering.State;
-using Kit = RenraNex.Stud.IO.Export.Ordering.State.Kit;
 using RenraNex.Stud.Operations;
 using RenraNex.Stud.QC.WebRemovals;
 using RenraNex.Structures;

@@ -2,7 +2,6 @@ using STUDIO.Core.Conditions;
 using STUDIO.Core.Geometry;
 using STUDIO.Core.Utility.Interfaces;
 using RenraNex.Conditions.MemberConnection;
-using MemberConnection = RenraNex.Conditions.MemberConnection;
 using RenraNex.Connections;
 using RenraNex.Connections.DetailGenerators;
 using RenraNex.Systems.HSS.Features;

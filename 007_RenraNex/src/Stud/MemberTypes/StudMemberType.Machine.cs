@@ -1,0 +1,17 @@
+using RenraNex.Stud.Machines;
+
+namespace RenraNex.Stud.MemberTypes
+{
+    public partial class StudMemberType
+    {
+        /// <summary>
+        /// A stud of the given section on the given machine, with the machine's profile dimensions and
+        /// units; the material thickness is left at 0.
+        /// </summary>
+        private StudMemberType(StudMachine studMachine, StudSection section, double width, double lipWidth, double height)
+            : this(width, height, lipWidth, 0, studMachine.LengthUnits, section)
+        {
+            MachineId = studMachine.Id;
+        }
+    }
+}
