@@ -51,6 +51,8 @@ namespace GrasshopperHost
                 }
             }
 
+            WallDefinition.Run(server);
+
             Console.WriteLine();
             Console.WriteLine($"Loading exceptions: {server.LoadingExceptions.Count}");
             foreach (var exception in server.LoadingExceptions)

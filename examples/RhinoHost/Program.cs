@@ -32,6 +32,8 @@ static class Program
                 return;
             }
             RhinoApp.WriteLine($"Loaded {Path.GetFileName(rhp)} ({id})");
+            // Start-up plug-ins are loaded before Rhino makes its first document.
+            RhinoDoc.Create(null);
             RhinoApp.RaiseInitialized();
             new Thread(() => CommandLine(app)) { IsBackground = true }.Start();
         };

@@ -1,5 +1,7 @@
 // Test data: a project with one stud machine, one stud member type and a three-member wall.
 using RenraNex.Commands;
+using RenraNex.Connections;
+using RenraNex.Stud.ConnectionTypes.InPlane;
 using RenraNex.Members;
 using RenraNex.Projects;
 using RenraNex.Structures;
@@ -38,6 +40,7 @@ namespace RenraNex.UI.Tests
                 NewMember("C", 0, 0, 600, 0, memberType),
             });
             builder.AddMemberTypes(new IMemberType[] { memberType });
+            builder.AddConnectionTypes(new IConnectionType[] { new StudInPlaneConnectionType { Id = Guid.NewGuid(), Name = "InPlane" } });
             builder.SetStructureName(name);
             Structure structure = builder.GetStructure();
             project.Structures.Add(structure);

@@ -1,6 +1,5 @@
 // Runs the tests' Eto work on one GTK UI thread (Eto.Platform.Gtk under Xvfb); the operating system's
 // file, folder and message dialogs are answered by the doubles below instead of a person.
-using System.Runtime.ExceptionServices;
 using Eto;
 using Eto.Forms;
 
@@ -25,6 +24,9 @@ namespace RenraNex.UI.Tests
             if (!ready.Wait(TimeSpan.FromSeconds(30))) throw new InvalidOperationException("The Eto application did not start (is there a display?).");
         }
 
+        /// <summary>Starts the UI thread; called before any test code asks Eto for its platform.</summary>
+        public static void Start() { }
+
         public static void Run(Action action) => Run<object>(() => { action(); return null; });
 
         public static T Run<T>(Func<T> func)
@@ -36,7 +38,7 @@ namespace RenraNex.UI.Tests
                 try { result = func(); }
                 catch (Exception e) { error = e; }
             });
-            if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
+            if (error != null) throw new InvalidOperationException("On the UI thread: " + error.Message, error);
             return result;
         }
 
@@ -52,18 +54,31 @@ namespace RenraNex.UI.Tests
             return false;
         }
 
-        /// <summary>Shows the control in a window, lets GTK lay it out, and closes it again.</summary>
-        public static void Show(Control control)
+        /// <summary>
+        /// Answers the next modal dialog with this title, as a person would once it shows; call before the
+        /// action that opens it (ShowModal then runs GTK's loop, which runs this).
+        /// </summary>
+        public static void WhenDialogShows(string title, Action<Dialog> answer)
         {
-            Run(() =>
+            var timer = new UITimer { Interval = 0.05 };
+            timer.Elapsed += (s, e) =>
             {
-                var form = new Form { Content = control, Size = new Eto.Drawing.Size(800, 600) };
-                form.Show();
-                form.Close();
-            });
+                var dialog = Application.Instance.Windows.OfType<Dialog>().FirstOrDefault(d => d.Title == title && d.Visible);
+                if (dialog == null) return;
+                timer.Stop();
+                answer(dialog);
+            };
+            timer.Start();
         }
 
-        public static IEnumerable<T> Find<T>(Container container) where T : Control => container.Children.OfType<T>();
+        /// <summary>Shows the control in a window, as a panel of the host does; GTK clicks only shown buttons.</summary>
+        public static Form Show(Control control)
+        {
+            var form = new Form { Content = control, Size = new Eto.Drawing.Size(800, 600) };
+            form.Show();
+            return form;
+        }
+
     }
 
     internal abstract class DialogDouble : Widget.IHandler

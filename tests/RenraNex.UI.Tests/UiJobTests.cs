@@ -27,6 +27,7 @@ namespace RenraNex.UI.Tests
 
         public UiJobTests()
         {
+            Ui.Start();
             Directory.CreateDirectory(folder);
             lock (Messages.Shown) Messages.Shown.Clear();
             PickedFiles.Next = new string[0];
@@ -44,6 +45,7 @@ namespace RenraNex.UI.Tests
             List<ITreeOp<Member>> ops = Ui.Run(() =>
             {
                 var window = EtoRecipeEditorBuilder.Build(new MemberTreeCoreKit(), new MemberTreeEtoKit());
+                _ = window.ShowModalAsync();
                 var library = window.Children.OfType<StepLibrary<ITreeOp<Member>>>().Single();
                 var steps = library.Children.OfType<TreeGridView>().Single();
                 var add = library.Children.OfType<Button>().Single(b => b.Text == "Add");
@@ -55,6 +57,8 @@ namespace RenraNex.UI.Tests
                 List<ITreeOp<Member>> applied = null;
                 window.Applied += list => applied = list.ToList();
                 window.Children.OfType<Button>().Single(b => b.Text == "Apply").PerformClick();
+                window.Children.OfType<Button>().Single(b => b.Text == "Cancel").PerformClick();
+                Assert.False(window.Visible);
                 return applied;
             });
 
@@ -63,7 +67,9 @@ namespace RenraNex.UI.Tests
             var project = Model.NewProject();
             var wall = Model.AddWall(project);
             var tree = MemberTreeFactory.FromAssembly(wall, ops);
-            Assert.Single(tree.ExtractBranchesByLevelName("Structure"));
+            var group = Assert.Single(tree.Root.Children);
+            Assert.Equal("Structure", group.LevelName);
+            Assert.Equal("S1", group.Label);
             Assert.Equal(new[] { "A", "B", "C" }, tree.Select(m => m.Name));
         }
 
@@ -80,7 +86,9 @@ namespace RenraNex.UI.Tests
                 var dialog = new ExportFabricationFilesDialog(vm);
                 var rows = (TreeGridItemCollection)typeof(TreeGridBasePanel).GetField("rootItems", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog.TreeGridPanel);
                 ((TreeGridItem)rows.Single()).SetValue(1, true);
+                _ = dialog.ShowModalAsync();
                 dialog.ExportFilesButton.PerformClick();
+                Assert.False(dialog.Visible);
             });
 
             Assert.Contains(Messages.Shown, m => m.StartsWith("Save Successful"));
@@ -100,13 +108,16 @@ namespace RenraNex.UI.Tests
             var vm = new TestViewModel { ActiveProject = target };
             PickedFiles.Next = new[] { Path.Combine(folder, "Wall_A.stud") };
 
-            Ui.Run(() =>
+            Form window = Ui.Run(() =>
             {
                 var panel = new ImportStudFilePanel(vm);
+                var form = Ui.Show(panel);
                 panel.Children.OfType<Button>().Single().PerformClick();
+                return form;
             });
 
             Assert.True(Ui.WaitFor(() => vm.ActiveTab == 1), "the import did not finish");
+            Ui.Run(window.Close);
             var imported = Assert.Single(target.Structures);
             Assert.Equal("S1", imported.Name);
             Assert.Equal(memberIds, imported.Members.Select(m => m.Id).OrderBy(id => id));
@@ -136,13 +147,17 @@ namespace RenraNex.UI.Tests
             var member = wall.Members.First(m => m.Name == "A");
             var vm = new TestViewModel { ActiveProject = project, SelectedObject = member };
 
-            Ui.Run(() =>
+            Form window = Ui.Run(() =>
             {
                 var panel = new SFObjectPanel<RenraNexObject>(vm);
-                var form = panel.Children.OfType<MemberForm>().Single();
-                form.Children.OfType<TextBox>().First(t => !t.ReadOnly).Text = "Stud-A";
+                var form = Ui.Show(panel);
+                var memberForm = panel.Children.OfType<MemberForm>().Single();
+                memberForm.Children.OfType<TextBox>().First(t => !t.ReadOnly).Text = "Stud-A";
                 panel.Children.OfType<Button>().Single(b => b.Text == "Update").PerformClick();
+                return form;
             });
+            Assert.True(Ui.WaitFor(() => !vm.Loading), "the update did not finish");
+            Ui.Run(window.Close);
 
             string NameNow() => project.Structures.Get(wall.Id).Members.Get(member.Id).Name;
             Assert.Equal("Stud-A", NameNow());

@@ -28,9 +28,9 @@ public static class JustificationHelpers
     {
         return justification switch
         {
-            YJustification.Left => Structure.YJustification.Right,
-            YJustification.Right => Structure.YJustification.Left,
-            YJustification.Center => Structure.YJustification.Center,
+            YJustification.Bottom => Structure.YJustification.Right,
+            YJustification.Top => Structure.YJustification.Left,
+            YJustification.Middle => Structure.YJustification.Center,
             _ => Structure.YJustification.Center
         };
     }
@@ -59,11 +59,11 @@ public static class JustificationHelpers
     {
         return justification switch
         {
-            Structure.YJustification.Right => YJustification.Left,
-            Structure.YJustification.Left => YJustification.Right,
-            Structure.YJustification.Center => YJustification.Center,
-            Structure.YJustification.Origin => YJustification.Center,
-            _ => YJustification.Center
+            Structure.YJustification.Right => YJustification.Bottom,
+            Structure.YJustification.Left => YJustification.Top,
+            Structure.YJustification.Center => YJustification.Middle,
+            Structure.YJustification.Origin => YJustification.Middle,
+            _ => YJustification.Middle
         };
     }
 }

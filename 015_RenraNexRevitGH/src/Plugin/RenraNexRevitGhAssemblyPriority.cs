@@ -32,9 +32,9 @@ namespace RenraNex.Revit.GH.Plugin
                     // .../plugin/bin/x.dll gives .../plugin.
                     var pluginRoot = new DirectoryInfo(typeof(RenraNexRevitGhAssemblyPriority).Assembly.Location).Parent.Parent.FullName;
                     // Families are looked up under content\Families in that root.
-                    options.AddSearchPath(Path.Combine(pluginRoot, "content\\Families"));
+                    options.AddSearchPath(Path.Combine(pluginRoot, "content", "Families"));
                 });
-            });
+            }).Build();
 
             return GH_LoadingInstruction.Proceed;
         }

@@ -1,5 +1,6 @@
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
+using Line = Autodesk.Revit.DB.Line;
 using STUDIO.Core.Geometry;
 using STUDIO.Core.Utility;
 using STUDIO.Revit.Geometry;

@@ -68,15 +68,15 @@ namespace RenraNex.Revit.Interop.Members
             newSymbol.LookupParameter("SF_U_Visible").Set(0);
             newSymbol.LookupParameter("SF_R_Visible").Set(0);
 
-            if (studType.Section == StudSection.CSection)
+            if (studType.Section == StudSection.C)
             {
                 newSymbol.LookupParameter("SF_C_Visible").Set(1);
             }
-            else if (studType.Section == StudSection.USection)
+            else if (studType.Section == StudSection.U)
             {
                 newSymbol.LookupParameter("SF_U_Visible").Set(1);
             }
-            else if (studType.Section == StudSection.RSection)
+            else if (studType.Section == StudSection.R)
             {
                 newSymbol.LookupParameter("SF_R_Visible").Set(1);
             }

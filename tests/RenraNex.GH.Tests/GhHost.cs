@@ -1,0 +1,41 @@
+// Drives components through the Grasshopper stand-in: inputs as persistent data, a full host solve,
+// or the solve behind the sign-in check (BeforeSolveInstance and SolveInstance per iteration, as the host
+// matches them, without AfterSolveInstance where STUDIOLicensedComponent checks the licence).
+using System.Reflection;
+using Grasshopper.Kernel;
+using Grasshopper.Kernel.Types;
+
+namespace RenraNex.GH.Tests
+{
+    internal static class GhHost
+    {
+        private const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        public static void Set(this GH_Component component, int input, params object[] values)
+        {
+            var param = component.Params.Input[input];
+            param.GetType().GetMethod("SetPersistentData", new[] { typeof(object[]) })!.Invoke(param, new object[] { values });
+        }
+
+        public static void SolveBehindSignIn(this GH_Component component)
+        {
+            foreach (var output in component.Params.Output) output.ClearData();
+            component.CollectData();
+            var accessType = typeof(GH_Component).Assembly.GetType("Grasshopper.Kernel.GH_DataAccess", true)!;
+            var access = (IGH_DataAccess)Activator.CreateInstance(accessType, Any, null, new object[] { component }, null)!;
+            typeof(GH_Component).GetMethod("RunBeforeSolveInstance", Any)!.Invoke(component, null);
+            var solve = typeof(GH_Component).GetMethod("RunSolveInstance", Any)!;
+            foreach (var _ in (IEnumerable<int>)accessType.GetMethod("Iterations", Any)!.Invoke(access, null)!)
+                solve.Invoke(component, new object[] { access });
+        }
+
+        public static List<IGH_Goo> Out(this GH_Component component, int output) =>
+            component.Params.Output[output].VolatileData.AllData(true).ToList();
+
+        public static List<T> Out<T>(this GH_Component component, int output) =>
+            component.Out(output).Select(g => (T)g.ScriptVariable()).ToList();
+
+        public static IEnumerable<string> Errors(this GH_Component component) =>
+            component.RuntimeMessages(GH_RuntimeMessageLevel.Error);
+    }
+}

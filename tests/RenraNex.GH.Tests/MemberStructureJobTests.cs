@@ -1,0 +1,81 @@
+using Grasshopper.Kernel;
+using RenraNex.GH.Core.Params;
+using RenraNex.GH.Members;
+using RenraNex.GH.Structures.Main;
+using RenraNex.Members;
+using RenraNex.Structures;
+using Rhino.Geometry;
+using Xunit;
+
+namespace RenraNex.GH.Tests
+{
+    /// <summary>G6: members and a structure built directly (jobs.md #15), and the licence gate on the host's full solve.</summary>
+    public class MemberStructureJobTests
+    {
+        internal static readonly LineCurve[] WallLines =
+        {
+            new LineCurve(new Point3d(0, 0, 0), new Point3d(0, 0, 2400)),
+            new LineCurve(new Point3d(600, 0, 0), new Point3d(600, 0, 2400)),
+            new LineCurve(new Point3d(0, 0, 0), new Point3d(600, 0, 0)),
+        };
+
+        internal static List<GH_Member> Members()
+        {
+            var create = new CreateMember_Component();
+            create.Set(0, WallLines);
+            create.Set(2, new Vector3d(0, -1, 0));
+            create.SolveBehindSignIn();
+            return create.Out(0).Cast<GH_Member>().ToList();
+        }
+
+        internal static Structure Structure(string name = "S1")
+        {
+            var create = new CreateStructure_Component();
+            create.Set(0, Members().ToArray());
+            create.Set(5, name);
+            create.SolveBehindSignIn();
+            return create.Out<Structure>(0).Single();
+        }
+
+        [Fact]
+        public void ThreeLinesMakeAStructureThatDeconstructsIntoItsMembers()
+        {
+            var members = Members();
+            Assert.Equal(3, members.Count);
+            Assert.Equal(2400, members[0].Value.Length, 6);
+            Assert.Equal(600, members[2].Value.Length, 6);
+
+            var deconstruct = new DeconstructStructure_Component();
+            deconstruct.Set(0, new GH_Structure(Structure()));
+            deconstruct.SolveBehindSignIn();
+
+            Assert.Equal("S1", deconstruct.Out<string>(0).Single());
+            Assert.Equal(3, deconstruct.Out(1).Count);
+        }
+
+        [Fact]
+        public void HostSolveOfALicensedComponentEndsInTheSignInErrorWithEmptyOutputs()
+        {
+            var create = new CreateMember_Component();
+            create.Set(0, WallLines);
+            var document = new GH_Document();
+            document.AddObject(create, false);
+            document.NewSolution(false);
+
+            Assert.Contains("STUD-IO user not authenticated. Please sign in.", create.Errors());
+            Assert.True(create.Params.Output[0].VolatileData.IsEmpty);
+            Assert.True(create.Params.Input[0].VolatileData.IsEmpty);
+        }
+
+        [Fact]
+        public void CreateMemberRejectsAnAxisThatIsNotSegmented()
+        {
+            var create = new CreateMember_Component();
+            create.Set(0, new ArcCurve(new Circle(Plane.WorldXY, 100)));
+            create.SolveBehindSignIn();
+
+            Assert.Empty(create.Out(0));
+            Assert.Contains("Provided curve cannot be converted to a member axis.", create.Errors());
+        }
+    }
+}

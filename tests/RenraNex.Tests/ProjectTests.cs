@@ -1,0 +1,75 @@
+// Installed assets, the web settings, and the .stud project round trip (jobs 3, 4, 6).
+using RenraNex.Projects;
+using RenraNex.Serialization;
+using RenraNex.Stud.Machines;
+using RenraNex.Stud.MemberTypes;
+using RenraNex.Web;
+using Xunit;
+
+namespace RenraNex.Tests
+{
+    public class ProjectTests
+    {
+        [Fact]
+        public void TypeLibraryLoadsTheInstalledAssetsWhenSignedOut()
+        {
+            var library = TypeLibrary.Instance;
+            library.RefreshTypes().Wait();
+
+            var machine = Assert.IsType<StudMachine>(Assert.Single(library.Machines));
+            Assert.Equal(88.9, machine.Width);
+            Assert.NotNull(machine.GetOperation("Dimple"));
+            var s350 = Assert.IsType<StudMemberType>(library.MemberTypes.First(t => t.Name == "S350"));
+            Assert.Equal(new[] { 88.9, 41.3, 12.7, 1.09 }, new[] { s350.Width, s350.Height, s350.LipWidth, s350.MaterialThickness });
+            Assert.Equal(StudSection.C, s350.Section);
+            Assert.Equal(machine.Id, s350.MachineId);
+            Assert.Contains(library.ConnectionTypes, t => t.Name == "Stud In Plane");
+            Assert.Equal("R1", Assert.Single(library.Recipes).Name);
+            Assert.All(library.AssetClassMap.Values, c => Assert.Equal(AssetClass.Local, c));
+        }
+
+        [Fact]
+        public void WebSettingsPointAtThisMachineAndCallsNeedSignIn()
+        {
+            Assert.StartsWith("http://127.0.0.1", Api.CachedWebConfig.COMMANDS_API_URL);
+            Assert.StartsWith("http://127.0.0.1", Api.CachedWebConfig.TYPESCRIPT_API_URL);
+            Assert.StartsWith("http://127.0.0.1", Api.CachedWebConfig.ANALYTICS_API_URL);
+            var error = Assert.ThrowsAny<Exception>(() => Api.Get<string>(Api.ApiType.TypeScriptApi, "GetUserOrganization").GetAwaiter().GetResult());
+            Assert.IsType<System.Security.Authentication.AuthenticationException>(error);
+        }
+
+        [Fact]
+        public void ProjectWithAStructureOfThreeMembersSavesToStudAndLoadsBackEqual()
+        {
+            var project = Fixture.NewProject();
+            var structure = Fixture.Build(Fixture.ThreeMembers(), connect: true);
+            project.Name = "Wall_A";
+            string dir = Path.Combine(Path.GetTempPath(), "renranex-tests-" + Guid.NewGuid().ToString("N"));
+
+            RenraNexIO.SaveProject(project, dir);
+            string path = Path.Combine(dir, "Wall_A.stud");
+            Assert.True(File.Exists(path));
+            var loaded = RenraNexIO.LoadProject(path);
+
+            var back = Assert.Single(loaded.Structures);
+            Assert.Equal(structure.Id, back.Id);
+            Assert.Equal(structure.Members.Select(m => m.Id).OrderBy(i => i), back.Members.Select(m => m.Id).OrderBy(i => i));
+            Assert.All(back.Members, m => Assert.Equal(Fixture.S350.Id, m.MemberTypeId));
+            Assert.NotEmpty(structure.Connections);
+            Assert.Equal(structure.Connections.Select(c => c.Id).OrderBy(i => i), back.Connections.Select(c => c.Id).OrderBy(i => i));
+            foreach (var c in structure.Connections)
+                Assert.Equal(c.MemberIds.OrderBy(i => i), back.Connections[c.Id].MemberIds.OrderBy(i => i));
+            Assert.Equal(project.MemberTypes.Select(t => t.Id), loaded.MemberTypes.Select(t => t.Id));
+            Assert.Equal(project.Machines.Select(t => t.Id), loaded.Machines.Select(t => t.Id));
+            Assert.Equal("S350", loaded.MemberTypes.Single().Name);
+        }
+
+        [Fact]
+        public void LoadProjectRejectsOtherExtensionsAndMissingFiles()
+        {
+            string txt = Path.GetTempFileName();
+            Assert.Throws<ArgumentOutOfRangeException>(() => RenraNexIO.LoadProject(txt));
+            Assert.Throws<FileNotFoundException>(() => RenraNexIO.LoadProject(txt + ".stud"));
+        }
+    }
+}

@@ -1,0 +1,182 @@
+// The screens open under Eto.Platform.Gtk, and the rules the UI jobs rest on.
+using System.Reflection;
+using Eto.Forms;
+using RenraNex.IO.Export.Trees.Ops.Group;
+using RenraNex.IO.Export.Trees.Ops.Sort;
+using RenraNex.Members;
+using RenraNex.Projects;
+using RenraNex.UI.Components;
+using RenraNex.UI.Recipes.Core.Kits.MemberTrees;
+using RenraNex.UI.Recipes.Eto.Kits;
+using STUDIO.Core.DataStructures.Trees.Ops;
+using Xunit;
+
+namespace RenraNex.UI.Tests
+{
+    public class ScreenTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "renranex-ui-" + Guid.NewGuid().ToString("N"));
+
+        public ScreenTests()
+        {
+            Ui.Start();
+            Directory.CreateDirectory(folder);
+            lock (Messages.Shown) Messages.Shown.Clear();
+            PickedFiles.Next = new string[0];
+            PickedFolder.Next = null;
+        }
+
+        public void Dispose()
+        {
+            if (Directory.Exists(folder)) Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void AuthenticatedViewOpensWithItsFiveTabsFollowingTheActiveTab()
+        {
+            var project = Model.NewProject();
+            Model.AddWall(project);
+            var vm = new TestViewModel { ActiveProject = project };
+
+            Ui.Run(() =>
+            {
+                var view = new AuthenticatedView(vm);
+                var form = Ui.Show(view);
+                var tabs = view.Children.OfType<TabControl>().Single();
+                Assert.Equal(new[] { "File", "Project", "Object", "Assets", "Account" }, tabs.Pages.Select(p => p.Text));
+                vm.ActiveTab = 3;
+                Assert.Equal(3, tabs.SelectedIndex);
+                tabs.SelectedIndex = 1;
+                Assert.Equal(1, vm.ActiveTab);
+                Assert.Contains(view.Children.OfType<Label>(), l => l.Text == "User: ");
+                form.Close();
+            });
+        }
+
+        [Fact]
+        public void ExportPanelSavesTheProjectStudFileIntoTheChosenFolder()
+        {
+            var project = Model.NewProject("Wall_A");
+            Model.AddWall(project);
+            var vm = new TestViewModel { ActiveProject = project };
+            PickedFolder.Next = folder;
+
+            Form window = Ui.Run(() =>
+            {
+                var panel = new ExportStudFilePanel(vm);
+                var form = Ui.Show(panel);
+                panel.Children.OfType<Button>().Single().PerformClick();
+                return form;
+            });
+
+            Assert.True(Ui.WaitFor(() => Messages.Shown.Any()), "no message after the export");
+            Ui.Run(window.Close);
+            Assert.StartsWith("Save Successful", Messages.Shown.Single());
+            Assert.Equal("S1", Assert.Single(RenraNex.Serialization.RenraNexIO.LoadProject(Path.Combine(folder, "Wall_A.stud")).Structures).Name);
+        }
+
+        [Fact]
+        public void ExportPanelReportsAnErrorWhenNoFolderIsChosen()
+        {
+            var vm = new TestViewModel { ActiveProject = Model.NewProject() };
+
+            Ui.Run(() =>
+            {
+                var panel = new ExportStudFilePanel(vm);
+                var form = Ui.Show(panel);
+                panel.Children.OfType<Button>().Single().PerformClick();
+                form.Close();
+            });
+
+            Assert.StartsWith("RenraNex Error", Messages.Shown.Single());
+            Assert.Empty(Directory.EnumerateFiles(folder));
+            Assert.False(vm.Loading);
+        }
+
+        [Fact]
+        public void FabricationDialogStaysOpenAndWritesNothingWhenNoFolderIsChosen()
+        {
+            var project = Model.NewProject();
+            Model.AddWall(project);
+            var vm = new TestViewModel { ActiveProject = project };
+
+            Ui.Run(() =>
+            {
+                var dialog = new ExportFabricationFilesDialog(vm);
+                _ = dialog.ShowModalAsync();
+                dialog.ExportFilesButton.PerformClick();
+                Assert.True(dialog.Visible);
+                dialog.Close();
+            });
+
+            Assert.Empty(Messages.Shown);
+            Assert.False(vm.Loading);
+        }
+
+        [Fact]
+        public void CopyInProjectAddsACopyOfTheAssetUnderTheNewName()
+        {
+            var project = Model.NewProject();
+            Model.AddWall(project);
+            var original = project.MemberTypes.Single(t => t.Name == "S350");
+            var vm = new TestViewModel { ActiveProject = project };
+
+            Ui.Run(() =>
+            {
+                var view = new AuthenticatedView(vm);
+                var form = Ui.Show(view);
+                var assets = (Container)view.Children.OfType<TabControl>().Single().Pages.Single(p => p.Text == "Assets").Content;
+                var list = assets.Children.OfType<ListBox>().Single(l => l.ContextMenu?.Items.Any(i => i.Text == "Copy in Project") == true
+                    && l.DataStore.Cast<ListItem>().Any(i => i.Text == "S350"));
+                list.SelectedIndex = list.DataStore.Cast<ListItem>().ToList().FindIndex(i => i.Text == "S350");
+                Ui.WhenDialogShows("Project - Copy MemberType", dialog =>
+                {
+                    dialog.Children.OfType<TextBox>().Single().Text = "S350-B";
+                    dialog.Children.OfType<Button>().Single(b => b.Text == "Copy to Project").PerformClick();
+                });
+                ((Command)list.ContextMenu.Items.Single(i => i.Text == "Copy in Project").Command).Execute();
+                form.Close();
+            });
+
+            var copy = project.MemberTypes.Single(t => t.Name == "S350-B");
+            Assert.NotEqual(original.Id, copy.Id);
+            Assert.IsType(original.GetType(), copy);
+            Assert.Equal("S350", original.Name);
+            Assert.Equal(original.MachineId, copy.MachineId);
+        }
+
+        [Fact]
+        public void RecipeEditorLoadsASavedRecipeAndCancelKeepsItUnchanged()
+        {
+            var saved = new List<ITreeOp<Member>> { new GroupByMemberType(), new SortByName() };
+
+            var (compiled, canceled) = Ui.Run(() =>
+            {
+                var window = EtoRecipeEditorBuilder.Build(new MemberTreeCoreKit(), new MemberTreeEtoKit());
+                window.LoadRecipe(saved);
+                _ = window.ShowModalAsync();
+                bool wasCanceled = false;
+                window.Canceled += () => wasCanceled = true;
+                var ops = window.Compile();
+                window.Children.OfType<Button>().Single(b => b.Text == "Cancel").PerformClick();
+                return (ops, wasCanceled);
+            });
+
+            Assert.True(canceled);
+            Assert.Collection(compiled, op => Assert.IsType<GroupByMemberType>(op), op => Assert.IsType<SortByName>(op));
+        }
+
+        [Fact]
+        public void RemoveHostDialogOpensAndCloses()
+        {
+            Ui.Run(() =>
+            {
+                var dialog = new RemoveHostDialog();
+                _ = dialog.ShowModalAsync();
+                Assert.True(dialog.Visible);
+                dialog.Children.OfType<Button>().Single(b => b.Text == "Cancel").PerformClick();
+                Assert.False(dialog.Visible);
+            });
+        }
+    }
+}
