@@ -87,6 +87,8 @@ namespace STUDIO.Core.DataStructures
         private void AddItem(T item, bool raise)
         {
             if (item == null) throw new ArgumentNullException(nameof(item));
+            // Adding the very item already stored is a no-op (007 ReplaceMembers replaces, then re-adds through SwitchContext).
+            if (_byId.TryGetValue(item.Id, out var stored) && ReferenceEquals(stored, item)) return;
             if (_byId.ContainsKey(item.Id)) throw new ArgumentException($"An item with id {item.Id} is already in the table.");
             _byId.Add(item.Id, item);
             _items.Add(item);

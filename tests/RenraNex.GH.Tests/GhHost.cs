@@ -14,7 +14,13 @@ namespace RenraNex.GH.Tests
         public static void Set(this GH_Component component, int input, params object[] values)
         {
             var param = component.Params.Input[input];
-            param.GetType().GetMethod("SetPersistentData", new[] { typeof(object[]) })!.Invoke(param, new object[] { values });
+            var setPersistent = param.GetType().GetMethod("SetPersistentData", new[] { typeof(object[]) });
+            if (setPersistent != null) { setPersistent.Invoke(param, new object[] { values }); return; }
+            // A param without persistent data gets its values from a wired source, as on the canvas.
+            foreach (var old in param.Sources.ToList()) param.RemoveSource(old);
+            var source = new Grasshopper.Kernel.Parameters.Param_GenericObject();
+            source.SetPersistentData(values);
+            param.AddSource(source);
         }
 
         public static void SolveBehindSignIn(this GH_Component component)
@@ -37,5 +43,26 @@ namespace RenraNex.GH.Tests
 
         public static IEnumerable<string> Errors(this GH_Component component) =>
             component.RuntimeMessages(GH_RuntimeMessageLevel.Error);
+    }
+}
+
+namespace RenraNex.GH.Tests
+{
+    internal static class GhHostByName
+    {
+        /// <summary>Sets an input found by its name (keyed components register inputs by key).</summary>
+        public static void Set(this GH_Component component, string input, params object[] values) =>
+            component.Set(component.Params.Input.FindIndex(p => p.Name == input), values);
+
+        public static List<IGH_Goo> Out(this GH_Component component, string output) =>
+            component.Out(component.Params.Output.FindIndex(p => p.Name == output));
+
+        /// <summary>The host's full solve (no licence check applies to keyed/change components).</summary>
+        public static void Solve(this GH_Component component)
+        {
+            var document = new GH_Document();
+            document.AddObject(component, false);
+            document.NewSolution(false);
+        }
     }
 }

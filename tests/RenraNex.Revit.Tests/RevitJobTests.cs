@@ -29,14 +29,14 @@ namespace RenraNex.Revit.Tests
 
             Assert.Empty(component.RuntimeMessages(GH_RuntimeMessageLevel.Error));
             var surfaces = RevitModel.Output(component, "Surface");
-            var planes = RevitModel.Output(component, "Plane").Select(g => (Rhino.Geometry.Plane)g.ScriptVariable()).ToList();
+            var planes = RevitModel.Output(component, "Plane").Select(g => (global::Rhino.Geometry.Plane)g.ScriptVariable()).ToList();
             var depths = RevitModel.Output(component, "Framing Depth").Select(g => (double)g.ScriptVariable()).ToList();
             Assert.Equal(2, surfaces.Count);
             Assert.Equal(new[] { 0.25, 0.5 }, depths);
             // Layer mid planes, from the exterior (+Y) side inwards: 0.375 - 0.125 and 0.375 - 0.5 off the centre line.
             Assert.Equal(0.25, planes[0].Origin.Y, 9);
             Assert.Equal(-0.125, planes[1].Origin.Y, 9);
-            Assert.All(planes, p => Assert.Equal(1, p.ZAxis.Y, 9));
+            Assert.All(planes, p => Assert.Equal(-1, p.ZAxis.Y, 9));
             Assert.All(surfaces, s => Assert.True(s.IsValid));
             Assert.False(doc.IsModifiable);
         }

@@ -44,7 +44,7 @@ namespace RenraNex.Rhino.Tests
         {
             var output = new StringWriter();
             RhinoApp.CommandLineOut = output;
-            RhinoApp.CommandLineIn = new StringReader(string.Join("\n", answers));
+            RhinoApp.CommandLineIn = new StringReader(string.Concat(answers.Select(a => a + "\n")));
             _last = Result.UnknownCommand;
             RhinoApp.RunScript(script, true);
             return (_last, output.ToString());

@@ -14,8 +14,8 @@ namespace RenraNex.Rhino.Tests
 {
     internal static class Wall
     {
-        /// <summary>A new document, and with it a new project.</summary>
-        public static void NewDocument() => RhinoSession.Ui(() => global::Rhino.RhinoDoc.Create(null));
+        /// <summary>Closes the document and makes a new one, and with it a new project.</summary>
+        public static void NewDocument() => RhinoSession.Ui(() => { global::Rhino.RhinoDoc.ActiveDoc.Dispose(); global::Rhino.RhinoDoc.Create(null); });
 
         public static CreateStructure Command(string name)
         {

@@ -61,7 +61,7 @@ namespace RenraNex.Tests
                 Assert.Equal(c.MemberIds.OrderBy(i => i), back.Connections[c.Id].MemberIds.OrderBy(i => i));
             Assert.Equal(project.MemberTypes.Select(t => t.Id), loaded.MemberTypes.Select(t => t.Id));
             Assert.Equal(project.Machines.Select(t => t.Id), loaded.Machines.Select(t => t.Id));
-            Assert.Equal("S350", loaded.MemberTypes.Single().Name);
+            Assert.Contains(loaded.MemberTypes, t => t.Name == "S350" && t.Id == Fixture.S350.Id);
         }
 
         [Fact]

@@ -1,0 +1,157 @@
+using Grasshopper.Kernel;
+using Grasshopper.Kernel.Types;
+using RenraNex.GH.Conditions.Members;
+using RenraNex.GH.Core.Params;
+using RenraNex.GH.Geometry.PSubs;
+using RenraNex.GH.Members;
+using RenraNex.GH.QC;
+using RenraNex.GH.QC.Checks;
+using RenraNex.GH.RenraNexObjects;
+using RenraNex.GH.RenraNexObjects.Changes;
+using RenraNex.GH.Structures.Changes;
+using RenraNex.GH.Structures.Utility;
+using RenraNex.GH.Utility;
+using RenraNex.Members;
+using RenraNex.Stud.MemberTypes;
+using RenraNex.Structures;
+using Rhino.Geometry;
+using STUDIO.GH.Params;
+using Xunit;
+using static RenraNex.GH.Tests.MemberStructureJobTests;
+
+namespace RenraNex.GH.Tests
+{
+    /// <summary>One short test a Grasshopper job (jobs.md §8), each through the real components behind the sign-in check.</summary>
+    public class JobTests
+    {
+        [Fact]
+        public void G1_ToJsonWritesTheObjectsProperties()
+        {
+            var member = MemberStructureJobTests.Members()[0];
+            member.Value.Name = "Stud-A";
+            var toJson = new ToJson();
+            toJson.Set(0, member);
+            toJson.SolveBehindSignIn();
+
+            Assert.Contains("\"Stud-A\"", toJson.Out<string>(0).Single());
+        }
+
+        [Fact]
+        public void G2_GenericStudMemberTypeTakesItsSizesAndSection()
+        {
+            var create = new CreateGenericStudMemberType_Component();
+            create.Set(0, "S350");
+            create.Set(1, 88.9);
+            create.Set(2, 41.3);
+            create.Set(3, 12.7);
+            create.Set(4, 1.09);
+            create.Set(5, "C");
+            create.SolveBehindSignIn();
+
+            var type = (StudMemberType)create.Out<IMemberType>(0).Single();
+            Assert.Equal("S350", type.Name);
+            Assert.Equal(StudSection.C, type.Section);
+            Assert.Equal(12.7, type.LipWidth);
+
+            create.Set(5, "X");
+            create.SolveBehindSignIn();
+            Assert.Empty(create.Out(0));
+            Assert.Contains(create.Errors(), m => m.StartsWith("Unable to parse section type 'X'"));
+        }
+
+        [Fact]
+        public void G3_RectangleLinesMakeAPSubWithFourVerticesAndAFace()
+        {
+            var create = new CreatePSub_Component();
+            create.Set(0, new LineCurve(new Point3d(0, 0, 0), new Point3d(3000, 0, 0)), new LineCurve(new Point3d(3000, 0, 0), new Point3d(3000, 2400, 0)),
+                new LineCurve(new Point3d(3000, 2400, 0), new Point3d(0, 2400, 0)), new LineCurve(new Point3d(0, 2400, 0), new Point3d(0, 0, 0)));
+            create.Set(1, Plane.WorldXY);
+            create.SolveBehindSignIn();
+
+            var deconstruct = new DeconstructPSub_Component();
+            deconstruct.Set(0, create.Out(0).Single());
+            deconstruct.SolveBehindSignIn();
+
+            Assert.Equal(4, deconstruct.Out(0).Count);
+            Assert.NotEmpty(deconstruct.Out(4));
+        }
+
+        [Fact]
+        public void G7_RemoveMembersByLengthLeavesTheTwoStuds()
+        {
+            var length = new Length_Component();
+            length.Set(0, new Interval(0, 1000));
+            length.SolveBehindSignIn();
+
+            var remove = new RemoveMembers_Component();
+            remove.Set("Structure", new GH_Structure(Structure()));
+            remove.Set("Member Condition", length.Out(0).Single());
+            remove.Solve();
+
+            var result = (Structure)remove.Out("Structure").Single().ScriptVariable();
+            Assert.Equal(2, result.Members.Count);
+            Assert.All(result.Members, m => Assert.Equal(2400, m.Length, 6));
+        }
+
+        [Fact]
+        public void G8_AddPunchPutsOneOperationOnEachStudItCrosses()
+        {
+            var punch = new AddPunch_Component();
+            punch.Set("Structure", new GH_Structure(Structure()));
+            punch.Set("Intersector", new LineCurve(new Point3d(-100, 0, 1200), new Point3d(700, 0, 1200)));
+            punch.Set("Operation Type", "SERVICE");
+            punch.Solve();
+
+            var result = (Structure)punch.Out("Structure").Single().ScriptVariable();
+            Assert.Equal(new[] { 1, 1, 0 }, result.Members.Select(m => m.Operations.Count));
+            Assert.All(result.Members.SelectMany(m => m.Operations), o => Assert.Equal("SERVICE", o.Name));
+        }
+
+        [Fact]
+        public void G11_FilterMembersAlignedWithZKeepsTheTwoStuds()
+        {
+            var aligned = new IsAlignedWithDirection_Component();
+            aligned.Set(0, new Vector3d(0, 0, 1));
+            aligned.SolveBehindSignIn();
+
+            var filter = new FilterMembers_Component();
+            filter.Set(0, new GH_Structure(Structure()));
+            filter.Set(1, aligned.Out(0).Single());
+            filter.SolveBehindSignIn();
+
+            Assert.Equal(2, filter.Out(0).Count);
+        }
+
+        [Fact]
+        public void G12_AddedAttributeIsReadBack()
+        {
+            var add = new AddAttribute_Component();
+            add.Set("RenraNex Object", MemberStructureJobTests.Members()[0]);
+            add.Set("Key", "phase");
+            add.Set("Value", "1");
+            add.Solve();
+
+            var get = new GetAttribute_Component();
+            get.Set(0, add.Out("RenraNex Object").Single());
+            get.Set(1, "phase");
+            get.SolveBehindSignIn();
+
+            Assert.Equal("1", get.Out<string>(0).Single());
+        }
+
+        [Fact]
+        public void G17_SameNamedMembersOfTwoLengthsFailTheFabCheck()
+        {
+            var sameName = new SameNameFabCheck_Component();
+            sameName.SolveBehindSignIn();
+
+            var run = new RunHealthCheck_Component();
+            run.Set(0, new GH_Structure(Structure()));
+            run.Set(1, sameName.Out(0).Single());
+            run.SolveBehindSignIn();
+
+            Assert.False(run.Out<bool>(0).Single());
+            Assert.Equal(3, run.Out(2).Count);
+        }
+    }
+}

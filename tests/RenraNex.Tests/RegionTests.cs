@@ -1,0 +1,84 @@
+// Regions from an outline with an opening and the shipped recipe R1 (jobs 10, 11, 34), run as SFCreateRegion runs it:
+// the CreateRegion command through the command manager.
+using RenraNex.Commands;
+using RenraNex.Commands.Regions;
+using RenraNex.Projects;
+using RenraNex.Regions;
+using STUDIO.Core.Geometry;
+using Xunit;
+using Xunit.Abstractions;
+
+namespace RenraNex.Tests
+{
+    public class RegionTests
+    {
+        private readonly ITestOutputHelper _out;
+        public RegionTests(ITestOutputHelper output) => _out = output;
+
+        private static Polyline Rectangle(double x0, double y0, double x1, double y1) => new Polyline(new[]
+        {
+            new Point3d(x0, y0, 0), new Point3d(x1, y0, 0), new Point3d(x1, y1, 0), new Point3d(x0, y1, 0), new Point3d(x0, y0, 0),
+        });
+
+        private Region Create(params Polyline[] openings)
+        {
+            Fixture.NewProject();
+            var recipe = TypeLibrary.Instance.Recipes.Single(r => r.Name == "R1");
+            var command = new CreateRegion("W1", Rectangle(0, 0, 3000, 2400), openings, recipe) { MemberTypes = new[] { Fixture.S350 } };
+            string failure = null;
+            CommandManager.OnCommandFailedEvent handler = m => failure = m;
+            CommandManager.OnCommandFailed += handler;
+            try { Assert.True(CommandManager.Instance.Execute(command)); }
+            finally { CommandManager.OnCommandFailed -= handler; }
+            Assert.Null(failure);
+            return Assert.Single(RenraNexProject.ActiveProject.Structures.OfType<Region>());
+        }
+
+        private static bool Vertical(RenraNex.Members.Member m, double x) => Math.Abs(m.Axis.Start.X - x) < 0.01 && Math.Abs(m.Axis.End.X - x) < 0.01;
+        private static bool Horizontal(RenraNex.Members.Member m, double y) => Math.Abs(m.Axis.Start.Y - y) < 0.01 && Math.Abs(m.Axis.End.Y - y) < 0.01;
+
+        [Fact]
+        public void OutlineWithAnOpeningGetsStudsEdgeMembersJambsAndAHeader()
+        {
+            var region = Create(Rectangle(1000, 600, 1900, 1800));
+            foreach (var m in region.Members)
+                _out.WriteLine($"{m.Axis.Start} -> {m.Axis.End} len {m.Length:0.#}");
+
+            Assert.Equal("W1", region.Name);
+            Assert.All(region.Members, m => Assert.Equal(Fixture.S350.Id, m.MemberTypeId));
+            // Edge members on the four sides of the outline, at least as long as the sides.
+            Assert.Single(region.Members, m => Horizontal(m, 0) && m.Length >= 3000);
+            Assert.Single(region.Members, m => Horizontal(m, 2400) && m.Length >= 3000);
+            Assert.Single(region.Members, m => Vertical(m, 0) && m.Length >= 2400);
+            Assert.Single(region.Members, m => Vertical(m, 3000) && m.Length >= 2400);
+            // Jambs on both sides of the opening and a header over it.
+            Assert.Single(region.Members, m => Vertical(m, 1000) && Math.Abs(m.Length - 1200) < 0.01);
+            Assert.Single(region.Members, m => Vertical(m, 1900) && Math.Abs(m.Length - 1200) < 0.01);
+            Assert.Single(region.Members, m => Horizontal(m, 1800) && Math.Abs(m.Length - 900) < 0.01);
+            // Wall fill at 600: full studs clear of the opening, short ones above and below it.
+            Assert.Single(region.Members, m => Vertical(m, 600) && m.Length >= 2400);
+            Assert.Single(region.Members, m => Vertical(m, 2400) && m.Length >= 2400);
+            Assert.Equal(2, region.Members.Count(m => Vertical(m, 1200) && m.Length < 700));
+            Assert.Equal(2, region.Members.Count(m => Vertical(m, 1800) && m.Length < 700));
+            Assert.NotEmpty(region.Connections);
+        }
+
+        [Fact]
+        public void OutlineWithoutOpeningsGetsFullStudsEveryStep()
+        {
+            var region = Create();
+            var studs = region.Members.Where(m => Math.Abs(m.Axis.Start.X - m.Axis.End.X) < 0.01 && m.Axis.Start.X > 1 && m.Axis.Start.X < 2999).ToList();
+            Assert.Equal(new double[] { 600, 1200, 1800, 2400 }, studs.Select(m => Math.Round(m.Axis.Start.X)).OrderBy(x => x));
+            Assert.Equal(8, region.Members.Count);
+        }
+
+        [Fact]
+        public void RecipeSurvivesAJsonRoundTripWithItsStrategies()
+        {
+            var recipe = TypeLibrary.Instance.Recipes.Single(r => r.Name == "R1");
+            var back = System.Text.Json.JsonSerializer.Deserialize<Recipe>(System.Text.Json.JsonSerializer.Serialize(recipe));
+            Assert.Equal(recipe.Strategies.Select(s => s.GetType()), back.Strategies.Select(s => s.GetType()));
+            Assert.Equal(600, back.Strategies.OfType<RenraNex.Regions.Strategies.Face.WallFill>().Single().Spacing);
+        }
+    }
+}

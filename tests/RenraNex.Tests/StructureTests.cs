@@ -1,0 +1,130 @@
+// Connections and the change pipeline on the job-15 structure (jobs 15, 16, 17), applied as the change components do:
+// duplicate the structure, apply the change, regenerate.
+using RenraNex.Changes.Members;
+using RenraNex.Changes.Structures;
+using RenraNex.Changes.Structures.Proxies;
+using RenraNex.Members;
+using RenraNex.Members.DetailGenerators.Intersectors;
+using RenraNex.Operations;
+using RenraNex.Structures;
+using STUDIO.Core.Changes.Abstractions;
+using STUDIO.Core.Geometry;
+using Xunit;
+using MemberConditions = RenraNex.Conditions.Members;
+
+namespace RenraNex.Tests
+{
+    public class StructureTests
+    {
+        private static Structure Apply(Structure structure, IChange<Structure> change)
+        {
+            var copy = ((RenraNex.Assemblies.Assembly<Structure>)structure).Duplicate();
+            change.Apply(copy);
+            copy.Regenerate();
+            return copy;
+        }
+
+        [Fact]
+        public void CreateStructureFindsTheTwoBottomCornersAndDimplesTheMembers()
+        {
+            Fixture.NewProject();
+            var structure = Fixture.Build(Fixture.ThreeMembers(), connect: true);
+
+            Assert.Equal(3, structure.Members.Count);
+            Assert.Equal(2, structure.Connections.Count);
+            Assert.All(structure.Connections, c => Assert.Equal(Fixture.InPlane.Id, c.ConnectionTypeId));
+            var corners = structure.Connections.Select(c => c.IntersectionPoint).OrderBy(p => p.X).ToList();
+            Assert.Equal(0, corners[0].DistanceTo(new Point3d(0, 0, 0)), 6);
+            Assert.Equal(0, corners[1].DistanceTo(new Point3d(600, 0, 0)), 6);
+        }
+
+        [Fact]
+        public void ConnectMembersAddsConnectionsAtTheCornersAndOperationsOnTheMembers()
+        {
+            Fixture.NewProject();
+            var structure = Fixture.Build(Fixture.ThreeMembers(), connect: false);
+            Assert.Empty(structure.Connections);
+
+            var connected = Apply(structure, new ConnectMembers(Fixture.InPlane, 1, 0.01));
+
+            Assert.Equal(2, connected.Connections.Count);
+            var plate = connected.Members.Single(m => m.Name == "C");
+            Assert.Equal(2, plate.ConnectionIds.Distinct().Count());
+            foreach (var member in connected.Members)
+            {
+                var fromConnections = member.Operations.Where(o => o.OperationSource == OperationSource.Connection).ToList();
+                Assert.NotEmpty(fromConnections);
+                Assert.All(fromConnections, o => Assert.Contains(connected.Connections, c => c.Id == o.Creator));
+            }
+            Assert.Contains(connected.Members.SelectMany(m => m.Operations).OfType<Machine1dPunch>(), p => p.Type.Name == "Dimple");
+        }
+
+        [Fact]
+        public void ConnectMembersDoesNotRepeatAConnectionThatExists()
+        {
+            Fixture.NewProject();
+            var structure = Fixture.Build(Fixture.ThreeMembers(), connect: true);
+            var again = Apply(structure, new ConnectMembers(Fixture.InPlane, 1, 0.01));
+            Assert.Equal(2, again.Connections.Count);
+        }
+
+        [Fact]
+        public void RemoveByConditionLeavesTheLongMembers()
+        {
+            Fixture.NewProject();
+            var structure = Fixture.Build(Fixture.ThreeMembers(), connect: true);
+
+            var shorter = new MemberConditions.Length(new Domain(0, 1000), false);
+            var result = Apply(structure, new RemoveMembers(shorter));
+
+            Assert.Equal(new[] { "A", "B" }, result.Members.Select(m => m.Name).OrderBy(n => n));
+            Assert.Empty(result.Connections);
+            Assert.Equal(3, structure.Members.Count);
+        }
+
+        [Fact]
+        public void TransformMovesOnlyTheMembersThatMeetTheCondition()
+        {
+            Fixture.NewProject();
+            var structure = Fixture.Build(Fixture.ThreeMembers(), connect: false);
+
+            var move = STUDIO.Core.Geometry.Transform.CreateTranslation(new Vector3d(0, 0, 100));
+            var longer = new MemberConditions.Length(new Domain(1000, 10000), false);
+            var result = Apply(structure, new TransformMembers(move, longer));
+
+            Assert.Equal(100, result.Members.Single(m => m.Name == "A").Axis.Start.Z, 6);
+            Assert.Equal(0, result.Members.Single(m => m.Name == "C").Axis.Start.Z, 6);
+        }
+
+        [Fact]
+        public void SplitAtAPlaneCutsTheStudsInTwo()
+        {
+            Fixture.NewProject();
+            var structure = Fixture.Build(Fixture.ThreeMembers(), connect: false);
+
+            var atHalfHeight = new PlaneMemberIntersector(new Plane(new Point3d(0, 0, 1200), new Vector3d(0, 0, 1)));
+            var result = Apply(structure, new MembersProxy(new SplitMember(new[] { atHalfHeight }, 0.01)));
+
+            Assert.Equal(5, result.Members.Count);
+            Assert.Equal(4, result.Members.Count(m => Math.Abs(m.Length - 1200) < 0.01));
+            Assert.Equal(600, result.Members.Single(m => m.Name == "C").Length, 6);
+        }
+
+        [Fact]
+        public void CompositeChangeRunsRemoveThenTransform()
+        {
+            Fixture.NewProject();
+            var structure = Fixture.Build(Fixture.ThreeMembers(), connect: false);
+
+            var composite = (IChange<Structure>)STUDIO.Core.Changes.CompositeChangeFactory.Create(new IChange[]
+            {
+                new RemoveMembers(new MemberConditions.Length(new Domain(0, 1000), false)),
+                new TransformMembers(STUDIO.Core.Geometry.Transform.CreateTranslation(new Vector3d(0, 0, 100)), null),
+            });
+            var result = Apply(structure, composite);
+
+            Assert.Equal(2, result.Members.Count);
+            Assert.All(result.Members, m => Assert.Equal(100, m.Axis.Start.Z, 6));
+        }
+    }
+}
