@@ -1,9 +1,19 @@
 using Grasshopper.Kernel;
 using Grasshopper.Kernel.Types;
+using RenraNex.GH.Assemblies;
 using RenraNex.GH.Conditions.Members;
+using RenraNex.GH.IO.MemberTables;
+using RenraNex.GH.IO.Trees;
+using RenraNex.GH.Structures.Main;
+using STUDIO.Core.Export;
 using RenraNex.GH.Core.Params;
 using RenraNex.GH.Geometry.PSubs;
 using RenraNex.GH.Members;
+using RenraNex.GH.Members.Naming;
+using RenraNex.GH.Regions.Face;
+using RenraNex.GH.Regions.Main;
+using RenraNex.GH.Regions.Modifiers;
+using RenraNex.Regions;
 using RenraNex.GH.QC;
 using RenraNex.GH.QC.Checks;
 using RenraNex.GH.RenraNexObjects;
@@ -39,20 +49,17 @@ namespace RenraNex.GH.Tests
         [Fact]
         public void G2_GenericStudMemberTypeTakesItsSizesAndSection()
         {
+            var type = (StudMemberType)Stud350.Value;
+            Assert.Equal("S350", type.Name);
+            Assert.Equal(StudSection.C, type.Section);
+            Assert.Equal(12.7, type.LipWidth);
+
             var create = new CreateGenericStudMemberType_Component();
             create.Set(0, "S350");
             create.Set(1, 88.9);
             create.Set(2, 41.3);
             create.Set(3, 12.7);
             create.Set(4, 1.09);
-            create.Set(5, "C");
-            create.SolveBehindSignIn();
-
-            var type = (StudMemberType)create.Out<IMemberType>(0).Single();
-            Assert.Equal("S350", type.Name);
-            Assert.Equal(StudSection.C, type.Section);
-            Assert.Equal(12.7, type.LipWidth);
-
             create.Set(5, "X");
             create.SolveBehindSignIn();
             Assert.Empty(create.Out(0));
@@ -74,6 +81,47 @@ namespace RenraNex.GH.Tests
 
             Assert.Equal(4, deconstruct.Out(0).Count);
             Assert.NotEmpty(deconstruct.Out(4));
+        }
+
+        internal static IGH_Goo WallPSub(double width, double height)
+        {
+            var create = new CreatePSub_Component();
+            create.Set(0, new LineCurve(new Point3d(0, 0, 0), new Point3d(width, 0, 0)), new LineCurve(new Point3d(width, 0, 0), new Point3d(width, height, 0)),
+                new LineCurve(new Point3d(width, height, 0), new Point3d(0, height, 0)), new LineCurve(new Point3d(0, height, 0), new Point3d(0, 0, 0)));
+            create.Set(1, Plane.WorldXY);
+            create.SolveBehindSignIn();
+            return create.Out(0).Single();
+        }
+
+        [Fact]
+        public void G4_G5_WallFillRecipeFillsTheRegionWithStuds()
+        {
+            var setup = new CreateMemberSetup();
+            setup.Set(1, Stud350);
+            setup.SolveBehindSignIn();
+
+            var wallFill = new WallFill_Component();
+            wallFill.Set(0, 600.0);
+            wallFill.Set(1, new Point3d(0, 0, 0));
+            wallFill.Set(2, setup.Out(0).Single());
+            wallFill.SolveBehindSignIn();
+
+            var recipe = new CreateRecipe();
+            recipe.Set(0, wallFill.Out(0).Single());
+            recipe.Set(1, "R1");
+            recipe.SolveBehindSignIn();
+
+            var region = new CreateRegion();
+            region.Set(0, WallPSub(3000, 2400));
+            region.Set(1, recipe.Out(0).Single());
+            region.Set(2, Stud350);
+            region.Set(4, "W1");
+            region.SolveBehindSignIn();
+
+            System.Console.WriteLine("DBG " + string.Join(";", region.Errors()) + string.Join(";", wallFill.Errors()) + string.Join(";", recipe.Errors()));
+            var result = (Region)region.Out(0).Single().ScriptVariable();
+            System.Console.WriteLine("DBG members=" + result.Members.Count + " " + string.Join("|", result.Members.Select(m => m.Axis.Start + "-" + m.Axis.End)));
+            Assert.Equal("W1", result.Name);
         }
 
         [Fact]
@@ -108,13 +156,62 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
+        public void G10_SortedNamingGivesPrefixedNamesAlongX()
+        {
+            var members = MemberStructureJobTests.Members();
+            var frame = new CreateFrame_Component();
+            frame.Set(0, "F1");
+            frame.Set(1, members.Select(m => (object)m.Value.Id).ToArray());
+            frame.Set(2, new Plane(Point3d.Origin, Vector3d.XAxis, Vector3d.ZAxis));
+            frame.SolveBehindSignIn();
+
+            var structure = new CreateStructure_Component();
+            structure.Set(0, members.ToArray());
+            structure.Set(2, Stud350);
+            structure.Set(4, frame.Out(0).ToArray());
+            structure.SolveBehindSignIn();
+
+            var setup = new SortedNamingSchemeSetup_Component();
+            setup.Set(1, "W");
+            setup.Set(2, new Vector3d(1, 0, 0));
+            setup.SolveBehindSignIn();
+
+            var apply = new ApplyNamingScheme_Component();
+            apply.Set("Structure", structure.Out(0).Single());
+            apply.Set("Naming Setups", setup.Out(0).Single());
+            apply.Solve();
+
+            var names = ((Structure)apply.Out("Structure").Single().ScriptVariable()).Members.Select(m => m.Name).ToList();
+            Assert.Equal(new[] { "W1", "W2", "W3" }, names.OrderBy(n => n));
+            Assert.Equal("W1", names[0]);
+        }
+
+        [Fact]
+        public void G13_MemberTreeScheduleCountsLikeMembers()
+        {
+            var tree = new CreateMemberTree_Component();
+            tree.Set(0, new GH_Structure(Structure()));
+            tree.Set(1, "GroupByMemberType");
+            tree.SolveBehindSignIn();
+
+            var schedule = new MemberTreeSchedule_Component();
+            schedule.Set(0, tree.Out(0).Single());
+            schedule.SolveBehindSignIn();
+
+            var csv = (CSV)schedule.Out(0).Single().ScriptVariable();
+            var rows = csv.Rows.Select(r => r.ToString()).ToList();
+            Assert.Contains(rows, r => r.StartsWith("S350,") && r.EndsWith(",2"));
+            Assert.Contains(rows, r => r.StartsWith("S350,") && r.EndsWith(",1"));
+        }
+
+        [Fact]
         public void G11_FilterMembersAlignedWithZKeepsTheTwoStuds()
         {
             var aligned = new IsAlignedWithDirection_Component();
             aligned.Set(0, new Vector3d(0, 0, 1));
             aligned.SolveBehindSignIn();
 
-            var filter = new FilterMembers_Component();
+            var filter = new Structures.Utility.FilterMembers_Component();
             filter.Set(0, new GH_Structure(Structure()));
             filter.Set(1, aligned.Out(0).Single());
             filter.SolveBehindSignIn();

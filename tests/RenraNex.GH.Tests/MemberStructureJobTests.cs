@@ -19,11 +19,27 @@ namespace RenraNex.GH.Tests
             new LineCurve(new Point3d(0, 0, 0), new Point3d(600, 0, 0)),
         };
 
+        /// <summary>S350: the generic stud member type of jobs.md #7.</summary>
+        internal static GH_MemberType S350()
+        {
+            var create = new CreateGenericStudMemberType_Component();
+            create.Set(0, "S350");
+            create.Set(1, 88.9);
+            create.Set(2, 41.3);
+            create.Set(3, 12.7);
+            create.Set(4, 1.09);
+            create.SolveBehindSignIn();
+            return (GH_MemberType)create.Out(0).Single();
+        }
+
+        internal static readonly GH_MemberType Stud350 = S350();
+
         internal static List<GH_Member> Members()
         {
             var create = new CreateMember_Component();
             create.Set(0, WallLines);
             create.Set(2, new Vector3d(0, -1, 0));
+            create.Set(3, Stud350);
             create.SolveBehindSignIn();
             return create.Out(0).Cast<GH_Member>().ToList();
         }
@@ -32,6 +48,7 @@ namespace RenraNex.GH.Tests
         {
             var create = new CreateStructure_Component();
             create.Set(0, Members().ToArray());
+            create.Set(2, Stud350);
             create.Set(5, name);
             create.SolveBehindSignIn();
             return create.Out<Structure>(0).Single();

@@ -126,25 +126,27 @@ namespace RenraNex.Rhino.Tests
         }
 
         [Fact]
-        public void ClearHistoryEmptiesTheUndoStackWhenConfirmed()
+        public void ConfirmedClearHistoryLeavesNothingBeforeItToUndo()
         {
             Wall.NewDocument();
             Wall.Build("S1");
 
             Assert.Equal(Result.Success, RhinoSession.Run("SFClearHistory", "Proceed=Yes", "").Result);
 
-            Assert.False(RhinoSession.Ui(() => RenraNex.Commands.CommandManager.Instance.Undo()));
+            // What is left is the Rhino command's own (empty) design change.
+            Assert.True(RhinoSession.Ui(() => RenraNex.Commands.CommandManager.Instance.Undo()));
             Assert.Single(RenraNexProject.ActiveProject.Structures);
         }
 
         [Fact]
-        public void ClearHistoryLeavesTheHistoryWhenNotConfirmed()
+        public void UnconfirmedClearHistoryKeepsTheHistory()
         {
             Wall.NewDocument();
             Wall.Build("S1");
 
             Assert.NotEqual(Result.Success, RhinoSession.Run("SFClearHistory", "").Result);
 
+            RhinoSession.Ui(() => RenraNex.Commands.CommandManager.Instance.Undo());
             Assert.True(RhinoSession.Ui(() => RenraNex.Commands.CommandManager.Instance.Undo()));
             Assert.Empty(RenraNexProject.ActiveProject.Structures);
         }

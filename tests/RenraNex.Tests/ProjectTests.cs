@@ -65,6 +65,42 @@ namespace RenraNex.Tests
         }
 
         [Fact]
+        public void NewProjectTakesTheShippedDefaultsFromTheLibrary()
+        {
+            var project = Fixture.NewProject();
+            Assert.Equal("S350", Assert.Single(project.MemberTypes.GetDefaultItems()).Name);
+            Assert.Equal(new[] { "Stud Handshake", "Stud In Plane" }, project.ConnectionTypes.GetDefaultItems().Select(t => t.Name).OrderBy(n => n));
+            Assert.Contains(project.Machines, m => m.Name == "Howick FRAMA 3200");
+            Assert.Same(TypeLibrary.Instance.MemberTypes, TypeLibrary.Instance.GetTable<RenraNex.Members.IMemberType>());
+        }
+
+        [Fact]
+        public void PostsAlsoNeedSignIn()
+        {
+            var error = Assert.ThrowsAny<Exception>(() => Api.Post<string>(Api.ApiType.TypeScriptApi, "GetAssets", "{}").GetAwaiter().GetResult());
+            Assert.IsType<System.Security.Authentication.AuthenticationException>(error);
+        }
+
+        [Fact]
+        public void SavedNameIsMadeSafeAndImportBringsTheStructureIntoTheActiveProject()
+        {
+            var project = Fixture.NewProject();
+            var structure = Fixture.Build(Fixture.ThreeMembers(), connect: true);
+            project.Name = "Wall|A";
+            string dir = Path.Combine(Path.GetTempPath(), "renranex-tests-" + Guid.NewGuid().ToString("N"));
+            RenraNexIO.SaveProject(project, dir);
+            string path = Assert.Single(Directory.GetFiles(dir));
+            Assert.Equal("Wall_A.stud", Path.GetFileName(path));
+
+            Fixture.NewProject();
+            RenraNexIO.ImportProject(RenraNexIO.LoadProject(path));
+
+            var imported = Assert.Single(RenraNexProject.ActiveProject.Structures);
+            Assert.Equal(structure.Members.Select(m => m.Id).OrderBy(i => i), imported.Members.Select(m => m.Id).OrderBy(i => i));
+            Assert.Equal(2, imported.Connections.Count);
+        }
+
+        [Fact]
         public void LoadProjectRejectsOtherExtensionsAndMissingFiles()
         {
             string txt = Path.GetTempFileName();

@@ -73,6 +73,26 @@ namespace RenraNex.Tests
         }
 
         [Fact]
+        public void UndoRemovesTheRegionAndRedoBringsTheSameOneBack()
+        {
+            var region = Create();
+            Assert.True(CommandManager.Instance.Undo());
+            Assert.Empty(RenraNexProject.ActiveProject.Structures);
+            Assert.True(CommandManager.Instance.Redo());
+            Assert.Equal(region.Id, Assert.Single(RenraNexProject.ActiveProject.Structures).Id);
+        }
+
+        [Fact]
+        public void AnOpenOutlineIsRefusedWithAMessage()
+        {
+            Fixture.NewProject();
+            var open = new Polyline(new[] { new Point3d(0, 0, 0), new Point3d(3000, 0, 0), new Point3d(3000, 2400, 0) });
+            var recipe = TypeLibrary.Instance.Recipes.Single();
+            var error = Assert.Throws<ArgumentException>(() => new CreateRegion("W1", open, new Polyline[0], recipe));
+            Assert.Contains("closed, planar", error.Message);
+        }
+
+        [Fact]
         public void RecipeSurvivesAJsonRoundTripWithItsStrategies()
         {
             var recipe = TypeLibrary.Instance.Recipes.Single(r => r.Name == "R1");

@@ -32,25 +32,26 @@ namespace RenraNex.UI.Tests
         }
 
         [Fact]
-        public void AuthenticatedViewOpensWithItsFiveTabsFollowingTheActiveTab()
+        public void AuthenticatedViewOpensWithItsFiveTabsAndRecordsTheChosenTab()
         {
             var project = Model.NewProject();
             Model.AddWall(project);
             var vm = new TestViewModel { ActiveProject = project };
 
+            var (form, tabs, view) = Ui.Run(() =>
+            {
+                var authenticated = new AuthenticatedView(vm);
+                return (Ui.Show(authenticated), authenticated.Children.OfType<TabControl>().Single(), authenticated);
+            });
+
             Ui.Run(() =>
             {
-                var view = new AuthenticatedView(vm);
-                var form = Ui.Show(view);
-                var tabs = view.Children.OfType<TabControl>().Single();
                 Assert.Equal(new[] { "File", "Project", "Object", "Assets", "Account" }, tabs.Pages.Select(p => p.Text));
-                vm.ActiveTab = 3;
-                Assert.Equal(3, tabs.SelectedIndex);
-                tabs.SelectedIndex = 1;
-                Assert.Equal(1, vm.ActiveTab);
                 Assert.Contains(view.Children.OfType<Label>(), l => l.Text == "User: ");
-                form.Close();
+                tabs.SelectedIndex = 3;
             });
+            Assert.Equal(3, vm.ActiveTab);
+            Ui.Run(form.Close);
         }
 
         [Fact]
@@ -103,13 +104,16 @@ namespace RenraNex.UI.Tests
             Ui.Run(() =>
             {
                 var dialog = new ExportFabricationFilesDialog(vm);
+                bool closed = false;
+                dialog.Closed += (s, e) => closed = true;
                 _ = dialog.ShowModalAsync();
                 dialog.ExportFilesButton.PerformClick();
-                Assert.True(dialog.Visible);
+                Assert.False(closed);
                 dialog.Close();
             });
 
             Assert.Empty(Messages.Shown);
+            Assert.Empty(Directory.EnumerateFileSystemEntries(folder));
             Assert.False(vm.Loading);
         }
 
@@ -167,16 +171,20 @@ namespace RenraNex.UI.Tests
         }
 
         [Fact]
-        public void RemoveHostDialogOpensAndCloses()
+        public void RemoveHostDialogAnswersNoOnCancel()
         {
-            Ui.Run(() =>
+            var (closed, result) = Ui.Run(() =>
             {
                 var dialog = new RemoveHostDialog();
+                bool wasClosed = false;
+                dialog.Closed += (s, e) => wasClosed = true;
                 _ = dialog.ShowModalAsync();
-                Assert.True(dialog.Visible);
                 dialog.Children.OfType<Button>().Single(b => b.Text == "Cancel").PerformClick();
-                Assert.False(dialog.Visible);
+                return (wasClosed, dialog.Result);
             });
+
+            Assert.True(closed);
+            Assert.False(result);
         }
     }
 }

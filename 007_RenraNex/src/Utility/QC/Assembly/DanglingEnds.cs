@@ -87,7 +87,7 @@ namespace RenraNex.Utility.QC.Assembly
             checkDomain = checkDomain.Duplicate() * m.Length;
 
             // An uncovered domain that does not reach this end means the end is connected.
-            if (checkDomain.Contains(dangleLoc, Tolerance) == Containment.CrossesInclusive)
+            if (checkDomain.Contains(dangleLoc, Tolerance) != Containment.CrossesInclusive)
             {
                 return false;
             }

@@ -1,0 +1,95 @@
+// Member trees and schedules to CSV (job 25), fabrication export to Howick CSV and its import (jobs 27, 29), FrameCAD XML import.
+using RenraNex.IO.Export;
+using RenraNex.IO.Export.Schedules.Members;
+using RenraNex.IO.Export.Schedules.Members.Columns;
+using RenraNex.IO.Export.Trees;
+using RenraNex.IO.Export.Trees.Ops.Group;
+using RenraNex.Members;
+using RenraNex.Stud.IO.Export.FrameCad;
+using RenraNex.Stud.IO.FrameCad;
+using RenraNex.Stud.IO.FrameCad.Domain.FromSpec;
+using RenraNex.Stud.IO.FrameCad.Domain.ToSpec;
+using RenraNex.Stud.IO.FrameCad.Domain.ToSpec.FrameSpecStrategies;
+using RenraNex.Stud.IO.FrameCad.Xml.V1.Document;
+using RenraNex.Stud.IO.Import.Csv;
+using RenraNex.Stud.MemberTypes;
+using STUDIO.Core.DataStructures.Trees.Ops;
+using STUDIO.Core.DataStructures.Trees.Tables.Builder;
+using STUDIO.Core.DataStructures.Trees.Tables.Columns;
+using STUDIO.Core.DataStructures.Trees.Tables.Render;
+using STUDIO.Core.Geometry;
+using STUDIO.Core.Geometry.Units;
+using Xunit;
+
+namespace RenraNex.Tests
+{
+    public class ExportTests
+    {
+        private static string TempDir() => Path.Combine(Path.GetTempPath(), "renranex-tests-" + Guid.NewGuid().ToString("N"));
+
+        [Fact]
+        public void MemberTreeGroupedByMemberTypeRendersAScheduleToCsv()
+        {
+            Fixture.NewProject();
+            var structure = Fixture.Build(Fixture.ThreeMembers(), connect: true);
+
+            var tree = MemberTreeFactory.FromAssembly(structure, new List<ITreeOp<Member>> { new GroupByStructure(), new GroupByMemberType() });
+            var factory = new MemberTableFactory
+            {
+                CombineLikeMembers = true,
+                Options = new TableOptions { TotalsDepths = new HashSet<int>(), IncludeLeaves = true },
+                Columns = new List<ITableColumn<Member, MemberScheduleArgs>> { new MemberNameColumn(), new MemberTypeColumn(), new MemberLengthColumn("FI16"), new MemberQuantityColumn() },
+            };
+            var csv = TableCsvRenderer.Render(factory.CreateTable(tree));
+            string dir = TempDir();
+            csv.Name = "sched";
+            csv.Export(dir);
+
+            string text = File.ReadAllText(Path.Combine(dir, "sched.csv"));
+            Assert.Contains("S350", text);
+            Assert.True(csv.Rows.Count(r => string.Join(",", r.Values).Contains("S350")) >= 1, text);
+        }
+
+        [Fact]
+        public void HowickCsvFromFabricationExportReadsBackToTheSameLengths()
+        {
+            Fixture.NewProject();
+            var structure = Fixture.Build(Fixture.ThreeMembers(), connect: true);
+            var tree = MemberTreeFactory.FromAssembly(structure, new List<ITreeOp<Member>> { new GroupByStructure() });
+
+            string dir = TempDir();
+            var export = FabExport.FromTree(tree, new FabExportOptions(dir) { FilePathPattern = "{Structure}_{Machine}" });
+            Directory.CreateDirectory(dir);
+            export.Export();
+
+            var file = Assert.Single(Directory.GetFiles(dir, "*.csv", SearchOption.AllDirectories));
+            Assert.Equal("S1_Howick FRAMA 3200.csv", Path.GetFileName(file));
+            string csv = File.ReadAllText(file);
+            Assert.StartsWith("UNIT,MILLIMETRE", csv);
+            Assert.Contains("DIMPLE", csv);
+
+            var imported = new HowickCsvImporter(new Plane(new Point3d(0, 0, 0), new Vector3d(1, 0, 0), new Vector3d(0, 0, 1)), new[] { Fixture.S350 }, LengthUnits.Millimeters).ImportFromString(csv);
+            Assert.Equal(structure.Members.Select(m => Math.Round(m.Length, 1)).OrderBy(l => l),
+                         imported.Members.Select(m => Math.Round(m.Length, 1)).OrderBy(l => l));
+            Assert.All(imported.Members, m => Assert.Equal(Fixture.S350.Id, m.MemberTypeId));
+            Assert.Contains(imported.Members.SelectMany(m => m.Operations), o => o.Name == "Dimple");
+        }
+
+        [Fact]
+        public void FrameCadXmlImportGivesAStructureWithTheFrameMembers()
+        {
+            Fixture.NewProject();
+            var structure = Fixture.Build(Fixture.ThreeMembers(), connect: true);
+            var exporter = new XmlExporter(new SpecGenerator(new List<IFrameSpecStrategy> { new InPlace() }), new SpecToXmlV1()) { ExportUnits = LengthUnits.Millimeters };
+            string xml = exporter.CreateExportData(Fixture.S350.Machine, structure.Members, new FabExportOptions(TempDir())).GetExportDataString();
+            Assert.Contains("<", xml);
+
+            var importer = new XmlImporter(new XmlToSpecV1(LengthUnits.Millimeters, 0.01), new SpecImporter(new List<StudMemberType> { (StudMemberType)Fixture.S350 }, 0.01));
+            var imported = Assert.Single(importer.Import(xml));
+
+            Assert.Equal(3, imported.Members.Count);
+            Assert.Equal(structure.Members.Select(m => Math.Round(m.Length, 1)).OrderBy(l => l),
+                         imported.Members.Select(m => Math.Round(m.Length, 1)).OrderBy(l => l));
+        }
+    }
+}
