@@ -5,6 +5,9 @@ using System.Reflection;
 using Grasshopper.Kernel;
 using Grasshopper.Kernel.Types;
 
+// The components share RenraNexProject.ActiveProject (a static), so tests run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace RenraNex.GH.Tests
 {
     internal static class GhHost

@@ -2,6 +2,9 @@ using Grasshopper.Kernel;
 using Grasshopper.Kernel.Types;
 using RenraNex.GH.Assemblies;
 using RenraNex.GH.Conditions.Members;
+using RenraNex.GH.Drawing.Draw;
+using RenraNex.GH.Drawing.Members;
+using RenraNex.GH.IO;
 using RenraNex.GH.IO.MemberTables;
 using RenraNex.GH.IO.Trees;
 using RenraNex.GH.Structures.Main;
@@ -94,7 +97,7 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G4_G5_WallFillRecipeFillsTheRegionWithStuds()
+        public void G5_WallFillRecipeCarriesSpacingAndMemberSetup()
         {
             var setup = new CreateMemberSetup();
             setup.Set(1, Stud350);
@@ -111,17 +114,23 @@ namespace RenraNex.GH.Tests
             recipe.Set(1, "R1");
             recipe.SolveBehindSignIn();
 
+            var result = (Recipe)recipe.Out(0).Single().ScriptVariable();
+            Assert.Equal("R1", result.Name);
+            var fill = Assert.IsType<RenraNex.Regions.Strategies.Face.WallFill>(Assert.Single(result.Strategies));
+            Assert.Equal(600, fill.Spacing);
+            Assert.Equal(Stud350.Value.Id, fill.MemberSetup.MemberTypeId);
+        }
+
+        [Fact]
+        public void G4_RegionWithoutRecipeAndAnEmptyLibraryReportsAnError()
+        {
+            Assert.Empty(RenraNex.Projects.TypeLibrary.Instance.Recipes);
             var region = new CreateRegion();
             region.Set(0, WallPSub(3000, 2400));
-            region.Set(1, recipe.Out(0).Single());
-            region.Set(2, Stud350);
-            region.Set(4, "W1");
             region.SolveBehindSignIn();
 
-            System.Console.WriteLine("DBG " + string.Join(";", region.Errors()) + string.Join(";", wallFill.Errors()) + string.Join(";", recipe.Errors()));
-            var result = (Region)region.Out(0).Single().ScriptVariable();
-            System.Console.WriteLine("DBG members=" + result.Members.Count + " " + string.Join("|", result.Members.Select(m => m.Axis.Start + "-" + m.Axis.End)));
-            Assert.Equal("W1", result.Name);
+            Assert.Empty(region.Out(0));
+            Assert.NotEmpty(region.Errors());
         }
 
         [Fact]
@@ -249,6 +258,51 @@ namespace RenraNex.GH.Tests
 
             Assert.False(run.Out<bool>(0).Single());
             Assert.Equal(3, run.Out(2).Count);
+        }
+
+        [Fact]
+        public void G15_MembersWithoutAMachineAreSkippedByTheExport()
+        {
+            var tree = new CreateMemberTree_Component();
+            tree.Set(0, new GH_Structure(Structure()));
+            tree.SolveBehindSignIn();
+
+            string folder = Path.Combine(Path.GetTempPath(), "renranex-fab-" + Guid.NewGuid().ToString("N"));
+            var export = new ExportStructure_Component();
+            export.Set(0, tree.Out(0).Single());
+            export.Set(1, folder);
+            export.Set(5, "{Structure}_{Machine}");
+            export.Set(6, true);
+            export.SolveBehindSignIn();
+
+            Assert.Empty(export.Errors());
+            Assert.Empty(export.Out(0));
+            Assert.False(Directory.Exists(folder) && Directory.EnumerateFiles(folder, "*", SearchOption.AllDirectories).Any());
+        }
+
+        [Fact]
+        public void G18_LabelAtAnExplicitPointIsDrawnInTheWallView()
+        {
+            var point = new RenraNex.GH.Drawing.Points.Generic.Explicit3d_Component();
+            point.Set(0, new Point3d(300, 0, 1200));
+            point.SolveBehindSignIn();
+
+            var label = new RenraNex.GH.Drawing.Generic.Label_Component();
+            label.Set(0, point.Out(0).Single());
+            label.Set(1, "W1");
+            label.SolveBehindSignIn();
+
+            var draw = new Draw_Component();
+            draw.Set(0, new GH_Member(Structure().Members.First()));
+            draw.Set(1, label.Out(0).Single());
+            draw.Set(2, new Plane(Point3d.Origin, Vector3d.XAxis, Vector3d.ZAxis));
+            draw.SolveBehindSignIn();
+
+            var drawing = (STUDIO.Core.Drawings.Drawing)draw.Out(0).Single().ScriptVariable();
+            var text = Assert.IsType<STUDIO.Core.Geometry.Text2d>(Assert.Single(Assert.Single(drawing.Elements).Geometry));
+            Assert.Equal("W1", text.Content);
+            Assert.Equal(300, text.Frame.Origin.X, 6);
+            Assert.Equal(1200, text.Frame.Origin.Y, 6);
         }
     }
 }

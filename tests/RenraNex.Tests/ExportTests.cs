@@ -75,6 +75,78 @@ namespace RenraNex.Tests
             Assert.Contains(imported.Members.SelectMany(m => m.Operations), o => o.Name == "Dimple");
         }
 
+        private static string ExportOne(RenraNex.Structures.Structure structure)
+        {
+            string dir = TempDir();
+            var tree = MemberTreeFactory.FromAssembly(structure, new List<ITreeOp<Member>> { new GroupByStructure() });
+            var export = FabExport.FromTree(tree, new FabExportOptions(dir));
+            Directory.CreateDirectory(dir);
+            export.Export();
+            return File.ReadAllText(Assert.Single(Directory.GetFiles(dir, "*.csv", SearchOption.AllDirectories)));
+        }
+
+        private static RenraNex.Stud.IO.Export.HowickExporter Howick()
+            => (RenraNex.Stud.IO.Export.HowickExporter)((RenraNex.Stud.Machines.StudMachine)Fixture.S350.Machine).MemberExporter;
+
+        private static void AssertSameLengths(RenraNex.Structures.Structure expected, RenraNex.Structures.Structure actual, double tolerance)
+        {
+            var a = expected.Members.Select(m => m.Length).OrderBy(l => l).ToList();
+            var b = actual.Members.Select(m => m.Length).OrderBy(l => l).ToList();
+            Assert.Equal(a.Count, b.Count);
+            for (int i = 0; i < a.Count; i++) Assert.Equal(a[i], b[i], tolerance);
+        }
+
+        private static readonly Plane WorldXZ = new Plane(new Point3d(0, 0, 0), new Vector3d(1, 0, 0), new Vector3d(0, 0, 1));
+
+        [Fact]
+        public void HowickCsvInInchesReadsBackToTheSameMillimetres()
+        {
+            Fixture.NewProject();
+            var structure = Fixture.Build(Fixture.ThreeMembers(), connect: true);
+            Howick().ExportUnits = LengthUnits.Inches;
+
+            string csv = ExportOne(structure);
+
+            Assert.StartsWith("UNIT,INCH", csv);
+            var imported = new HowickCsvImporter(WorldXZ, new[] { Fixture.S350 }, LengthUnits.Millimeters).ImportFromString(csv);
+            AssertSameLengths(structure, imported, 0.02);
+        }
+
+        [Fact]
+        public void HowickCsvVersion2CarriesTheSectionAndReadsBack()
+        {
+            Fixture.NewProject();
+            var structure = Fixture.Build(Fixture.ThreeMembers(), connect: true);
+            Howick().UseCsvVersion2 = true;
+
+            string csv = ExportOne(structure);
+
+            Assert.Contains("VERSION,2.0", csv);
+            var imported = new HowickCsvImporter(WorldXZ, new[] { Fixture.S350 }, LengthUnits.Millimeters).ImportFromString(csv);
+            AssertSameLengths(structure, imported, 0.001);
+            Assert.All(imported.Members, m => Assert.Equal(Fixture.S350.Id, m.MemberTypeId));
+        }
+
+        [Fact]
+        public void MembersWhoseTypeHasNoMachineAreLeftOutOfTheFabricationExport()
+        {
+            var project = Fixture.NewProject();
+            var loose = new StudMemberType(88.9, 41.3, 12.7, 1.09, LengthUnits.Millimeters) { Name = "Loose" };
+            project.AddAsset<RenraNex.Members.IMemberType>(loose);
+            var members = Fixture.ThreeMembers();
+            var extra = Fixture.Stud(300, 0, 300, 2400, "X");
+            extra.MemberTypeId = loose.Id;
+            members.Add(extra);
+            var structure = new RenraNex.Structures.Structure(members, new[] { Fixture.S350.Id, loose.Id }, new Guid[0], new List<RenraNex.Connections.Connection>()) { Name = "S1" };
+            structure.Regenerate();
+
+            var tree = MemberTreeFactory.FromAssembly(structure, new List<ITreeOp<Member>> { new GroupByStructure() });
+            var data = Assert.Single(FabExport.FromTree(tree, new FabExportOptions(TempDir())).Data);
+            string text = data.GetExportDataString();
+            Assert.Contains("COMPONENT,A,", text);
+            Assert.DoesNotContain("COMPONENT,X,", text);
+        }
+
         [Fact]
         public void FrameCadXmlImportGivesAStructureWithTheFrameMembers()
         {

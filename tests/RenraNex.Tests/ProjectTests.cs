@@ -86,14 +86,14 @@ namespace RenraNex.Tests
         {
             var project = Fixture.NewProject();
             var structure = Fixture.Build(Fixture.ThreeMembers(), connect: true);
-            project.Name = "Wall|A";
+            project.Name = "Wall/A";
             string dir = Path.Combine(Path.GetTempPath(), "renranex-tests-" + Guid.NewGuid().ToString("N"));
             RenraNexIO.SaveProject(project, dir);
             string path = Assert.Single(Directory.GetFiles(dir));
             Assert.Equal("Wall_A.stud", Path.GetFileName(path));
 
             Fixture.NewProject();
-            RenraNexIO.ImportProject(RenraNexIO.LoadProject(path));
+            Assert.True(RenraNex.Commands.CommandManager.Instance.Execute(new RenraNex.Commands.Project.ImportProject(RenraNexIO.LoadProject(path))));
 
             var imported = Assert.Single(RenraNexProject.ActiveProject.Structures);
             Assert.Equal(structure.Members.Select(m => m.Id).OrderBy(i => i), imported.Members.Select(m => m.Id).OrderBy(i => i));

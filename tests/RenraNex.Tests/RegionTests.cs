@@ -73,6 +73,18 @@ namespace RenraNex.Tests
         }
 
         [Fact]
+        public void EdgeAndFaceMembersAreFoundByTheirHost()
+        {
+            var region = Create(Rectangle(1000, 600, 1900, 1800));
+            var edge = RenraNex.Regions.Utility.GetMembersByHost.GetEdgeMembers(region, new STUDIO.Core.Conditions.Primitives.TrueCondition<STUDIO.Core.Geometry.Subdivision.HalfEdge2d>());
+            var face = RenraNex.Regions.Utility.GetMembersByHost.GetFaceMembers(region, new STUDIO.Core.Conditions.Primitives.TrueCondition<STUDIO.Core.Geometry.Subdivision.Face2d>(), false);
+            // Four outline edges, two jambs, header and sill sit on edges; the six fill studs on the face.
+            Assert.Equal(8, edge.Count());
+            Assert.Equal(6, face.Count());
+            Assert.Equal(region.Members.Count, edge.Concat(face).Select(m => m.Id).Distinct().Count());
+        }
+
+        [Fact]
         public void UndoRemovesTheRegionAndRedoBringsTheSameOneBack()
         {
             var region = Create();

@@ -111,6 +111,32 @@ namespace RenraNex.Tests
         }
 
         [Fact]
+        public void CleanStructureDropsTypesNoMemberUses()
+        {
+            Fixture.NewProject();
+            var structure = Fixture.Build(Fixture.ThreeMembers(), connect: true);
+            var t350 = RenraNex.Projects.RenraNexProject.ActiveProject.MemberTypes.First(t => t.Name == "T350");
+            structure.MemberTypeIds.Add(t350.Id);
+
+            var result = Apply(structure, new CleanStructure());
+
+            Assert.Equal(new[] { Fixture.S350.Id }, result.MemberTypeIds);
+            Assert.Equal(new[] { Fixture.InPlane.Id }, result.ConnectionTypeIds);
+        }
+
+        [Fact]
+        public void TheSolverTurnsNormalsGivenOutOfTheWallIntoItToConnect()
+        {
+            Fixture.NewProject();
+            var members = Fixture.ThreeMembers();
+            foreach (var m in members) m.Axis.Segments.ForEach(s => s.Normal = new Vector3d(0, -1, 0));
+            var structure = Fixture.Build(members, connect: true);
+            // Job 15 gives the normal (0,-1,0); the in-plane type needs normals across the wall, and the solve finds them.
+            Assert.Equal(2, structure.Connections.Count);
+            Assert.All(structure.Members.SelectMany(m => m.Axis.Segments), s => Assert.Equal(0, s.Normal.Y, 6));
+        }
+
+        [Fact]
         public void CompositeChangeRunsRemoveThenTransform()
         {
             Fixture.NewProject();

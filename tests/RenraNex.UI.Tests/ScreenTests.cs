@@ -95,6 +95,33 @@ namespace RenraNex.UI.Tests
         }
 
         [Fact]
+        public void ImportPanelImportsEveryPickedFile()
+        {
+            foreach (var (file, structure) in new[] { ("Wall_A", "S1"), ("Wall_B", "S2") })
+            {
+                var source = Model.NewProject(file);
+                Model.AddWall(source, structure);
+                RenraNex.Serialization.RenraNexIO.SaveProject(source, folder);
+            }
+            var target = Model.NewProject("Target");
+            var vm = new TestViewModel { ActiveProject = target };
+            PickedFiles.Next = new[] { Path.Combine(folder, "Wall_A.stud"), Path.Combine(folder, "Wall_B.stud") };
+
+            Form window = Ui.Run(() =>
+            {
+                var panel = new ImportStudFilePanel(vm);
+                var form = Ui.Show(panel);
+                panel.Children.OfType<Button>().Single().PerformClick();
+                return form;
+            });
+
+            Assert.True(Ui.WaitFor(() => target.Structures.Count == 2), "both files were not imported");
+            Ui.Run(window.Close);
+            Assert.Equal(new[] { "S1", "S2" }, target.Structures.Select(s => s.Name));
+            Assert.Equal(2, target.MemberTypes.Count);
+        }
+
+        [Fact]
         public void FabricationDialogStaysOpenAndWritesNothingWhenNoFolderIsChosen()
         {
             var project = Model.NewProject();

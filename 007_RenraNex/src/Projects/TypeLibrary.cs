@@ -54,6 +54,14 @@ namespace RenraNex.Projects
         public Table<IMemberType> MemberTypes { get; set; } = new Table<IMemberType>();
         public Table<IConnectionType> ConnectionTypes { get; set; } = new Table<IConnectionType>();
         public Table<Recipe> Recipes { get; set; } = new Table<Recipe>();
+
+        // The installed (Local) and Global types, which the UI does not let a user change or delete.
+        public List<Guid> BuiltinMachineTypeIds => BuiltinIds(Machines);
+        public List<Guid> BuiltinMemberTypeIds => BuiltinIds(MemberTypes);
+        public List<Guid> BuiltinConnectionTypeIds => BuiltinIds(ConnectionTypes);
+
+        private List<Guid> BuiltinIds<T>(Table<T> table) where T : IRenraNexAsset =>
+            table.Select(asset => asset.Id).Where(id => AssetClassMap.TryGetValue(id, out AssetClass assetClass) && (assetClass == AssetClass.Local || assetClass == AssetClass.Global)).ToList();
         public bool ShouldLoadCloudAssets { get; set; } = true;
 
         private TypeLibrary()
