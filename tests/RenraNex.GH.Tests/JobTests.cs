@@ -122,15 +122,33 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G4_RegionWithoutRecipeAndAnEmptyLibraryReportsAnError()
+        public void G4_RegionFromTheLibraryRecipeIsFilledWithMembers()
         {
-            Assert.Empty(RenraNex.Projects.TypeLibrary.Instance.Recipes);
+            var library = RenraNex.Projects.TypeLibrary.Instance;
+            var region = new CreateRegion();
+            region.Set(0, WallPSub(3000, 2400));
+            region.Set(1, new GH_Recipe(library.Recipes.First()));
+            region.Set(2, new GH_MemberType(library.MemberTypes.First(t => t.Name == "S350")));
+            region.Set(4, "W1");
+            region.SolveBehindSignIn();
+
+            var result = (Region)region.Out(0).Single().ScriptVariable();
+            Assert.Equal("W1", result.Name);
+            // One member on each of the four edges, and studs at the recipe's 600 spacing inside.
+            Assert.Equal(8, result.Members.Count);
+            var studs = result.Members.Where(m => m.Axis.Start.X == m.Axis.End.X && m.Axis.Start.X > 0 && m.Axis.Start.X < 3000);
+            Assert.Equal(new[] { 600.0, 1200, 1800, 2400 }, studs.Select(m => m.Axis.Start.X).OrderBy(x => x));
+        }
+
+        [Fact]
+        public void G4_RegionWithoutARecipeTakesTheLibrarysFirst()
+        {
             var region = new CreateRegion();
             region.Set(0, WallPSub(3000, 2400));
             region.SolveBehindSignIn();
 
-            Assert.Empty(region.Out(0));
-            Assert.NotEmpty(region.Errors());
+            var result = (Region)region.Out(0).Single().ScriptVariable();
+            Assert.Equal(RenraNex.Projects.TypeLibrary.Instance.Recipes.First().Id, result.Recipe.Value.Id);
         }
 
         [Fact]
@@ -162,6 +180,25 @@ namespace RenraNex.GH.Tests
             var result = (Structure)punch.Out("Structure").Single().ScriptVariable();
             Assert.Equal(new[] { 1, 1, 0 }, result.Members.Select(m => m.Operations.Count));
             Assert.All(result.Members.SelectMany(m => m.Operations), o => Assert.Equal("SERVICE", o.Name));
+        }
+
+        [Fact]
+        public void G9_ExtensionDetailSplitsTheStudsAtThePlane()
+        {
+            var setup = new RenraNex.GH.Structures.Extenda.CreateExtendableDetailSetup_Component();
+            var extendable = new GH_ConnectionType(RenraNex.Projects.TypeLibrary.Instance.ConnectionTypes.First(t => t.Name == "Stud Extendable"));
+            setup.Set(0, extendable);
+            setup.Set(1, Stud350);
+            setup.Set(2, new Plane(new Point3d(0, 0, 1200), Vector3d.ZAxis));
+            setup.SolveBehindSignIn();
+
+            var add = new RenraNex.GH.Structures.Extenda.AddExtensionDetail_Component();
+            add.Set("Structure", new GH_Structure(Structure("S1", extendable)));
+            add.Set(1, setup.Out(0).Single());
+            add.Solve();
+
+            var result = (Structure)add.Out("Structure").Single().ScriptVariable();
+            Assert.Equal(new[] { 600.0, 1200, 1200, 1200, 1200 }, result.Members.Select(m => Math.Round(m.Length, 6)).OrderBy(l => l));
         }
 
         [Fact]
@@ -258,6 +295,35 @@ namespace RenraNex.GH.Tests
 
             Assert.False(run.Out<bool>(0).Single());
             Assert.Equal(3, run.Out(2).Count);
+        }
+
+        [Fact]
+        public void G13_UnknownTreeOpsAreSkippedWithAWarning()
+        {
+            var tree = new CreateMemberTree_Component();
+            tree.Set(0, new GH_Structure(Structure()));
+            tree.Set(1, "GroupByColour", "GroupByMemberType");
+            tree.SolveBehindSignIn();
+
+            Assert.Contains("Operation 'GroupByColour' not recognized.", tree.RuntimeMessages(GH_RuntimeMessageLevel.Warning));
+            Assert.Equal(3, ((STUDIO.Core.DataStructures.Trees.Tree<Member>)tree.Out(0).Single().ScriptVariable()).Count());
+        }
+
+        [Fact]
+        public void G14_KittingKeepsEveryMemberOfTheTree()
+        {
+            var tree = new CreateMemberTree_Component();
+            tree.Set(0, new GH_Structure(Structure()));
+            tree.SolveBehindSignIn();
+
+            var kitting = new RenraNex.GH.IO.Kits.ApplyKitting_Component();
+            kitting.Set(0, tree.Out(0).Single());
+            kitting.SolveBehindSignIn();
+
+            var before = (STUDIO.Core.DataStructures.Trees.Tree<Member>)tree.Out(0).Single().ScriptVariable();
+            var kits = (STUDIO.Core.DataStructures.Trees.Tree<Member>)kitting.Out(0).Single().ScriptVariable();
+            Assert.Empty(kitting.Errors());
+            Assert.Equal(before.Select(m => m.Id).OrderBy(id => id), kits.Select(m => m.Id).OrderBy(id => id));
         }
 
         [Fact]

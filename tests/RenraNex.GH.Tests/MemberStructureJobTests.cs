@@ -44,11 +44,12 @@ namespace RenraNex.GH.Tests
             return create.Out(0).Cast<GH_Member>().ToList();
         }
 
-        internal static Structure Structure(string name = "S1")
+        internal static Structure Structure(string name = "S1", params GH_ConnectionType[] connectionTypes)
         {
             var create = new CreateStructure_Component();
             create.Set(0, Members().ToArray());
             create.Set(2, Stud350);
+            create.Set(3, connectionTypes);
             create.Set(5, name);
             create.SolveBehindSignIn();
             return create.Out<Structure>(0).Single();

@@ -42,6 +42,36 @@ namespace RenraNex.Revit.Tests
         }
 
         [Fact]
+        public void Job37_GetFramingPSubFromElement_GivesOneSubdivisionPerLayerOfAFloor()
+        {
+            var doc = new Document();
+            Floor floor = null!;
+            RevitModel.Modify(doc, () =>
+            {
+                var type = (FloorType)RevitModel.First<FloorType>(doc).Duplicate("Two layers");
+                type.SetCompoundStructure(CompoundStructure.CreateSimpleCompoundStructure(new[]
+                {
+                    new CompoundStructureLayer(0.2, MaterialFunctionAssignment.Structure, ElementId.InvalidElementId),
+                    new CompoundStructureLayer(0.6, MaterialFunctionAssignment.Structure, ElementId.InvalidElementId),
+                }));
+                var p = new[] { XYZ.Zero, new XYZ(8, 0, 0), new XYZ(8, 5, 0), new XYZ(0, 5, 0) };
+                var loop = CurveLoop.Create(Enumerable.Range(0, 4).Select(i => (Curve)Line.CreateBound(p[i], p[(i + 1) % 4])).ToList());
+                floor = Floor.Create(doc, new[] { loop }, type.Id, RevitModel.First<Level>(doc).Id);
+            });
+            var gh = new GH_Document();
+            var component = new GetFramingPSubFromElement();
+            gh.AddObject(component, false);
+            RevitModel.Set(gh, component, "Element", new GH_Element(floor));
+
+            gh.NewSolution(false);
+
+            Assert.Empty(component.RuntimeMessages(GH_RuntimeMessageLevel.Error));
+            var psubs = RevitModel.Output(component, "PSub");
+            Assert.Equal(2, psubs.Count);
+            Assert.All(psubs, g => Assert.IsType<STUDIO.Core.Geometry.Subdivision.PSub>(g.ScriptVariable()));
+        }
+
+        [Fact]
         public void Job38_AddStructureToRevit_PlacesOneFramingInstancePerAxisSegment_WithTheMemberTypesSymbol()
         {
             RevitModel.LoadPlugIn();

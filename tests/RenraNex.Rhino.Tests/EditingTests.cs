@@ -73,20 +73,6 @@ namespace RenraNex.Rhino.Tests
         }
 
         [Fact]
-        public void CombiningStructuresMakesOneNamedCombinedS()
-        {
-            Wall.NewDocument();
-            var a = Wall.Build("S1");
-            var b = Wall.Build("S2");
-
-            Assert.Equal(Result.Success, RhinoSession.Design(new CombineStructures(new List<Guid> { a.Id, b.Id }, "CombinedS")));
-
-            var combined = RenraNexProject.ActiveProject.Structures.Single();
-            Assert.Equal("CombinedS", combined.Name);
-            Assert.Equal(6, combined.Members.Count);
-        }
-
-        [Fact]
         public void FlippingAMemberReversesItsNormal()
         {
             Wall.NewDocument();

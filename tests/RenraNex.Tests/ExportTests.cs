@@ -27,27 +27,45 @@ namespace RenraNex.Tests
     {
         private static string TempDir() => Path.Combine(Path.GetTempPath(), "renranex-tests-" + Guid.NewGuid().ToString("N"));
 
+        private static STUDIO.Core.Export.CSV Schedule(RenraNex.Structures.Structure structure, bool combine)
+        {
+            var tree = MemberTreeFactory.FromAssembly(structure, new List<ITreeOp<Member>> { new GroupByStructure(), new GroupByMemberType() });
+            var factory = new MemberTableFactory
+            {
+                CombineLikeMembers = combine,
+                Options = new TableOptions { TotalsDepths = new HashSet<int>(), IncludeLeaves = true },
+                Columns = new List<ITableColumn<Member, MemberScheduleArgs>> { new MemberNameColumn(), new MemberTypeColumn(), new MemberLengthColumn("FI16"), new MemberQuantityColumn() },
+            };
+            return TableCsvRenderer.Render(factory.CreateTable(tree));
+        }
+
         [Fact]
         public void MemberTreeGroupedByMemberTypeRendersAScheduleToCsv()
         {
             Fixture.NewProject();
-            var structure = Fixture.Build(Fixture.ThreeMembers(), connect: true);
+            // Like members (same name, type, length and operations) combine into one row.
+            var members = new List<Member> { Fixture.Stud(0, 0, 0, 2400, "S"), Fixture.Stud(600, 0, 600, 2400, "S"), Fixture.Stud(0, 0, 600, 0, "P") };
+            var structure = Fixture.Build(members, connect: false);
 
-            var tree = MemberTreeFactory.FromAssembly(structure, new List<ITreeOp<Member>> { new GroupByStructure(), new GroupByMemberType() });
-            var factory = new MemberTableFactory
-            {
-                CombineLikeMembers = true,
-                Options = new TableOptions { TotalsDepths = new HashSet<int>(), IncludeLeaves = true },
-                Columns = new List<ITableColumn<Member, MemberScheduleArgs>> { new MemberNameColumn(), new MemberTypeColumn(), new MemberLengthColumn("FI16"), new MemberQuantityColumn() },
-            };
-            var csv = TableCsvRenderer.Render(factory.CreateTable(tree));
+            var csv = Schedule(structure, combine: true);
             string dir = TempDir();
             csv.Name = "sched";
             csv.Export(dir);
 
-            string text = File.ReadAllText(Path.Combine(dir, "sched.csv"));
-            Assert.Contains("S350", text);
-            Assert.True(csv.Rows.Count(r => string.Join(",", r.Values).Contains("S350")) >= 1, text);
+            var lines = File.ReadAllLines(Path.Combine(dir, "sched.csv"));
+            Assert.Equal("Structure,MemberType,Name,MemberType,Length,Quantity", lines[0]);
+            Assert.Equal(2, lines.Length - 1);
+            Assert.All(lines.Skip(1), l => Assert.StartsWith("S1,S350,", l));
+            Assert.Equal(new[] { "1", "2" }, lines.Skip(1).Select(l => l.Split(',').Last()).OrderBy(q => q));
+        }
+
+        [Fact]
+        public void WithoutCombiningEveryMemberIsItsOwnRow()
+        {
+            Fixture.NewProject();
+            var structure = Fixture.Build(Fixture.ThreeMembers(), connect: false);
+            var csv = Schedule(structure, combine: false);
+            Assert.Equal(3, csv.Rows.Count);
         }
 
         [Fact]

@@ -1,4 +1,4 @@
-// Shared setup: a fresh active project in millimetres holding the shipped S350 stud type and its machine.
+// Shared setup: a new active project opened from the template (it takes the shipped assets), and the job-15 members.
 using RenraNex.Connections;
 using RenraNex.Members;
 using RenraNex.Projects;

@@ -85,6 +85,34 @@ namespace RenraNex.Tests
         }
 
         [Fact]
+        public void TrussFillOnALongLowPanelGivesBaysNoWiderThanTheMaximum()
+        {
+            Fixture.NewProject();
+            var setup = new RenraNex.Regions.Utility.MemberSetup { MemberTypeId = Fixture.S350.Id };
+            var pattern = new RenraNex.Regions.Strategies.Face.Truss.TrussBayPattern.Alternate(
+                new RenraNex.Regions.Strategies.Face.Truss.TrussBayStrategies.DownRight(0), new RenraNex.Regions.Strategies.Face.Truss.TrussBayStrategies.UpRight(0), 400);
+            var recipe = new Recipe(new List<IRegionStrategy>
+            {
+                new RenraNex.Regions.Strategies.Edge.MemberOnEdge(setup),
+                new RenraNex.Regions.Strategies.Face.TrussFill(1200, pattern, setup) { IncludeVerticals = true },
+            }) { Name = "T" };
+            var outline = new STUDIO.Core.Geometry.Polygon(new[] { new Point2d(0, 0), new Point2d(6000, 0), new Point2d(6000, 900), new Point2d(0, 900) });
+            var psub = STUDIO.Core.Geometry.Subdivision.PSub.FromPolygons(outline, new STUDIO.Core.Geometry.Polygon[0]);
+            var region = new Region(new Asset<Recipe>(recipe, AssetSource.Local), psub, Plane.XY) { Name = "T1" };
+
+            region.Generate();
+
+            foreach (var m in region.Members)
+                _out.WriteLine($"{m.Axis.Start} -> {m.Axis.End} len {m.Length:0.#}");
+            var verticals = region.Members.Where(m => Math.Abs(m.Axis.Start.X - m.Axis.End.X) < 0.01).Select(m => m.Axis.Start.X).Distinct().OrderBy(x => x).ToList();
+            var diagonals = region.Members.Where(m => Math.Abs(m.Axis.Start.X - m.Axis.End.X) > 0.01 && Math.Abs(m.Axis.Start.Y - m.Axis.End.Y) > 0.01).ToList();
+            // 6000 at no more than 1200 a bay: five bays, one diagonal in each, four verticals between them.
+            Assert.Equal(5, diagonals.Count);
+            Assert.Equal(4, verticals.Count(x => x > 100 && x < 5900));
+            Assert.All(verticals.Zip(verticals.Skip(1), (a, b) => b - a), bay => Assert.True(bay <= 1200 + 41.3, $"bay {bay}"));
+        }
+
+        [Fact]
         public void UndoRemovesTheRegionAndRedoBringsTheSameOneBack()
         {
             var region = Create();

@@ -111,6 +111,55 @@ namespace RenraNex.Tests
         }
 
         [Fact]
+        public void AFrameGivenToCreateStructureHoldsItsMembers()
+        {
+            Fixture.NewProject();
+            var members = Fixture.ThreeMembers();
+            var frame = new RenraNex.Assemblies.Frame { Name = "F1", MemberIds = members.Select(m => m.Id).ToList(), Plane = new Plane(new Point3d(0, 0, 0), new Vector3d(1, 0, 0), new Vector3d(0, 0, 1)) };
+            var builder = new StructureBuilder();
+            builder.AddMembers(members);
+            builder.AddAssemblies(new RenraNex.Assemblies.IAssembly[] { frame });
+            builder.SetStructureName("S1");
+
+            var structure = builder.GetStructure();
+
+            var assembly = Assert.Single(structure.Assemblies);
+            Assert.Equal("F1", assembly.Name);
+            Assert.All(structure.Members, m => Assert.Equal(frame.Id, m.AssemblyId));
+            Assert.Equal(3, assembly.GetMembers().Count);
+            Assert.Equal(2, structure.Connections.Count);
+        }
+
+        [Fact]
+        public void WithoutAssembliesTheBuilderMakesOneFrameForTheWall()
+        {
+            Fixture.NewProject();
+            var structure = Fixture.Build(Fixture.ThreeMembers(), connect: true);
+            var frame = Assert.IsType<RenraNex.Assemblies.Frame>(Assert.Single(structure.Assemblies));
+            Assert.Equal(3, frame.GetMembers().Count);
+        }
+
+        [Fact]
+        public void NameColourAndAttributesOfAMemberShowInItsJsonAndComeBack()
+        {
+            Fixture.NewProject();
+            var member = Fixture.Stud(0, 0, 0, 2400, "Stud-A");
+            member.Color = System.Drawing.Color.Red;
+            member.Attributes.Add("phase", "1");
+
+            string json = System.Text.Json.JsonSerializer.Serialize(member, member.GetType());
+
+            Assert.Contains("\"Stud-A\"", json);
+            Assert.Contains("phase", json);
+            var back = System.Text.Json.JsonSerializer.Deserialize<Member>(json);
+            Assert.Equal("Stud-A", back.Name);
+            Assert.Equal(System.Drawing.Color.Red.ToArgb(), back.Color.ToArgb());
+            Assert.True(back.Attributes.TryGetValue("phase", out var phase) && phase == "1");
+            Assert.Equal(member.Id, back.Id);
+            Assert.Equal(2400, back.Length, 6);
+        }
+
+        [Fact]
         public void CleanStructureDropsTypesNoMemberUses()
         {
             Fixture.NewProject();

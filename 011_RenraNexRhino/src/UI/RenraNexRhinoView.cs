@@ -46,7 +46,7 @@ namespace RenraNex.Rhino.UI
         {
             bool isAuthenticated = await RhinoActiveAccount.EnsureValidAuthenticationAsync();
 
-            vm = new RhinoViewModel();
+            vm = RenraNexRhinoPlugIn.RhinoViewModel;
             vm.Authenticated = isAuthenticated;
 
             if (isAuthenticated)

@@ -14,6 +14,7 @@ using System.Linq;
 
 namespace RenraNex.Sandbox.GH.Mellafen.Components
 {
+    using Rhino = global::Rhino;
     /// <summary>
     /// Reports back-to-back and toe-to-toe member pairs, each with a tag point and a type label.
     /// </summary>
@@ -48,10 +49,10 @@ namespace RenraNex.Sandbox.GH.Mellafen.Components
 
             // Toe to toe: members side by side, neither with a dangling end, with their Min Y
             // planes coplanar within 0.01.
-            AndCondition<MemberMemberPair> toeToToe = new AndCondition<MemberMemberPair>(new AreSideBySide(), new MemberProxy(new NotCondition<Members.Member>(new Conditions.Members.HasDanglingEnd(true,true)),MatchType.All), new CoplanarYPlanes(Members.YJustification.Min, Members.YJustification.Min, 0.01));
+            AndCondition<MemberMemberPair> toeToToe = new AndCondition<MemberMemberPair>(new AreSideBySide(), new MemberProxy(new NotCondition<Members.Member>(new Conditions.Members.HasDanglingEnd(true,true)),MatchType.All), new CoplanarYPlanes(Members.YJustification.Bottom, Members.YJustification.Bottom, 0.01));
             // Back to back: the same side-by-side and dangling-end tests, with Max-Max or Min-Max
             // Y planes coplanar within 0.01.
-            AndCondition<MemberMemberPair> backToBack = new AndCondition<MemberMemberPair>(new AreSideBySide(), new MemberProxy(new NotCondition<Members.Member>(new Conditions.Members.HasDanglingEnd(true, true)), MatchType.All), new OrCondition<MemberMemberPair>(new CoplanarYPlanes(Members.YJustification.Max, Members.YJustification.Max,0.01), new CoplanarYPlanes(Members.YJustification.Min, Members.YJustification.Max, 0.01)));
+            AndCondition<MemberMemberPair> backToBack = new AndCondition<MemberMemberPair>(new AreSideBySide(), new MemberProxy(new NotCondition<Members.Member>(new Conditions.Members.HasDanglingEnd(true, true)), MatchType.All), new OrCondition<MemberMemberPair>(new CoplanarYPlanes(Members.YJustification.Top, Members.YJustification.Top,0.01), new CoplanarYPlanes(Members.YJustification.Bottom, Members.YJustification.Top, 0.01)));
             // A pair can meet both conditions and then appears twice in the output, once with each
             // type.
             List<MemberMemberPair> b2bPairs = Mellafen.Functions.MemberPairs.GetPairs(ghStructure.Value, backToBack);

@@ -147,7 +147,7 @@ namespace RenraNex.Sandbox.GH.Mellafen.Functions
             return new Member(axis, "", axis.Direction.Cross(frameZ)) 
             { 
                 MemberTypeId = _memberType.Id, 
-                YJustification = YJustification.OutsetWithinFootprint,
+                YJustification = YJustification.Middle,
                 Priority = 20 
             };
         }

@@ -71,7 +71,7 @@ namespace RenraNex.Sandbox.GH.Mellafen.Functions
             return new Member(current, "", dir.Normalized())
             {
                 MemberTypeId = _memberType.Id,
-                YJustification = YJustification.OutsetWithinFootprint
+                YJustification = YJustification.Middle
             };
         }
     }

@@ -27,7 +27,7 @@ namespace RenraNex.Sandbox.GH.Mellafen.Functions
                 // before Member2 in structure order.
                 for(int j= i+1; j< structure.Members.Count; j++)
                 {
-                    MemberMemberPair pair = new MemberMemberPair(structure.Members[i], structure.Members[j]);
+                    MemberMemberPair pair = new MemberMemberPair(structure.Members.ElementAt(i), structure.Members.ElementAt(j));
                     if(condition.Check(pair))
                     {
                         pairs.Add(pair);

@@ -8,7 +8,7 @@ using STUDIO.Core.Conditions;
 using STUDIO.Core.Geometry;
 using STUDIO.Core.Geometry.Intersect;
 using STUDIO.Core.Geometry.Intersect.Results;
-using STUDIO.Core.Geometry.Intersect.Results.Curve3dHit;
+using static STUDIO.Core.Geometry.Intersect.Results.Curve3dHit;
 
 namespace RenraNex.Sandbox.GH.Mellafen.Model
 {
@@ -146,7 +146,7 @@ namespace RenraNex.Sandbox.GH.Mellafen.Model
             // cover more than half its length.
             double z = segment.PointAtParameter(.5).Z;
 
-            var alignedWithSegment = new IsAlignedWithDirection(segment.Direction);
+            var alignedWithSegment = new IsAlignedWithDirection(segment.Direction, false);
 
             var mem = structure.Members
                 .Where(alignedWithSegment.Check)

@@ -33,7 +33,7 @@ namespace RenraNex.Sandbox.GH.Mellafen.Model
                 var left = context.Bays[i];
                 var right = context.Bays[i + 1];
                 if (left.Type == NogginType.Empty || right.Type == NogginType.Empty) continue;
-                if (left.Type != NogginType.Unassigned && right.Type != NogginType.Unassigned) continue;
+                if (left.Type != NogginType.Unset && right.Type != NogginType.Unset) continue;
                 var constraint = new BinaryConstraint<NogginBay, NogginType, NogginBay, NogginType>(
                     variables[i],
                     variables[i + 1],
@@ -55,7 +55,7 @@ namespace RenraNex.Sandbox.GH.Mellafen.Model
         {
             // A preassigned bay, including an empty one, has a single-value domain so the solver
             // cannot change it.
-            if (bay.Type != NogginType.Unassigned) return new List<NogginType>(1) { bay.Type };
+            if (bay.Type != NogginType.Unset) return new List<NogginType>(1) { bay.Type };
 
             var output = new List<NogginType>(2) { NogginType.Up, NogginType.Down };
 

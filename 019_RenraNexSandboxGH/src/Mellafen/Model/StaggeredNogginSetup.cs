@@ -7,6 +7,7 @@ using System.Linq;
 
 namespace RenraNex.Sandbox.GH.Mellafen.Model
 {
+    using Rhino = global::Rhino;
     public class StaggeredNogginSetup
     {
         public Line Datum { get; }

@@ -5,6 +5,7 @@ using System.Linq;
 
 namespace RenraNex.Sandbox.GH.Mellafen.Utilities
 {
+    using Rhino = global::Rhino;
     public static class CurveUtilities
     {
         #region Public Methods

@@ -9,6 +9,7 @@ using System.Text.Json;
 
 namespace RenraNex.Sandbox.GH.Unistrut.Components
 {
+    using Rhino = global::Rhino;
     public class CreateStrutProject_Component : STUDIOLicensedComponent
     {
         #region Constructors

@@ -17,5 +17,5 @@ namespace RenraNex.Sandbox.GH.Unistrut.Model
         Vector2d Origin,
         Vector2d Normal,
         XJustification XJustification = XJustification.Right,
-        YJustification YJustification = YJustification.Center);
+        YJustification YJustification = YJustification.Middle);
 }

@@ -195,7 +195,7 @@ namespace RenraNex.Sandbox.GH.Unistrut.Model
             };
 
             return new AddOperation(
-                new Operation(punchSpec.PunchType), 
+                new Operation(punchSpec.PunchType, 0, RenraNex.Operations.OperationSource.User, Guid.Empty), 
                 intersector, 
                 Tolerance); // does not filter for intersection. purely filters the bounds matches here.
             

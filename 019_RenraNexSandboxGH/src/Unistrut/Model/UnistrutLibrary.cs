@@ -92,7 +92,7 @@ namespace RenraNex.Sandbox.GH.Unistrut.Model
                         Origin: new Vector2d(0, 0),
                         Normal: new Vector2d(0, 1),
                         XJustification: XJustification.Right,
-                        YJustification: YJustification.Center),
+                        YJustification: YJustification.Middle),
                 ]);
 
             //Double Unistrut (back to back)
@@ -105,13 +105,13 @@ namespace RenraNex.Sandbox.GH.Unistrut.Model
                         Origin: new Vector2d(0, 0.8125),
                         Normal: new Vector2d(0, 1),
                         XJustification: XJustification.Right,
-                        YJustification: YJustification.Center),
+                        YJustification: YJustification.Middle),
                     new RelativeMember(
                         MemberTypeId: MemberTypes["1.625 Solid"],
                         Origin: new Vector2d(0, -0.8125),
                         Normal: new Vector2d(0, -1),
                         XJustification: XJustification.Right,
-                        YJustification: YJustification.Center),
+                        YJustification: YJustification.Middle),
                 ]);
 
             //Double Unistrut (face to face)
@@ -124,13 +124,13 @@ namespace RenraNex.Sandbox.GH.Unistrut.Model
                         Origin: new Vector2d(0, 0.8125),
                         Normal: new Vector2d(1, 0),
                         XJustification: XJustification.Right,
-                        YJustification: YJustification.Center),
+                        YJustification: YJustification.Middle),
                     new RelativeMember(
                         MemberTypeId: MemberTypes["1.625 Solid"],
                         Origin: new Vector2d(0, -0.8125),
                         Normal: new Vector2d(1, 0),
                         XJustification: XJustification.Right,
-                        YJustification: YJustification.Center),
+                        YJustification: YJustification.Middle),
                 ]);
 
             //Double Unistrut (face to back)
@@ -143,13 +143,13 @@ namespace RenraNex.Sandbox.GH.Unistrut.Model
                         Origin: new Vector2d(0, 0.8125),
                         Normal: new Vector2d(-1, 0),
                         XJustification: XJustification.Right,
-                        YJustification: YJustification.Center),
+                        YJustification: YJustification.Middle),
                     new RelativeMember(
                         MemberTypeId: MemberTypes["1.625 Solid"],
                         Origin: new Vector2d(0, -0.8125),
                         Normal: new Vector2d(1, 0),
                         XJustification: XJustification.Right,
-                        YJustification: YJustification.Center),
+                        YJustification: YJustification.Middle),
                 ]);
 
             //Double Unistrut (back to face)
@@ -162,13 +162,13 @@ namespace RenraNex.Sandbox.GH.Unistrut.Model
                         Origin: new Vector2d(0, 0.8125),
                         Normal: new Vector2d(0, 1),
                         XJustification: XJustification.Right,
-                        YJustification: YJustification.Center),
+                        YJustification: YJustification.Middle),
                     new RelativeMember(
                         MemberTypeId: MemberTypes["1.625 Solid"],
                         Origin: new Vector2d(0, -0.8125),
                         Normal: new Vector2d(1, 0),
                         XJustification: XJustification.Right,
-                        YJustification: YJustification.Center),
+                        YJustification: YJustification.Middle),
                 ]);
 
             //Stacked Triple Unistrut
@@ -181,19 +181,19 @@ namespace RenraNex.Sandbox.GH.Unistrut.Model
                         Origin: new Vector2d(0, 1.625),
                         Normal: new Vector2d(0, 1),
                         XJustification: XJustification.Right,
-                        YJustification: YJustification.Center),
+                        YJustification: YJustification.Middle),
                     new RelativeMember(
                        MemberTypeId: MemberTypes["1.625 Solid"],
                         Origin: new Vector2d(0, 0),
                         Normal: new Vector2d(0, 1),
                         XJustification: XJustification.Right,
-                        YJustification: YJustification.Center),
+                        YJustification: YJustification.Middle),
                     new RelativeMember(
                         MemberTypeId: MemberTypes["1.625 Solid"],
                         Origin: new Vector2d(0, -1.625),
                         Normal: new Vector2d(0, -1),
                         XJustification: XJustification.Right,
-                        YJustification: YJustification.Center),
+                        YJustification: YJustification.Middle),
                 ]);
         }
 

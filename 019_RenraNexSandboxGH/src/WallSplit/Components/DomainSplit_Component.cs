@@ -14,6 +14,7 @@ using System.Linq;
 
 namespace RenraNex.Sandbox.GH.WallSplit.Components
 {
+    using Rhino = global::Rhino;
     public class DomainSplit_Component : STUDIOLicensedComponent
     {
         public DomainSplit_Component()

@@ -7,6 +7,7 @@ using System.Linq;
 
 namespace RenraNex.Sandbox.GH.Unistrut.Model.Spec
 {
+    using Rhino = global::Rhino;
     public class FromSTP
     {
         #region Public Methods
