@@ -49,7 +49,6 @@ static class Program
             app.Invoke(() => { RhinoApp.RaiseIdle(); RhinoApp.Write("Command: "); RhinoApp.CommandLineOut.Flush(); });
             var line = RhinoApp.CommandLineIn.ReadLine();
             if (line == null) break;
-            if (Console.IsInputRedirected) RhinoApp.WriteLine(line);
             if (line.Trim().Length > 0) app.Invoke(() => RhinoApp.RunScript(line, true));
         }
         app.Invoke(() => { RhinoApp.RaiseClosing(); app.Quit(); });

@@ -57,7 +57,6 @@ namespace RenraNex.Rhino.Tests
             return Run("TestDesign").Result;
         }
 
-        public static void DesignCommandNext(ICommand c) => DesignCommand.Next = c;
         public static void Ui(Action action) => Ui<object>(() => { action(); return null; });
 
         public static T Ui<T>(Func<T> func)

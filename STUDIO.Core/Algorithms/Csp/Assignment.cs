@@ -19,9 +19,23 @@ namespace STUDIO.Core.Algorithms.Csp
         public void Assign<TObj, TVal>(IVariable<TObj, TVal> variable, TVal value) => _values[variable] = value;
 
         // Throws KeyNotFoundException when the variable is not assigned.
-        public TVal GetValue<TObj, TVal>(IVariable<TObj, TVal> variable) => (TVal)_values[variable];
+        public TVal GetValue<TObj, TVal>(IVariable<TObj, TVal> variable)
+        {
+            Reads?.Add(variable);
+            if (_values.TryGetValue(variable, out var value))
+                return (TVal)value;
+            throw new KeyNotFoundException();
+        }
 
-        public bool IsAssigned(IVariable variable) => _values.ContainsKey(variable);
+        public bool IsAssigned(IVariable variable)
+        {
+            Reads?.Add(variable);
+            return _values.ContainsKey(variable);
+        }
+
+        // While set, collects the variables a constraint looks at (the solver uses it for constraints
+        // that do not name their variables).
+        internal HashSet<IVariable> Reads { get; set; }
 
         internal void Set(IVariable variable, object value) => _values[variable] = value;
 

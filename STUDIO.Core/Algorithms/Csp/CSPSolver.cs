@@ -1,7 +1,11 @@
 // Backtracking CSP solver. Variables are picked by the selection strategy (default: the first
 // unassigned one in problem order) and their domain values are tried in order. After each
-// assignment, the active constraints whose variables are all assigned must hold; constraints that
-// do not name their variables are checked once the assignment is complete.
+// assignment, the active constraints whose variables are all assigned must hold.
+// Constraints that do not name their variables are judged on partial assignments as well: the
+// solver notes which variables one looks at and judges it again only when one of those changes.
+// One that reads an unassigned value (GetValue throws) waits for it; one that fails prunes the
+// branch. Every constraint is judged on the complete assignment, so the search gives the same
+// first solution as checking those constraints only at the end, without trying every combination.
 using System.Threading;
 
 namespace STUDIO.Core.Algorithms.Csp
@@ -35,25 +39,7 @@ namespace STUDIO.Core.Algorithms.Csp
             foreach (var variable in variables)
                 variable.Initialize(problem);
 
-            var byVariable = new Dictionary<IVariable, List<IConstraint>>();
-            var unnamed = new List<IConstraint>();
-            foreach (var constraint in constraints)
-            {
-                var involved = constraint.Variables;
-                if (involved == null || involved.Count == 0)
-                {
-                    unnamed.Add(constraint);
-                    continue;
-                }
-                foreach (var variable in involved.Distinct())
-                {
-                    if (!byVariable.TryGetValue(variable, out var list))
-                        byVariable[variable] = list = new List<IConstraint>();
-                    list.Add(constraint);
-                }
-            }
-
-            int total = variables.Distinct().Count();
+            var search = new Search(constraints, variables.Distinct().Count());
             var assignment = new Assignment();
             var stack = new List<Frame>();
             bool descend = true;
@@ -65,7 +51,7 @@ namespace STUDIO.Core.Algorithms.Csp
 
                 if (descend)
                 {
-                    if (assignment.Count == total)
+                    if (assignment.Count == search.VariableCount)
                         return assignment;
                     var next = _strategy?.SelectUnassignedVariable(problem, assignment);
                     if (next == null || assignment.IsAssigned(next))
@@ -92,35 +78,118 @@ namespace STUDIO.Core.Algorithms.Csp
                 top.Next++;
                 StepTaken?.Invoke(problem, new Assignment(assignment));
 
-                if (IsConsistent(top.Variable, assignment, byVariable, unnamed, total))
+                if (search.IsConsistent(top.Variable, assignment))
                     descend = true;
             }
         }
 
-        private static bool IsConsistent(IVariable changed, Assignment assignment,
-            Dictionary<IVariable, List<IConstraint>> byVariable, List<IConstraint> unnamed, int variableCount)
+        // The constraints indexed for the consistency checks of one search.
+        private class Search
         {
-            if (byVariable.TryGetValue(changed, out var list))
+            private readonly Dictionary<IVariable, List<IConstraint>> _named = new Dictionary<IVariable, List<IConstraint>>();
+            private readonly List<Unnamed> _unnamed = new List<Unnamed>();
+            // Unnamed constraints by a variable they looked at when last judged.
+            private readonly Dictionary<IVariable, HashSet<Unnamed>> _watchers = new Dictionary<IVariable, HashSet<Unnamed>>();
+            private readonly List<Unnamed> _unjudged = new List<Unnamed>();
+
+            public Search(List<IConstraint> constraints, int variableCount)
             {
-                foreach (var constraint in list)
+                VariableCount = variableCount;
+                foreach (var constraint in constraints)
                 {
-                    if (!constraint.Variables.All(assignment.IsAssigned))
+                    var involved = constraint.Variables;
+                    if (involved == null || involved.Count == 0)
+                    {
+                        var unnamed = new Unnamed(constraint);
+                        _unnamed.Add(unnamed);
+                        _unjudged.Add(unnamed);
                         continue;
-                    if (constraint.IsActive(assignment) && !constraint.IsSatisfied(assignment))
-                        return false;
+                    }
+                    foreach (var variable in involved.Distinct())
+                    {
+                        if (!_named.TryGetValue(variable, out var list))
+                            _named[variable] = list = new List<IConstraint>();
+                        list.Add(constraint);
+                    }
                 }
             }
 
-            if (assignment.Count == variableCount)
+            public int VariableCount { get; }
+
+            public bool IsConsistent(IVariable changed, Assignment assignment)
             {
-                foreach (var constraint in unnamed)
+                if (_named.TryGetValue(changed, out var list))
                 {
-                    if (constraint.IsActive(assignment) && !constraint.IsSatisfied(assignment))
-                        return false;
+                    foreach (var constraint in list)
+                    {
+                        if (!constraint.Variables.All(assignment.IsAssigned))
+                            continue;
+                        if (constraint.IsActive(assignment) && !constraint.IsSatisfied(assignment))
+                            return false;
+                    }
                 }
+
+                if (assignment.Count == VariableCount)
+                {
+                    foreach (var unnamed in _unnamed)
+                    {
+                        if (unnamed.Constraint.IsActive(assignment) && !unnamed.Constraint.IsSatisfied(assignment))
+                            return false;
+                    }
+                    return true;
+                }
+
+                // Judge those never judged yet and those that looked at the changed variable.
+                var due = new List<Unnamed>(_unjudged);
+                _unjudged.Clear();
+                if (_watchers.TryGetValue(changed, out var watching))
+                    due.AddRange(watching);
+                bool consistent = true;
+                foreach (var unnamed in due)
+                    consistent &= Judge(unnamed, assignment);
+                return consistent;
             }
 
-            return true;
+            // False only when the constraint is active and fails on values it could read.
+            private bool Judge(Unnamed unnamed, Assignment assignment)
+            {
+                foreach (var variable in unnamed.Reads)
+                    _watchers[variable].Remove(unnamed);
+                var reads = new HashSet<IVariable>();
+                assignment.Reads = reads;
+                bool holds = true;
+                try
+                {
+                    holds = !unnamed.Constraint.IsActive(assignment) || unnamed.Constraint.IsSatisfied(assignment);
+                }
+                catch (Exception)
+                {
+                    // Reads an unassigned value: not decidable yet.
+                }
+                finally
+                {
+                    assignment.Reads = null;
+                }
+
+                unnamed.Reads = reads;
+                if (reads.Count == 0)
+                    _unjudged.Add(unnamed);
+                foreach (var variable in reads)
+                {
+                    if (!_watchers.TryGetValue(variable, out var set))
+                        _watchers[variable] = set = new HashSet<Unnamed>();
+                    set.Add(unnamed);
+                }
+                return holds;
+            }
+        }
+
+        private class Unnamed
+        {
+            public Unnamed(IConstraint constraint) => Constraint = constraint;
+
+            public IConstraint Constraint { get; }
+            public HashSet<IVariable> Reads { get; set; } = new HashSet<IVariable>();
         }
 
         private class Frame

@@ -216,8 +216,9 @@ namespace STUDIO.Core.Geometry.Subdivision
                 host.InnerComponents.Add(c[0]);
                 foreach (var e in c) e.IncidentFace = host;
             }
-            var faces = new List<Face2d> { unbounded };
-            faces.AddRange(outer.Select(o => o.face));
+            // The unbounded face comes last, so callers taking Faces.First() get a bounded face.
+            var faces = outer.Select(o => o.face).ToList();
+            faces.Add(unbounded);
             if (isSolid != null)
                 foreach (var f in faces.Where(f => !f.IsUnbounded))
                 {

@@ -11,6 +11,7 @@ namespace RenraNex.Stud.MemberTypes
     {
         C,
         U,
-        R
+        R,
+        Chissel
     }
 }

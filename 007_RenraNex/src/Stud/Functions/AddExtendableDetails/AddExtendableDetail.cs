@@ -114,7 +114,7 @@ public class AddExtendableDetail : Change<Structure>
             var axisCurve = member.Axis.Analytical.Extend(extStart, extEnd);
             // The cast assumes Extend returns a segmented curve. CreateNewMember is false, so the
             // existing member takes the new axis.
-            var axisTransfer = new AxisTransfer(member, [new SegmentedMemberAxis((ISegmentedCurve)axisCurve)], tolerance)
+            var axisTransfer = new AxisTransfer(member, [new SegmentedMemberAxis((ISegmentedCurve)axisCurve, member.Axis.NormalAt(0))], tolerance)
             {
                 CreateNewMember = false
             };
