@@ -13,7 +13,10 @@ namespace GrasshopperHost
 
         public static int Main(string[] args)
         {
-            var files = args.Length > 0 ? args.ToList() : FindBuiltPlugIns();
+            // --revit: open a stand-in Revit document first and load only the Revit loader (016) unless files are given.
+            bool revit = args.Contains("--revit");
+            if (revit) { args = args.Where(a => a != "--revit").ToArray(); RevitMode.OpenDocument(); }
+            var files = args.Length > 0 ? args.ToList() : FindBuiltPlugIns().Where(f => !revit || Path.GetFileName(f) == "RenraNex.Revit.GH.Loader.dll").ToList();
             if (files.Count == 0)
             {
                 Console.Error.WriteLine("No plug-in given and none built. Usage: GrasshopperHost <plugin.gha|plugin.dll> ...");

@@ -91,23 +91,5 @@ namespace RenraNex.Tests
             Assert.All(ribs, r => Assert.Equal(2250, r.Axis.Start.Z, 6));
             Assert.DoesNotContain(s1.Connections, c => c.ConnectionType is StudExtendableConnectionType);
         }
-    
-        [Fact]
-        public void BigWall()
-        {
-            Fixture.NewProject();
-            var members = new List<Member>();
-            for (int i = 0; i <= 30; i++) members.Add(Fixture.Stud(600 * i, 0, 600 * i, 2400, "S" + i));
-            members.Add(Fixture.Stud(0, 0, 18000, 0, "bot"));
-            members.Add(Fixture.Stud(0, 2400, 18000, 2400, "top"));
-            var w = Stopwatch.StartNew();
-            var s = Fixture.Build(members, connect: true);
-            Console.WriteLine($"BIGWALL build {w.Elapsed.TotalSeconds:F2}s conns {s.Connections.Count}");
-            w.Restart();
-            var rec = new STUDIO.Core.Algorithms.Csp.State.SolverStateRecorder();
-            var csp = RenraNex.Model.Solver.ContextSolver.CreateCsp(s);
-            var sol = RenraNex.Model.Solver.ContextSolver.GetSolution(s, csp, ref rec);
-            Console.WriteLine($"BIGWALL solve {w.Elapsed.TotalSeconds:F2}s steps {rec.Steps.Count} found {sol != null} unnamed {csp.Constraints.Count(c => c.Variables.Count == 0)}");
-        }
     }
 }
