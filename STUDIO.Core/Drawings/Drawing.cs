@@ -34,10 +34,26 @@ namespace STUDIO.Core.Drawings
         public Rectangle2d GetBoundingRectangle(Vector2d xAxis) =>
             Rectangle2d.CreateBoundingRectangle(Elements.SelectMany(e => e.Geometry), xAxis);
 
+        // The 2d moves made on the drawing since it was generated (Transform, Justify), composed in order.
+        private Transform2d moves = new Transform2d();
+
         public void Transform(Transform2d transform)
         {
             foreach (var element in Elements)
                 element.Transform(transform);
+            moves = new Transform2d
+            {
+                M11 = moves.M11 * transform.M11 + moves.M12 * transform.M21, M12 = moves.M11 * transform.M12 + moves.M12 * transform.M22,
+                M21 = moves.M21 * transform.M11 + moves.M22 * transform.M21, M22 = moves.M21 * transform.M12 + moves.M22 * transform.M22,
+                M31 = moves.M31 * transform.M11 + moves.M32 * transform.M21 + transform.M31, M32 = moves.M31 * transform.M12 + moves.M32 * transform.M22 + transform.M32,
+            };
+        }
+
+        // World -> view-plane coordinates -> the drawing's moves -> placed on the drawing plane.
+        public Transform BuildWorldToDrawingTransform(Plane drawingPlane)
+        {
+            var flat = new Transform { Matrix = new Maths.Matrix4(moves.M11, moves.M12, 0, 0, moves.M21, moves.M22, 0, 0, 0, 0, 0, 0, moves.M31, moves.M32, 0, 1) };
+            return Geometry.Transform.CreatePlaneToWorldTransform(ViewSettings.Plane) * flat * Geometry.Transform.CreateWorldToPlaneTransform(drawingPlane);
         }
 
         // Moves the drawing so that the point at fractions (x, y) of its bounding rectangle (0 = min,
@@ -54,7 +70,7 @@ namespace STUDIO.Core.Drawings
         // Adds the other drawing's elements (not copied).
         public void Append(Drawing other) => Elements.AddRange(other.Elements);
 
-        public Drawing Duplicate() => new Drawing(Elements.Select(e => e.Duplicate()).ToList(), ViewSettings);
+        public Drawing Duplicate() => new Drawing(Elements.Select(e => e.Duplicate()).ToList(), ViewSettings) { moves = moves };
 
         public override string ToString() => $"Drawing ({Elements.Count} elements)";
     }

@@ -1,4 +1,5 @@
 // Point generators give anchor points (view-plane coordinates) for labels, leaders and dimensions.
+using STUDIO.Core.Conditions;
 using STUDIO.Core.Geometry;
 
 namespace STUDIO.Core.Drawings.Generators.Points
@@ -19,6 +20,23 @@ namespace STUDIO.Core.Drawings.Generators.Points
         }
 
         public abstract List<Point2d> GetPoints(T item, ViewSettings view);
+    }
+
+    // The generator's points for items that meet the condition (every item when it is null).
+    public class Conditional<T> : PointGenerator<T>
+    {
+        public Conditional(IPointGenerator<T> generator, ICondition<T> condition)
+        {
+            Generator = generator;
+            Condition = condition;
+        }
+
+        public IPointGenerator<T> Generator { get; set; }
+
+        public ICondition<T> Condition { get; set; }
+
+        public override List<Point2d> GetPoints(T item, ViewSettings view) =>
+            Condition == null || Condition.Check(item) ? Generator.GetPoints(item, view) : new List<Point2d>();
     }
 
     // Hands the children of a parent (GetProxies) to a child drawing or point generator.

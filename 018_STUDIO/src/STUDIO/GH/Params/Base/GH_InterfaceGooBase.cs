@@ -41,6 +41,15 @@ namespace STUDIO.GH.Params.Base
         protected GH_GenericInterfaceGooBaseIn(TGen value) : base(value) { }
         protected abstract GH_GenericInterfaceGooBaseIn<TBase, TArg, TGen> Create(TGen value);
         protected abstract GH_InterfaceGooBase<TBase> CreateNonGeneric(TBase value);
+        public override bool CastTo<Q>(ref Q target)
+        {
+            if (Value != null && CreateNonGeneric(Value) is Q nonGeneric)
+            {
+                target = nonGeneric;
+                return true;
+            }
+            return base.CastTo(ref target);
+        }
         public override bool IsValid => Value != null;
         public override IGH_Goo Duplicate()
         {
