@@ -31,6 +31,7 @@ namespace STUDIO.Core.Geometry
     }
 
     // 3d geometry; its Transform is the one of ITransformable, so curve.Transform(t) is not ambiguous.
+    [JsonConverter(typeof(DiscriminatedConverter<IGeometry3d>))]
     public interface IGeometry3d : ITransformable
     {
     }

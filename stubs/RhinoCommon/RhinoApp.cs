@@ -86,7 +86,7 @@ namespace Rhino
                 foreach (var w in words) _scripted.Enqueue(w);
                 words.Clear();
                 if (echo) WriteLine(command.EnglishName);
-                var r = command.Run(RhinoDoc.ActiveDoc, Commands.RunMode.Scripted);
+                var r = command.Run(RhinoDoc.ActiveDoc, name.TrimStart('_', '!', ' ').StartsWith("-") ? Commands.RunMode.Scripted : Commands.RunMode.Interactive);
                 any = true;
                 // Answers the command did not read start the next command.
                 while (_scripted.Count > 0) words.Add(_scripted.Dequeue());

@@ -84,7 +84,8 @@ namespace Rhino.Commands
             Result result = Result.Failure;
             try
             {
-                BeginCommand?.Invoke(this, new CommandEventArgs(this, doc, Result.Nothing));
+                try { BeginCommand?.Invoke(this, new CommandEventArgs(this, doc, Result.Nothing)); }
+                catch (Exception e) { RhinoApp.WriteLine($"BeginCommand handler failed: {e.Message}"); }
                 result = RunCommand(doc, mode);
             }
             catch (Exception e)
@@ -94,7 +95,8 @@ namespace Rhino.Commands
             }
             finally
             {
-                EndCommand?.Invoke(this, new CommandEventArgs(this, doc, result));
+                try { EndCommand?.Invoke(this, new CommandEventArgs(this, doc, result)); }
+                catch (Exception e) { RhinoApp.WriteLine($"EndCommand handler failed: {e.Message}"); }
                 if (undo != 0) doc.EndUndoRecord(undo);
                 _depth--;
             }

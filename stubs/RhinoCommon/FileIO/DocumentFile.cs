@@ -69,7 +69,8 @@ namespace Rhino.FileIO
                 {
                     var id = new Guid(r.ReadBytes(16));
                     var bytes = r.ReadBytes(r.ReadInt32());
-                    PlugIn.Find(id)?.CallRead(doc, new BinaryArchiveReader(bytes), options);
+                    try { PlugIn.Find(id)?.CallRead(doc, new BinaryArchiveReader(bytes), options); }
+                    catch (Exception e) { RhinoApp.WriteLine($"Reading plug-in data failed: {e.Message}"); }
                 }
             }
             return true;

@@ -152,7 +152,7 @@ namespace RenraNex.Rhino.Commands.Structure
             // Retrieve member types that are ribs
             var memberTypes = RenraNexProject.ActiveProject.MemberTypes
                                                .OfType<StudMemberType>()
-                                               .Where( mt=> mt.Section == StudSection.Rib )
+                                               .Where( mt=> mt.Section == StudSection.R )
                                                .ToList();
             
             state.MemberTypes = memberTypes;
