@@ -1,3 +1,4 @@
+using RenraNex.GH.Tests;
 using Grasshopper.Kernel.Types;
 using RenraNex.GH.Core.Params;
 using RenraNex.Members;

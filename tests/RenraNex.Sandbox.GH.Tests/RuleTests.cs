@@ -1,3 +1,4 @@
+using RenraNex.GH.Tests;
 using System.Reflection;
 using Grasshopper.Kernel;
 using Grasshopper.Kernel.Types;

@@ -11,6 +11,15 @@ namespace RenraNex.Tests
 {
     internal static class Fixture
     {
+        // As the change components do: duplicate, apply, regenerate.
+        public static Structure Apply(Structure structure, STUDIO.Core.Changes.Abstractions.IChange<Structure> change)
+        {
+            var copy = ((RenraNex.Assemblies.Assembly<Structure>)structure).Duplicate();
+            change.Apply(copy);
+            copy.Regenerate();
+            return copy;
+        }
+
         public static TypeLibrary Library => TypeLibrary.Instance;
         public static IMemberType S350 => RenraNexProject.ActiveProject.MemberTypes.First(t => t.Name == "S350");
         public static IConnectionType InPlane => Library.ConnectionTypes.First(t => t.Name == "Stud In Plane");

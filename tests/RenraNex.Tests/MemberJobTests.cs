@@ -16,14 +16,6 @@ namespace RenraNex.Tests
 {
     public class MemberJobTests
     {
-        private static Structure Apply(Structure structure, IChange<Structure> change)
-        {
-            var copy = ((RenraNex.Assemblies.Assembly<Structure>)structure).Duplicate();
-            change.Apply(copy);
-            copy.Regenerate();
-            return copy;
-        }
-
         [Fact]
         public void AServiceHoleWhereALineCrossesTheStudsGivesOneOperationPerStud()
         {
@@ -32,7 +24,7 @@ namespace RenraNex.Tests
             var line = new Line(new Point3d(-100, 0, 1200), new Point3d(700, 0, 1200));
             var add = new AddOperation(new Machine1dPunch("SERVICE", 0, OperationSource.User, Guid.Empty), new CurveMemberIntersector(line), 0.01);
 
-            var result = Apply(structure, new MembersProxy(add));
+            var result = Fixture.Apply(structure, new MembersProxy(add));
 
             foreach (var name in new[] { "A", "B" })
             {
@@ -52,7 +44,7 @@ namespace RenraNex.Tests
             Assert.NotEmpty(structure.Assemblies);
             var setup = new SortedNamingSetup(new TrueCondition<RenraNex.Members.Member>(), "W", new Vector2d(1, 0), new Vector2d(0, -1), false);
 
-            var result = Apply(structure, new AssembliesProxy(new NamingScheme(new[] { setup })));
+            var result = Fixture.Apply(structure, new AssembliesProxy(new NamingScheme(new[] { setup })));
 
             Assert.Equal(new[] { "W1", "W2", "W3" }, result.Members.Select(m => m.Name).OrderBy(n => n));
         }

@@ -16,14 +16,6 @@ namespace RenraNex.Tests
 {
     public class StructureTests
     {
-        private static Structure Apply(Structure structure, IChange<Structure> change)
-        {
-            var copy = ((RenraNex.Assemblies.Assembly<Structure>)structure).Duplicate();
-            change.Apply(copy);
-            copy.Regenerate();
-            return copy;
-        }
-
         [Fact]
         public void CreateStructureFindsTheTwoBottomCornersAndDimplesTheMembers()
         {
@@ -45,7 +37,7 @@ namespace RenraNex.Tests
             var structure = Fixture.Build(Fixture.ThreeMembers(), connect: false);
             Assert.Empty(structure.Connections);
 
-            var connected = Apply(structure, new ConnectMembers(Fixture.InPlane, 1, 0.01));
+            var connected = Fixture.Apply(structure, new ConnectMembers(Fixture.InPlane, 1, 0.01));
 
             Assert.Equal(2, connected.Connections.Count);
             var plate = connected.Members.Single(m => m.Name == "C");
@@ -64,7 +56,7 @@ namespace RenraNex.Tests
         {
             Fixture.NewProject();
             var structure = Fixture.Build(Fixture.ThreeMembers(), connect: true);
-            var again = Apply(structure, new ConnectMembers(Fixture.InPlane, 1, 0.01));
+            var again = Fixture.Apply(structure, new ConnectMembers(Fixture.InPlane, 1, 0.01));
             Assert.Equal(2, again.Connections.Count);
         }
 
@@ -75,7 +67,7 @@ namespace RenraNex.Tests
             var structure = Fixture.Build(Fixture.ThreeMembers(), connect: true);
 
             var shorter = new MemberConditions.Length(new Domain(0, 1000), false);
-            var result = Apply(structure, new RemoveMembers(shorter));
+            var result = Fixture.Apply(structure, new RemoveMembers(shorter));
 
             Assert.Equal(new[] { "A", "B" }, result.Members.Select(m => m.Name).OrderBy(n => n));
             Assert.Empty(result.Connections);
@@ -90,7 +82,7 @@ namespace RenraNex.Tests
 
             var move = STUDIO.Core.Geometry.Transform.CreateTranslation(new Vector3d(0, 0, 100));
             var longer = new MemberConditions.Length(new Domain(1000, 10000), false);
-            var result = Apply(structure, new TransformMembers(move, longer));
+            var result = Fixture.Apply(structure, new TransformMembers(move, longer));
 
             Assert.Equal(100, result.Members.Single(m => m.Name == "A").Axis.Start.Z, 6);
             Assert.Equal(0, result.Members.Single(m => m.Name == "C").Axis.Start.Z, 6);
@@ -103,7 +95,7 @@ namespace RenraNex.Tests
             var structure = Fixture.Build(Fixture.ThreeMembers(), connect: false);
 
             var atHalfHeight = new PlaneMemberIntersector(new Plane(new Point3d(0, 0, 1200), new Vector3d(0, 0, 1)));
-            var result = Apply(structure, new MembersProxy(new SplitMember(new[] { atHalfHeight }, 0.01)));
+            var result = Fixture.Apply(structure, new MembersProxy(new SplitMember(new[] { atHalfHeight }, 0.01)));
 
             Assert.Equal(5, result.Members.Count);
             Assert.Equal(4, result.Members.Count(m => Math.Abs(m.Length - 1200) < 0.01));
@@ -167,7 +159,7 @@ namespace RenraNex.Tests
             var t350 = RenraNex.Projects.RenraNexProject.ActiveProject.MemberTypes.First(t => t.Name == "T350");
             structure.MemberTypeIds.Add(t350.Id);
 
-            var result = Apply(structure, new CleanStructure());
+            var result = Fixture.Apply(structure, new CleanStructure());
 
             Assert.Equal(new[] { Fixture.S350.Id }, result.MemberTypeIds);
             Assert.Equal(new[] { Fixture.InPlane.Id }, result.ConnectionTypeIds);
@@ -196,7 +188,7 @@ namespace RenraNex.Tests
                 new RemoveMembers(new MemberConditions.Length(new Domain(0, 1000), false)),
                 new TransformMembers(STUDIO.Core.Geometry.Transform.CreateTranslation(new Vector3d(0, 0, 100)), null),
             });
-            var result = Apply(structure, composite);
+            var result = Fixture.Apply(structure, composite);
 
             Assert.Equal(2, result.Members.Count);
             Assert.All(result.Members, m => Assert.Equal(100, m.Axis.Start.Z, 6));
