@@ -129,7 +129,7 @@ namespace RenraNexGH.Connections
             };
             // The single-member overload only considers connections between m and the other
             // members, not connections among the others.
-            var conns = gen.GenerateConnections(member: m, members: members);
+            var conns = gen.GenerateConnections(member: m, otherMembers: members);
 
             DA.SetDataList(0, conns.Select(c => new GH_Connection(c)));
         }

@@ -3,7 +3,6 @@ using STUDIO.Core.Algorithms.Csp;
 using STUDIO.Core.Algorithms.Csp.Constraints;
 using STUDIO.Core.Utility;
 using STUDIO.GH.Components;
-using STUDIO.GH.Core.Params;
 using Grasshopper.Kernel;
 using Grasshopper.Kernel.Types;
 using Microsoft.CodeAnalysis.CSharp.Scripting;
@@ -22,7 +21,7 @@ namespace RenraNexGH.Csp
             "BinCon",
             "Create a binary constraint",
             category: "STUDIO",
-            subCategory: "CSP"
+            subcategory: "CSP"
           )
         { }
 

@@ -18,7 +18,7 @@ namespace RenraNexGH.Csp
             "Var",
             "Create variable",
             category: "STUDIO",
-            subCategory: "CSP"
+            subcategory: "CSP"
           )
         { }
 

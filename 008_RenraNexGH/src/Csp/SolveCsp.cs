@@ -18,7 +18,7 @@ namespace RenraNexGH.Csp
             "Solve",
             "Solve a CSP",
             category: "STUDIO",
-            subCategory: "CSP"
+            subcategory: "CSP"
           )
         { }
 
@@ -51,7 +51,7 @@ namespace RenraNexGH.Csp
             var assignment = solver.Solve(problem);
             if (assignment != null)
             {
-                var values = variables.Select(v => assignment.GetValue(v));
+                var values = variables.Select(v => assignment.GetValue((IVariable<object, double>)v));
                 DA.SetDataList(0, values);
             }
         }

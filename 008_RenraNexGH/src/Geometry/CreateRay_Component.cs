@@ -2,7 +2,10 @@ using Grasshopper.Kernel;
 using Rhino.Geometry;
 using STUDIO.Core.Geometry;
 using STUDIO.GH.Components;
-using RenraNexGH.Params;
+using STUDIO.GH.Params;
+using Point3d = Rhino.Geometry.Point3d;
+using Vector3d = Rhino.Geometry.Vector3d;
+using Plane = Rhino.Geometry.Plane;
 using System;
 using System.Drawing;
 using GeomConvert = STUDIO.RhinoCommon.Extensions.GeometryConversions;
@@ -44,12 +47,12 @@ namespace RenraNexGH.Geometry
 
             // Origin and direction are turned into 2D coordinates in the plane, and the plane is
             // kept so the ray can be placed back in 3D.
-            var ray = new GH_Ray(new Ray2d(GeomConvert.ToStudioPoint2d(origin, plane), GeomConvert.ToStudioVector2d(direction, plane)), plane);
+            var ray = new GH_Ray(new Ray2d(GeomConvert.ToStudioPoint3d(origin).To2d(GeomConvert.ToStudioPlane(plane)), GeomConvert.ToStudioVector3d(direction).To2d(GeomConvert.ToStudioPlane(plane))), plane);
 
             DA.SetData(0, ray);
         }
 
-        protected override Bitmap Icon => RenraNexGH_Resources.RenraNex_Red;
+        protected override Bitmap Icon => RenraNex.GH.Core.Resources.RenraNexGHResources.RenraNex_Red;
 
         public override Guid ComponentGuid => new Guid("481B2872-ED48-41BA-AB8D-AED6F842B8E0");
 

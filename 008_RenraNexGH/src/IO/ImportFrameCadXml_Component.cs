@@ -1,5 +1,4 @@
 using Grasshopper.Kernel;
-using STUDIO.RhinoCommon.Helpers;
 using RenraNex.GH.Core.Params;
 using RenraNex.Stud.IO.FrameCad.Domain;
 using RenraNex.Stud.IO.FrameCad.Domain.FromSpec;

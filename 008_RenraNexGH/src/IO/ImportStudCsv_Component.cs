@@ -1,7 +1,6 @@
 using Grasshopper.Kernel;
 using STUDIO.RhinoCommon.Extensions;
 using RenraNex.GH.Core.Params;
-using RenraNex.Stud.IO.Abstractions;
 using RenraNex.Stud.IO.Import.Csv;
 using RenraNex.Projects;
 using System;

@@ -1,6 +1,5 @@
 using Grasshopper.Kernel;
 using RenraNex.GH.Core.Params;
-using RenraNex.Presets;
 using RenraNex.Projects;
 using RenraNex.Serialization;
 using System;

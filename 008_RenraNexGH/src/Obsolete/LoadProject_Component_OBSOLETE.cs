@@ -57,7 +57,7 @@ namespace RenraNexGH.Obsolete
 
                 // Rescales the loaded project to the active Rhino document's units before any
                 // structure is solved.
-                project.SetLengthUnits(RhinoDoc.ActiveDoc.ModelUnitSystem.ToSFUnits());
+                project.SetLengthUnits(RhinoDoc.ActiveDoc.ModelUnitSystem.ToStudioUnits());
 
                 // Definitions are appended to the shared active project, so loading the same file
                 // twice adds duplicates.
@@ -67,7 +67,7 @@ namespace RenraNexGH.Obsolete
                 // Each structure is solved before output so downstream components receive computed
                 // results.
                 foreach (var structure in project.Structures)
-                    structure.Solve();
+                    structure.Regenerate();
 
                 DA.SetDataList(0, project.Structures.Select(s => new GH_Structure(s)));
             }

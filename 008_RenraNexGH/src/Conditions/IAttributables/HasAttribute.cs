@@ -1,7 +1,7 @@
 using System;
 using STUDIO.Core.Conditions;
 using STUDIO.Core.Conditions.IAttributables;
-using STUDIO.Core.Selectors.IAttributables;
+using STUDIO.GH.Params;
 using STUDIO.GH.Components;
 using RenraNex.GH.Core.Params;
 using RenraNex.GH.Core.Resources;

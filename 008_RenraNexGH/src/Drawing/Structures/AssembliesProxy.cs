@@ -8,7 +8,8 @@ using RenraNex.Structures;
 using RenraNex.Assemblies;
 using RenraNex.Drawings.Structures;
 using RenraNex.GH.Core.Resources;
-using RenraNexGH.Base;
+using RenraNex.GH.Base;
+using STUDIO.GH.Params;
 
 namespace RenraNexGH.Drawing.Structures
 {

@@ -1,7 +1,8 @@
 using System;
 using Grasshopper.Kernel;
 using RenraNex.GH.Core.Params;
-using RenraNexGH.Base;
+using RenraNex.GH.Base;
+using STUDIO.GH.Params;
 using STUDIO.Core.Drawings;
 using STUDIO.Core.Drawings.Style;
 using STUDIO.GH.Drawings;

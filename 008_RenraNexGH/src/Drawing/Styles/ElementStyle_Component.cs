@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Grasshopper.Kernel;
 using STUDIO.Core.Drawings.Style;
 using STUDIO.GH.Drawings;
+using RenraNex.GH.Drawing.Styles;
 using STUDIO.GH.Components;
 using STUDIO.Core;
 using RenraNex.GH.Core.Resources;

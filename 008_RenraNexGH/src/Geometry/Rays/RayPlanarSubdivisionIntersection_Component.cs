@@ -5,6 +5,7 @@ using STUDIO.Core.Geometry.Intersect;
 using STUDIO.Core.Geometry.Rays.LineStrategies;
 using STUDIO.Core.Geometry.Subdivision;
 using STUDIO.GH.Components;
+using STUDIO.GH.Params;
 using STUDIO.RhinoCommon.Extensions;
 using System;
 using GH_IO.Serialization;
@@ -29,7 +30,7 @@ namespace RenraNexGH.Geometry.Rays
         protected override void RegisterInputParams(GH_InputParamManager pManager)
         {
             pManager.AddParameter(
-                new PlanarSubdivision_Param(),
+                new PSub_Param(),
                 "Planar Subdivision",
                 "PS",
                 "Planar Subdivision to intersect",
@@ -64,7 +65,7 @@ namespace RenraNexGH.Geometry.Rays
         protected override void SolveInstance(IGH_DataAccess DA)
         {
             GH_Ray ray = new GH_Ray();
-            GH_PlanarSubdivision psub = new GH_PlanarSubdivision();
+            GH_PSub psub = new GH_PSub();
             GH_RayLineStrategy strategy = new GH_RayLineStrategy();
             
             // Subdivision and ray are both required; missing either leaves the output empty for

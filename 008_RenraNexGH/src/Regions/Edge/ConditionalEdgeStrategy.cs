@@ -4,6 +4,7 @@ using RenraNex.Regions.Strategies.Edge.Decorators;
 using STUDIO.Core.Geometry;
 using STUDIO.Core.Geometry.DoublyConnectedEdgeList;
 using STUDIO.GH.Components;
+using STUDIO.GH.Params;
 using System;
 using System.Drawing;
 using GH_IO.Serialization;
@@ -21,7 +22,7 @@ namespace RenraNexGH.Regions.Edge
                             nickname: "ECond",
                             description: "Create a condtional edge strategy",
                             category: "RenraNex",
-                            subCategory: "04_Regions")
+                            subcategory: "04_Regions")
         { }
 
         public override GH_Exposure Exposure => GH_Exposure.tertiary;
@@ -31,7 +32,7 @@ namespace RenraNexGH.Regions.Edge
             pManager.AddParameter(new EdgeStrategy_Param(), "Strategy", "S", "Strategy", GH_ParamAccess.item);
             // The condition's type argument must match the half-edge type the edge strategies work
             // on, or the wrapped strategy cannot use it.
-            pManager.AddParameter(new Condition_Param<IHalfEdge<Point2d, Line2d>>(), "Condition", "C", "Condition", GH_ParamAccess.item);
+            pManager.AddParameter(new Condition_Param<STUDIO.Core.Geometry.Subdivision.HalfEdge2d>(), "Condition", "C", "Condition", GH_ParamAccess.item);
         }
 
         protected override void RegisterOutputParams(GH_OutputParamManager pManager)
@@ -42,18 +43,18 @@ namespace RenraNexGH.Regions.Edge
         protected override void SolveInstance(IGH_DataAccess DA)
         {
             GH_EdgeStrategy gH_StrategyGoo = new GH_EdgeStrategy();
-            GH_Condition<IHalfEdge<Point2d, Line2d>> gH_ConditionGoo = new GH_Condition<IHalfEdge<Point2d, Line2d>>();
+            GH_Condition<STUDIO.Core.Geometry.Subdivision.HalfEdge2d> gH_ConditionGoo = new GH_Condition<STUDIO.Core.Geometry.Subdivision.HalfEdge2d>();
 
             // Both inputs are required; a missing strategy or condition ends the solve with no
             // output.
             if (!DA.GetData(0, ref gH_StrategyGoo)) return;
             if (!DA.GetData(1, ref gH_ConditionGoo)) return;
 
-            // The condition comes first and the wrapped strategy second, matching the constructor
+            // The wrapped strategy comes first and the condition second, matching the constructor
             // order.
             var strategy = new Conditional(
-                gH_ConditionGoo.Value,
-                gH_StrategyGoo.Value);
+                gH_StrategyGoo.Value,
+                gH_ConditionGoo.Value);
 
             DA.SetData(0, new GH_EdgeStrategy(strategy));
         }

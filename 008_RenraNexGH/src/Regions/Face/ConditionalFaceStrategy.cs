@@ -4,6 +4,7 @@ using RenraNex.Regions.Strategies.Face.Decorators;
 using STUDIO.Core.Geometry;
 using STUDIO.Core.Geometry.DoublyConnectedEdgeList;
 using STUDIO.GH.Components;
+using STUDIO.GH.Params;
 using System;
 using System.Drawing;
 using GH_IO.Serialization;
@@ -21,7 +22,7 @@ namespace RenraNexGH.Regions.Face
             nickname: "FCond",
             description: "Create a condtional face strategy",
             category: "RenraNex",
-            subCategory: "04_Regions")
+            subcategory: "04_Regions")
         { }
 
         public override GH_Exposure Exposure => GH_Exposure.quarternary;
@@ -29,7 +30,7 @@ namespace RenraNexGH.Regions.Face
         protected override void RegisterInputParams(GH_InputParamManager pManager)
         {
             pManager.AddParameter(new FaceStrategy_Param(), "Strategy", "S", "Strategy", GH_ParamAccess.item);
-            pManager.AddParameter(new Condition_Param<IFace<Point2d, Line2d>>(), "Condition", "C", "Condition", GH_ParamAccess.item);
+            pManager.AddParameter(new Condition_Param<STUDIO.Core.Geometry.Subdivision.Face2d>(), "Condition", "C", "Condition", GH_ParamAccess.item);
         }
 
         protected override void RegisterOutputParams(GH_OutputParamManager pManager)
@@ -40,18 +41,18 @@ namespace RenraNexGH.Regions.Face
         protected override void SolveInstance(IGH_DataAccess DA)
         {
             GH_FaceStrategy gH_StrategyGoo = new GH_FaceStrategy();
-            GH_Condition<IFace<Point2d, Line2d>> gH_ConditionGoo = new GH_Condition<IFace<Point2d, Line2d>>();
+            GH_Condition<STUDIO.Core.Geometry.Subdivision.Face2d> gH_ConditionGoo = new GH_Condition<STUDIO.Core.Geometry.Subdivision.Face2d>();
 
             // Both inputs are required; if either is missing the solve ends with no output rather
             // than a partial strategy.
             if (!DA.GetData(0, ref gH_StrategyGoo)) return;
             if (!DA.GetData(1, ref gH_ConditionGoo)) return;
 
-            // The condition is passed first and the wrapped strategy second, matching the
+            // The wrapped strategy is passed first and the condition second, matching the
             // constructor order.
             var strategy = new Conditional(
-                gH_ConditionGoo.Value,
-                gH_StrategyGoo.Value);
+                gH_StrategyGoo.Value,
+                gH_ConditionGoo.Value);
 
             DA.SetData(0, new GH_FaceStrategy(strategy));
         }

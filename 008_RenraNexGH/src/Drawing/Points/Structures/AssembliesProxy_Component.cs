@@ -3,7 +3,7 @@ using System.Drawing;
 using Grasshopper.Kernel;
 using RenraNex.GH.Core.Params;
 using STUDIO.GH.Components;
-using STUDIO.GH.Drawings.Points;
+using STUDIO.GH.Params;
 using RenraNex.Assemblies;
 using RenraNex.GH.Core.Resources;
 
