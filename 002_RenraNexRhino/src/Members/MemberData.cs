@@ -9,7 +9,7 @@ using Rhino.FileIO;
 
 using RenraNex.Members;
 
-using RenraNexRhinoCommon.Visualization;
+using RenraNex.Rhino.Core.Visualization;
 using RenraNex.Projects;
 
 namespace RenraNexRhino.Members

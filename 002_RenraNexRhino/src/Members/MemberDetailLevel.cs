@@ -20,6 +20,19 @@ namespace RenraNexRhino.Members
         /// <summary>
         /// 构件细节与构件所有操作表达
         /// </summary>
-        DetailMemberAndOperations
+        DetailMemberAndOperations,
+        // The levels MemberObject, MemberData and GetMemberBrep use (issue 20).
+        None, Simple, Detailed, Full, Brep
+    }
+
+    internal static class MemberDetailLevelExtensions
+    {
+        /// <summary>The mesh detail the visualizer (009) draws a level at.</summary>
+        public static RenraNex.Rhino.Core.Visualization.MemberMeshDetailLevel ToMeshDetailLevel(this MemberDetailLevel level) => level switch
+        {
+            MemberDetailLevel.Full or MemberDetailLevel.Brep => RenraNex.Rhino.Core.Visualization.MemberMeshDetailLevel.High,
+            MemberDetailLevel.Detailed => RenraNex.Rhino.Core.Visualization.MemberMeshDetailLevel.Medium,
+            _ => RenraNex.Rhino.Core.Visualization.MemberMeshDetailLevel.Low,
+        };
     }
 }

@@ -8,7 +8,7 @@ using Rhino.Geometry;
 using Rhino.Display;
 using Rhino.Input.Custom;
 using RenraNexRhino.UI;
-using RenraNexRhinoCommon.Visualization;
+using RenraNex.Rhino.Core.Visualization;
 
 using GeometryConversions = STUDIO.RhinoCommon.Extensions.GeometryConversions;
 using Plane = STUDIO.Core.Geometry.Plane;
@@ -16,6 +16,7 @@ using Plane = STUDIO.Core.Geometry.Plane;
 using ColorBy = RenraNex.UI.Utilities.ColorBy;
 using Color = System.Drawing.Color;
 using Point3d = Rhino.Geometry.Point3d;
+using RenraNexRhinoPlugIn = RenraNex.Rhino.RenraNexRhinoPlugIn;
 
 namespace RenraNexRhino.Members
 {
@@ -162,22 +163,22 @@ namespace RenraNexRhino.Members
                     case MemberDetailLevel.Simple:
                         // Simple keeps the mesh and outline only, with no label and no machining
                         // curves.
-                        MemberMesh = RhinoMemberVisualizer.GetMesh(Member, DetailLevel);
-                        MemberOutline = RhinoMemberVisualizer.GetOutline(Member, DetailLevel);
+                        MemberMesh = RhinoMemberVisualizer.GetMesh(Member, DetailLevel.ToMeshDetailLevel());
+                        MemberOutline = RhinoMemberVisualizer.GetOutline(Member, DetailLevel.ToMeshDetailLevel());
                         MemberLabel = null;
                         OperationCurves = null;
                         break;
                     case MemberDetailLevel.Detailed:
-                        MemberMesh = RhinoMemberVisualizer.GetMesh(Member, DetailLevel);
-                        MemberOutline = RhinoMemberVisualizer.GetOutline(Member, DetailLevel);
+                        MemberMesh = RhinoMemberVisualizer.GetMesh(Member, DetailLevel.ToMeshDetailLevel());
+                        MemberOutline = RhinoMemberVisualizer.GetOutline(Member, DetailLevel.ToMeshDetailLevel());
                         MemberLabel = RhinoMemberVisualizer.GetLabel(Member);
                         OperationCurves = RhinoMemberVisualizer.GetCurves(Member);
                         break;
                     // Full fills the same parts as Detailed; the difference comes from the detail
                     // level passed to the visualizer.
                     case MemberDetailLevel.Full:
-                        MemberMesh = RhinoMemberVisualizer.GetMesh(Member, DetailLevel);
-                        MemberOutline = RhinoMemberVisualizer.GetOutline(Member, DetailLevel);
+                        MemberMesh = RhinoMemberVisualizer.GetMesh(Member, DetailLevel.ToMeshDetailLevel());
+                        MemberOutline = RhinoMemberVisualizer.GetOutline(Member, DetailLevel.ToMeshDetailLevel());
                         MemberLabel = RhinoMemberVisualizer.GetLabel(Member);
                         OperationCurves = RhinoMemberVisualizer.GetCurves(Member);
                         break;

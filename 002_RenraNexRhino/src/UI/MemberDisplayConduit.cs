@@ -7,6 +7,7 @@ using STUDIO.RhinoCommon.Extensions;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using ColorExtensions = STUDIO.Core.Visualization.ColorHelpers;
 
 namespace RenraNexRhino.UI
 {

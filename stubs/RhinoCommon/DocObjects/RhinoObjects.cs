@@ -72,7 +72,7 @@ namespace Rhino.DocObjects
         public GeometryBase Geometry => Geom;
         public ObjectAttributes Attributes { get => Attrs; set => Attrs = value?.Duplicate() ?? new ObjectAttributes(); }
         public virtual ObjectType ObjectType => Geom?.ObjectType ?? ObjectType.None;
-        public string Name => Attrs.Name;
+        public string Name { get => Attrs.Name; set => Attrs.Name = value; }
         public bool IsDeleted { get; internal set; }
         public bool IsHidden => Attrs.Mode == ObjectMode.Hidden || !Attrs.Visible;
         public bool IsLocked => Attrs.Mode == ObjectMode.Locked;

@@ -248,12 +248,15 @@ namespace Rhino.DocObjects.Tables
 
         // ---- replace ----
         /// <summary>Swaps the geometry of an object; the new object keeps the id and attributes.</summary>
-        public bool Replace(Guid objectId, GeometryBase geometry)
+        public bool Replace(Guid objectId, GeometryBase geometry) => geometry != null && Replace(objectId, RhinoObject.Create(geometry.Duplicate()));
+        /// <summary>Puts a (custom) object in the place of another; it takes the old id and attributes, and keeps its own user data.</summary>
+        public bool Replace(ObjRef objref, RhinoObject newObject) => objref != null && Replace(objref.ObjectId, newObject, newObject?.Attrs);
+        bool Replace(Guid objectId, RhinoObject n, ObjectAttributes own = null)
         {
             var old = FindId(objectId);
-            if (old == null || geometry == null) return false;
-            var n = RhinoObject.Create(geometry.Duplicate());
+            if (old == null || n == null) return false;
             n.Id = old.Id; n.Document = _doc; n.RuntimeSerialNumber = ++_serial; n.Attrs = old.Attrs; n.Selected = old.Selected;
+            if (own != null) { n.Attrs = old.Attrs.Duplicate(); foreach (var u in own.UserData) { own.UserData.Remove(u); n.Attrs.UserData.Add(u); } }
             int i = _objects.IndexOf(old);
             void Swap(RhinoObject from, RhinoObject to)
             {

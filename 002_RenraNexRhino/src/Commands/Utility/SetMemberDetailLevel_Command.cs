@@ -2,7 +2,7 @@ using Rhino.Commands;
 using Rhino.Input;
 using Rhino.Input.Custom;
 using RenraNexRhino.Members.Commands;
-using RenraNexRhinoCommon.Visualization;
+using RenraNexRhino.Members;
 using System;
 using System.Linq;
 

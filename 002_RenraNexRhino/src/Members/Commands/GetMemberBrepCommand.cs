@@ -1,7 +1,7 @@
 using Rhino;
 using Rhino.Commands;
 using Rhino.DocObjects;
-using RenraNexRhinoCommon.Visualization;
+using RenraNex.Rhino.Core.Visualization;
 using System.Collections.Generic;
 
 namespace RenraNexRhino.Members.Commands
@@ -46,7 +46,7 @@ namespace RenraNexRhino.Members.Commands
             {
                 // Always requests Brep detail, whatever detail level the member currently displays
                 // at.
-                var breps = RhinoMemberVisualizer.GetBreps(memberObj.Member, MemberDetailLevel.Brep);
+                var breps = RhinoMemberVisualizer.GetBreps(memberObj.Member, MemberDetailLevel.Brep.ToMeshDetailLevel());
                 var oA = new ObjectAttributes() { Name = memberObj.Member.Name, LayerIndex = doc.Layers.CurrentLayerIndex };
                 foreach(var brep in breps)
                 {

@@ -29,8 +29,8 @@ namespace RenraNexRhino.Members.Commands
             GetMultiple(minimumNumber, maximumNumer);
             memberObjects = new List<MemberObject>();
 
-            if(CommandResult() != Result.Success) { return CommandResult(); }
-            if (Object(0) == null) { return Result.Cancel; }
+            if(CommandResult() != Rhino.Commands.Result.Success) { return CommandResult(); }
+            if (Object(0) == null) { return Rhino.Commands.Result.Cancel; }
             for (int i = 0; i < ObjectCount; i++)
             {
                 if(Object(i).Object() is MemberObject memberObj)
@@ -40,8 +40,8 @@ namespace RenraNexRhino.Members.Commands
             }
 
             // Cancel when nothing picked turned out to be a member.
-            if(memberObjects == null || memberObjects.Count == 0) { return Result.Cancel; }
-            return Result.Success;
+            if(memberObjects == null || memberObjects.Count == 0) { return Rhino.Commands.Result.Cancel; }
+            return Rhino.Commands.Result.Success;
         }
     }
 }
