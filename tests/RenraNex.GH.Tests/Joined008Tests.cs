@@ -19,6 +19,9 @@ using RenraNexGH.Members.Transform;
 using RenraNexGH.Geometry;
 using RenraNexGH.Geometry.Rays;
 using Rhino.Geometry;
+using RenraNex.Stud.QC.WebRemovals;
+using STUDIO.Core.Conditions.Primitives;
+using STUDIO.GH.Params;
 using Grasshopper.Kernel.Types;
 using Xunit;
 using static RenraNex.GH.Tests.MemberStructureJobTests;
@@ -239,6 +242,24 @@ namespace RenraNex.GH.Tests
             Assert.NotEqual(structure.Id, changed.Id);
             Assert.Equal(3, changed.Members.Count);
             Assert.Empty(changed.Members.Select(m => m.Id).Intersect(structure.Members.Select(m => m.Id)));
+        }
+
+        [Fact]
+        public void G15_KitOrdererPutsTheLongMembersOnBottomsAndTheShortOneOnATop()
+        {
+            var structure = Structure();
+            var orderer = new KitOrderer_Component();
+            orderer.Set(0, new GH_Structure(structure));
+            orderer.Set(1, new GH_Condition<Member>(new FalseCondition<Member>()));
+            orderer.Set(2, new GH_Condition<Member>(new FalseCondition<Member>()));
+            orderer.Set(3, new GH_HealthCheck(new DisengagedRollers(10, 50, 3, 3)));
+            orderer.SolveBehindSignIn();
+
+            var order = orderer.Out<KitData>(0).Single().GetMemberOrder();
+            var ids = structure.Members.OrderByDescending(m => m.Length).Select(m => m.Id).ToList();
+            Assert.Equal(ids.OrderBy(i => i), order.Select(o => o.MemberId).OrderBy(i => i));
+            Assert.Equal(new[] { ids[0], ids[1] }.OrderBy(i => i), order.Where(o => !o.isTop).Select(o => o.MemberId).OrderBy(i => i));
+            Assert.Equal(ids[2], order.Single(o => o.isTop).MemberId);
         }
     }
 }

@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using Grasshopper.Kernel;
 using STUDIO.Core.Conditions;
+using STUDIO.Core.Conditions.Primitives;
+using STUDIO.GH.Params;
 using STUDIO.GH.Components;
 using RenraNex.GH.Core.Params;
 using RenraNex.GH.Core.Resources;
@@ -71,7 +73,7 @@ namespace RenraNexGH.IO
             };
 
             // Sort a duplicate so the input structure is not altered by ordering.
-            var structure = ghStructure.Value.DuplicateStructure();
+            var structure = ghStructure.Value.Duplicate();
 
             KitData kit = sorter.Execute(structure);
 

@@ -9,6 +9,9 @@ using RenraNex.Stud.Operations;
 using RenraNex.Stud.QC.WebRemovals;
 using RenraNex.Structures;
 using STUDIO.Core.Conditions;
+// The sorter builds an Ordering.Kits kit (StackScores works on it); KitData takes the Ordering.State one.
+using Kit = RenraNex.Stud.IO.Export.Ordering.Kits.Kit;
+using Stack = RenraNex.Stud.IO.Export.Ordering.Kits.Stack;
 
 namespace RenraNex.Stud.IO.Export.Ordering
 {
@@ -44,7 +47,20 @@ namespace RenraNex.Stud.IO.Export.Ordering
                 }
             }
 
-            return kit == null ? null : new KitData(kit);
+            return kit == null ? null : new KitData(ToStateKit(kit));
+        }
+
+        private static State.Kit ToStateKit(Kit kit)
+        {
+            var state = new State.Kit();
+            foreach (var s in kit.Stacks)
+            {
+                var stack = new State.Stack(s.MaxLength);
+                foreach (var m in s.Bottom.Members) stack.Bottom.Add(m);
+                foreach (var m in s.Top.Members) stack.Top.Add(m);
+                state.Stacks.Add(stack);
+            }
+            return state;
         }
 
         private bool TryCreateKit(Structure structure, int numStacks, out Kit kit)
