@@ -77,11 +77,6 @@ namespace RenraNex.Rhino.Tests
             var command = Wall.Command("S1");
             RhinoSession.Ui(() =>
             {
-                // The runner loads RenraNex.dll from a shadow copy; the installed types it reads lie beside the original.
-                var assembly = typeof(RenraNex.Projects.TypeLibrary).Assembly;
-                var assets = Path.Combine(Path.GetDirectoryName(assembly.Location), "Assets");
-                var installed = Path.Combine(Path.GetDirectoryName(new Uri(assembly.CodeBase).LocalPath), "Assets");
-                if (!Directory.Exists(assets)) { Directory.CreateDirectory(assets); foreach (var f in Directory.GetFiles(installed)) File.Copy(f, Path.Combine(assets, Path.GetFileName(f))); }
                 var library = RenraNex.Projects.TypeLibrary.Instance;
                 library.LoadLocalTypes();
                 var s350 = library.MemberTypes.First(t => t.Name == "S350");
