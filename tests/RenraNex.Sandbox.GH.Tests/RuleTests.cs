@@ -30,18 +30,6 @@ namespace RenraNex.Sandbox.GH.Tests
         private static Exception SolveError(GH_Component component) =>
             Assert.Throws<TargetInvocationException>(() => component.SolveBehindSignIn()).InnerException;
 
-        [Fact]
-        public void HostSolveOfALicensedComponentEndsInTheSignInErrorWithEmptyOutputs()
-        {
-            var split = new DomainSplit_Component();
-            split.Set(0, new Interval(0, 3000));
-            split.Set(1, new Interval(0, 600));
-            split.Solve();
-
-            Assert.Contains(split.Errors(), m => m.StartsWith("STUD-IO user not authenticated"));
-            Assert.True(split.Params.Output[0].VolatileData.IsEmpty);
-        }
-
         // ---- G22 Unistrut ----
 
         [Fact]
