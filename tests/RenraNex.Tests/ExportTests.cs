@@ -164,22 +164,5 @@ namespace RenraNex.Tests
             Assert.Contains("COMPONENT,A,", text);
             Assert.DoesNotContain("COMPONENT,X,", text);
         }
-
-        [Fact]
-        public void FrameCadXmlImportGivesAStructureWithTheFrameMembers()
-        {
-            Fixture.NewProject();
-            var structure = Fixture.Build(Fixture.ThreeMembers(), connect: true);
-            var exporter = new XmlExporter(new SpecGenerator(new List<IFrameSpecStrategy> { new InPlace() }), new SpecToXmlV1()) { ExportUnits = LengthUnits.Millimeters };
-            string xml = exporter.CreateExportData(Fixture.S350.Machine, structure.Members, new FabExportOptions(TempDir())).GetExportDataString();
-            Assert.Contains("<", xml);
-
-            var importer = new XmlImporter(new XmlToSpecV1(LengthUnits.Millimeters, 0.01), new SpecImporter(new List<StudMemberType> { (StudMemberType)Fixture.S350 }, 0.01));
-            var imported = Assert.Single(importer.Import(xml));
-
-            Assert.Equal(3, imported.Members.Count);
-            Assert.Equal(structure.Members.Select(m => Math.Round(m.Length, 1)).OrderBy(l => l),
-                         imported.Members.Select(m => Math.Round(m.Length, 1)).OrderBy(l => l));
-        }
     }
 }

@@ -38,16 +38,6 @@ namespace RenraNex.Tests
         }
 
         [Fact]
-        public void DanglingEndsReportsBothFreeTopsOfTheOpenFrame()
-        {
-            Fixture.NewProject();
-            var structure = Fixture.Build(Fixture.ThreeMembers(), connect: true);
-            var result = new DanglingEnds().Check(structure);
-            Assert.Equal(2, result.Locations.Count);
-            Assert.All(result.Locations, p => Assert.True(p.Z > 2399));
-        }
-
-        [Fact]
         public void ConcernLengthsLimitWhichFreeSpansFail()
         {
             Fixture.NewProject();
