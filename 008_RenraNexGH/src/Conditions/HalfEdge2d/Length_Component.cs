@@ -2,6 +2,7 @@ using System;
 using Grasshopper.Kernel;
 using Rhino.Geometry;
 using STUDIO.GH.Components;
+using STUDIO.GH.Params;
 using STUDIO.RhinoCommon.Extensions;
 using RenraNex.GH.Core.Params;
 using RenraNex.GH.Core.Resources;

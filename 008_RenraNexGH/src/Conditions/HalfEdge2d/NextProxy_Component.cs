@@ -5,6 +5,7 @@ using STUDIO.Core.Conditions;
 using STUDIO.Core.Conditions.HalfEdge2d;
 using STUDIO.Core.Geometry.DoublyConnectedEdgeList;
 using STUDIO.GH.Components;
+using STUDIO.GH.Params;
 using RenraNex.GH.Core.Params;
 using RenraNex.GH.Core.Resources;
 using IHalfEdge = STUDIO.Core.Geometry.DoublyConnectedEdgeList.IHalfEdge<STUDIO.Core.Geometry.Point2d, STUDIO.Core.Geometry.Line2d>;

@@ -2,6 +2,7 @@ using Grasshopper.Kernel;
 using Rhino.Geometry;
 using STUDIO.Core.Conditions.PSub.HalfEdgeLists;
 using STUDIO.GH.Components;
+using STUDIO.GH.Params;
 using STUDIO.RhinoCommon.Extensions;
 using RenraNex.GH.Core.Params;
 using System;

@@ -1,6 +1,7 @@
 using Grasshopper.Kernel;
 using STUDIO.Core.Conditions.PSub.HalfEdgeLists;
 using STUDIO.GH.Components;
+using STUDIO.GH.Params;
 using RenraNex.GH.Core.Params;
 using System;
 using System.Collections.Generic;
@@ -32,7 +33,7 @@ namespace RenraNexGH.Conditions.HalfEdgeLists
         {
             // Takes a condition typed on HalfEdge2d, so only halfedge conditions can be wired
             // here, not list or face conditions.
-            pManager.AddParameter(new Condition_Param<HalfEdge2d>(), "HalfEdge Condition", "C", "HalfEdge Condition", GH_ParamAccess.item);
+            pManager.AddParameter(new Condition_Param<STUDIO.Core.Geometry.Subdivision.HalfEdge2d>(), "HalfEdge Condition", "C", "HalfEdge Condition", GH_ParamAccess.item);
             // Defaults to 2 (All), so every edge in the list must pass unless the user picks
             // otherwise.
             pManager.AddIntegerParameter("MatchType", "M", "Match Type. 0 = None, 1 = Any, 2 = All", GH_ParamAccess.item, 2);
@@ -51,7 +52,7 @@ namespace RenraNexGH.Conditions.HalfEdgeLists
         /// </summary>
         protected override void SolveInstance(IGH_DataAccess DA)
         {
-            GH_Condition<HalfEdge2d> halfEdgeCondition = new GH_Condition<HalfEdge2d>();
+            var halfEdgeCondition = new GH_Condition<STUDIO.Core.Geometry.Subdivision.HalfEdge2d>();
             int iMatchType = 2;
 
             // The halfedge condition is required; without it nothing is output.

@@ -1,6 +1,7 @@
 using Grasshopper.Kernel;
 using STUDIO.Core.Conditions.PSub.HalfEdgeLists;
 using STUDIO.GH.Components;
+using STUDIO.GH.Params;
 using RenraNex.GH.Core.Params;
 using System;
 using System.Collections.Generic;

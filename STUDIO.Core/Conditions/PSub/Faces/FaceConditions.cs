@@ -6,6 +6,7 @@ using STUDIO.Core.Geometry.Subdivision;
 
 namespace STUDIO.Core.Conditions.PSub.Faces
 {
+    using HalfEdge2d = STUDIO.Core.Geometry.Subdivision.HalfEdge2d; // the type, not the namespace Conditions.HalfEdge2d
     /// <summary>
     /// Passes faces whose area (outer ring minus holes) lies in Domain, within the active absolute
     /// tolerance; Strict excludes the ends. The unbounded face has infinite area.

@@ -5,6 +5,7 @@ using STUDIO.Core.Geometry.Subdivision;
 
 namespace STUDIO.Core.Conditions.PSub.HalfEdgeLists
 {
+    using HalfEdge2d = STUDIO.Core.Geometry.Subdivision.HalfEdge2d; // the type, not the namespace Conditions.HalfEdge2d
     /// <summary>
     /// Passes half-edge lists whose extent along Direction (the spread of their vertices projected
     /// on the unit direction) lies in Domain, within the active absolute tolerance.
