@@ -8,7 +8,9 @@ using STUDIO.RhinoCommon.Extensions;
 using System.Drawing;
 using Rhino;
 using STUDIO.GH.Components;
-using RenraNexGH.Params;
+using RenraNex.GH.Core.Params;
+using RenraNex.Stud.MemberTypes;
+using Assembly_GH = RenraNex.GH.Core.Params.GH_Assembly;
 using RenraNex.Assemblies;
 using RenraNex.Operations;
 
@@ -32,14 +34,14 @@ namespace RenraNexGH.Assemblies
 
     protected override void RegisterInputParams(GH_InputParamManager pManager)
     {
-      pManager.AddParameter(new Assembly_Param<IAssembly>(), "Assembly", "A", "Assembly", GH_ParamAccess.item);
+      pManager.AddParameter(new Assembly_Param(), "Assembly", "A", "Assembly", GH_ParamAccess.item);
       pManager.AddPlaneParameter("Planes", "P", "Planes used to generate operation locations", GH_ParamAccess.list);
       pManager.AddTextParameter("Type", "T", "Type of operation to be added", GH_ParamAccess.item);
     }
 
     protected override void RegisterOutputParams(GH_OutputParamManager pManager)
     {
-      pManager.AddParameter(new Assembly_Param<IAssembly>(), "Assembly", "A", "Assembly", GH_ParamAccess.item);
+      pManager.AddParameter(new Assembly_Param(), "Assembly", "A", "Assembly", GH_ParamAccess.item);
     }
 
     protected override void SolveInstance(IGH_DataAccess DA)
@@ -67,30 +69,30 @@ namespace RenraNexGH.Assemblies
       {
         foreach (Rhino.Geometry.Plane plane in planes)
         {
-          CurveIntersections intersections = Intersection.CurvePlane(sm.Axis.ToCurve(), plane, tol);
+          CurveIntersections intersections = Intersection.CurvePlane(sm.Axis.Analytical.ToRhinoCurve(), plane, tol);
 
           // CurvePlane returns null when there is no intersection, so the member is skipped for
           // this plane.
           if (intersections == null) continue;
 
           // An axis lying in the plane gives an overlap, which is dropped.
-          IEnumerable<STUDIO.Core.Geometry.Triple> points = intersections
+          IEnumerable<STUDIO.Core.Geometry.Point3d> points = intersections
             .Where(i => i.IsPoint)
-            .Select(i => i.PointA.ToTriple());
+            .Select(i => i.PointA.ToStudioPoint3d());
 
-          foreach (STUDIO.Core.Geometry.Triple point in points)
+          foreach (STUDIO.Core.Geometry.Point3d point in points)
           {
-            // Converts the normalised axis parameter to a distance along the member; for example
-            // 0.5 on an axis of length 2400 gives 1200.
-            double paramAtIn = sm.Axis.ParameterAtPoint(point) * sm.Axis.Length;
+            // The normalised axis parameter locates the operation along the member; for example
+            // 0.5 on an axis of length 2400 is 1200 from its start.
+            double paramAtIn = sm.Axis.ParameterAtPoint(point);
 
-            var op = new StudOperation(opType, paramAtIn);
-            sm.AddOperation(op);
+            var op = new Machine1dPunch(opType, paramAtIn, OperationSource.User, Guid.Empty);
+            sm.Operations.Add(op);
           }
         }
 
         // Lets the member type refresh its operations once after every plane has been processed.
-        sm.MemberType?.UpdateMemberOperations(sm);
+        sm.MemberType?.FinalizeDetails(sm);
       }
 
       Assembly_GH assemblyOut = new Assembly_GH(asm);
@@ -98,7 +100,7 @@ namespace RenraNexGH.Assemblies
       DA.SetData(0, assemblyOut);
     }
 
-    protected override Bitmap Icon => RenraNexGH_Resources.AddOperation;
+    protected override Bitmap Icon => RenraNex.GH.Core.Resources.RenraNexGHResources.AddOperation;
 
     public override Guid ComponentGuid => new Guid("920F491F-B244-4D80-964E-1C5B568724AB");
   }

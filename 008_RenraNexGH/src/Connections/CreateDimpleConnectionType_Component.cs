@@ -1,7 +1,9 @@
 using STUDIO.GH.Components;
 using Grasshopper.Kernel;
 using RenraNex.Connections;
-using RenraNexGH.Params;
+using RenraNex.GH.Core.Params;
+using ConnectionType_GH = RenraNex.GH.Core.Params.GH_ConnectionType;
+using StudDimpleConnectionType = RenraNex.Stud.ConnectionTypes.InPlane.StudInPlaneConnectionType;
 using System.Drawing;
 using STUDIO.GH.Params;
 using System;
@@ -57,7 +59,7 @@ namespace RenraNexGH.Connections
 
     }
 
-    protected override Bitmap Icon => RenraNexGH_Resources.RenraNex_Red;
+    protected override Bitmap Icon => RenraNex.GH.Core.Resources.RenraNexGHResources.RenraNex_Red;
 
     public override Guid ComponentGuid => new Guid("ECDBBB07-7A7A-4143-A46D-0A7FDA5F54A3");
   }

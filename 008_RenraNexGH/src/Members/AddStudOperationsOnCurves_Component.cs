@@ -1,6 +1,7 @@
 using Grasshopper.Kernel;
 using Rhino.Geometry;
 using STUDIO.Core.Geometry;
+using Curve = Rhino.Geometry.Curve;
 using STUDIO.GH.Components;
 using STUDIO.RhinoCommon.Extensions;
 using System;
@@ -22,7 +23,7 @@ namespace RenraNexGH.Members
             nickname: "OpCrv",
             description: "Adds a stud operation to a member where it intersects any of the provided curves",
             category: "RenraNex",
-            subCategory: "01_Members")
+            subcategory: "01_Members")
         { }
 
         public override GH_Exposure Exposure => GH_Exposure.tertiary;
@@ -59,22 +60,23 @@ namespace RenraNexGH.Members
             var absoluteTolerance = Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance;
             foreach (var line in lines)
             {
-                var axis = member.Axis.ToCurve();
+                var axis = member.Axis.Analytical.ToRhinoCurve();
                 // Only point events are kept; where a curve runs along the axis the overlap adds
                 // no operation.
                 var intersections = Rhino.Geometry.Intersect.Intersection.CurveCurve(line, axis, absoluteTolerance, absoluteTolerance).Where(i => i.IsPoint);
-                var points = intersections.Select(i => i.PointA.ToTriple());
+                var points = intersections.Select(i => i.PointA.ToStudioPoint3d());
                 foreach (var point in points)
                 {
-                    // The axis parameter is scaled by the axis length to give a distance along the
-                    // member, e.g. 0.25 on a 2400 axis gives 600.
-                    var distance = (member.Axis.ParameterAtPoint(point) * member.Axis.Length);
-                    var newOperation = new RenraNex.Operations.StudOperation(type, distance);
+                    // The axis parameter (0 to 1) locates the operation along the member, e.g. 0.25
+                    // on a 2400 axis is 600 from its start.
+                    var distance = member.Axis.ParameterAtPoint(point);
+                    var newOperation = new RenraNex.Operations.Machine1dPunch(type, distance, RenraNex.Operations.OperationSource.User, Guid.Empty);
                     // A curve that crosses the axis several times adds one operation per crossing,
                     // and a point hit by two curves is added twice.
-                    member.AddOperation(newOperation);
+                    member.Operations.Add(newOperation);
                 }
             }
+            member.MemberType?.FinalizeDetails(member);
 
             var returnComponent = new RenraNex.GH.Core.Params.GH_Member(member);
             DA.SetData(0, returnComponent);

@@ -2,6 +2,7 @@ using Grasshopper.Kernel;
 using Rhino.Geometry;
 using Rhino.Geometry.Intersect;
 using STUDIO.Core.Geometry;
+using Plane = Rhino.Geometry.Plane;
 using STUDIO.GH.Components;
 using STUDIO.RhinoCommon.Extensions;
 using System;
@@ -23,7 +24,7 @@ namespace RenraNexGH.Members
             nickname: "OpPln",
             description: "Adds a stud operation to a member where it intersects any of the provided planes",
             category: "RenraNex",
-            subCategory: "01_Members")
+            subcategory: "01_Members")
         { }
 
         public override GH_Exposure Exposure => GH_Exposure.tertiary;
@@ -57,22 +58,23 @@ namespace RenraNexGH.Members
             foreach (var plane in planes)
             {
                 
-                var collisions = Intersection.CurvePlane(member.Axis.ToCurve(), plane, absoluteTolerance);
+                var collisions = Intersection.CurvePlane(member.Axis.Analytical.ToRhinoCurve(), plane, absoluteTolerance);
                 // A plane that gives no intersection result is skipped, so a plane clear of the
                 // axis adds nothing.
                 if (collisions == null) continue;
                 // Overlap events, where the axis lies in the plane, are dropped and only crossing
                 // points are kept.
-                var points = collisions.Where(i => i.IsPoint).Select(i => i.PointA.ToTriple());
+                var points = collisions.Where(i => i.IsPoint).Select(i => i.PointA.ToStudioPoint3d());
                 foreach (var point in points)
                 {
-                    // Parameter times axis length gives the distance along the member, e.g. 0.5 on
-                    // a 3000 axis gives 1500.
-                    var distance = (member.Axis.ParameterAtPoint(point) * member.Axis.Length);
-                    var newOperation = new RenraNex.Operations.StudOperation(type, distance);
-                    member.AddOperation(newOperation);
+                    // The axis parameter (0 to 1) locates the operation along the member, e.g. 0.5
+                    // on a 3000 axis is 1500 from its start.
+                    var distance = member.Axis.ParameterAtPoint(point);
+                    var newOperation = new RenraNex.Operations.Machine1dPunch(type, distance, RenraNex.Operations.OperationSource.User, Guid.Empty);
+                    member.Operations.Add(newOperation);
                 }
             }
+            member.MemberType?.FinalizeDetails(member);
 
             var returnComponent = new RenraNex.GH.Core.Params.GH_Member(member);
             DA.SetData(0, returnComponent);

@@ -1,6 +1,7 @@
 using Grasshopper.Kernel;
 using Rhino.Geometry;
 using STUDIO.Core.Geometry;
+using Point3d = Rhino.Geometry.Point3d;
 using STUDIO.GH.Components;
 using STUDIO.RhinoCommon.Extensions;
 using RenraNex.GH.Core.Params;
@@ -20,7 +21,7 @@ namespace RenraNexGH.Members
             nickname: "AddOp",
             description: "Add Stud operations to a member",
             category: "RenraNex",
-            subCategory: "01_Members")
+            subcategory: "01_Members")
         { }
 
         public override GH_Exposure Exposure => GH_Exposure.tertiary;
@@ -64,10 +65,11 @@ namespace RenraNexGH.Members
                     var point = points[j];
                     // The point goes through the axis parameter, so a point off the axis still
                     // places an operation at a distance along the member.
-                    var distance = (member.Axis.ParameterAtPoint(point.ToTriple()) * member.Axis.Length);
-                    var newOperation = new StudOperation(types[k], distance);
-                    member.AddOperation(newOperation);
+                    var distance = member.Axis.ParameterAtPoint(point.ToStudioPoint3d());
+                    var newOperation = new Machine1dPunch(types[k], distance, OperationSource.User, Guid.Empty);
+                    member.Operations.Add(newOperation);
                 }
+                member.MemberType?.FinalizeDetails(member);
             }
 
             var returnComponent = new RenraNex.GH.Core.Params.GH_Member(member);

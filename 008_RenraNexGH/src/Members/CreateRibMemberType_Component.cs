@@ -1,7 +1,7 @@
 using Grasshopper.Kernel;
 using STUDIO.GH.Components;
-using STUDIO.GH.Units;
 using RenraNex.Members;
+using RenraNex.Stud.MemberTypes;
 using System;
 using GH_IO.Serialization;
 
@@ -17,7 +17,7 @@ namespace RenraNexGH.Members
             nickname: "Rib Type",
             description: "Create a rib member type",
             category: "RenraNex",
-            subCategory: "01_Members")
+            subcategory: "01_Members")
         { }
 
         public override GH_Exposure Exposure => GH_Exposure.quarternary;
@@ -68,9 +68,9 @@ namespace RenraNexGH.Members
             }
 
             //Build
-            var rib = new RibMemberType(width,
-                                        height,
-                                       name);
+            // The current rib type is the stud member type of section R (as the library's R350).
+            var rib = new StudMemberType(width, height, 0, height, RenraNex.Projects.RenraNexProject.ActiveProject.LengthUnits, StudSection.R);
+            if (name != "") rib.Name = name;
 
             //Output
             DA.SetData(0, new RenraNex.GH.Core.Params.GH_MemberType(rib));
