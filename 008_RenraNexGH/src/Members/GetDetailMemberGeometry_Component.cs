@@ -1,9 +1,12 @@
 using System;
 using System.Linq;
 using Grasshopper.Kernel;
-using RenraNexGH.Params;
+using RenraNex.GH.Core.Params;
 using RenraNex.Members;
 using RenraNex.Operations;
+using RenraNex.Stud;
+using RenraNex.Stud.Operations;
+using StudMemberTypeHelpers = RenraNex.Members.StudMemberTypeHelpers;
 using STUDIO.RhinoCommon.Extensions;
 using System.Drawing;
 using STUDIO.GH.Components;
@@ -42,7 +45,7 @@ namespace RenraNexGH.Members
 
     protected override void SolveInstance(IGH_DataAccess DA)
     {
-      Member_GH memberGH = null;
+      GH_Member memberGH = null;
 
       // With no member connected the component stops and sets no outputs.
       if (!DA.GetData(0, ref memberGH)) return;
@@ -56,15 +59,18 @@ namespace RenraNexGH.Members
 
       // Output 0 (Member Brep) is never assigned here, so it stays empty; curve outputs start at
       // index 1.
-      DA.SetDataList(1, operationCurves.FaceCurves[StudProfileFace.Web].Select(c => c.ToCurve()));
-      DA.SetDataList(2, operationCurves.FaceCurves[StudProfileFace.FlangeLeft].Select(c => c.ToCurve()));
-      DA.SetDataList(3, operationCurves.FaceCurves[StudProfileFace.FlangeRight].Select(c => c.ToCurve()));
-      DA.SetDataList(4, operationCurves.FaceCurves[StudProfileFace.LipLeft].Select(c => c.ToCurve()));
-      DA.SetDataList(5, operationCurves.FaceCurves[StudProfileFace.LipRight].Select(c => c.ToCurve()));
+      DA.SetDataList(1, operationCurves.FaceCurves[Face(StudProfileFace.Web)].Select(c => c.ToRhinoCurve()));
+      DA.SetDataList(2, operationCurves.FaceCurves[Face(StudProfileFace.LeftFlange)].Select(c => c.ToRhinoCurve()));
+      DA.SetDataList(3, operationCurves.FaceCurves[Face(StudProfileFace.RightFlange)].Select(c => c.ToRhinoCurve()));
+      DA.SetDataList(4, operationCurves.FaceCurves[Face(StudProfileFace.LeftLip)].Select(c => c.ToRhinoCurve()));
+      DA.SetDataList(5, operationCurves.FaceCurves[Face(StudProfileFace.RightLip)].Select(c => c.ToRhinoCurve()));
 
     }
 
-    protected override Bitmap Icon => RenraNexGH_Resources.GetMemberGeometry;
+    /// <summary>The profile face index of a stud face, as the stud punches place their shapes.</summary>
+    private static int Face(StudProfileFace face) => new StudOperationPunch(face, 0, null).FaceIndex;
+
+    protected override Bitmap Icon => RenraNex.GH.Core.Resources.RenraNexGHResources.GetMemberGeometry;
 
     public override Guid ComponentGuid => new Guid("74d7a8eb-9d70-4287-b0fa-24a4e8fd59cd");
   }
