@@ -5,7 +5,7 @@ using RenraNex.Connections;
 using RenraNex.Structures;
 using STUDIO.Core.Algorithms.Csp;
 using STUDIO.GH.Components;
-using STUDIO.GH.Core.Params;
+using STUDIO.GH.Params;
 using STUDIO.Core.Algorithms.Csp.State;
 using STUDIO.RhinoCommon.Extensions;
 using Grasshopper.Kernel;
@@ -27,7 +27,7 @@ namespace RenraNexGH.Dev
             "Structure",
             "Create a structure and solve for member constraints",
             category: "RenraNex",
-            subCategory: "Dev"
+            subcategory: "Dev"
           )
         { }
 
@@ -161,7 +161,7 @@ namespace RenraNexGH.Dev
                     var variable = step.Variables.ElementAt(varIndex);
                     bool isAssigned = step.Assignment.IsAssigned(variable);
 
-                    variableTree.Append(new GH_Guid((variable.VariableObject as STUDIO.Core.Utility.Interfaces.Identifiable).Id), path);
+                    variableTree.Append(new GH_Guid((variable.VariableObject is ValueTuple<Member, MemberSegment> segmentObject ? segmentObject.Item1 : variable.VariableObject as STUDIO.Core.Utility.Interfaces.Identifiable).Id), path);
                     isAssignedTree.Append(new GH_Boolean(isAssigned), path);
 
                     if (variable.Domain.Count == 0)

@@ -19,11 +19,13 @@ namespace STUDIO.Core.Algorithms.Csp
         public void Assign<TObj, TVal>(IVariable<TObj, TVal> variable, TVal value) => _values[variable] = value;
 
         // Throws KeyNotFoundException when the variable is not assigned.
-        public TVal GetValue<TObj, TVal>(IVariable<TObj, TVal> variable)
+        public TVal GetValue<TObj, TVal>(IVariable<TObj, TVal> variable) => (TVal)GetValue((IVariable)variable);
+
+        public object GetValue(IVariable variable)
         {
             Reads?.Add(variable);
             if (_values.TryGetValue(variable, out var value))
-                return (TVal)value;
+                return value;
             throw new KeyNotFoundException();
         }
 

@@ -8,13 +8,15 @@ namespace STUDIO.Core.Algorithms.Csp
         // Candidate values in the order the solver tries them.
         IList Domain { get; }
 
+        object VariableObject { get; }
+
         // Called once by the solver after the constraints are initialised.
         void Initialize(IProblem problem);
     }
 
     public interface IVariable<TObj, TVal> : IVariable
     {
-        TObj VariableObject { get; }
+        new TObj VariableObject { get; }
 
         new IEnumerable<TVal> Domain { get; set; }
     }

@@ -13,6 +13,8 @@ namespace STUDIO.Core.Algorithms.Csp
 
         public TObj VariableObject { get; }
 
+        object IVariable.VariableObject => VariableObject;
+
         public List<TVal> Domain { get; set; }
 
         public IComparer<TVal> DomainComparer { get; set; }
