@@ -8,14 +8,15 @@ using STUDIO.Core.Geometry;
 using STUDIO.Core.Geometry.Intersect.Rays.RayLineStrategies;
 using STUDIO.GH.Components;
 using STUDIO.RhinoCommon.Extensions;
-using STUDIO.RhinoCommon.Extensions.GrasshopperExtensions;
 using RenraNex.GH.Core.Params;
 using RenraNex.GH.Core.Resources;
 using RenraNex.Members;
 using RenraNex.Projects;
-using RenraNex.Regions.FillStrategies.MemberGen;
+using RenraNex.Regions.Utility;
 using Vector2d = STUDIO.Core.Geometry.Vector2d;
-using PointMemberGenerator = RenraNex.Regions.FillStrategies.MemberGen.PointMemberGenerator;
+using PointMemberGenerator = RenraNex.Regions.Strategies.Face.MemberGen.PointMemberGenerator;
+using Point3d = Rhino.Geometry.Point3d;
+using Vector3d = Rhino.Geometry.Vector3d;
 
 namespace RenraNexGH.Regions
 {
@@ -77,12 +78,12 @@ namespace RenraNexGH.Regions
             DA.GetData(5, ref priority);
 
 
-            Triple point3d = point.ToTriple();
+            var point3d = point.ToStudioPoint3d();
 
             // Unset vectors, the input defaults, mean "not given" and become null so the generator
             // can use region Y or no normal.
-            Triple sfDirection = direction == Vector3d.Unset ? null : direction.ToTriple();
-            Triple normal = rawNormal == Vector3d.Unset ? null : rawNormal.ToTriple();
+            var sfDirection = direction == Vector3d.Unset ? null : direction.ToStudioVector3d();
+            var normal = rawNormal == Vector3d.Unset ? null : rawNormal.ToStudioVector3d();
 
             IMemberType memberType = ghMemberType?.Value;
 
@@ -106,8 +107,8 @@ namespace RenraNexGH.Regions
 
             // Only X and Y of the direction are kept, so any Z component is dropped; for example
             // (1, 0, 5) gives direction (1, 0).
-            PointMemberGenerator pointGenerator = new PointMemberGenerator(point3d, rayLineStrategy, normal,
-                                                                           typeId, priority)
+            PointMemberGenerator pointGenerator = new PointMemberGenerator(point3d, rayLineStrategy,
+                                                                           new MemberSetup(normal, typeId, priority))
             {
                 Direction = sfDirection == null ? null : new Vector2d(sfDirection.X, sfDirection.Y)
             };

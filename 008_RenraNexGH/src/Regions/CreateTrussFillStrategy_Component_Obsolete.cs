@@ -2,9 +2,10 @@ using STUDIO.GH.Components;
 using RenraNex.GH.Core.Resources;
 using Grasshopper.Kernel;
 using RenraNex.GH.Core.Params;
-using RenraNex.Regions.FillStrategies;
-using RenraNex.Regions.FillStrategies.Truss.TrussBayPattern;
-using RenraNex.Regions.FillStrategies.Truss.TrussBayStrategies;
+using RenraNex.Regions.Strategies.Face;
+using RenraNex.Regions.Strategies.Face.Truss.TrussBayPattern;
+using RenraNex.Regions.Strategies.Face.Truss.TrussBayStrategies;
+using RenraNex.Regions.Utility;
 using System;
 
 namespace RenraNexGH.Regions
@@ -55,7 +56,7 @@ namespace RenraNexGH.Regions
             var pattern = new Alternate(new DownRight(bayGap), new UpRight(bayGap), ghMemberType.Value.Height * 3);
             // The strategy stores only the member type Id, so that Id has to resolve when the fill
             // runs.
-            var trussFillStrategy = new TrussFill(maxBayWidth, pattern, ghMemberType.Value.Id);
+            var trussFillStrategy = new TrussFill(maxBayWidth, pattern, new MemberSetup { MemberTypeId = ghMemberType.Value.Id });
 
 
             DA.SetData(0, new GH_RegionStrategy(trussFillStrategy));

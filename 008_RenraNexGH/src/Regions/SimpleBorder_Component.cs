@@ -1,6 +1,7 @@
 using Grasshopper.Kernel;
 using STUDIO.GH.Components;
-using RenraNex.Regions.BoundaryStrategies;
+using RenraNex.Regions.Strategies.Edge;
+using RenraNex.Regions.Utility;
 using RenraNex.GH.Core.Params;
 using System;
 
@@ -41,14 +42,14 @@ namespace RenraNexGH.Regions
             DA.GetData(0, ref mt);
             DA.GetData(1, ref oneMemberPerEdge);
 
-            var strategy = new SimpleBorder()
+            var strategy = new MemberOnEdge(new MemberSetup())
             {
-                OnlyOneMemberPerEdge = oneMemberPerEdge
+                OneMemberPerEdge = oneMemberPerEdge
             };
             // With no member type connected, MemberTypeId is left unset and the SimpleBorder
             // default applies.
             if(mt.Value != null)
-                strategy.MemberTypeId = mt.Value.Id;
+                strategy.MemberSetup.MemberTypeId = mt.Value.Id;
             DA.SetData(0, new GH_RegionStrategy(strategy));
 
         }

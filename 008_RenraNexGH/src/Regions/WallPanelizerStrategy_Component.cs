@@ -3,7 +3,7 @@ using Rhino.Geometry;
 using STUDIO.GH.Components;
 using STUDIO.RhinoCommon;
 using STUDIO.RhinoCommon.Extensions;
-using RenraNex.Regions.DivideStrategies;
+using RenraNex.Regions.Strategies.Divide;
 using RenraNex.GH.Core.Params;
 using System;
 
@@ -60,7 +60,7 @@ namespace RenraNexGH.Regions
             DA.GetData(5, ref origin);
 
             
-            var pt = origin == Point3d.Unset ? null : origin.ToTriple();
+            var pt = origin == Point3d.Unset ? null : origin.ToStudioPoint3d();
             // Only X and Y of the vector are used, since the direction is 2D in the region plane;
             // an unset vector becomes (1, 0). For example, (0.5, 2, 7) becomes (0.5, 2).
             var vector = direction == Vector3d.Unset ? new STUDIO.Core.Geometry.Vector2d(1, 0) : new STUDIO.Core.Geometry.Vector2d(direction.X, direction.Y);

@@ -1,6 +1,11 @@
 using RenraNex.Members;
 using RenraNex.Projects;
 using STUDIO.Core.Geometry;
+using STUDIO.Core.Geometry.Subdivision;
+using RenraNex.Regions.Pipeline;
+using RenraNex.Regions.Strategies.Edge.Utilities;
+using RenraNex.Regions.Utility;
+using System.Collections.Generic;
 using System;
 using System.Text.Json.Serialization;
 
@@ -11,8 +16,9 @@ namespace RenraNex.Regions.BoundaryStrategies
     /// </summary>
     [Serializable]
     [JsonDerivedType(typeof(SimilarityToLoadDirection), "RenraNex.Regions.BoundaryStrategies.SimilarityToLoadDirection")]
-    public class SimilarityToLoadDirection : BoundaryStrategy
+    public class SimilarityToLoadDirection : Strategies.Edge.EdgeStrategy
     {
+        public bool OnlyOneMemberPerEdge { get; set; } = false;
         public double Threshold { get; set; }
         public Guid VerticalMemberTypeId { get; set; }
         public Guid HorizontalMemberTypeId { get; set; }
@@ -28,15 +34,28 @@ namespace RenraNex.Regions.BoundaryStrategies
             HorizontalMemberTypeId = horizontalMemberTypeId;
         }
 
-        public override void Execute(Region region)
+        public override void BeforeExecute(IRegionBuilder rb)
         {
             AddMemberTypeToActiveProject(VerticalMemberTypeId);
             AddMemberTypeToActiveProject(HorizontalMemberTypeId);
-
-            CreateMembers(region);
         }
 
-        protected override Guid GetMemberTypeId(Line2d segment)
+        public override IEnumerable<HalfEdge2d> GetComponents(IRegionBuilder rb)
+        {
+            return OnlyOneMemberPerEdge ? EdgeStrategyHelpers.GetOneHalfEdgePerEdge(rb.GetAvailableHalfedges()) : rb.GetAvailableHalfedges();
+        }
+
+        /// <summary>
+        /// One member on each boundary half-edge not already holding one, of the type its direction
+        /// picks.
+        /// </summary>
+        public override void Execute(HalfEdge2d halfedge, IRegionBuilder rb)
+        {
+            if (rb.HalfedgeIsOccupied(halfedge.Id)) return;
+            new MemberSetup { MemberTypeId = GetMemberTypeId(halfedge.ToLine2d()) }.BuildAndAdd(halfedge, rb);
+        }
+
+        protected Guid GetMemberTypeId(Line2d segment)
         {
             var wallDirection = segment.Direction.Normalized();
             var horizontalWallSimilarity = Math.Abs(wallDirection * new Vector2d(0, 1));

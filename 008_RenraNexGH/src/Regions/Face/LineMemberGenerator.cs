@@ -3,20 +3,16 @@ using Grasshopper.Kernel.Types;
 using Rhino.Geometry;
 using STUDIO.Core.Geometry;
 using STUDIO.Core.Geometry.Intersect.Rays.RayLineStrategies;
-using STUDIO.Core.Utility.Display;
-using STUDIO.GH;
 using STUDIO.GH.Components;
-using STUDIO.GH.Extensions.ParamExtensions;
 using STUDIO.RhinoCommon.Extensions;
 using RenraNex.GH.Core.Params;
 using RenraNex.GH.Core.Resources;
 using RenraNex.Regions;
-using RenraNex.Regions.Related;
 using RenraNex.Regions.Strategies.Face.MemberGen;
 using RenraNex.Regions.Utility;
 using System;
 using System.Drawing;
-using static RenraNex.Regions.Related.Assets;
+using Curve = Rhino.Geometry.Curve;
 
 namespace RenraNexGH.Regions.Face
 {

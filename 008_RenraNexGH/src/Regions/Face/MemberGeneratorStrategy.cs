@@ -1,6 +1,7 @@
 using Grasshopper.Kernel;
 using RenraNex.GH.Core.Params;
 using RenraNex.GH.Core.Resources;
+using RenraNex.GH.Regions.Face;
 using RenraNex.Regions.Strategies.Face;
 using RenraNex.Regions.Strategies.Face.MemberGen;
 using STUDIO.GH.Components;

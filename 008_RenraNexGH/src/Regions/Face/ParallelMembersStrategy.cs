@@ -5,11 +5,14 @@ using Grasshopper.Kernel.Types;
 using STUDIO.RhinoCommon.Extensions;
 using RenraNex.GH.Core.Params;
 using RenraNex.GH.Core.Resources;
+using RenraNex.GH.Regions.Face;
 using RenraNex.Regions.Strategies.Face;
 using STUDIO.GH.Components;
 using System;
 using System.Drawing;
 using Rhino.Geometry;
+using Point3d = Rhino.Geometry.Point3d;
+using Vector3d = Rhino.Geometry.Vector3d;
 
 namespace RenraNexGH.Regions.Face
 {

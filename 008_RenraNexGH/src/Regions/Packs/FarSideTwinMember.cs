@@ -6,7 +6,8 @@ using RenraNex.Regions;
 using STUDIO.GH.Components;
 using System.Drawing;
 using System;
-using RenraNex.Regions.Strategies.Face.Packs;
+using RenraNex.Regions.Strategies.Edge;
+using RenraNex.Regions.Utility;
 
 namespace RenraNexGH.Regions.Packs
 {
@@ -21,9 +22,9 @@ namespace RenraNexGH.Regions.Packs
         protected override void RegisterInputParams(GH_InputParamManager pManager)
         {
             pManager.AddParameter(new Pack_Param(), "Pack", "P", "Pack", GH_ParamAccess.item);
-            pManager.AddParameter(new MemberBuilder_Param(), "Far Side Twin Member Builder", "M", "Far Side Twin Member Builder", GH_ParamAccess.item);
+            pManager.AddParameter(new MemberSetup_Param(), "Far Side Twin Member Builder", "M", "Far Side Twin Member Builder", GH_ParamAccess.item);
             // The builder is optional; the pack is required.
-            pManager.Param(1).Optional = true;
+            pManager[1].Optional = true;
         }
         protected override void RegisterOutputParams(GH_OutputParamManager pManager)
         {
@@ -32,7 +33,7 @@ namespace RenraNexGH.Regions.Packs
         protected override void SolveInstance(IGH_DataAccess DA)
         {
             var wrappedPack = new GH_Pack();
-            var wrappedTwinBuilder = new GH_MemberBuilder();
+            var wrappedTwinBuilder = new GH_MemberSetup();
 
             // Without a pack there is nothing to wrap, so no output is set.
             if (!DA.GetData(0, ref wrappedPack))
@@ -42,11 +43,11 @@ namespace RenraNexGH.Regions.Packs
             DA.GetData(1, ref wrappedTwinBuilder);
 
             // A default MemberBuilder is used when no builder was supplied.
-            var twinBuilder = wrappedTwinBuilder.Value ?? new MemberBuilder();
+            var twinBuilder = wrappedTwinBuilder.Value ?? new MemberSetup();
 
             // The result is a new pack that wraps the input pack, so these options can be chained
             // through further pack components.
-            var packOption = new RenraNex.Regions.Strategies.Face.Packs.FarSideTwinMember(wrappedPack.Value, twinBuilder);
+            var packOption = new RenraNex.Regions.Strategies.Packs.Decorators.SideBTwinMember(wrappedPack.Value, new MemberOnEdge(twinBuilder) { OneMemberPerEdge = false });
             DA.SetData(0, new GH_Pack(packOption));
         }
         protected override Bitmap Icon => RenraNexGHResources.RenraNex_Red;

@@ -3,6 +3,8 @@ using STUDIO.Core.Geometry.DoublyConnectedEdgeList;
 using STUDIO.Core.Geometry.Intersect;
 using STUDIO.Core.Geometry.Subdivision;
 using RenraNex.Regions.Utility;
+using RenraNex.Regions.Pipeline;
+using STUDIO.Core.Geometry.Subdivision.Operations;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -40,6 +42,15 @@ namespace RenraNex.Regions.Strategies.Divide
             : this(maxPanelSize, direction, childrenRecipe)
         {
             Origin = origin;
+        }
+
+        /// <summary>
+        /// The joint lines cut the builder's subdivision, so each panel becomes a face that the
+        /// recipe's later strategies work on.
+        /// </summary>
+        public override void Execute(IRegionBuilder rb)
+        {
+            rb.UpdateExtents(new AddEdges(rb.PSub, GetIntersectionLines(rb.PSub, GetRays(rb.Region))));
         }
 
         private List<Line2d> GetIntersectionLines(PSub psub, IEnumerable<Ray2d> rays)

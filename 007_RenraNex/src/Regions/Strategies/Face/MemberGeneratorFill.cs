@@ -1,5 +1,9 @@
 using STUDIO.Core.Geometry;
 using STUDIO.Core.Geometry.DoublyConnectedEdgeList;
+using STUDIO.Core.Geometry.Subdivision;
+using STUDIO.Core.Conditions.Identifiables;
+using RenraNex.Regions.Pipeline;
+using RenraNex.Regions.Pipeline.Members.AxisInitializers;
 using STUDIO.Core.Utility;
 using STUDIO.Core.Utility.Interfaces;
 using RenraNex.Members;
@@ -19,12 +23,6 @@ namespace RenraNex.Regions.Strategies.Face;
 [JsonDerivedType(typeof(MemberGeneratorFill), "RenraNex.Regions.Strategies.Face.MemberGeneratorFill")]
 public class MemberGeneratorFill : FaceStrategy
 {
-    /// <summary>
-    /// This holds for each face the hits from every generator. It is filled in BeforeExecute and
-    /// cleared in AfterExecute, so Execute works only between those two calls.
-    /// </summary>
-    private Dictionary<Guid, List<(MemberGenerator MemberGenerator, RayRegionFaceIntersectionResult RayRegionFaceIntersectionResult)>>? _intersectorResult;
-
     public List<MemberGenerator> MemberGenerators { get; set; } = [];
 
     [JsonConstructor]
@@ -36,61 +34,16 @@ public class MemberGeneratorFill : FaceStrategy
         MemberGenerators = memberGenerators;
     }
 
-    public override void BeforeExecute(Region region)
+    /// <summary>
+    /// Each generator's ray is cut to this face (and to the member axes already in it) by the member
+    /// pipeline, as MembersOnRays does.
+    /// </summary>
+    public override void Execute(Face2d component, IRegionBuilder rb)
     {
-        base.BeforeExecute(region);
-
-        // Every face gets an entry, even an empty one, so the lookup in Execute finds each face
-        // id.
-        _intersectorResult = region.Extents.Faces.ToDictionary(f => f.Id, f => new List<(MemberGenerator MemberGenerator, RayRegionFaceIntersectionResult RayRegionFaceIntersectionResult)>());
-
-        var intersector = new RayRegionIntersector(region, true, true);
-
-        foreach (var member in MemberGenerators)
+        foreach (var generator in MemberGenerators)
         {
-            // All rays go through one intersector, so results for every generator are gathered
-            // before any face runs.
-            var result = intersector.AddRay(member.CreateRay(region), member.RayLineStrategy);
-
-            foreach (var faceIntersection in result)
-            {
-                _intersectorResult[faceIntersection.Key].Add((member, faceIntersection.Value));
-            }
+            generator.MemberSetup.BuildAndAdd(new RayAxisInitializer(generator.CreateRay(rb.Region), generator.RayLineStrategy, true, true, new HasId([component.Id])), rb);
         }
-    }
-
-    public override void Execute(IFace<Point2d, Line2d> component, Region region)
-    {
-        // When called outside the Before/After cycle, nothing is built.
-        if (_intersectorResult == null)
-        {
-            return;
-        }
-
-        foreach (var (MemberGenerator, RayRegionFaceIntersectionResult) in _intersectorResult[component.Id])
-        {
-            var faceLines = RayRegionFaceIntersectionResult.FaceLines;
-            foreach (var faceLine in faceLines)
-            {
-                var member = MemberGenerator.MemberSetup.Build(faceLine, region);
-                MemberGenerator.MemberSetup.AddMemberOnComponent(component, member, region);
-            }
-
-            var faceEdgeLines = RayRegionFaceIntersectionResult.FaceEdgeLines;
-            foreach (var faceEdgeLine in faceEdgeLines)
-            {
-                var member = MemberGenerator.MemberSetup.Build(faceEdgeLine.Line, region);
-                // Edge hits are attached to the half-edge, not to the face.
-                MemberGenerator.MemberSetup.AddMemberOnComponent(region.Extents.HalfEdges[faceEdgeLine.Id], member, region);
-            }
-        }
-    }
-
-    public override void AfterExecute(Region region)
-    {
-        base.AfterExecute(region);
-
-        _intersectorResult = null;
     }
 
     public override void Scale(double factor)

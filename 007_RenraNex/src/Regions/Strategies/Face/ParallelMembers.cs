@@ -1,5 +1,7 @@
 using STUDIO.Core.Geometry;
 using STUDIO.Core.Geometry.Subdivision;
+using STUDIO.Core.Geometry.Intersect;
+using RenraNex.Regions.Pipeline;
 using STUDIO.Core.Serialization;
 using STUDIO.Core.Utility;
 using RenraNex.Members;
@@ -48,8 +50,9 @@ public class ParallelMembers : FaceStrategy
         Origin = origin;
     }
 
-    public override void Execute(IFace<Point2d, Line2d> face, Region region)
+    public override void Execute(Face2d face, IRegionBuilder rb)
     {
+        var region = rb.Region;
         // The member type is registered with the active project before any member is built.
         RegionStrategy.AddMemberTypeToActiveProject(MemberSetup.MemberTypeId);
 
@@ -65,7 +68,7 @@ public class ParallelMembers : FaceStrategy
         var rays = GetRays(psub, region.Plane, region);
         var axes = GetIntersectionLines(psub, rays);
 
-        CreateMembers(axes, region, face);
+        CreateMembers(axes, rb, face);
     }
 
     private List<Line2d> GetIntersectionLines(PSub psub, IEnumerable<Ray2d> rays)
@@ -108,14 +111,13 @@ public class ParallelMembers : FaceStrategy
         return parallelRayGenerator.CreateRays(region.Extents);
     }
 
-    private void CreateMembers(IEnumerable<Line2d> axes, Region region, IFace<Point2d, Line2d> face)
+    private void CreateMembers(IEnumerable<Line2d> axes, IRegionBuilder rb, Face2d face)
     {
         // Count and ElementAt walk the sequence each loop. The list passed in makes this indexed,
         // but a lazy sequence would be re-evaluated.
         for (int i = 0; i < axes.Count(); i++)
         {
-            var member = MemberSetup.Build(axes.ElementAt(i), region);
-            MemberSetup.AddMemberOnComponent(face, member, region);
+            MemberSetup.BuildAndAdd(axes.ElementAt(i), rb);
         }
     }
 

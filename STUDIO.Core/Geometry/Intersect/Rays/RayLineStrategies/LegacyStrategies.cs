@@ -20,6 +20,12 @@ namespace STUDIO.Core.Geometry.Intersect.Rays.RayLineStrategies
         public FirstPositive(bool areRaysBounded) : base(areRaysBounded) { }
     }
 
+    public class XPositive : STUDIO.Core.Geometry.Rays.LineStrategies.XPositive, IRayLineStrategy
+    {
+        public XPositive() { }
+        public XPositive(int n, bool inclusive = false) : base(n, inclusive) { }
+    }
+
     public class FixedLength : STUDIO.Core.Geometry.Rays.LineStrategies.FixedLength, IRayLineStrategy
     {
         public FixedLength() { }
