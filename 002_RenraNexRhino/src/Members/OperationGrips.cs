@@ -45,9 +45,9 @@ namespace RenraNexRhino.Members
             for (int i = 0; i < operations.Count(); i++)
             {
                 var op = operations[i];
-                // Operation.Location is a distance along the member, so dividing by Length gives
-                // the normalized axis parameter; e.g. 300 on a 1200 member is 0.25.
-                OpGrips[i] = new OperationGrip(op) { OriginalLocation = Member.Axis.PointAtParameter(op.Location / Member.Length).ToRhinoPoint3d() };
+                // Operation.Location is the normalized axis parameter (the current core's form; it was
+                // a distance along the member); e.g. 300 on a 1200 member is 0.25.
+                OpGrips[i] = new OperationGrip(op) { OriginalLocation = Member.Axis.PointAtParameter(op.Location).ToRhinoPoint3d() };
                 base.AddGrip(OpGrips[i]);
             }
             return true;
@@ -78,10 +78,10 @@ namespace RenraNexRhino.Members
                 {
                     if (OpGrips[i].Moved)
                     {
-                        // Projects the dragged grip onto the axis and scales back to a length, so
+                        // Projects the dragged grip onto the axis, so
                         // an off-axis drag still lands on the member.
-                        var location = Member.Axis.ParameterAtPoint(OpGrips[i].CurrentLocation.ToStudioPoint3d()) * Member.Length;
-                        var originalLocation = Member.Axis.PointAtParameter(location / Member.Length).ToRhinoPoint3d();
+                        var location = Member.Axis.ParameterAtPoint(OpGrips[i].CurrentLocation.ToStudioPoint3d());
+                        var originalLocation = Member.Axis.PointAtParameter(location).ToRhinoPoint3d();
 
                         OpGrips[i].Operation.Location = location;
                         if (finalize)

@@ -52,7 +52,7 @@ namespace RenraNexRhino.UI
 
             foreach (IAssembly assembly in assemblies)
             {
-                PlanarAssembly planarAssembly = assembly as PlanarAssembly;
+                IPlanarAssembly planarAssembly = assembly as IPlanarAssembly;
                 if (planarAssembly == null)
                 {
                     continue;

@@ -43,7 +43,7 @@ namespace Rhino.DocObjects
     }
 
     /// <summary>An object in a document: id, geometry and attributes.</summary>
-    public class RhinoObject
+    public partial class RhinoObject
     {
         internal GeometryBase Geom;
         internal ObjectAttributes Attrs = new ObjectAttributes();

@@ -154,7 +154,7 @@ namespace Rhino.DocObjects.Tables
     }
 
     /// <summary>The document's objects. Adds, deletes, replaces and attribute changes raise RhinoDoc events and are undoable.</summary>
-    public class ObjectTable : IEnumerable<RhinoObject>
+    public partial class ObjectTable : IEnumerable<RhinoObject>
     {
         readonly RhinoDoc _doc;
         readonly List<RhinoObject> _objects = new List<RhinoObject>();

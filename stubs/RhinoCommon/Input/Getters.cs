@@ -4,7 +4,8 @@
 //   end of input, "Cancel" or "Esc" -> Cancel; empty -> Nothing when accepted, else Cancel;
 //   an option name or "Name=Value" -> Option (a unique start of a name too, when the answer is nothing else) (toggles flip or take On/Off names, lists take an item name or index,
 //   numbers take the value); points "x,y[,z]" or "@dx,dy[,dz]" from the base point; objects: ids separated by spaces or commas,
-//   "All" (every object the filter accepts) or "Selected"; anything else is what GetString / GetNumber read.
+//   "All" (every object the filter accepts) or "Selected"; "id#n" picks edge n of a mesh when mesh edges are asked for;
+//   anything else is what GetString / GetNumber read.
 using System.Globalization;
 using Rhino.Commands;
 using Rhino.DocObjects;
@@ -397,6 +398,7 @@ namespace Rhino.Input.Custom
             return Ask(s =>
             {
                 List<RhinoObject> found;
+                var edges = new Dictionary<RhinoObject, ComponentIndex>();
                 if (s.Equals("All", StringComparison.OrdinalIgnoreCase)) found = doc.Objects.Where(Accepts).ToList();
                 else if (s.Equals("Selected", StringComparison.OrdinalIgnoreCase) || s.Equals("Sel", StringComparison.OrdinalIgnoreCase)) found = doc.Objects.GetSelectedObjects(false, false).Where(Accepts).ToList();
                 else
@@ -405,6 +407,11 @@ namespace Rhino.Input.Custom
                     found = new List<RhinoObject>();
                     foreach (var id in ids)
                     {
+                        var part = id.Split('#');
+                        if (part.Length == 2 && GeometryFilter == ObjectType.MeshEdge && Guid.TryParse(part[0], out var m) && int.TryParse(part[1], out var n) &&
+                            doc.Objects.FindId(m) is RhinoObject mo && mo.IsSelectable() && mo.Geometry is Mesh mesh && n >= 0 && n < mesh.TopologyEdges.Count &&
+                            CustomGeometryFilter(mo, mesh, new ComponentIndex(ComponentIndexType.MeshTopologyEdge, n)))
+                        { edges[mo] = new ComponentIndex(ComponentIndexType.MeshTopologyEdge, n); found.Add(mo); continue; }
                         if (!Guid.TryParse(id, out var g)) return null;
                         var o = doc.Objects.FindId(g);
                         if (!Accepts(o)) { RhinoApp.WriteLine($"Object {id} cannot be selected here."); return null; }
@@ -415,7 +422,7 @@ namespace Rhino.Input.Custom
                 if (maximumNumber > 0 && found.Count > maximumNumber) found = found.Take(maximumNumber).ToList();
                 if (DeselectAllBeforePostSelect && !AlreadySelectedObjectSelect) doc.Objects.UnselectAll();
                 doc.Objects.SetSelection(found, true);
-                _picked.AddRange(found.Select(o => new ObjRef(o)));
+                _picked.AddRange(found.Select(o => edges.TryGetValue(o, out var edge) ? new ObjRef(o, edge) : new ObjRef(o)));
                 return GetResult.Object;
             });
         }

@@ -21,7 +21,7 @@ namespace RenraNexRhino.Commands.Utility
 
         protected override Result RunCommand(Rhino.RhinoDoc doc, RunMode mode)
         {
-            var useAssemblyDisplaySetting = RenraNexRhinoPlugIn.RhinoViewModel.AssemblyDisplayConduit.Enabled;
+            var useAssemblyDisplaySetting = UI.AssemblyDisplayConduit.Instance.Enabled;
 
             using (GetOption getOption = new GetOption())
             {
@@ -47,7 +47,7 @@ namespace RenraNexRhino.Commands.Utility
                 useAssemblyDisplaySetting = assemblyDisplayOn.CurrentValue;
             }
             // A cancel returned earlier, so the conduit only changes on accept.
-            RenraNexRhinoPlugIn.RhinoViewModel.AssemblyDisplayConduit.Enabled = useAssemblyDisplaySetting;
+            UI.AssemblyDisplayConduit.Instance.Enabled = useAssemblyDisplaySetting;
 
             return Result.Success;
         }
