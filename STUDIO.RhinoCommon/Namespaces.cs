@@ -8,3 +8,8 @@ namespace STUDIO.RhinoCommon.UI.Commands
 {
     internal static class NamespaceMarker { }
 }
+
+namespace STUDIO.RhinoCommon.Documents
+{
+    internal static class NamespaceMarker { }
+}

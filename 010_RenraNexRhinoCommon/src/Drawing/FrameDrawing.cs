@@ -3,6 +3,7 @@ using Rhino.Geometry;
 using RenraNex.Assemblies;
 using RenraNex.Connections;
 using RenraNex.Members;
+using RenraNex.Stud;
 using RenraNex.Stud.MemberTypes;
 using RenraNex.Stud.Operations;
 using STUDIO.Core.Geometry;
@@ -165,9 +166,9 @@ namespace RenraNexRhinoCommon.Drawing
             // section normal) along the frame Z picks the lip face. Values within ±0.1 of zero
             // mean the normal lies nearly in the frame plane, so the web faces the viewer.
             if (m.Axis.DirectionAtParameter(0.5).Cross(m.Axis.NormalAt(0.5)).Normalized().Dot(Frame.Plane.Z) > 0.1)
-                return StudProfileFace.MinorLip;
+                return StudProfileFace.RightFlange;
             else if (m.Axis.DirectionAtParameter(0.5).Cross(m.Axis.NormalAt(0.5)).Normalized().Dot(Frame.Plane.Z) < -0.1)
-                return StudProfileFace.MajorLip;
+                return StudProfileFace.LeftFlange;
             else return StudProfileFace.Web;
         }
 
@@ -235,7 +236,7 @@ namespace RenraNexRhinoCommon.Drawing
                     // of the others as Hidden.
                     var memberOffset = Transform.Translation(Frame.Plane.Z.Reverse().ToRhinoVector3d() * member.Priority);
                     var face = GetMemberFace(member);
-                    var faceCurves = new RenraNex.Members.StudMemberTypeHelpers.OperationCurves3d(member).FaceCurves[face].Select(c => c.ToRhinoCurve()).Where(c => c.IsClosed).ToList();
+                    var faceCurves = new RenraNex.Members.StudMemberTypeHelpers.OperationCurves3d(member).FaceCurves[new RenraNex.Stud.Operations.StudOperationPunch(face, 0, null).FaceIndex].Select(c => c.ToRhinoCurve()).Where(c => c.IsClosed).ToList();
 
                     var memberPlane = Frame.Plane.ToRhinoPlane();
                     memberPlane.Transform(memberOffset);
@@ -294,7 +295,7 @@ namespace RenraNexRhinoCommon.Drawing
 
         public static Curve Get2DRepresentation(StudMemberType memberType, Member member)
         {
-            var face = member.GetPlane(YJustification.Back);
+            var face = member.GetPlane(YJustification.Bottom, 0);
             var memberCurve = new Line(face.Project(member.Axis.Start), face.Project(member.Axis.End)).ToRhinoCurve();
             var height = memberType.Height;
 
@@ -347,7 +348,7 @@ namespace RenraNexRhinoCommon.Drawing
                     parameter = availableDomains.First().Min + (member.MemberType.Height * .25 / member.Length);
 
                 // Get location for label. Along member is X direction, from member is Y direction (to support bendy track redesign)
-                var labelLocation = member.GetPlane(YJustification.Front).Project(member.Axis.PointAtParameter(parameter));
+                var labelLocation = member.GetPlane(YJustification.Top, parameter).Project(member.Axis.PointAtParameter(parameter));
                 var diff = member.Axis.DirectionAtParameter(0).Normalized();
                 var distance = 0.0;
                 var alongOffset = LabelOffsetAlongMember;
@@ -392,7 +393,7 @@ namespace RenraNexRhinoCommon.Drawing
                 // Check if member face is parallel to frame
                 if (GetMemberFace(member) != StudProfileFace.Web)
                 {
-                    var memberFace = member.GetPlane(YJustification.Back);
+                    var memberFace = member.GetPlane(YJustification.Bottom, 0);
                     var memberCurve = new Line(memberFace.Project(member.Axis.Start), memberFace.Project(member.Axis.End)).ToRhinoCurve();
 
                     // This uses the same eight-thickness offset as GetBendyTrackHardSide, so

@@ -20,7 +20,7 @@ namespace Rhino.Display
         public string LocalName => EnglishName;
         public bool SupportsShading { get; }
         public bool InMenu => true;
-        static readonly DisplayModeDescription[] _modes = { new DisplayModeDescription("Wireframe", false), new DisplayModeDescription("Shaded", true), new DisplayModeDescription("Rendered", true), new DisplayModeDescription("Technical", false) };
+        static readonly DisplayModeDescription[] _modes = { new DisplayModeDescription("Wireframe", false), new DisplayModeDescription("Shaded", true), new DisplayModeDescription("Rendered", true), new DisplayModeDescription("Technical", false), new DisplayModeDescription("Ghosted", true) };
         public static DisplayModeDescription[] GetDisplayModes() => _modes.ToArray();
         public static DisplayModeDescription FindByName(string englishName) => _modes.FirstOrDefault(m => string.Equals(m.EnglishName, englishName, StringComparison.OrdinalIgnoreCase));
         public static DisplayModeDescription GetDisplayMode(Guid id) => _modes.FirstOrDefault(m => m.Id == id);
@@ -76,7 +76,7 @@ namespace Rhino.Display
         public Bitmap CaptureToBitmap() => new Bitmap(MainViewport.Size.Width, MainViewport.Size.Height);
     }
 
-    public class RhinoPageView : RhinoView
+    public partial class RhinoPageView : RhinoView
     {
         internal RhinoPageView(RhinoDoc doc, string name, double width, double height) : base(doc, name) { PageName = name; PageWidth = width; PageHeight = height; }
         public string PageName { get; set; }

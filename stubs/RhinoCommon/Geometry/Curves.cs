@@ -323,6 +323,13 @@ namespace Rhino.Geometry
             var dn = new Polyline(other[0].Pts).ClosestPoint(directionPoint).DistanceTo(directionPoint);
             return dp <= dn ? probe : other;
         }
+        /// <summary>With an end style other than None, the offset is closed back onto this curve by straight ends.</summary>
+        public Curve[] Offset(Point3d directionPoint, Vector3d normal, double distance, double tolerance, double angleTolerance, bool loose, CurveOffsetCornerStyle cornerStyle, CurveOffsetEndStyle endStyle)
+        {
+            var offset = Offset(directionPoint, normal, distance, tolerance, cornerStyle);
+            if (offset == null || endStyle == CurveOffsetEndStyle.None) return offset;
+            return new Curve[] { new PolylineCurve(Pts.Concat(Enumerable.Reverse(offset[0].Pts)).Concat(new[] { Pts[0] })) };
+        }
         /// <summary>Needs a geometry kernel for fillets. Simplest usable result: the curve with sharp corners, unchanged.</summary>
         public static Curve CreateFilletCornersCurve(Curve curve, double radius, double tolerance, double angleTolerance) => curve?.DuplicateCurve();
     }

@@ -7,8 +7,10 @@ using Rhino.Input.Custom;
 using Rhino.UI;
 using System.Collections.Generic;
 using RenraNex.Members;
+using RenraNex.Stud.MemberTypes;
 using STUDIO.Core.Geometry;
 using STUDIO.RhinoCommon.Extensions;
+using Transform = Rhino.Geometry.Transform;
 
 namespace RenraNexRhino.Members.Commands
 {
@@ -65,11 +67,11 @@ namespace RenraNexRhino.Members.Commands
                 };
                 var mb = member.Member;
                 var mbType = mb.MemberType as StudMemberType;
-                var line = (mb.Axis as STUDIO.Core.Geometry.Line).ToRhinoLine();
+                var line = (mb.Axis.Analytical as STUDIO.Core.Geometry.Line).ToRhinoLine();
                 // Cross product of the axis direction and the member normal gives the
                 // across-section direction; normalized so Width scales it directly.
-                var offetVec = ((mb.Axis as STUDIO.Core.Geometry.Line).Direction.Cross(mb.Normal)).Normalized().ToVector3d();
-                var normalVec = mb.Normal.Normalized().ToVector3d();
+                var offetVec = ((mb.Axis.Analytical as STUDIO.Core.Geometry.Line).Direction.Cross(mb.Axis.NormalAt(0))).Normalized().ToRhinoVector3d();
+                var normalVec = mb.Axis.NormalAt(0).Normalized().ToRhinoVector3d();
                 doc.Objects.AddCurve(line.ToNurbsCurve(), atts);
                 // Moves the axis copy by half the width across the section and half the height
                 // along the normal, so the second line lies on one flange hole line.
