@@ -32,7 +32,7 @@ namespace RenraNex.UI.Tests
         }
 
         [Fact]
-        public void AuthenticatedViewOpensWithItsFiveTabsAndRecordsTheChosenTab()
+        public void AuthenticatedViewOpensWithItsFiveTabsAndKeepsTheChosenTabInStepWithTheViewModel()
         {
             var project = Model.NewProject();
             Model.AddWall(project);
@@ -51,6 +51,7 @@ namespace RenraNex.UI.Tests
                 tabs.SelectedIndex = 3;
             });
             Assert.Equal(3, vm.ActiveTab);
+            Assert.Equal(1, Ui.Run(() => { vm.ActiveTab = 1; return tabs.SelectedIndex; }));
             Ui.Run(form.Close);
         }
 

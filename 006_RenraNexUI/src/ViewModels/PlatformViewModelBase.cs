@@ -14,7 +14,7 @@ namespace RenraNex.UI.ViewModels;
 /// selection in step with the drawing platform.
 /// </summary>
 public abstract class PlatformViewModelBase<TPlatformContext, TPlatformObject, TControlIdentifier>
-    : IPlatformViewModel
+    : INotifyPropertyChanged, IPlatformViewModel
 {
     #region Base Members
 
