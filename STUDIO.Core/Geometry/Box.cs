@@ -89,7 +89,5 @@ namespace STUDIO.Core.Geometry
             var pts = items.Where(i => i != null).SelectMany(Bounds2d.GetPoints).Select(p => p.To3d(plane)).ToList();
             return pts.Count == 0 ? null : new Box(pts, plane);
         }
-
-        public static Box CreateBoundingBox(IEnumerable<ICurve> items, Plane plane) => CreateBoundingBox(items.Cast<IBoundable3d>(), plane);
     }
 }

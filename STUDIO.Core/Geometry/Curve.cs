@@ -54,9 +54,6 @@ namespace STUDIO.Core.Geometry
             return a.DistanceTo(b);
         }
 
-        // A parameterised object that is not a curve is sampled on [0, 1] as a fine polyline.
-        public double DistanceTo(IParameterized1d other) => other is ICurve c ? DistanceTo(c) : DistanceTo(Sample(other));
-
         // The point of this curve nearest to the other curve.
         public Point3d ClosestPointTo(ICurve other)
         {
@@ -64,27 +61,7 @@ namespace STUDIO.Core.Geometry
             return a;
         }
 
-        // Points of this curve where the other comes within tolerance (0 = the global tolerance);
-        // one point per pair of touching segments, duplicates removed.
-        public IEnumerable<Point3d> IntersectWith(ICurve other, double tolerance = 0)
-        {
-            if (tolerance <= 0) tolerance = Settings.ActiveSettings.AbsoluteTolerance;
-            var result = new List<Point3d>();
-            foreach (var s in Segments)
-                foreach (var o in other.Segments)
-                {
-                    Line.SegmentClosestPoints(s, o, out var a, out var b);
-                    if (a.DistanceTo(b) <= tolerance && !result.Any(r => r.DistanceTo(a) <= tolerance))
-                        result.Add(a);
-                }
-            return result;
-        }
 
-        public IEnumerable<Point3d> IntersectWith(IParameterized1d other, double tolerance = 0) =>
-            other is ICurve c ? IntersectWith(c, tolerance) : IntersectWith(Sample(other), tolerance);
-
-        internal static Polyline Sample(IParameterized1d p, int count = 256) =>
-            new Polyline(Enumerable.Range(0, count + 1).Select(i => (Triple)p.PointAtParameter(i / (double)count)));
 
         internal static void ClosestPoints(List<Line> a, List<Line> b, out Point3d pa, out Point3d pb)
         {

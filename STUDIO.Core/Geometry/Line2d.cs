@@ -42,8 +42,6 @@ namespace STUDIO.Core.Geometry
             PointB.Transform(t);
         }
 
-        public static Line2d Project3DLineTo2DPlaneSpace(Line line, Plane plane) => line.To2d(plane);
-
         // Collinear booleans: see LineBooleans for the rules.
         public static List<Line2d> CreateBooleanUnion(IEnumerable<Line2d> lines, Line2d guide = null) =>
             LineBooleans.Union(lines.Select(l => l.To3d()), guide?.To3d()).Select(l => l.To2d(null)).ToList();

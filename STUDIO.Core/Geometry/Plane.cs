@@ -47,7 +47,6 @@ namespace STUDIO.Core.Geometry
         // Plane-local -> world.
         public Vector3d Orient(Vector3d v) => OrientVector(v);
         public Point3d Orient(Point3d p) => new Point3d(Origin.X, Origin.Y, Origin.Z) + OrientVector(new Vector3d(p.X, p.Y, p.Z));
-        public Triple OrientTriple(Triple t) => Orient(new Point3d(t.X, t.Y, t.Z));
         public Vector3d OrientVector(Vector3d v) => X * v.X + Y * v.Y + Z * v.Z;
 
         // Closest point on the plane, in world coordinates.

@@ -42,18 +42,7 @@ namespace STUDIO.Core.Geometry
             return m < Tolerance.ZeroLength ? new Vector3d(0, 0, 0) : new Vector3d(X / m, Y / m, Z / m);
         }
 
-        public Triple Reverse() => new Triple(-X, -Y, -Z);
 
-        public Triple ToTriple() => new Triple(X, Y, Z);
-
-        // Angle between the two directions. radians=false gives degrees. doSigned gives a negative
-        // angle when the turn from this to o is clockwise seen from +Z (sign of the cross product's Z).
-        public double AngleWith(Triple o, bool radians = true, bool doSigned = false)
-        {
-            double a = AngleBetween(this, o);
-            if (doSigned && Cross(o).Z < 0) a = -a;
-            return radians ? a : a * 180.0 / Math.PI;
-        }
 
         internal static double AngleBetween(Triple a, Triple b)
         {
@@ -75,13 +64,6 @@ namespace STUDIO.Core.Geometry
             X = x; Y = y; Z = z;
         }
 
-        public static Triple Average(IEnumerable<Triple> triples)
-        {
-            var list = triples.ToList();
-            if (list.Count == 0) return null;
-            return new Triple(list.Average(t => t.X), list.Average(t => t.Y), list.Average(t => t.Z));
-        }
-
         public bool Equals(Triple o)
         {
             if (o is null) return false;
@@ -97,12 +79,6 @@ namespace STUDIO.Core.Geometry
 
         public static bool operator ==(Triple a, Triple b) => a is null ? b is null : a.Equals(b);
         public static bool operator !=(Triple a, Triple b) => !(a == b);
-
-        public static Triple operator +(Triple a, Triple b) => new Triple(a.X + b.X, a.Y + b.Y, a.Z + b.Z);
-        public static Triple operator -(Triple a, Triple b) => new Triple(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
-        public static Triple operator -(Triple a) => new Triple(-a.X, -a.Y, -a.Z);
-        public static Triple operator *(Triple a, double s) => new Triple(a.X * s, a.Y * s, a.Z * s);
-        public static Triple operator *(double s, Triple a) => new Triple(a.X * s, a.Y * s, a.Z * s);
     }
 
     public class Point3d : Triple
@@ -131,7 +107,6 @@ namespace STUDIO.Core.Geometry
         }
 
         public static Point3d operator +(Point3d a, Vector3d b) => new Point3d(a.X + b.X, a.Y + b.Y, a.Z + b.Z);
-        public static Point3d operator +(Point3d a, Triple b) => new Point3d(a.X + b.X, a.Y + b.Y, a.Z + b.Z);
         public static Point3d operator -(Point3d a, Vector3d b) => new Point3d(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
         public static Vector3d operator -(Point3d a, Point3d b) => new Vector3d(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
 
@@ -206,7 +181,6 @@ namespace STUDIO.Core.Geometry
 
         public static Vector3d operator +(Vector3d a, Vector3d b) => new Vector3d(a.X + b.X, a.Y + b.Y, a.Z + b.Z);
         public static Vector3d operator -(Vector3d a, Vector3d b) => new Vector3d(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
-        public static Vector3d operator -(Vector3d a) => new Vector3d(-a.X, -a.Y, -a.Z);
         public static Vector3d operator *(Vector3d a, double s) => new Vector3d(a.X * s, a.Y * s, a.Z * s);
         public static Vector3d operator *(double s, Vector3d a) => new Vector3d(a.X * s, a.Y * s, a.Z * s);
         public static Vector3d operator /(Vector3d a, double s) => new Vector3d(a.X / s, a.Y / s, a.Z / s);

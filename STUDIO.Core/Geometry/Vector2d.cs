@@ -32,14 +32,6 @@ namespace STUDIO.Core.Geometry
             X = x; Y = y;
         }
 
-        // World point -> its coordinates in the plane (the out-of-plane part is dropped).
-        public static Point2d Project3DPointTo2DPlaneSpace(Triple p, Plane plane)
-        {
-            var l = plane.GetRelativeCoordinatesOf(p);
-            return new Point2d(l.X, l.Y);
-        }
-
-        public static Point2d FromPoint3d(Triple p, Plane plane) => Project3DPointTo2DPlaneSpace(p, plane);
 
         public bool Equals(Point2d o)
         {
@@ -126,8 +118,6 @@ namespace STUDIO.Core.Geometry
         // Plane-local -> world vector (world XY when plane is null).
         public Vector3d To3d(Plane plane = null) => plane == null ? new Vector3d(X, Y, 0) : plane.OrientVector(new Vector3d(X, Y, 0));
 
-        public Triple ToTriple(Plane plane) => To3d(plane).ToTriple();
-
         internal void Transform(Transform2d t)
         {
             t.ApplyVector(X, Y, out var x, out var y);
@@ -146,10 +136,7 @@ namespace STUDIO.Core.Geometry
         public override string ToString() => $"{X},{Y}";
 
         public static Vector2d operator +(Vector2d a, Vector2d b) => new Vector2d(a.X + b.X, a.Y + b.Y);
-        public static Vector2d operator -(Vector2d a, Vector2d b) => new Vector2d(a.X - b.X, a.Y - b.Y);
         public static Vector2d operator *(Vector2d a, double s) => new Vector2d(a.X * s, a.Y * s);
-        public static Vector2d operator *(double s, Vector2d a) => new Vector2d(a.X * s, a.Y * s);
-        public static Vector2d operator /(Vector2d a, double s) => new Vector2d(a.X / s, a.Y / s);
         public static double operator *(Vector2d a, Vector2d b) => a.Dot(b);
 
         public static explicit operator VectorNd(Vector2d v) => v is null ? null : new VectorNd(v.X, v.Y);

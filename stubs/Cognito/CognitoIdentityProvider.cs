@@ -18,7 +18,6 @@ namespace Amazon.CognitoIdentityProvider
 
     public class AuthFlowType : ConstantClass
     {
-        public static readonly AuthFlowType USER_SRP_AUTH = new AuthFlowType("USER_SRP_AUTH");
         public static readonly AuthFlowType REFRESH_TOKEN_AUTH = new AuthFlowType("REFRESH_TOKEN_AUTH");
 
         public AuthFlowType(string value) : base(value) { }
@@ -49,7 +48,6 @@ namespace Amazon.CognitoIdentityProvider.Model
     {
         public string IdToken { get; set; }
         public string AccessToken { get; set; }
-        public string RefreshToken { get; set; }
         public NewDeviceMetadataType NewDeviceMetadata { get; set; }
     }
 

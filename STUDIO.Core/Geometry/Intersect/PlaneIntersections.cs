@@ -82,41 +82,4 @@ namespace STUDIO.Core.Geometry.Intersect
 
         internal static double Height(Plane plane, Triple p) => new Vector3d(p.X - plane.Origin.X, p.Y - plane.Origin.Y, p.Z - plane.Origin.Z).Dot(plane.Z);
     }
-
-    public static class CurvePlaneIntersection
-    {
-        // Crossing points of a parameterised axis (parameters 0..1) with a plane: sign changes of
-        // the height over 256 samples, refined by bisection.
-        public static List<Triple> Intersect(IParameterized1d axis, Plane plane)
-        {
-            const int n = 256;
-            var result = new List<Triple>();
-            double tol = Settings.ActiveSettings.AbsoluteTolerance;
-            double H(double t) => CurvePlane.Height(plane, axis.PointAtParameter(t));
-            double t0 = 0, h0 = H(0);
-            void Add(double t)
-            {
-                var p = axis.PointAtParameter(t);
-                if (!result.Any(r => r.DistanceTo(p) <= tol)) result.Add(p.ToTriple());
-            }
-            if (Math.Abs(h0) <= tol) Add(0);
-            for (int i = 1; i <= n; i++)
-            {
-                double t1 = i / (double)n, h1 = H(t1);
-                if (Math.Abs(h1) <= tol) Add(t1);
-                else if (Math.Abs(h0) > tol && Math.Sign(h0) != Math.Sign(h1))
-                {
-                    double lo = t0, hi = t1, hlo = h0;
-                    for (int k = 0; k < 60; k++)
-                    {
-                        double mid = (lo + hi) / 2, hm = H(mid);
-                        if (Math.Sign(hm) == Math.Sign(hlo)) { lo = mid; hlo = hm; } else hi = mid;
-                    }
-                    Add((lo + hi) / 2);
-                }
-                t0 = t1; h0 = h1;
-            }
-            return result;
-        }
-    }
 }

@@ -41,7 +41,6 @@ namespace GH_IO.Serialization
         private readonly Dictionary<string, object> _items = new Dictionary<string, object>();
         private readonly List<GH_Chunk> _chunks = new List<GH_Chunk>();
 
-        public GH_Chunk(string name) : this(name, -1) { }
         public GH_Chunk(string name, int index) { Name = name; Index = index; }
 
         public string Name { get; }

@@ -8,9 +8,6 @@ namespace Grasshopper.Kernel
 {
     public interface IGH_Attributes
     {
-        IGH_DocumentObject DocObject { get; }
-        RectangleF Bounds { get; set; }
-        bool Selected { get; set; }
     }
 }
 
@@ -21,7 +18,6 @@ namespace Grasshopper.Kernel.Attributes
         public GH_Attributes(T owner) { Owner = owner; }
 
         public T Owner { get; }
-        public IGH_DocumentObject DocObject => Owner;
         public RectangleF Bounds { get; set; }
         public bool Selected { get; set; }
 
@@ -45,11 +41,6 @@ namespace Grasshopper.GUI
 {
     public class GH_CanvasMouseEvent
     {
-        public GH_CanvasMouseEvent(PointF canvasLocation, MouseButtons button)
-        {
-            CanvasLocation = canvasLocation;
-            Button = button;
-        }
         public PointF CanvasLocation { get; }
         public MouseButtons Button { get; }
     }

@@ -103,7 +103,6 @@ namespace Grasshopper.Kernel
             internal GH_OutputParamManager(GH_Component owner) { _owner = owner; }
 
             public int ParamCount => _owner.Params.Output.Count;
-            public IGH_Param this[int index] => _owner.Params.Output[index];
 
             public int AddParameter(IGH_Param parameter)
             {
@@ -158,7 +157,6 @@ namespace Grasshopper.Kernel
         }
 
         public bool UnregisterInputParameter(IGH_Param param) => Unregister(Input, param);
-        public bool UnregisterOutputParameter(IGH_Param param) => Unregister(Output, param);
 
         private static bool Unregister(List<IGH_Param> list, IGH_Param param)
         {

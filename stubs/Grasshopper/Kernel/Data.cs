@@ -11,7 +11,6 @@ namespace Grasshopper.Kernel.Data
 
         public GH_Path() : this(0) { }
         public GH_Path(params int[] args) { _indices = args == null ? new int[0] : (int[])args.Clone(); }
-        public GH_Path(GH_Path other) : this(other._indices) { }
 
         public int Length => _indices.Length;
         public int this[int index] => _indices[index];
@@ -35,7 +34,6 @@ namespace Grasshopper.Kernel.Data
     {
         IList<GH_Path> Paths { get; }
         int PathCount { get; }
-        int DataCount { get; }
         bool IsEmpty { get; }
         IList get_Branch(GH_Path path);
         IEnumerable<IGH_Goo> AllData(bool skipNulls);
@@ -64,9 +62,7 @@ namespace Grasshopper.Kernel.Data
             return branch;
         }
 
-        public void Append(T data) => Append(data, new GH_Path(0));
         public void Append(T data, GH_Path path) => EnsurePath(path).Add(data);
-        public void AppendRange(IEnumerable<T> data) => AppendRange(data, new GH_Path(0));
         public void AppendRange(IEnumerable<T> data, GH_Path path) => EnsurePath(path).AddRange(data);
         public void Clear() => _branches.Clear();
 

@@ -7,7 +7,6 @@ namespace Grasshopper.Kernel
         private bool _solving;
 
         public string FilePath { get; set; }
-        public IList<IGH_DocumentObject> Objects => _objects.AsReadOnly();
 
         public bool AddObject(IGH_DocumentObject docObject, bool update)
         {

@@ -17,7 +17,6 @@ namespace Grasshopper.Kernel
         public GH_InstanceDescription(IGH_InstanceDescription other)
             : this(other.Name, other.NickName, other.Description, other.Category, other.SubCategory) { }
 
-        public Guid InstanceGuid { get; } = Guid.NewGuid();
         public virtual string Name { get => _name; set => _name = value; }
         public virtual string NickName { get => _nickName; set => _nickName = value; }
         public virtual string Description { get => _description; set => _description = value; }
@@ -55,7 +54,6 @@ namespace Grasshopper.Kernel
 
         public virtual void AppendAdditionalMenuItems(ToolStripDropDown menu) { }
 
-        public static ToolStripMenuItem Menu_AppendItem(ToolStripDropDown menu, string text) => Menu_AppendItem(menu, text, null, true, false);
         public static ToolStripMenuItem Menu_AppendItem(ToolStripDropDown menu, string text, EventHandler click) => Menu_AppendItem(menu, text, click, true, false);
         public static ToolStripMenuItem Menu_AppendItem(ToolStripDropDown menu, string text, EventHandler click, bool enabled) => Menu_AppendItem(menu, text, click, enabled, false);
         public static ToolStripMenuItem Menu_AppendItem(ToolStripDropDown menu, string text, EventHandler click, bool enabled, bool @checked)
@@ -97,7 +95,6 @@ namespace Grasshopper.Kernel
 
         public void AddRuntimeMessage(GH_RuntimeMessageLevel level, string text) => _messages.Add(new KeyValuePair<GH_RuntimeMessageLevel, string>(level, text));
         public IList<string> RuntimeMessages(GH_RuntimeMessageLevel level) => _messages.Where(m => m.Key == level).Select(m => m.Value).ToList();
-        public GH_RuntimeMessageLevel RuntimeMessageLevel => _messages.Count == 0 ? GH_RuntimeMessageLevel.Blank : _messages.Max(m => m.Key);
         public virtual void ClearRuntimeMessages() => _messages.Clear();
 
         /// <summary>Clears this object's results and those of every object downstream of it.</summary>

@@ -19,7 +19,7 @@ namespace Grasshopper.Kernel
     public enum GH_ParamAccess { item, list, tree }
     public enum GH_RuntimeMessageLevel { Blank, Remark, Warning, Error }
     public enum GH_ParameterSide { Input, Output }
-    public enum GH_GetterResult { success, cancel, accept }
+    public enum GH_GetterResult { success, cancel }
     public enum GH_LoadingInstruction { Proceed, Abort }
 }
 
@@ -30,12 +30,12 @@ namespace Grasshopper.Kernel.Data
 
 namespace Grasshopper.Kernel.Special
 {
-    public enum GH_ValueListMode { CheckList, DropDown, Sequence, Cycle }
+    public enum GH_ValueListMode { CheckList, DropDown }
 }
 
 namespace Grasshopper.GUI.Canvas
 {
-    public enum GH_CanvasChannel { Groups, Wires, Objects, Overlay }
+    public enum GH_CanvasChannel { Groups, Wires }
     public enum GH_ObjectResponse { Ignore, Capture, Release, Handled }
-    public enum GH_Palette { Normal, Hidden, Locked, Warning, Error }
+    public enum GH_Palette { Normal, Warning }
 }

@@ -7,7 +7,6 @@ namespace Grasshopper.Kernel
 {
     public interface IGH_InstanceDescription
     {
-        Guid InstanceGuid { get; }
         string Name { get; set; }
         string NickName { get; set; }
         string Description { get; set; }
@@ -21,11 +20,8 @@ namespace Grasshopper.Kernel
         GH_Exposure Exposure { get; }
         IGH_Attributes Attributes { get; set; }
         void CreateAttributes();
-        GH_Document OnPingDocument();
         void ExpireSolution(bool recompute);
         void OnDisplayExpired(bool redraw);
-        bool Read(GH_IReader reader);
-        bool Write(GH_IWriter writer);
     }
 
     public interface IGH_ActiveObject : IGH_DocumentObject
@@ -34,21 +30,14 @@ namespace Grasshopper.Kernel
         void ClearData();
         void CollectData();
         void ComputeData();
-        void AddRuntimeMessage(GH_RuntimeMessageLevel level, string text);
-        IList<string> RuntimeMessages(GH_RuntimeMessageLevel level);
-        GH_RuntimeMessageLevel RuntimeMessageLevel { get; }
-        void ClearRuntimeMessages();
     }
 
     public interface IGH_Param : IGH_ActiveObject
     {
         GH_ParamAccess Access { get; set; }
         bool Optional { get; set; }
-        Type Type { get; }
-        string TypeName { get; }
         IList<IGH_Param> Sources { get; }
         IList<IGH_Param> Recipients { get; }
-        int SourceCount { get; }
         void AddSource(IGH_Param source);
         void RemoveSource(IGH_Param source);
         IGH_Structure VolatileData { get; }
@@ -57,7 +46,6 @@ namespace Grasshopper.Kernel
 
     public interface IGH_Component : IGH_ActiveObject
     {
-        GH_ComponentParamServer Params { get; }
     }
 
     public interface IGH_DataAccess
@@ -80,5 +68,5 @@ namespace Grasshopper.Kernel
         void VariableParameterMaintenance();
     }
 
-    public enum GH_SolutionPhase { Blank, Collecting, Collected, Computing, Computed, Failed }
+    public enum GH_SolutionPhase { Blank, Collecting, Computing, Computed }
 }

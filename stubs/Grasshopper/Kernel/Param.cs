@@ -18,7 +18,6 @@ namespace Grasshopper.Kernel
 
         public GH_ParamAccess Access { get; set; } = GH_ParamAccess.item;
         public bool Optional { get; set; }
-        public Type Type => typeof(T);
         /// <summary>The goo's own type name (as Grasshopper shows it), or the class name when T cannot be made.</summary>
         public virtual string TypeName
         {
@@ -99,7 +98,6 @@ namespace Grasshopper.Kernel
     public abstract class GH_PersistentParam<T> : GH_Param<T>, IPersistentData where T : class, IGH_Goo
     {
         protected GH_PersistentParam(GH_InstanceDescription tag) : base(tag) { }
-        protected GH_PersistentParam(GH_InstanceDescription tag, bool isList) : base(tag, isList ? GH_ParamAccess.list : GH_ParamAccess.item) { }
         protected GH_PersistentParam(string name, string nickname, string description, string category, string subcategory)
             : base(new GH_InstanceDescription(name, nickname, description, category, subcategory)) { }
 

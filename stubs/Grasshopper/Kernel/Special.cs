@@ -53,11 +53,6 @@ namespace Grasshopper.Kernel.Special
             }
         }
 
-        public void SelectItem(int index)
-        {
-            for (int i = 0; i < ListItems.Count; i++) ListItems[i].Selected = i == index;
-        }
-
         public override void CollectData()
         {
             m_data.Clear();

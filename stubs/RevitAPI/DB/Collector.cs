@@ -9,7 +9,6 @@ namespace Autodesk.Revit.DB
     public abstract class ElementFilter
     {
         public abstract bool PassesFilter(Element element);
-        public bool PassesFilter(Document document, ElementId id) => document.GetElement(id) is Element e && PassesFilter(e);
     }
 
     /// <summary>Passes elements whose class is exactly the given type.</summary>

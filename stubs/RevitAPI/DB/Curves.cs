@@ -8,7 +8,6 @@ namespace Autodesk.Revit.DB
     public abstract class Curve
     {
         public abstract double Length { get; }
-        public abstract bool IsBound { get; }
         public abstract XYZ GetEndPoint(int index);
         /// <summary>Shortest distance from the point to the curve.</summary>
         public abstract double Distance(XYZ point);
@@ -32,7 +31,6 @@ namespace Autodesk.Revit.DB
 
         public XYZ Direction => (_end - _start).Normalize();
         public override double Length => _start.DistanceTo(_end);
-        public override bool IsBound => true;
         public override XYZ GetEndPoint(int index) =>
             index == 0 ? _start : index == 1 ? _end : throw new ArgumentOutOfRangeException(nameof(index));
 

@@ -49,8 +49,6 @@ namespace Autodesk.Revit.DB
 
     public class ElementType : Element
     {
-        public virtual string FamilyName => "";
-
         /// <summary>A copy of this type with a new name, added to the same document; needs an open transaction.</summary>
         public virtual ElementType Duplicate(string name)
         {
@@ -119,7 +117,6 @@ namespace Autodesk.Revit.DB
         public string AsString() => StorageType == StorageType.String ? (string)_value : null;
         public double AsDouble() => StorageType == StorageType.Double && _value != null ? (double)_value : 0;
         public int AsInteger() => StorageType == StorageType.Integer && _value != null ? (int)_value : 0;
-        public ElementId AsElementId() => StorageType == StorageType.ElementId ? (ElementId)_value ?? ElementId.InvalidElementId : null;
 
         public bool Set(string value) => StorageType == StorageType.String && Write(value);
         public bool Set(double value) => StorageType == StorageType.Double && Write(value);

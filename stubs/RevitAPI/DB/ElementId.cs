@@ -6,7 +6,6 @@ namespace Autodesk.Revit.DB
     public class ElementId : IEquatable<ElementId>, IComparable<ElementId>
     {
         public ElementId(long id) { Value = id; }
-        public ElementId(int id) { Value = id; }
 
         public static ElementId InvalidElementId => new ElementId(-1L);
 

@@ -7,7 +7,7 @@ namespace Autodesk.Revit.DB
 {
     public enum JoinType { Abut = 0, Miter = 1, SquareOff = 2 }
 
-    public enum MaterialFunctionAssignment { None = 0, Structure = 1, Substrate = 2, Insulation = 3, Finish1 = 4, Finish2 = 5, Membrane = 100, StructuralDeck = 200 }
+    public enum MaterialFunctionAssignment { None = 0, Structure = 1, Substrate = 2, Insulation = 3, Finish1 = 4 }
 
     /// <summary>
     /// A curve-driven location (walls, beams). Each end (0 = start, 1 = end) keeps the elements joined there,
@@ -70,8 +70,6 @@ namespace Autodesk.Revit.DB
         /// <summary>Wall ends closer than this (feet) to another wall's line join it.</summary>
         private const double JoinTolerance = 1e-3;
 
-        public WallType WallType => Document?.GetElement(TypeId) as WallType;
-        public double Width => WallType?.Width ?? 0;
         public bool Flipped { get; private set; }
 
         /// <summary>The exterior side: left of the location line seen from above (Z × direction), reversed when flipped.</summary>
@@ -142,8 +140,6 @@ namespace Autodesk.Revit.DB
 
     public class Floor : CeilingAndFloor
     {
-        public FloorType FloorType => Document?.GetElement(TypeId) as FloorType;
-
         public static Floor Create(Document document, IList<CurveLoop> profile, ElementId floorTypeId, ElementId levelId)
         {
             if (!(document.GetElement(floorTypeId) is FloorType)) throw new ArgumentException("floorTypeId is not a floor type.");
@@ -153,11 +149,6 @@ namespace Autodesk.Revit.DB
 
     public class Ceiling : CeilingAndFloor
     {
-        public static Ceiling Create(Document document, IList<CurveLoop> profile, ElementId ceilingTypeId, ElementId levelId)
-        {
-            if (!(document.GetElement(ceilingTypeId) is CeilingType)) throw new ArgumentException("ceilingTypeId is not a ceiling type.");
-            return Create<Ceiling>(document, profile, ceilingTypeId, levelId, "Height Offset From Level", BuiltInParameter.CEILING_HEIGHTABOVELEVEL_PARAM);
-        }
     }
 
     /// <summary>The boundary sketch of a floor or ceiling.</summary>
@@ -190,7 +181,6 @@ namespace Autodesk.Revit.DB
         internal HostObjAttributes() { }
         internal HostObjAttributes(CompoundStructure structure) { _structure = structure; }
 
-        public double Width => _structure?.GetWidth() ?? 0;
         public CompoundStructure GetCompoundStructure() => _structure?.Copy();
 
         public void SetCompoundStructure(CompoundStructure structure)
@@ -207,21 +197,18 @@ namespace Autodesk.Revit.DB
     {
         internal WallType() { }
         internal WallType(CompoundStructure structure) : base(structure) { }
-        public override string FamilyName => "Basic Wall";
     }
 
     public class FloorType : HostObjAttributes
     {
         internal FloorType() { }
         internal FloorType(CompoundStructure structure) : base(structure) { }
-        public override string FamilyName => "Floor";
     }
 
     public class CeilingType : HostObjAttributes
     {
         internal CeilingType() { }
         internal CeilingType(CompoundStructure structure) : base(structure) { }
-        public override string FamilyName => "Compound Ceiling";
     }
 
     /// <summary>Layers listed from the exterior side (walls) or the top (floors, ceilings) inwards.</summary>
@@ -231,7 +218,6 @@ namespace Autodesk.Revit.DB
 
         /// <summary>The layer named as structural, or -1 when none is named.</summary>
         public int StructuralMaterialIndex { get; set; } = -1;
-        public int LayerCount => _layers.Count;
 
         public static CompoundStructure CreateSimpleCompoundStructure(IList<CompoundStructureLayer> layers)
         {
@@ -242,7 +228,6 @@ namespace Autodesk.Revit.DB
 
         public IList<CompoundStructureLayer> GetLayers() => _layers.Select(l => l.Copy()).ToList();
         public void SetLayers(IList<CompoundStructureLayer> layers) => _layers = layers.Select(l => l.Copy()).ToList();
-        public double GetLayerWidth(int layerIdx) => _layers[layerIdx].Width;
         public double GetWidth() => _layers.Sum(l => l.Width);
 
         internal CompoundStructure Copy() => new CompoundStructure { _layers = _layers.Select(l => l.Copy()).ToList(), StructuralMaterialIndex = StructuralMaterialIndex };

@@ -3,7 +3,7 @@ using System;
 
 namespace Autodesk.Revit.DB.Structure
 {
-    public enum StructuralType { NonStructural = 0, Beam = 1, Brace = 2, Column = 3, Footing = 4, UnknownFraming = 5 }
+    public enum StructuralType { NonStructural = 0, Beam = 1, Brace = 2 }
     public enum ZJustification { Top = 0, Center = 1, Origin = 2, Bottom = 3 }
     public enum YJustification { Left = 0, Center = 1, Origin = 2, Right = 3 }
 

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace Autodesk.Revit.DB
 {
-    public enum TransactionStatus { Uninitialized, Started, RolledBack, Committed, Pending, Error, Proceed }
+    public enum TransactionStatus { Uninitialized, Started, RolledBack, Committed }
 
     /// <summary>
     /// One transaction at a time per document. Start opens it (the document becomes modifiable), Commit keeps the
@@ -79,8 +79,6 @@ namespace Autodesk.Revit.DB
 
         public SubTransaction(Document document) { _doc = document ?? throw new ArgumentNullException(nameof(document)); }
 
-        public TransactionStatus GetStatus() => _status;
-
         public TransactionStatus Start()
         {
             if (_status == TransactionStatus.Started) throw new InvalidOperationException("The sub-transaction has already been started.");
@@ -124,7 +122,6 @@ namespace Autodesk.Revit.DB
         private IFailuresPreprocessor _preprocessor;
 
         public FailureHandlingOptions SetFailuresPreprocessor(IFailuresPreprocessor preprocessor) { _preprocessor = preprocessor; return this; }
-        public IFailuresPreprocessor GetFailuresPreprocessor() => _preprocessor;
         internal FailureHandlingOptions Copy() => new FailureHandlingOptions { _preprocessor = _preprocessor };
     }
 
@@ -133,14 +130,13 @@ namespace Autodesk.Revit.DB
         FailureProcessingResult PreprocessFailures(FailuresAccessor failuresAccessor);
     }
 
-    public enum FailureProcessingResult { Continue, ProceedWithRollBack, ProceedWithCommit, WaitForUserInput }
-    public enum FailureSeverity { None, Warning, Error, DocumentCorruption }
+    public enum FailureProcessingResult { Continue, ProceedWithCommit }
+    public enum FailureSeverity { None, Warning, Error }
 
     /// <summary>The failures posted during a transaction, as handed to a preprocessor.</summary>
     public class FailuresAccessor
     {
         private readonly List<FailureMessageAccessor> _messages;
-        internal FailuresAccessor(List<FailureMessageAccessor> messages) { _messages = messages; }
 
         public IList<FailureMessageAccessor> GetFailureMessages() => _messages.ToArray();
 
@@ -161,12 +157,9 @@ namespace Autodesk.Revit.DB
     public class FailureMessageAccessor
     {
         private readonly FailureSeverity _severity;
-        private readonly string _text;
         private readonly bool _hasResolutions;
-        internal FailureMessageAccessor(FailureSeverity severity, string text, bool hasResolutions) { _severity = severity; _text = text; _hasResolutions = hasResolutions; }
 
         public FailureSeverity GetSeverity() => _severity;
-        public string GetDescriptionText() => _text;
         public bool HasResolutions() => _hasResolutions;
     }
 }

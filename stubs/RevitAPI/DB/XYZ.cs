@@ -13,7 +13,6 @@ namespace Autodesk.Revit.DB
         public double Z { get; }
 
         public static XYZ Zero => new XYZ(0, 0, 0);
-        public static XYZ BasisX => new XYZ(1, 0, 0);
         public static XYZ BasisY => new XYZ(0, 1, 0);
         public static XYZ BasisZ => new XYZ(0, 0, 1);
 
@@ -21,7 +20,6 @@ namespace Autodesk.Revit.DB
         public static XYZ operator -(XYZ a, XYZ b) => new XYZ(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
         public static XYZ operator -(XYZ a) => new XYZ(-a.X, -a.Y, -a.Z);
         public static XYZ operator *(XYZ a, double s) => new XYZ(a.X * s, a.Y * s, a.Z * s);
-        public static XYZ operator *(double s, XYZ a) => a * s;
         public static XYZ operator /(XYZ a, double s) => new XYZ(a.X / s, a.Y / s, a.Z / s);
 
         public double GetLength() => Math.Sqrt(X * X + Y * Y + Z * Z);

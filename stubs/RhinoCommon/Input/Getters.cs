@@ -14,9 +14,8 @@ namespace Rhino.Input
 {
     public enum GetResult
     {
-        NoResult = 0, Cancel = 1, Nothing = 2, Option = 3, Number = 4, Color = 5, Undo = 6, Miss = 7, Point = 8, Point2d = 9, Line2d = 10, Rectangle2d = 11,
-        Object = 12, String = 13, CustomMessage = 14, Timeout = 15, Circle = 16, Plane = 17, Cylinder = 18, Sphere = 19, Angle = 20, Distance = 21,
-        Direction = 22, Frame = 23, User1 = 0xFFFFFFF, ExitRhino = 0x0FFFFFFF,
+        NoResult = 0, Cancel = 1, Nothing = 2, Option = 3, Number = 4, Point = 8, Object = 12, String = 13, CustomMessage = 14,
+        ExitRhino = 0x0FFFFFFF,
     }
 
     /// <summary>One-call prompts.</summary>
@@ -33,28 +32,6 @@ namespace Rhino.Input
                 return r == GetResult.Object ? Result.Success : r == GetResult.Nothing ? Result.Nothing : Result.Cancel;
             }
         }
-        public static Result GetMultipleObjects(string prompt, bool acceptNothing, ObjectType filter, out ObjRef[] rhObjects)
-        {
-            rhObjects = null;
-            using (var go = new Custom.GetObject())
-            {
-                go.SetCommandPrompt(prompt); go.AcceptNothing(acceptNothing); go.GeometryFilter = filter;
-                var r = go.GetMultiple(1, 0);
-                if (r == GetResult.Object) rhObjects = go.Objects();
-                return r == GetResult.Object ? Result.Success : r == GetResult.Nothing ? Result.Nothing : Result.Cancel;
-            }
-        }
-        public static Result GetPoint(string prompt, bool acceptNothing, out Point3d point)
-        {
-            point = Point3d.Unset;
-            using (var gp = new Custom.GetPoint())
-            {
-                gp.SetCommandPrompt(prompt); gp.AcceptNothing(acceptNothing);
-                var r = gp.Get();
-                if (r == GetResult.Point) point = gp.Point();
-                return r == GetResult.Point ? Result.Success : r == GetResult.Nothing ? Result.Nothing : Result.Cancel;
-            }
-        }
         public static Result GetString(string prompt, bool acceptNothing, ref string outputString)
         {
             using (var gs = new Custom.GetString())
@@ -64,27 +41,6 @@ namespace Rhino.Input
                 var r = gs.Get();
                 if (r == GetResult.String) outputString = gs.StringResult();
                 return r == GetResult.String ? Result.Success : r == GetResult.Nothing ? Result.Nothing : Result.Cancel;
-            }
-        }
-        public static Result GetNumber(string prompt, bool acceptNothing, ref double outputNumber)
-        {
-            using (var gn = new Custom.GetNumber())
-            {
-                gn.SetCommandPrompt(prompt); gn.AcceptNothing(acceptNothing); gn.SetDefaultNumber(outputNumber);
-                var r = gn.Get();
-                if (r == GetResult.Number) outputNumber = gn.Number();
-                return r == GetResult.Number ? Result.Success : r == GetResult.Nothing ? Result.Nothing : Result.Cancel;
-            }
-        }
-        public static Result GetBool(string prompt, bool acceptNothing, string offPrompt, string onPrompt, ref bool boolValue)
-        {
-            var t = new Custom.OptionToggle(boolValue, offPrompt, onPrompt);
-            using (var go = new Custom.GetOption())
-            {
-                go.SetCommandPrompt(prompt); go.AcceptNothing(acceptNothing); go.AddOptionToggle("Value", ref t);
-                var r = go.Get();
-                if (r == GetResult.Option) boolValue = t.CurrentValue;
-                return r == GetResult.Cancel ? Result.Cancel : Result.Success;
             }
         }
     }

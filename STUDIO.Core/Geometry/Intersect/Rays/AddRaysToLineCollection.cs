@@ -22,8 +22,5 @@ namespace STUDIO.Core.Geometry.Intersect.Rays
                 if (addToCollection) working.AddRange(found);
             }
         }
-
-        public static void Execute(List<Line2d> lines, IEnumerable<Tuple<Ray2d, RayLineStrategies.IRayLineStrategy>> rays, bool addToCollection, out List<Line2d> result) =>
-            Execute(lines, rays?.Select(p => new Tuple<Ray2d, IRayLineStrategy>(p.Item1, p.Item2)), addToCollection, out result);
     }
 }

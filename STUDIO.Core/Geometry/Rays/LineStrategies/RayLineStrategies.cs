@@ -43,7 +43,6 @@ namespace STUDIO.Core.Geometry.Rays.LineStrategies
         }
 
         protected static List<double> Positive(List<double> ts, Ray2d ray) => ts.Where(t => t > ParameterTolerance(ray)).ToList();
-        protected static List<double> Negative(List<double> ts, Ray2d ray) => ts.Where(t => t < -ParameterTolerance(ray)).ToList();
         protected static List<Domain> One(double a, double b) => new List<Domain> { new Domain(Math.Min(a, b), Math.Max(a, b)) };
         protected static List<Domain> None() => new List<Domain>();
 

@@ -6,10 +6,6 @@ namespace Grasshopper.Kernel.Types
     public interface IGH_GeometricGoo : IGH_Goo
     {
         BoundingBox Boundingbox { get; }
-        BoundingBox GetBoundingBox(Transform xform);
-        IGH_GeometricGoo DuplicateGeometry();
-        IGH_GeometricGoo Transform(Transform xform);
-        IGH_GeometricGoo Morph(SpaceMorph xmorph);
     }
 
     public abstract class GH_GeometricGoo<T> : GH_Goo<T>, IGH_GeometricGoo
@@ -73,7 +69,6 @@ namespace Grasshopper.Kernel.Types
     {
         public GH_Point() { }
         public GH_Point(Point3d point) : base(point) { }
-        public GH_Point(GH_Point other) : base(other.Value) { }
         public override bool IsValid => m_value.IsValid;
         public override string TypeName => "Point";
         public override string TypeDescription => "A 3D point";
@@ -113,7 +108,6 @@ namespace Grasshopper.Kernel.Types
     {
         public GH_Vector() { }
         public GH_Vector(Vector3d vector) : base(vector) { }
-        public GH_Vector(GH_Vector other) : base(other.Value) { }
         public override bool IsValid => m_value.IsValid;
         public override string TypeName => "Vector";
         public override string TypeDescription => "A 3D vector";
@@ -133,7 +127,6 @@ namespace Grasshopper.Kernel.Types
     {
         public GH_Plane() { m_value = Plane.WorldXY; }
         public GH_Plane(Plane plane) : base(plane) { }
-        public GH_Plane(GH_Plane other) : base(other.Value) { }
         public override bool IsValid => m_value.IsValid;
         public override string TypeName => "Plane";
         public override string TypeDescription => "A 3D plane (origin and axes)";
@@ -164,7 +157,6 @@ namespace Grasshopper.Kernel.Types
     {
         public GH_Line() { }
         public GH_Line(Line line) : base(line) { }
-        public GH_Line(GH_Line other) : base(other.Value) { }
         public override bool IsValid => m_value.IsValid;
         public override string TypeName => "Line";
         public override string TypeDescription => "A line segment";
@@ -195,7 +187,6 @@ namespace Grasshopper.Kernel.Types
     {
         public GH_Curve() { }
         public GH_Curve(Curve curve) : base(curve) { }
-        public GH_Curve(GH_Curve other) : base(other.Value) { }
         public override bool IsValid => m_value != null && m_value.IsValid;
         public override string TypeName => "Curve";
         public override string TypeDescription => "A curve";
@@ -231,7 +222,6 @@ namespace Grasshopper.Kernel.Types
     {
         public GH_Brep() { }
         public GH_Brep(Brep brep) : base(brep) { }
-        public GH_Brep(GH_Brep other) : base(other.Value) { }
         public override bool IsValid => m_value != null && m_value.IsValid;
         public override string TypeName => "Brep";
         public override string TypeDescription => "A boundary representation";
@@ -258,8 +248,6 @@ namespace Grasshopper.Kernel.Types
     {
         public GH_Surface() { }
         public GH_Surface(Brep brep) : base(brep) { }
-        public GH_Surface(Surface surface) : base(surface?.ToBrep()) { }
-        public GH_Surface(GH_Surface other) : base(other.Value) { }
         public override bool IsValid => m_value != null && m_value.IsValid && m_value.Faces.Count == 1;
         public override string TypeName => "Surface";
         public override string TypeDescription => "A single-face surface";
@@ -287,7 +275,6 @@ namespace Grasshopper.Kernel.Types
     {
         public GH_Mesh() { }
         public GH_Mesh(Mesh mesh) : base(mesh) { }
-        public GH_Mesh(GH_Mesh other) : base(other.Value) { }
         public override bool IsValid => m_value != null && m_value.IsValid;
         public override string TypeName => "Mesh";
         public override string TypeDescription => "A polygon mesh";
@@ -306,7 +293,6 @@ namespace Grasshopper.Kernel.Types
     {
         public GH_Box() { }
         public GH_Box(Box box) : base(box) { }
-        public GH_Box(GH_Box other) : base(other.Value) { }
         public override bool IsValid => m_value.IsValid;
         public override string TypeName => "Box";
         public override string TypeDescription => "An oriented box";
@@ -338,7 +324,6 @@ namespace Grasshopper.Kernel.Types
     {
         public GH_Interval() { }
         public GH_Interval(Interval interval) : base(interval) { }
-        public GH_Interval(GH_Interval other) : base(other.Value) { }
         public override bool IsValid => m_value.IsValid;
         public override string TypeName => "Domain";
         public override string TypeDescription => "A numeric interval";
@@ -358,7 +343,6 @@ namespace Grasshopper.Kernel.Types
     {
         public GH_Rectangle() { }
         public GH_Rectangle(Rectangle3d rectangle) : base(rectangle) { }
-        public GH_Rectangle(GH_Rectangle other) : base(other.Value) { }
         public override bool IsValid => m_value.IsValid;
         public override string TypeName => "Rectangle";
         public override string TypeDescription => "A rectangle on a plane";
@@ -383,7 +367,6 @@ namespace Grasshopper.Kernel.Types
     {
         public GH_Transform() { m_value = Rhino.Geometry.Transform.Identity; }
         public GH_Transform(Transform transform) : base(transform) { }
-        public GH_Transform(GH_Transform other) : base(other.Value) { }
         public override bool IsValid => m_value.IsValid;
         public override string TypeName => "Transform";
         public override string TypeDescription => "A 4x4 transformation matrix";

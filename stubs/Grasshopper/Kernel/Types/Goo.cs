@@ -8,15 +8,10 @@ namespace Grasshopper.Kernel.Types
     public interface IGH_Goo
     {
         bool IsValid { get; }
-        string IsValidWhyNot { get; }
         string TypeName { get; }
-        string TypeDescription { get; }
-        IGH_Goo Duplicate();
         bool CastFrom(object source);
         bool CastTo<T>(out T target);
         object ScriptVariable();
-        bool Read(GH_IReader reader);
-        bool Write(GH_IWriter writer);
     }
 
     public abstract class GH_Goo<T> : IGH_Goo
@@ -25,11 +20,9 @@ namespace Grasshopper.Kernel.Types
 
         protected GH_Goo() { }
         protected GH_Goo(T internal_data) { m_value = internal_data; }
-        protected GH_Goo(GH_Goo<T> other) { m_value = other.m_value; }
 
         public virtual T Value { get => m_value; set => m_value = value; }
         public abstract bool IsValid { get; }
-        public virtual string IsValidWhyNot => IsValid ? string.Empty : $"This {TypeName} is not valid.";
         public abstract string TypeName { get; }
         public abstract string TypeDescription { get; }
         public abstract IGH_Goo Duplicate();
@@ -191,7 +184,6 @@ namespace Grasshopper.Kernel.Types
     {
         public GH_Number() { }
         public GH_Number(double number) : base(number) { }
-        public GH_Number(GH_Number other) : base(other.Value) { }
         public override bool IsValid => !double.IsNaN(m_value) && !double.IsInfinity(m_value);
         public override string TypeName => "Number";
         public override string TypeDescription => "A double precision floating point number";
@@ -221,7 +213,6 @@ namespace Grasshopper.Kernel.Types
     {
         public GH_Integer() { }
         public GH_Integer(int number) : base(number) { }
-        public GH_Integer(GH_Integer other) : base(other.Value) { }
         public override bool IsValid => true;
         public override string TypeName => "Integer";
         public override string TypeDescription => "A 32-bit signed integer";
@@ -247,7 +238,6 @@ namespace Grasshopper.Kernel.Types
     {
         public GH_Boolean() { }
         public GH_Boolean(bool value) : base(value) { }
-        public GH_Boolean(GH_Boolean other) : base(other.Value) { }
         public override bool IsValid => true;
         public override string TypeName => "Boolean";
         public override string TypeDescription => "A boolean value (True or False)";
@@ -272,7 +262,6 @@ namespace Grasshopper.Kernel.Types
     {
         public GH_String() { m_value = string.Empty; }
         public GH_String(string text) : base(text) { }
-        public GH_String(GH_String other) : base(other.Value) { }
         public override bool IsValid => m_value != null;
         public override string TypeName => "Text";
         public override string TypeDescription => "A string of characters";
@@ -300,7 +289,6 @@ namespace Grasshopper.Kernel.Types
     {
         public GH_Guid() { }
         public GH_Guid(Guid id) : base(id) { }
-        public GH_Guid(GH_Guid other) : base(other.Value) { }
         public override bool IsValid => true;
         public override string TypeName => "Guid";
         public override string TypeDescription => "A Globally Unique Identifier";
@@ -319,7 +307,6 @@ namespace Grasshopper.Kernel.Types
     {
         public GH_Colour() { }
         public GH_Colour(Color colour) : base(colour) { }
-        public GH_Colour(GH_Colour other) : base(other.Value) { }
         public override bool IsValid => true;
         public override string TypeName => "Colour";
         public override string TypeDescription => "A colour (ARGB)";
