@@ -9,7 +9,6 @@ namespace Rhino
     public class RhinoWindow
     {
         internal RhinoWindow() { }
-        public IntPtr Handle => IntPtr.Zero;
         public object Invoke(Delegate method) => Invoke(method, null);
         public object Invoke(Delegate method, params object[] args)
         {
@@ -22,7 +21,6 @@ namespace Rhino
             }
             return method.DynamicInvoke(args);
         }
-        public void BeginInvoke(Action action) { var app = Eto.Forms.Application.Instance; if (app != null) app.AsyncInvoke(action); else action(); }
     }
 
     public static class RhinoApp
@@ -35,23 +33,10 @@ namespace Rhino
         /// <summary>Where command-line text goes; standard output unless the host sets another.</summary>
         public static TextWriter CommandLineOut { get; set; } = Console.Out;
 
-        public static Version Version => new Version(8, 0);
-        public static int ExeVersion => 8;
-        public static int ExeServiceRelease => 0;
-        public static string Name => "Rhinoceros (stand-in)";
-        public static bool IsRunningHeadless => Eto.Forms.Application.Instance == null;
         public static RhinoWindow MainApplicationWindow { get; } = new RhinoWindow();
-        public static IntPtr MainWindowHandle() => IntPtr.Zero;
-        public static bool InvokeRequired => false;
 
         public static void Write(string message) => CommandLineOut.Write(message);
-        public static void Write(string format, params object[] args) => CommandLineOut.Write(format, args);
-        public static void WriteLine() => CommandLineOut.WriteLine();
         public static void WriteLine(string message) => CommandLineOut.WriteLine(message);
-        public static void WriteLine(string format, params object[] args) => CommandLineOut.WriteLine(format, args);
-        public static void SetCommandPrompt(string prompt) => CommandLineOut.Write(prompt + ": ");
-        public static void ClearCommandHistoryWindow() { }
-        public static void InvokeOnUiThread(Delegate method, params object[] args) => MainApplicationWindow.Invoke(method, args);
 
         public static event EventHandler Initialized;
         public static event EventHandler Idle;
@@ -67,7 +52,6 @@ namespace Rhino
         /// <summary>Raised by the host when it has nothing to do (between commands).</summary>
         public static void RaiseIdle() => Idle?.Invoke(null, EventArgs.Empty);
         public static void RaiseClosing() => Closing?.Invoke(null, EventArgs.Empty);
-        public static void Exit() => RaiseClosing();
 
         /// <summary>
         /// Runs a macro as Rhino's command line would: the first word names a command (English name, a leading
@@ -94,8 +78,6 @@ namespace Rhino
             }
             return any;
         }
-        public static bool RunScript(string script, string mruDisplayString, bool echo) => RunScript(script, echo);
-        public static bool ExecuteCommand(RhinoDoc document, string commandName) => RunScript(commandName, false);
 
         /// <summary>Next answer for a prompt: a scripted word if any, else a line from CommandLineIn (null at its end).</summary>
         internal static string ReadAnswer(string prompt)

@@ -13,15 +13,13 @@ namespace Rhino
     {
         None = 0, Angstroms = 12, Nanometers = 13, Microns = 1, Millimeters = 2, Centimeters = 3, Decimeters = 14, Meters = 4, Dekameters = 15,
         Hectometers = 16, Kilometers = 5, Megameters = 17, Gigameters = 18, Microinches = 6, Mils = 7, Inches = 8, Feet = 9, Yards = 19, Miles = 10,
-        PrinterPoints = 20, PrinterPicas = 21, NauticalMiles = 22, AstronomicalUnits = 23, LightYears = 24, Parsecs = 25, CustomUnits = 11, Unset = 255,
+        NauticalMiles = 22, AstronomicalUnits = 23, LightYears = 24, Parsecs = 25, 
     }
 
     public class DocumentEventArgs : EventArgs
     {
         internal DocumentEventArgs(RhinoDoc doc) { Document = doc; }
         public RhinoDoc Document { get; }
-        public uint DocumentSerialNumber => Document?.RuntimeSerialNumber ?? 0;
-        public uint DocumentId => DocumentSerialNumber;
     }
 
     public class DocumentOpenEventArgs : DocumentEventArgs
@@ -63,8 +61,6 @@ namespace Rhino
             get => _active ?? Create(null);
             set { if (value != null && !_open.Contains(value)) _open.Add(value); _active = value; }
         }
-        public static RhinoDoc[] OpenDocuments() => _open.ToArray();
-        public static RhinoDoc FromRuntimeSerialNumber(uint serialNumber) => _open.FirstOrDefault(d => d.RuntimeSerialNumber == serialNumber);
 
         /// <summary>Makes a new empty document, makes it active and raises NewDocument.</summary>
         public static RhinoDoc Create(string modelTemplateFileName)
@@ -75,24 +71,16 @@ namespace Rhino
             NewDocument?.Invoke(doc, new DocumentEventArgs(doc));
             return doc;
         }
-        public static RhinoDoc CreateHeadless(string modelTemplateFileName) { var d = new RhinoDoc(); _open.Add(d); return d; }
 
         public uint RuntimeSerialNumber { get; }
-        public Guid DocumentId { get; } = Guid.NewGuid();
         public string Name { get; internal set; }
         public string Path { get; internal set; }
         public bool Modified { get; set; }
         public bool IsOpening { get; internal set; }
-        public bool IsHeadless => _active != this;
-        public string TemplateFileUsed => "";
         public double ModelAbsoluteTolerance { get; set; } = 0.001;
-        public double ModelRelativeTolerance { get; set; } = 0.01;
         public double ModelAngleToleranceRadians { get; set; } = Math.PI / 180.0;
-        public double ModelAngleToleranceDegrees { get => ModelAngleToleranceRadians * 180.0 / Math.PI; set => ModelAngleToleranceRadians = value * Math.PI / 180.0; }
-        public double ModelDistanceDisplayPrecision { get; set; } = 3;
         public UnitSystem ModelUnitSystem { get; set; } = UnitSystem.Millimeters;
         public UnitSystem PageUnitSystem { get; set; } = UnitSystem.Millimeters;
-        public double PageAbsoluteTolerance { get; set; } = 0.001;
         public string Notes { get; set; } = "";
 
         public ObjectTable Objects { get; }
@@ -106,7 +94,6 @@ namespace Rhino
         /// <summary>Attributes for a new object: the current layer.</summary>
         public ObjectAttributes CreateDefaultAttributes() => new ObjectAttributes { LayerIndex = Layers.CurrentLayerIndex };
 
-        public void AdjustModelUnitSystem(UnitSystem newUnitSystem, bool scale) => ModelUnitSystem = newUnitSystem;
 
         // ---- undo records ----
         class UndoRecord
@@ -123,12 +110,8 @@ namespace Rhino
         uint _undoSerials;
 
         public bool UndoRecordingEnabled { get; set; } = true;
-        public bool UndoRecordingIsActive => _recording != null;
         public bool UndoActive { get; private set; }
         public bool RedoActive { get; private set; }
-        public uint CurrentUndoRecordSerialNumber => _recording?.Serial ?? 0;
-        public string[] GetUndoHistory() => _undo.Select(r => r.Name).ToArray();
-        public string[] GetRedoHistory() => _redo.Select(r => r.Name).ToArray();
 
         /// <summary>Opens an undo record; 0 when one is already open (the changes then join it).</summary>
         public uint BeginUndoRecord(string description)
@@ -159,7 +142,6 @@ namespace Rhino
             return true;
         }
         public bool Undo() => Replay(_undo, _redo, false);
-        public bool Redo() => Replay(_redo, _undo, true);
         bool Replay(Stack<UndoRecord> from, Stack<UndoRecord> to, bool redo)
         {
             if (from.Count == 0 || _recording != null) return false;
@@ -185,8 +167,6 @@ namespace Rhino
             Views.Redraw();
             return true;
         }
-        public void ClearUndoRecords(bool purgeDeletedObjects) { _undo.Clear(); _redo.Clear(); }
-        public void ClearRedoRecords() => _redo.Clear();
 
         // ---- files ----
         /// <summary>Writes the stand-in document file: settings, layers and each loaded plug-in's document data.</summary>
@@ -198,9 +178,7 @@ namespace Rhino
             EndSaveDocument?.Invoke(this, new DocumentSaveEventArgs(this, path, options?.WriteSelectedObjectsOnly ?? false));
             return ok;
         }
-        public bool WriteFile(string path, FileWriteOptions options) => Write3dmFile(path, options);
         public bool SaveAs(string file3dmPath) => Write3dmFile(file3dmPath, new FileWriteOptions());
-        public bool Save() => Path != null && SaveAs(Path);
 
         /// <summary>Closes the active document and opens the file in a new active document.</summary>
         public static RhinoDoc Open(string filePath, out bool wasAlreadyOpen)
@@ -217,7 +195,6 @@ namespace Rhino
             EndOpenDocumentInitialViewUpdate?.Invoke(doc, new DocumentOpenEventArgs(doc, filePath, false, false));
             return ok ? doc : null;
         }
-        public static bool OpenFile(string path) => Open(path, out _) != null;
         /// <summary>Merges the file's layers and plug-in data into this document (ImportMode).</summary>
         public bool Import(string filePath)
         {
@@ -266,7 +243,6 @@ namespace Rhino
             if (type == LayerTableEventType.Modified && oldState != null) RecordUndo(() => Layers.Items[index] = oldState, () => Layers.Items[index] = newState);
             LayerTableEvent?.Invoke(this, new LayerTableEventArgs(this, type, index, oldState, newState));
         }
-        internal void RaisePropertiesChanged() => DocumentPropertiesChanged?.Invoke(this, new DocumentEventArgs(this));
 
         public override string ToString() => Name ?? "Untitled";
     }

@@ -5,10 +5,7 @@ namespace Rhino.Runtime.InteropWrappers
     public class StringWrapper : IDisposable
     {
         public StringWrapper() { }
-        public StringWrapper(string s) { Value = s; }
-        public string ToString(bool dummy) => Value;
         public override string ToString() => Value;
-        public void SetString(string s) => Value = s;
         public string Value { get; private set; }
         public void Dispose() { }
     }

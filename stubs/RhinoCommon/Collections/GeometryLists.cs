@@ -8,29 +8,14 @@ namespace Rhino.Collections
     public class Point3dList : List<Point3d>
     {
         public Point3dList() { }
-        public Point3dList(int initialCapacity) : base(initialCapacity) { }
         public Point3dList(IEnumerable<Point3d> collection) : base(collection) { }
         public Point3dList(params Point3d[] initialPoints) : base(initialPoints) { }
-        public BoundingBox BoundingBox => new BoundingBox(this);
-        public int ClosestIndex(Point3d testPoint)
-        {
-            int best = -1; double d = double.MaxValue;
-            for (int i = 0; i < Count; i++) { var x = this[i].DistanceTo(testPoint); if (x < d) { d = x; best = i; } }
-            return best;
-        }
-        public void Add(double x, double y, double z) => Add(new Point3d(x, y, z));
-        public void Transform(Transform xform) { for (int i = 0; i < Count; i++) this[i] = xform * this[i]; }
     }
 
     [Serializable]
     public class CurveList : List<Curve>
     {
         public CurveList() { }
-        public CurveList(IEnumerable<Curve> collection) : base(collection) { }
-        public void Add(Line line) => Add(new LineCurve(line));
-        public void Add(Circle circle) => Add(new ArcCurve(circle));
-        public void Add(Arc arc) => Add(new ArcCurve(arc));
-        public void Add(Polyline polyline) => Add(new PolylineCurve(polyline));
     }
 }
 
@@ -53,27 +38,8 @@ namespace Rhino.Geometry.Collections
     public class BrepVertexList : ComponentList<BrepVertex> { internal BrepVertexList(IList<BrepVertex> v) : base(v) { } }
     public class BrepEdgeList : ComponentList<BrepEdge> { internal BrepEdgeList(IList<BrepEdge> e) : base(e) { } }
 
-    /// <summary>The control points of a NURBS curve (its polyline points).</summary>
-    public class NurbsCurvePointList : IEnumerable<ControlPoint>
-    {
-        readonly NurbsCurve _curve;
-        internal NurbsCurvePointList(NurbsCurve curve) { _curve = curve; }
-        public int Count => _curve.Pts.Count;
-        public ControlPoint this[int index] { get => new ControlPoint(_curve.Pts[index]); set => _curve.Pts[index] = value.Location; }
-        public bool SetPoint(int index, Point3d point) { _curve.Pts[index] = point; return true; }
-        public IEnumerator<ControlPoint> GetEnumerator() => _curve.Pts.Select(p => new ControlPoint(p)).GetEnumerator();
-        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
-    }
 }
 
 namespace Rhino.Geometry
 {
-    [Serializable]
-    public struct ControlPoint
-    {
-        public ControlPoint(Point3d pt) { Location = pt; Weight = 1; }
-        public ControlPoint(Point3d pt, double weight) { Location = pt; Weight = weight; }
-        public Point3d Location { get; set; }
-        public double Weight { get; set; }
-    }
 }

@@ -43,6 +43,5 @@ namespace Rhino.DocObjects
     /// <summary>What a pick in a view looks at (no views pick here).</summary>
     public class PickContext
     {
-        public RhinoView View { get; set; }
     }
 }

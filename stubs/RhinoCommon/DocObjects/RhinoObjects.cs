@@ -23,15 +23,9 @@ namespace Rhino.DocObjects
         public int LinetypeIndex { get; set; } = -1;
         public ObjectLinetypeSource LinetypeSource { get; set; }
         public int DisplayOrder { get; set; }
-        public int WireDensity { get; set; } = 1;
         public bool Visible { get; set; } = true;
         public ObjectMode Mode { get; set; }
-        public bool IsInstanceDefinitionObject => Mode == ObjectMode.InstanceDefinitionObject;
         public UserDataList UserData => _userData ??= new UserDataList(this);
-        public int UserStringCount => _strings.Count;
-        public bool SetUserString(string key, string value) { if (value == null) _strings.Remove(key); else _strings[key] = value; return true; }
-        public string GetUserString(string key) => _strings.TryGetValue(key, out var v) ? v : null;
-        public bool DeleteUserString(string key) => _strings.Remove(key);
         public ObjectAttributes Duplicate()
         {
             var a = (ObjectAttributes)MemberwiseClone();
@@ -39,7 +33,6 @@ namespace Rhino.DocObjects
             a._userData = _userData?.CopyTo(a);
             return a;
         }
-        public void Transform(Transform xform) => _userData?.TransformAll(xform);
     }
 
     /// <summary>An object in a document: id, geometry and attributes.</summary>
@@ -79,7 +72,6 @@ namespace Rhino.DocObjects
         public bool IsNormal => Attrs.Mode == ObjectMode.Normal && Attrs.Visible;
         public bool Visible => !IsHidden && !IsDeleted;
         public bool IsSelectable() => !IsDeleted && !IsLocked && !IsHidden;
-        public bool IsSelectable(bool ignoreSelectionState, bool ignoreGripsState, bool ignoreLayerLocking, bool ignoreLayerVisibility) => IsSelectable();
         /// <summary>0 = not selected, 2 = selected.</summary>
         public int IsSelected(bool checkSubObjects) => Selected ? 2 : 0;
         public int Select(bool on) => Select(on, true);
@@ -92,43 +84,33 @@ namespace Rhino.DocObjects
         }
         public bool CommitChanges() => Document?.Objects.ModifyAttributes(this, Attrs, true) ?? false;
         public virtual string ShortDescription(bool plural) => (Geom?.GetType().Name.ToLowerInvariant() ?? "object") + (plural ? "s" : "");
-        public BoundingBox GetBoundingBox() => Geom?.GetBoundingBox(true) ?? BoundingBox.Empty;
-        public GeometryBase DuplicateGeometry() => Geom?.Duplicate();
         public override string ToString() => $"{GetType().Name} {Id}";
     }
 
-    public class CurveObject : RhinoObject { public Curve CurveGeometry => (Curve)Geom; public Curve DuplicateCurveGeometry() => CurveGeometry.DuplicateCurve(); }
-    public class PointObject : RhinoObject { public Rhino.Geometry.Point PointGeometry => (Rhino.Geometry.Point)Geom; }
-    public class BrepObject : RhinoObject { public Brep BrepGeometry => (Brep)Geom; }
-    public class SurfaceObject : RhinoObject { public Surface SurfaceGeometry => (Surface)Geom; }
-    public class ExtrusionObject : RhinoObject { public Extrusion ExtrusionGeometry => (Extrusion)Geom; }
+    public class CurveObject : RhinoObject { public Curve CurveGeometry => (Curve)Geom; }
+    public class PointObject : RhinoObject { }
+    public class BrepObject : RhinoObject { }
+    public class SurfaceObject : RhinoObject { }
+    public class ExtrusionObject : RhinoObject { }
     public class MeshObject : RhinoObject { public Mesh MeshGeometry => (Mesh)Geom; }
-    public class TextObject : RhinoObject { public TextEntity TextGeometry => (TextEntity)Geom; }
-    public class HatchObject : RhinoObject { public Hatch HatchGeometry => (Hatch)Geom; }
+    public class TextObject : RhinoObject { }
+    public class HatchObject : RhinoObject { }
 
     /// <summary>A reference to a document object (and optionally one of its parts).</summary>
     public class ObjRef : IDisposable
     {
         readonly RhinoObject _object;
-        public ObjRef(Guid id) : this(RhinoDoc.ActiveDoc, id) { }
         public ObjRef(RhinoDoc doc, Guid id) { _object = doc?.Objects.FindId(id); ObjectId = id; }
         public ObjRef(RhinoObject rhinoObject) { _object = rhinoObject; ObjectId = rhinoObject?.Id ?? Guid.Empty; }
         internal ObjRef(RhinoObject rhinoObject, ComponentIndex index) : this(rhinoObject) { GeometryComponentIndex = index; }
         public Guid ObjectId { get; }
-        public RhinoDoc Document => _object?.Document;
         public ComponentIndex GeometryComponentIndex { get; } = ComponentIndex.Unset;
-        public ObjectType GeometryType => _object?.ObjectType ?? ObjectType.None;
         public RhinoObject Object() => _object;
-        public GeometryBase Geometry() => _object?.Geometry;
         public Curve Curve() => _object?.Geometry as Curve;
         public Brep Brep() => _object?.Geometry switch { Brep b => b, Surface s => s.ToBrep(), _ => null };
         public Surface Surface() => _object?.Geometry switch { Brep b when b.FaceList.Count == 1 => b.FaceList[0], Surface s => s, _ => null };
-        public BrepFace Face() => _object?.Geometry is Brep b && b.FaceList.Count > 0 ? b.FaceList[Math.Max(0, GeometryComponentIndex.Index)] : null;
         public Mesh Mesh() => _object?.Geometry as Mesh;
         public Rhino.Geometry.Point Point() => _object?.Geometry as Rhino.Geometry.Point;
-        public TextEntity TextEntity() => _object?.Geometry as TextEntity;
-        public Hatch Hatch() => _object?.Geometry as Hatch;
-        public Point3d SelectionPoint() => Point3d.Unset;
         public void Dispose() { }
     }
 
@@ -138,11 +120,6 @@ namespace Rhino.DocObjects
         public bool LockedObjects { get; set; } = true;
         public bool HiddenObjects { get; set; }
         public bool DeletedObjects { get; set; }
-        public bool ActiveObjects { get; set; } = true;
-        public bool ReferenceObjects { get; set; } = true;
-        public bool IncludeLights { get; set; }
-        public bool IncludeGrips { get; set; }
-        public bool IncludePhantoms { get; set; }
         public bool SelectedObjectsFilter { get; set; }
         public bool VisibleFilter { get; set; }
         public ObjectType ObjectTypeFilter { get; set; } = ObjectType.AnyObject;
@@ -167,7 +144,6 @@ namespace Rhino.DocObjects
     {
         internal RhinoObjectEventArgs(RhinoObject o) { TheObject = o; }
         public RhinoObject TheObject { get; }
-        public Guid ObjectId => TheObject.Id;
     }
     public class RhinoObjectSelectionEventArgs : EventArgs
     {
@@ -186,7 +162,6 @@ namespace Rhino.DocObjects
     {
         internal RhinoReplaceObjectEventArgs(RhinoDoc doc, RhinoObject oldObject, RhinoObject newObject) { Document = doc; OldRhinoObject = oldObject; NewRhinoObject = newObject; }
         public RhinoDoc Document { get; }
-        public Guid ObjectId => NewRhinoObject.Id;
         public RhinoObject OldRhinoObject { get; }
         public RhinoObject NewRhinoObject { get; }
     }

@@ -14,7 +14,6 @@ namespace Rhino.DocObjects.Custom
         public virtual bool ShouldWrite => false;
         /// <summary>Accumulated transformation applied to the parent since the data was attached.</summary>
         public Transform Transform { get; set; } = Transform.Identity;
-        public ArchivableDictionary UserDictionary { get; } = new ArchivableDictionary();
         internal object Parent { get; set; }
         protected virtual void OnDuplicate(UserData source) { }
         protected virtual void OnTransform(Transform transform) => Transform = transform * Transform;
@@ -31,11 +30,9 @@ namespace Rhino.DocObjects.Custom
         /// <summary>Round-trips the data through an archive (as saving and opening a file does).</summary>
         internal byte[] DoWrite() { var w = new BinaryArchiveWriter(); return Write(w) ? w.ToArray() : null; }
         internal bool DoRead(byte[] data) => Read(new BinaryArchiveReader(data));
-        public static void Copy(UserData source, UserData destination) => destination.OnDuplicate(source);
         public void Dispose() { }
     }
 
-    public abstract class UserDictionaryData : UserData { }
 }
 
 namespace Rhino.DocObjects.Custom
@@ -46,7 +43,6 @@ namespace Rhino.DocObjects.Custom
         readonly object _parent;
         readonly List<UserData> _items = new List<UserData>();
         internal UserDataList(object parent) { _parent = parent; }
-        public int Count => _items.Count;
         public bool Add(UserData userdata)
         {
             if (userdata == null || _items.Contains(userdata)) return false;
@@ -56,8 +52,6 @@ namespace Rhino.DocObjects.Custom
         }
         public bool Remove(UserData userdata) { var r = _items.Remove(userdata); if (r) userdata.Parent = null; return r; }
         public UserData Find(Type userdataType) => _items.FirstOrDefault(u => userdataType.IsInstanceOfType(u));
-        public bool Contains(Guid userdataId) => false;
-        public void Purge() => _items.Clear();
         internal void TransformAll(Transform xform) { foreach (var u in _items) u.DoTransform(xform); }
         internal UserDataList CopyTo(object parent)
         {

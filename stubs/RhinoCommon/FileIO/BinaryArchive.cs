@@ -13,16 +13,9 @@ namespace Rhino.FileIO
         readonly BinaryWriter _w;
         public BinaryArchiveWriter() { _w = new BinaryWriter(Stream, System.Text.Encoding.UTF8); }
         public bool WriteErrorOccured { get; set; }
-        public uint Archive3dmVersion => 8;
         internal byte[] ToArray() { _w.Flush(); return Stream.ToArray(); }
 
         public void Write3dmChunkVersion(int major, int minor) { _w.Write((byte)'V'); _w.Write(major); _w.Write(minor); }
-        public void WriteString(string value) { _w.Write((byte)'s'); _w.Write(value ?? ""); }
-        public void WriteInt(int value) { _w.Write((byte)'i'); _w.Write(value); }
-        public void WriteDouble(double value) { _w.Write((byte)'d'); _w.Write(value); }
-        public void WriteBool(bool value) { _w.Write((byte)'b'); _w.Write(value); }
-        public void WriteGuid(Guid value) { _w.Write((byte)'g'); _w.Write(value.ToByteArray()); }
-        public void WriteByteArray(IEnumerable<byte> value) { var a = value.ToArray(); _w.Write((byte)'B'); _w.Write(a.Length); _w.Write(a); }
         public void WriteDictionary(ArchivableDictionary dictionary) { _w.Write((byte)'D'); WriteDict(dictionary); }
 
         void WriteDict(ArchivableDictionary d)
@@ -65,8 +58,6 @@ namespace Rhino.FileIO
         readonly BinaryReader _r;
         internal BinaryArchiveReader(byte[] data) { _stream = new MemoryStream(data ?? Array.Empty<byte>()); _r = new BinaryReader(_stream, System.Text.Encoding.UTF8); }
         public bool ReadErrorOccured { get; set; }
-        public uint Archive3dmVersion => 8;
-        public bool AtEnd() => _stream.Position >= _stream.Length;
         public bool SeekFromStart(ulong bytes) { _stream.Position = (long)bytes; return true; }
         public bool SeekFromStart(int bytes) => SeekFromStart((ulong)bytes);
 
@@ -90,11 +81,6 @@ namespace Rhino.FileIO
             major = v.Item1; minor = v.Item2;
         }
         public string ReadString() => Read('s', () => _r.ReadString());
-        public int ReadInt() => Read('i', () => _r.ReadInt32());
-        public double ReadDouble() => Read('d', () => _r.ReadDouble());
-        public bool ReadBool() => Read('b', () => _r.ReadBoolean());
-        public Guid ReadGuid() => Read('g', () => new Guid(_r.ReadBytes(16)));
-        public byte[] ReadByteArray() => Read('B', () => _r.ReadBytes(_r.ReadInt32()));
         public ArchivableDictionary ReadDictionary() => Read('D', ReadDict);
 
         ArchivableDictionary ReadDict()
@@ -133,25 +119,12 @@ namespace Rhino.FileIO
     public class FileWriteOptions
     {
         public bool WriteSelectedObjectsOnly { get; set; }
-        public bool IncludeRenderMeshes { get; set; }
-        public bool IncludePreviewImage { get; set; }
-        public bool IncludeHistory { get; set; }
-        public bool WriteGeometryOnly { get; set; }
-        public bool WriteUserData { get; set; } = true;
-        public bool SuppressAllInput { get; set; }
         public bool UpdateDocumentPath { get; set; } = true;
-        public int FileVersion { get; set; } = 8;
     }
 
     public class FileReadOptions
     {
         public bool OpenMode { get; set; } = true;
         public bool ImportMode { get; set; }
-        public bool ImportReferenceMode { get; set; }
-        public bool InsertMode { get; set; }
-        public bool NewMode { get; set; }
-        public bool BatchMode { get; set; }
-        public bool UseScaleGeometry { get; set; }
-        public bool ScaleGeometry { get; set; }
     }
 }

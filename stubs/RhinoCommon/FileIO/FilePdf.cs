@@ -14,7 +14,6 @@ namespace Rhino.FileIO
         readonly List<Page> _pages = new List<Page>();
         FilePdf() { }
         public static FilePdf Create() => new FilePdf();
-        public int PageCount => _pages.Count;
         /// <summary>Adds a page of the given size in dots at the resolution; returns its index.</summary>
         public int AddPage(int widthInDots, int heightInDots, int dotsPerInch)
         {
@@ -34,7 +33,6 @@ namespace Rhino.FileIO
             foreach (var p in pts.Skip(1)) ops.Append($"{F(p.X)} {F(p.Y)} l ");
             ops.Append("S\n");
         }
-        public void DrawLine(int pageNumber, Point2d from, Point2d to, Color strokeColor, float strokeWidth) => DrawPolyline(pageNumber, new[] { from, to }, Color.Empty, strokeColor, strokeWidth);
         public void Write(string filename) { using (var s = File.Create(filename)) Write(s); }
         public void Write(Stream stream)
         {

@@ -6,11 +6,11 @@ namespace Rhino.Geometry
 {
     public enum TextJustification
     {
-        None = 0, Left = 1, Center = 2, Right = 4, Bottom = 65536, Middle = 131072, Top = 262144,
-        BottomLeft = 65537, BottomCenter = 65538, BottomRight = 65540, MiddleLeft = 131073, MiddleCenter = 131074, MiddleRight = 131076,
-        TopLeft = 262145, TopCenter = 262146, TopRight = 262148,
+        None = 0, 
+        BottomLeft = 65537, MiddleLeft = 131073, 
+        
     }
-    public enum AnnotationType { Unset = 0, Aligned = 1, Angular = 2, Diameter = 3, Radius = 4, Rotated = 5, Ordinate = 6, ArcLen = 7, CenterMark = 8, Text = 9, Leader = 10, Angular3pt = 11 }
+    public enum AnnotationType { Unset = 0, Aligned = 1, Text = 9 }
 
     [Serializable]
     public abstract class AnnotationBase : GeometryBase
@@ -19,28 +19,17 @@ namespace Rhino.Geometry
         public override ObjectType ObjectType => ObjectType.Annotation;
         public Plane Plane { get; set; } = Plane.WorldXY;
         public string PlainText { get; set; } = "";
-        public string RichText { get => PlainText; set => PlainText = value; }
-        public string PlainTextWithFields => PlainText;
-        public string TextFormula { get; set; }
         public Guid DimensionStyleId { get; set; }
         public DimensionStyle ParentDimensionStyle { get => _style; set { _style = value; if (value != null) DimensionStyleId = value.Id; } }
-        public DimensionStyle DimensionStyle => _style;
         public AnnotationType AnnotationType { get; protected set; }
         public double TextHeight { get; set; } = 1.0;
-        public double DimensionScale { get; set; } = 1.0;
         public Font Font { get; set; } = new Font("Arial");
         public bool DrawForward { get; set; } = true;
-        public bool MaskEnabled { get; set; }
-        public bool IsBold { get; set; }
-        public bool IsItalic { get; set; }
-        public bool IsUnderlined { get; set; }
         public TextHorizontalAlignment TextHorizontalAlignment { get; set; }
         public TextVerticalAlignment TextVerticalAlignment { get; set; }
         public double TextRotationRadians { get; set; }
         public double FormatWidth { get; set; }
         public bool TextIsWrapped { get; set; }
-        public bool SetOverrideDimStyle(DimensionStyle overrideStyle) { ParentDimensionStyle = overrideStyle; return true; }
-        public bool HasPropertiesOverridden => false;
         /// <summary>Corners of the text box: width estimated as 0.6 x height per character, one line per text line.</summary>
         protected internal override IEnumerable<Point3d> BoundingPoints()
         {
@@ -58,7 +47,6 @@ namespace Rhino.Geometry
     {
         public TextEntity() { AnnotationType = AnnotationType.Text; }
         public TextJustification Justification { get; set; } = TextJustification.BottomLeft;
-        public string Text { get => PlainText; set => PlainText = value; }
         public static TextEntity Create(string text, Plane plane, DimensionStyle style, bool wrapped, double rectWidth, double rotationRadians)
         {
             var t = new TextEntity { PlainText = text ?? "", Plane = plane, TextIsWrapped = wrapped, FormatWidth = rectWidth, TextRotationRadians = rotationRadians };
@@ -75,14 +63,11 @@ namespace Rhino.Geometry
             return t;
         }
         public override GeometryBase Duplicate() => base.Duplicate();
-        public new TextEntity DuplicateShallow() => (TextEntity)Duplicate();
-        public Curve[] Explode() => new Curve[] { new PolylineCurve(BoundingPoints().Concat(BoundingPoints().Take(1))) };
     }
 
     [Serializable]
     public abstract class Dimension : AnnotationBase
     {
-        public double NumericValue => GetDistance();
         protected virtual double GetDistance() => 0;
     }
 
@@ -119,7 +104,6 @@ namespace Rhino.Geometry
         public double PatternRotation { get; set; }
         public double PatternScale { get; set; } = 1.0;
         public Point3d BasePoint { get; set; }
-        public Curve[] Get3dCurves(bool outer) => outer ? new[] { Outer.DuplicateCurve() } : Inner.Select(c => c.DuplicateCurve()).ToArray();
         public static Hatch Create(Plane hatchPlane, Curve outerLoop, IEnumerable<Curve> innerLoops, int hatchPatternIndex, double rotationRadians, double scale)
         {
             if (outerLoop == null || !outerLoop.IsClosed) return null;
@@ -136,7 +120,6 @@ namespace Rhino.Geometry
                 return Create(f.FacePlane, new PolylineCurve(f.Outer), f.Holes.Select(h => (Curve)new PolylineCurve(h)), hatchPatternIndex, rotationRadians, scale);
             }).ToArray();
         }
-        public static Hatch[] Create(Curve curve, int hatchPatternIndex, double rotationRadians, double scale, double tolerance) => Create(new[] { curve }, hatchPatternIndex, rotationRadians, scale, tolerance);
         protected internal override IEnumerable<Point3d> BoundingPoints() => Outer?.Pts ?? Enumerable.Empty<Point3d>();
         protected override void ApplyTransform(Transform xform)
         {

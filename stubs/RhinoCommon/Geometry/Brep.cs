@@ -16,9 +16,7 @@ namespace Rhino.Geometry
         internal Surface(List<List<Point3d>> rows) { Rows = rows; }
         public override ObjectType ObjectType => ObjectType.Surface;
         public override bool IsValid => Rows.Count >= 2 && Rows[0].Count >= 2;
-        public override bool HasBrepForm => true;
         public Interval Domain(int direction) => direction == 0 ? U : V;
-        public bool SetDomain(int direction, Interval domain) { if (direction == 0) U = domain; else V = domain; return true; }
         public virtual Point3d PointAt(double u, double v)
         {
             if (!IsValid) return Point3d.Unset;
@@ -53,53 +51,18 @@ namespace Rhino.Geometry
             if (plane.ZAxis * NormalAt(U.Mid, V.Mid) < 0) plane.Flip();
             return true;
         }
-        public bool ClosestPoint(Point3d testPoint, out double u, out double v)
-        {
-            u = U.Mid; v = V.Mid;
-            if (TryGetPlane(out var pl))
-            {
-                // Map through the corner frame (exact for planar parallelogram grids).
-                var o = PointAt(U.T0, V.T0); var ex = PointAt(U.T1, V.T0) - o; var ey = PointAt(U.T0, V.T1) - o;
-                var d = testPoint - o;
-                double a = ex * ex, b = ex * ey, c = ey * ey, e = d * ex, f = d * ey, det = a * c - b * b;
-                if (det != 0) { u = U.ParameterAt((e * c - b * f) / det); v = V.ParameterAt((a * f - b * e) / det); }
-                return true;
-            }
-            double best = double.MaxValue;
-            for (int i = 0; i <= 20; i++)
-                for (int j = 0; j <= 20; j++)
-                {
-                    double uu = U.ParameterAt(i / 20.0), vv = V.ParameterAt(j / 20.0);
-                    var dd = PointAt(uu, vv).DistanceTo(testPoint);
-                    if (dd < best) { best = dd; u = uu; v = vv; }
-                }
-            return true;
-        }
         public virtual Brep ToBrep() => Brep.CreateFromSurface(this);
-        public NurbsSurface ToNurbsSurface() => new NurbsSurface(Rows.Select(r => new List<Point3d>(r)).ToList());
         protected internal override IEnumerable<Point3d> BoundingPoints() => Rows.SelectMany(r => r);
         protected override void ApplyTransform(Transform xform) { foreach (var r in Rows) for (int i = 0; i < r.Count; i++) r[i] = xform * r[i]; }
         protected internal override bool MorphPoints(Func<Point3d, Point3d> f) { Rows = Rows.Select(r => r.Select(f).ToList()).ToList(); return true; }
         protected override void CopyFrom(GeometryBase source) { base.CopyFrom(source); Rows = ((Surface)source).Rows.Select(r => new List<Point3d>(r)).ToList(); }
 
-        /// <summary>Extrusion of a curve's points along a vector: a two-row grid.</summary>
-        public static Surface CreateExtrusion(Curve profile, Vector3d direction)
-        {
-            if (profile == null) return null;
-            var a = new List<Point3d>(profile.Pts);
-            return new NurbsSurface(new List<List<Point3d>> { a, a.Select(p => p + direction).ToList() });
-        }
     }
 
     [Serializable]
     public class NurbsSurface : Surface
     {
         internal NurbsSurface(List<List<Point3d>> rows) : base(rows) { }
-        public static NurbsSurface CreateFromCorners(Point3d corner1, Point3d corner2, Point3d corner3, Point3d corner4)
-            => new NurbsSurface(new List<List<Point3d>> { new List<Point3d> { corner1, corner2 }, new List<Point3d> { corner4, corner3 } });
-        public static NurbsSurface CreateFromCorners(Point3d corner1, Point3d corner2, Point3d corner3) => CreateFromCorners(corner1, corner2, corner3, corner3);
-        public int OrderU => 2;
-        public int OrderV => 2;
     }
 
     [Serializable]
@@ -162,11 +125,7 @@ namespace Rhino.Geometry
         public bool OrientationIsReversed { get; internal set; }
         public int FaceIndex => Owner?.FaceList.IndexOf(this) ?? -1;
         public override ComponentIndex ComponentIndex() => new ComponentIndex(ComponentIndexType.BrepFace, FaceIndex);
-        public Brep Brep => Owner;
-        public int SurfaceIndex => FaceIndex;
-        public BrepLoop OuterLoop => Owner?.Loops.FirstOrDefault(l => l.Face == this && l.LoopType == BrepLoopType.Outer);
         public IEnumerable<BrepLoop> Loops => Owner?.Loops.Where(l => l.Face == this) ?? Enumerable.Empty<BrepLoop>();
-        public double Area() => Math.Abs(Curve.SignedArea(Outer, FacePlane)) - Holes.Sum(h => Math.Abs(Curve.SignedArea(h, FacePlane)));
         public Brep DuplicateFace(bool duplicateMeshes) => new Brep(new[] { Copy() });
         public override Brep ToBrep() => DuplicateFace(false);
         internal BrepFace Copy() => new BrepFace(Outer, Holes) { OrientationIsReversed = OrientationIsReversed };
@@ -210,8 +169,6 @@ namespace Rhino.Geometry
         internal List<Point3d> Points;
         public BrepFace Face { get; }
         public BrepLoopType LoopType { get; }
-        public Brep Brep => Face?.Owner;
-        public int LoopIndex => Brep?.Loops.ToList().IndexOf(this) ?? -1;
         public Curve To3dCurve() => new PolylineCurve(Points);
     }
 
@@ -230,7 +187,6 @@ namespace Rhino.Geometry
         public int EdgeIndex { get; }
         public override ComponentIndex ComponentIndex() => new ComponentIndex(ComponentIndexType.BrepEdge, EdgeIndex);
         internal int[] Faces;
-        public int[] AdjacentFaces() => Faces;
         public int Valence => Faces.Length;
     }
 
@@ -244,7 +200,6 @@ namespace Rhino.Geometry
 
         public override ObjectType ObjectType => ObjectType.Brep;
         public override bool IsValid => FaceList.Count > 0 && FaceList.All(f => f.Outer.Count >= 4);
-        public override bool HasBrepForm => true;
         public BrepFaceList Faces => new BrepFaceList(FaceList);
         public BrepSurfaceList Surfaces => new BrepSurfaceList(FaceList);
         internal IEnumerable<BrepLoop> LoopSeq => FaceList.SelectMany(f => new[] { new BrepLoop(f, f.Outer, BrepLoopType.Outer) }.Concat(f.Holes.Select(h => new BrepLoop(f, h, BrepLoopType.Inner))));
@@ -278,8 +233,6 @@ namespace Rhino.Geometry
             }
         }
         public bool IsSolid => FaceList.Count > 0 && Edges.All(e => e.Valence == 2);
-        public bool IsManifold => Edges.All(e => e.Valence <= 2);
-        public bool IsSurfaceManifold => IsManifold;
         /// <summary>Outward when the enclosed signed volume is positive.</summary>
         public BrepSolidOrientation SolidOrientation
         {
@@ -299,39 +252,15 @@ namespace Rhino.Geometry
                         v += (Vector3d)loop[0] * Vector3d.CrossProduct((Vector3d)loop[i], (Vector3d)loop[i + 1]) / 6.0;
             return v;
         }
-        public double GetVolume() => Math.Abs(SignedVolume());
-        public double GetArea() => FaceList.Sum(f => f.Area());
         public void Flip() { foreach (var f in FaceList) f.Flip(); }
         /// <summary>True for six quad faces whose corners form a box.</summary>
         public bool IsBox() => FaceList.Count == 6 && FaceList.All(f => f.Outer.Count == 5 && f.Holes.Count == 0) && Vertices.Count == 8 && IsSolid;
-        public bool IsBox(double tolerance) => IsBox();
         /// <summary>Nothing to repair in a polygon B-rep.</summary>
         public bool Repair(double tolerance) => IsValid;
         /// <summary>Needs a geometry kernel to merge faces; this stand-in keeps the faces as they are.</summary>
         public bool MergeCoplanarFaces(double tolerance) => false;
-        public bool MergeCoplanarFaces(double tolerance, double angleTolerance) => false;
         public Brep DuplicateBrep() => (Brep)Duplicate();
         public Curve[] DuplicateEdgeCurves() => Edges.Select(e => (Curve)new LineCurve(e.Line)).ToArray();
-        public Curve[] DuplicateEdgeCurves(bool nakedOnly) => Edges.Where(e => !nakedOnly || e.Valence == 1).Select(e => (Curve)new LineCurve(e.Line)).ToArray();
-        public Curve[] DuplicateNakedEdgeCurves(bool outer, bool inner) => DuplicateEdgeCurves(true);
-        public Point3d[] DuplicateVertices() => Vertices.Select(v => v.Location).ToArray();
-        public bool IsPointInside(Point3d point, double tolerance, bool strictlyIn)
-        {
-            // Ray cast along a fixed skew direction counting face crossings.
-            if (!IsSolid) return false;
-            var dir = new Vector3d(0.5773, 0.5774, 0.5775);
-            int hits = 0;
-            foreach (var f in FaceList)
-            {
-                var pl = f.FacePlane; var dn = dir * pl.ZAxis;
-                if (Math.Abs(dn) < 1e-12) continue;
-                var t = ((pl.Origin - point) * pl.ZAxis) / dn;
-                if (t <= 0) continue;
-                var hit = point + dir * t;
-                if (Curve.PolygonContains(f.Outer, hit, pl) && !f.Holes.Any(h => Curve.PolygonContains(h, hit, pl))) hits++;
-            }
-            return hits % 2 == 1;
-        }
         /// <summary>Moves the given vertices (BrepVertex component indices) and every face corner at them.</summary>
         public bool TransformComponent(IEnumerable<ComponentIndex> components, Transform xform, double tolerance, double timeLimit, bool useMultipleThreads)
         {
@@ -348,8 +277,6 @@ namespace Rhino.Geometry
         }
         /// <summary>Needs a geometry kernel. Simplest usable result: the Brep unsplit, as one piece.</summary>
         public Brep[] Split(IEnumerable<Brep> cutters, double intersectionTolerance) => new[] { DuplicateBrep() };
-        public Brep[] Split(Brep cutter, double intersectionTolerance) => new[] { DuplicateBrep() };
-        public Brep[] Split(IEnumerable<Curve> cutters, double intersectionTolerance) => new[] { DuplicateBrep() };
 
         protected internal override IEnumerable<Point3d> BoundingPoints() => FaceList.SelectMany(f => f.Outer);
         protected override void ApplyTransform(Transform xform) { foreach (var f in FaceList) f.Transform(xform); }
@@ -373,9 +300,7 @@ namespace Rhino.Geometry
             if (b.SolidOrientation == BrepSolidOrientation.Inward) b.Flip();
             return b;
         }
-        public static Brep CreateFromBox(Box box) => box.ToBrep();
         public static Brep CreateFromBox(BoundingBox box) => box.ToBrep();
-        public static Brep CreateFromBox(IEnumerable<Point3d> corners) => CreateFromBox(corners.ToArray());
         /// <summary>One face on the surface's outline (planar surfaces; a curved grid is approximated by its border).</summary>
         public static Brep CreateFromSurface(Surface surface)
         {
@@ -397,7 +322,6 @@ namespace Rhino.Geometry
             }
             return new Brep(new[] { new BrepFace(outline, null) });
         }
-        public static Brep CreateTrimmedPlane(Plane plane, Curve curve) => CreatePlanarBreps(curve, RhinoMath.ZeroTolerance)?.FirstOrDefault();
 
         /// <summary>Planar faces from closed planar curves; a curve lying inside another becomes its hole.</summary>
         public static Brep[] CreatePlanarBreps(IEnumerable<Curve> inputLoops, double tolerance)
@@ -421,7 +345,6 @@ namespace Rhino.Geometry
             return result.ToArray();
         }
         public static Brep[] CreatePlanarBreps(Curve inputLoop, double tolerance) => CreatePlanarBreps(new[] { inputLoop }, tolerance);
-        public static Brep[] CreatePlanarBreps(IEnumerable<Curve> inputLoops) => CreatePlanarBreps(inputLoops, RhinoMath.ZeroTolerance);
 
         /// <summary>Faces of all inputs; pieces that share an edge end in one Brep, disconnected pieces stay apart.</summary>
         public static Brep[] JoinBreps(IEnumerable<Brep> brepsToJoin, double tolerance)
@@ -443,7 +366,6 @@ namespace Rhino.Geometry
                     if (Find(i) != Find(j) && ShareEdge(faces[i], faces[j])) group[Find(i)] = Find(j);
             return faces.Select((f, i) => (f, g: Find(i))).GroupBy(x => x.g).Select(g => new Brep(g.Select(x => x.f))).ToArray();
         }
-        public static Brep MergeBreps(IEnumerable<Brep> brepsToMerge, double tolerance) => new Brep(brepsToMerge.Where(b => b != null).SelectMany(b => b.FaceList.Select(f => f.Copy())));
 
         /// <summary>Ruled loft between consecutive curves with matching point counts: one quad per pair of segments.</summary>
         public static Brep[] CreateFromLoft(IEnumerable<Curve> curves, Point3d start, Point3d end, LoftType loftType, bool closed)
@@ -460,7 +382,6 @@ namespace Rhino.Geometry
             }
             return new[] { new Brep(faces) };
         }
-        public static Brep[] CreateFromLoft(IEnumerable<Curve> curves, Point3d start, Point3d end, bool startTangent, bool endTangent, BrepTrimType trimType, LoftType loftType, bool closed) => CreateFromLoft(curves, start, end, loftType, closed);
 
         /// <summary>Needs a geometry kernel. Simplest usable result: null (no offset solid); callers keep the original.</summary>
         public static Brep[] CreateOffsetBrep(Brep brep, double distance, bool solid, bool extend, double tolerance, out Brep[] outBlends, out Brep[] outWalls)
@@ -468,8 +389,6 @@ namespace Rhino.Geometry
             outBlends = Array.Empty<Brep>(); outWalls = Array.Empty<Brep>();
             return null;
         }
-        public static Brep[] CreateOffsetBrep(Brep brep, double distance, bool solid, bool extend, bool shrink, double tolerance, out Brep[] outBlends, out Brep[] outWalls)
-            => CreateOffsetBrep(brep, distance, solid, extend, tolerance, out outBlends, out outWalls);
         /// <summary>Needs a geometry kernel for solids. Done here only for planar faces: a face of the second set that lies in
         /// a face of the first set and inside its outer loop becomes a hole of it; everything else is left unchanged.</summary>
         public static Brep[] CreateBooleanDifference(IEnumerable<Brep> firstSet, IEnumerable<Brep> secondSet, double tolerance)
@@ -493,31 +412,15 @@ namespace Rhino.Geometry
             }
             return result;
         }
-        public static Brep[] CreateBooleanDifference(Brep firstBrep, Brep secondBrep, double tolerance) => new[] { firstBrep.DuplicateBrep() };
-        /// <summary>Needs a geometry kernel. Simplest usable result: the inputs joined where they touch.</summary>
-        public static Brep[] CreateBooleanUnion(IEnumerable<Brep> breps, double tolerance) => JoinBreps(breps, tolerance);
-        /// <summary>Needs a geometry kernel. Simplest usable result: the first set unchanged.</summary>
-        public static Brep[] CreateBooleanIntersection(IEnumerable<Brep> firstSet, IEnumerable<Brep> secondSet, double tolerance) => firstSet?.Select(b => b.DuplicateBrep()).ToArray();
     }
 
-    public enum BrepTrimType { Unknown = 0, Boundary = 1, Mated = 2, Seam = 3, Singular = 4, CurveOnSurface = 5, PointOnSurface = 6, Slit = 7 }
 
     /// <summary>A planar profile (closed curve, with inner profiles as holes) extruded along its plane normal.</summary>
     [Serializable]
     public class Extrusion : Surface
     {
         internal Curve Profile; internal List<Curve> Inner = new List<Curve>(); internal double Height; internal bool Capped;
-        public static Extrusion Create(Curve planarCurve, double height, bool cap)
-        {
-            if (planarCurve == null || !planarCurve.TryGetPlane(out _)) return null;
-            var e = new Extrusion { Profile = planarCurve.DuplicateCurve(), Height = height, Capped = cap };
-            e.Rows = CreateExtrusion(planarCurve, e.Direction).Rows;
-            return e;
-        }
         Vector3d Direction { get { Profile.TryGetPlane(out var p); var n = p.ZAxis; if (Profile.ClosedCurveOrientation(p) == CurveOrientation.Clockwise) n = -n; return n * Height; } }
-        public bool AddInnerProfile(Curve innerProfileCurve) { if (innerProfileCurve == null) return false; Inner.Add(innerProfileCurve.DuplicateCurve()); return true; }
-        public bool IsSolid => Capped && Profile.IsClosed;
-        public int ProfileCount => 1 + Inner.Count;
         public override Brep ToBrep() => ToBrep(false);
         public Brep ToBrep(bool splitKinkyFaces)
         {

@@ -27,9 +27,6 @@ namespace Rhino.Geometry
             for (int i = 1; i < Pts.Count; i++) K.Add(K[i - 1] + Pts[i - 1].DistanceTo(Pts[i]));
             if (K[K.Count - 1] == 0) K = null;
         }
-        public int Dimension => 3;
-        public virtual int Degree => Shape.HasValue ? 2 : 1;
-        public virtual int SpanCount => Math.Max(1, Pts.Count - 1);
 
         internal double ToIndex(double t)
         {
@@ -60,27 +57,9 @@ namespace Rhino.Geometry
         }
         public Point3d PointAtStart => PointAt(Domain.T0);
         public Point3d PointAtEnd => PointAt(Domain.T1);
-        public Point3d PointAtNormalizedLength(double length) => PointAt(Domain.ParameterAt(length));
-        public Vector3d TangentAt(double t)
-        {
-            if (Shape is Arc a) { var c = new Circle(a.Plane, a.Radius); return c.TangentAt(a.AngleDomain.ParameterAt(Domain.NormalizedParameterAt(t))) * Math.Sign(a.Angle == 0 ? 1 : a.Angle); }
-            if (Pts.Count < 2) return Vector3d.Zero;
-            var i = RhinoMath.Clamp(ToIndex(t), 0, Pts.Count - 1);
-            int k = Math.Min((int)Math.Floor(i), Pts.Count - 2);
-            var v = Pts[k + 1] - Pts[k]; v.Unitize();
-            return v;
-        }
-        public Vector3d TangentAtStart => TangentAt(Domain.T0);
-        public Vector3d TangentAtEnd => TangentAt(Domain.T1);
-        public virtual double GetLength() => Shape is Arc a ? a.Length : new Polyline(Pts).Length;
-        public double GetLength(double fractionalTolerance) => GetLength();
         public virtual bool IsClosed => Pts.Count > 2 && Pts[0].DistanceTo(Pts[Pts.Count - 1]) <= RhinoMath.ZeroTolerance;
-        public bool IsPeriodic => false;
-        public bool IsClosable(double tolerance) => Pts.Count > 2 && Pts[0].DistanceTo(Pts[Pts.Count - 1]) <= tolerance;
         public bool IsPlanar() => IsPlanar(RhinoMath.ZeroTolerance * 1e3);
         public bool IsPlanar(double tolerance) => TryGetPlane(out _, tolerance) || IsLinear(tolerance);
-        public bool IsInPlane(Plane plane) => IsInPlane(plane, RhinoMath.ZeroTolerance * 1e3);
-        public bool IsInPlane(Plane plane, double tolerance) => Pts.All(p => Math.Abs(plane.DistanceTo(p)) <= tolerance);
         public bool IsLinear() => IsLinear(RhinoMath.ZeroTolerance * 1e3);
         public bool IsLinear(double tolerance)
         {
@@ -90,9 +69,7 @@ namespace Rhino.Geometry
             return Pts.All(p => l.DistanceTo(p, false) <= tolerance);
         }
         public bool IsPolyline() => !Shape.HasValue && Pts.Count >= 2;
-        public bool IsArc() => Shape is Arc a && Math.Abs(a.Angle) < 2 * Math.PI - 1e-9;
         public bool IsCircle() => Shape is Arc a && Math.Abs(Math.Abs(a.Angle) - 2 * Math.PI) <= 1e-9;
-        public bool IsCircle(double tolerance) => IsCircle();
         public bool TryGetPolyline(out Polyline polyline)
         {
             polyline = IsPolyline() ? new Polyline(Pts) : null;
@@ -120,8 +97,6 @@ namespace Rhino.Geometry
             circle = new Circle(a.Plane, a.Radius);
             return true;
         }
-        public bool TryGetArc(out Arc arc) => TryGetArc(out arc, RhinoMath.ZeroTolerance);
-        public bool TryGetArc(out Arc arc, double tolerance) { arc = Shape ?? default; return Shape.HasValue; }
         public virtual Curve DuplicateCurve() => (Curve)Duplicate();
         protected override void CopyFrom(GeometryBase source)
         {
@@ -161,30 +136,6 @@ namespace Rhino.Geometry
             }
             return true;
         }
-        public bool ClosestPoint(Point3d testPoint, out double t, double maximumDistance)
-        {
-            ClosestPoint(testPoint, out t);
-            return maximumDistance <= 0 || PointAt(t).DistanceTo(testPoint) <= maximumDistance;
-        }
-        public double[] DivideByCount(int segmentCount, bool includeEnds)
-        {
-            if (segmentCount < 1) return null;
-            var d = Domain;
-            var r = new List<double>();
-            for (int i = includeEnds ? 0 : 1; i <= (includeEnds ? segmentCount : segmentCount - 1); i++) r.Add(d.ParameterAt((double)i / segmentCount));
-            return r.ToArray();
-        }
-        public Curve[] Split(double t)
-        {
-            var i = ToIndex(t);
-            int k = (int)Math.Floor(i);
-            var mid = PointAt(t);
-            var a = Pts.Take(k + 1).ToList(); a.Add(mid);
-            var b = new List<Point3d> { mid }; b.AddRange(Pts.Skip(k + 1));
-            return new Curve[] { new PolylineCurve(a.Distinct()), new PolylineCurve(b.Distinct()) };
-        }
-        public virtual NurbsCurve ToNurbsCurve() => Shape is Arc a ? new NurbsCurve(a) : new NurbsCurve(Pts);
-        public PolylineCurve ToPolyline(double tolerance, double angleTolerance, double minimumLength, double maximumLength) => new PolylineCurve(Pts);
 
         /// <summary>Winding about the plane's normal (signed area of the points in plane coordinates).</summary>
         public CurveOrientation ClosedCurveOrientation(Plane plane)
@@ -193,8 +144,6 @@ namespace Rhino.Geometry
             var a = SignedArea(Pts, plane);
             return a > 0 ? CurveOrientation.CounterClockwise : a < 0 ? CurveOrientation.Clockwise : CurveOrientation.Undefined;
         }
-        public CurveOrientation ClosedCurveOrientation(Vector3d upDirection) => ClosedCurveOrientation(new Plane(Point3d.Origin, upDirection));
-        public CurveOrientation ClosedCurveOrientation() => TryGetPlane(out var p) ? ClosedCurveOrientation(Plane.WorldXY.ZAxis * p.ZAxis >= 0 ? Plane.WorldXY : new Plane(Point3d.Origin, -Vector3d.ZAxis)) : CurveOrientation.Undefined;
         internal static double SignedArea(IList<Point3d> pts, Plane plane)
         {
             double a = 0;
@@ -215,7 +164,6 @@ namespace Rhino.Geometry
             if (pl.ClosestPoint(plane.ClosestPoint(testPoint)).DistanceTo(plane.ClosestPoint(testPoint)) <= tolerance) return PointContainment.Coincident;
             return PolygonContains(Pts, testPoint, plane) ? PointContainment.Inside : PointContainment.Outside;
         }
-        public PointContainment Contains(Point3d testPoint) => TryGetPlane(out var p) ? Contains(testPoint, p, RhinoMath.ZeroTolerance) : PointContainment.Unset;
         internal static bool PolygonContains(IList<Point3d> pts, Point3d p, Plane plane)
         {
             plane.ClosestParameter(p, out var px, out var py);
@@ -229,10 +177,6 @@ namespace Rhino.Geometry
             return inside;
         }
 
-        // ---- static creators and operations ----
-        public static Curve CreateControlPointCurve(IEnumerable<Point3d> points, int degree) => new NurbsCurve(points);
-        public static Curve CreateControlPointCurve(IEnumerable<Point3d> points) => new NurbsCurve(points);
-        public static Curve CreateInterpolatedCurve(IEnumerable<Point3d> points, int degree) => new NurbsCurve(points);
 
         /// <summary>Orthogonal projection of the curve's points onto the plane.</summary>
         public static Curve ProjectToPlane(Curve curve, Plane plane)
@@ -242,34 +186,6 @@ namespace Rhino.Geometry
             return c;
         }
 
-        /// <summary>Joins curves whose ends meet within the tolerance into polylines.</summary>
-        public static Curve[] JoinCurves(IEnumerable<Curve> inputCurves, double joinTolerance) => JoinCurves(inputCurves, joinTolerance, false);
-        public static Curve[] JoinCurves(IEnumerable<Curve> inputCurves, double joinTolerance, bool preserveDirection)
-        {
-            var open = inputCurves.Where(c => c != null).Select(c => new List<Point3d>(c.Pts)).ToList();
-            var result = new List<Curve>();
-            while (open.Count > 0)
-            {
-                var chain = open[0]; open.RemoveAt(0);
-                bool grew = true;
-                while (grew)
-                {
-                    grew = false;
-                    for (int i = 0; i < open.Count; i++)
-                    {
-                        var o = open[i];
-                        if (chain[chain.Count - 1].DistanceTo(o[0]) <= joinTolerance) chain.AddRange(o.Skip(1));
-                        else if (!preserveDirection && chain[chain.Count - 1].DistanceTo(o[o.Count - 1]) <= joinTolerance) { o.Reverse(); chain.AddRange(o.Skip(1)); }
-                        else if (chain[0].DistanceTo(o[o.Count - 1]) <= joinTolerance) chain.InsertRange(0, o.Take(o.Count - 1));
-                        else if (!preserveDirection && chain[0].DistanceTo(o[0]) <= joinTolerance) { o.Reverse(); chain.InsertRange(0, o.Take(o.Count - 1)); }
-                        else continue;
-                        open.RemoveAt(i); grew = true; break;
-                    }
-                }
-                result.Add(new PolylineCurve(chain));
-            }
-            return result.ToArray();
-        }
 
         /// <summary>Needs a geometry kernel. Simplest usable result: the first curve kept as it is,
         /// followed by the closed subtracted curves that lie wholly inside it (they become holes when
@@ -283,11 +199,8 @@ namespace Rhino.Geometry
                 if (s != null && s.IsClosed && s.Pts.All(p => PolygonContains(curveA.Pts, p, plane))) r.Add(s.DuplicateCurve());
             return r.ToArray();
         }
-        public static Curve[] CreateBooleanDifference(Curve curveA, Curve curveB, double tolerance) => CreateBooleanDifference(curveA, new[] { curveB }, tolerance);
         /// <summary>Needs a geometry kernel. Simplest usable result: the input closed curves, unchanged.</summary>
         public static Curve[] CreateBooleanUnion(IEnumerable<Curve> curves, double tolerance) => curves.Where(c => c != null && c.IsClosed).Select(c => c.DuplicateCurve()).ToArray();
-        /// <summary>Needs a geometry kernel. Simplest usable result: the input closed curves that overlap, unchanged.</summary>
-        public static Curve[] CreateBooleanIntersection(Curve curveA, Curve curveB, double tolerance) => new[] { curveA.DuplicateCurve() };
 
         /// <summary>Offset of a planar polyline: each segment moved sideways by the distance, neighbours met at sharp corners.</summary>
         public Curve[] Offset(Plane plane, double distance, double tolerance, CurveOffsetCornerStyle cornerStyle)
@@ -330,8 +243,6 @@ namespace Rhino.Geometry
             if (offset == null || endStyle == CurveOffsetEndStyle.None) return offset;
             return new Curve[] { new PolylineCurve(Pts.Concat(Enumerable.Reverse(offset[0].Pts)).Concat(new[] { Pts[0] })) };
         }
-        /// <summary>Needs a geometry kernel for fillets. Simplest usable result: the curve with sharp corners, unchanged.</summary>
-        public static Curve CreateFilletCornersCurve(Curve curve, double radius, double tolerance, double angleTolerance) => curve?.DuplicateCurve();
     }
 
     [Serializable]
@@ -339,11 +250,8 @@ namespace Rhino.Geometry
     {
         public PolylineCurve() { }
         public PolylineCurve(IEnumerable<Point3d> points) { Pts = new List<Point3d>(points); }
-        public PolylineCurve(PolylineCurve other) { Pts = new List<Point3d>(other.Pts); }
         public int PointCount => Pts.Count;
         public Point3d Point(int index) => Pts[index];
-        public void SetPoint(int index, Point3d point) => Pts[index] = point;
-        public Polyline ToPolyline() => new Polyline(Pts);
     }
 
     [Serializable]
@@ -352,9 +260,7 @@ namespace Rhino.Geometry
         public LineCurve() { Pts = new List<Point3d> { Point3d.Origin, new Point3d(1, 0, 0) }; UseChordLengths(); }
         public LineCurve(Line line) { Pts = new List<Point3d> { line.From, line.To }; UseChordLengths(); }
         public LineCurve(Point3d from, Point3d to) : this(new Line(from, to)) { }
-        public LineCurve(Point2d from, Point2d to) : this(new Line(new Point3d(from.X, from.Y, 0), new Point3d(to.X, to.Y, 0))) { }
         public LineCurve(Line line, double t0, double t1) : this(line) { Domain = new Interval(t0, t1); }
-        public LineCurve(LineCurve other) { Pts = new List<Point3d>(other.Pts); UseChordLengths(); Domain = other.Domain; }
         public Line Line
         {
             get => new Line(Pts[0], Pts[Pts.Count - 1]);
@@ -369,7 +275,6 @@ namespace Rhino.Geometry
         public ArcCurve() { }
         public ArcCurve(Arc arc) { SetArc(arc); }
         public ArcCurve(Circle circle) { SetArc(new Arc(circle, 2 * Math.PI)); }
-        public ArcCurve(ArcCurve other) { Shape = other.Shape; Pts = new List<Point3d>(other.Pts); }
         void SetArc(Arc arc)
         {
             Shape = arc;
@@ -377,10 +282,6 @@ namespace Rhino.Geometry
             Pts = Enumerable.Range(0, n + 1).Select(i => arc.PointAt(arc.AngleDomain.ParameterAt((double)i / n))).ToList();
             Domain = arc.AngleDomain;
         }
-        public Arc Arc => Shape ?? default;
-        public bool IsCompleteCircle => IsCircle();
-        public double Radius => Shape?.Radius ?? 0;
-        public double AngleRadians => Shape?.Angle ?? 0;
         internal static List<Point3d> Sample(Arc arc) => new ArcCurve(arc).Pts;
     }
 
@@ -388,16 +289,9 @@ namespace Rhino.Geometry
     [Serializable]
     public class NurbsCurve : Curve
     {
-        public NurbsCurve(int degree, int pointCount) { Pts = Enumerable.Repeat(Point3d.Origin, pointCount).ToList(); }
-        public NurbsCurve(NurbsCurve other) { Pts = new List<Point3d>(other.Pts); Shape = other.Shape; K = other.K == null ? null : new List<double>(other.K); if (other.Shape.HasValue) Domain = other.Domain; }
         internal NurbsCurve(IEnumerable<Point3d> points) { Pts = new List<Point3d>(points); UseChordLengths(); }
         internal NurbsCurve(Arc arc) { Pts = ArcCurve.Sample(arc); Shape = arc; Domain = arc.AngleDomain; }
         internal NurbsCurve(Circle circle) : this(new Arc(circle, 2 * Math.PI)) { }
-        public static NurbsCurve Create(bool periodic, int degree, IEnumerable<Point3d> points) => new NurbsCurve(points);
-        public Collections.NurbsCurvePointList Points => new Collections.NurbsCurvePointList(this);
-        public int Order => Degree + 1;
-        public bool IsRational => Shape.HasValue;
-        public override NurbsCurve ToNurbsCurve() => (NurbsCurve)Duplicate();
     }
 
     /// <summary>A chain of curve segments.</summary>
@@ -406,9 +300,6 @@ namespace Rhino.Geometry
     {
         List<Curve> _segments = new List<Curve>();
         public PolyCurve() { }
-        public int SegmentCount => _segments.Count;
-        public Curve SegmentCurve(int index) => _segments[index];
-        public Curve[] Explode() => _segments.Select(s => s.DuplicateCurve()).ToArray();
         public bool AppendSegment(Curve curve)
         {
             if (curve == null) return false;
@@ -419,9 +310,6 @@ namespace Rhino.Geometry
             Shape = null;
             return true;
         }
-        public bool Append(Curve curve) => AppendSegment(curve);
-        public bool Append(Line line) => AppendSegment(new LineCurve(line));
-        public bool Append(Arc arc) => AppendSegment(new ArcCurve(arc));
         protected override void CopyFrom(GeometryBase source)
         {
             base.CopyFrom(source);

@@ -6,12 +6,12 @@ namespace Rhino.Geometry
 {
     public enum PointContainment { Unset = 0, Inside = 1, Outside = 2, Coincident = 3 }
     public enum CurveOrientation { Undefined = 0, CounterClockwise = 1, Clockwise = -1 }
-    public enum CurveOffsetCornerStyle { None = 0, Sharp = 1, Round = 2, Smooth = 3, Chamfer = 4 }
-    public enum CurveOffsetEndStyle { None = 0, Flat = 1, Round = 2 }
-    public enum LoftType { Normal = 0, Loose = 1, Tight = 2, Straight = 3, Developable = 4, Uniform = 5 }
+    public enum CurveOffsetCornerStyle { None = 0, Sharp = 1 }
+    public enum CurveOffsetEndStyle { None = 0, Flat = 1 }
+    public enum LoftType { Normal = 0 }
     public enum BrepSolidOrientation { Unknown = 2, None = 0, Outward = 1, Inward = -1 }
-    public enum BrepLoopType { Unknown = 0, Outer = 1, Inner = 2, Slit = 3, CurveOnSurface = 4, PointOnSurface = 5 }
-    public enum ComponentIndexType { InvalidType = 0, BrepVertex = 1, BrepEdge = 2, BrepFace = 3, BrepTrim = 4, BrepLoop = 5, MeshVertex = 11, MeshTopologyVertex = 12, MeshTopologyEdge = 13, MeshFace = 14, PolycurveSegment = 31, NoType = 268435455 }
+    public enum BrepLoopType { Unknown = 0, Outer = 1, Inner = 2 }
+    public enum ComponentIndexType { InvalidType = 0, BrepVertex = 1, BrepEdge = 2, BrepFace = 3, MeshTopologyEdge = 13 }
 
     [Serializable]
     public struct ComponentIndex
@@ -20,7 +20,6 @@ namespace Rhino.Geometry
         public int Index;
         public ComponentIndex(ComponentIndexType type, int index) { ComponentIndexType = type; Index = index; }
         public static ComponentIndex Unset => new ComponentIndex(ComponentIndexType.InvalidType, -1);
-        public bool IsUnset() => ComponentIndexType == ComponentIndexType.InvalidType && Index == -1;
     }
 
     /// <summary>Base of all geometry: a plain data object that can be bounded, transformed and duplicated.</summary>
@@ -32,11 +31,7 @@ namespace Rhino.Geometry
 
         public virtual ObjectType ObjectType => ObjectType.None;
         public virtual bool IsValid => true;
-        public bool IsDocumentControlled => false;
-        public virtual bool IsDeformable => true;
-        public virtual bool HasBrepForm => false;
         public UserDataList UserData => _userData ??= new UserDataList(this);
-        public int UserStringCount => _userStrings.Count;
 
         /// <summary>The points that bound the geometry (vertices, control points or samples).</summary>
         protected internal abstract IEnumerable<Point3d> BoundingPoints();
@@ -51,22 +46,12 @@ namespace Rhino.Geometry
         public BoundingBox GetBoundingBox(Transform xform) => new BoundingBox(BoundingPoints(), xform);
         /// <summary>Bounding box in the plane's coordinates.</summary>
         public BoundingBox GetBoundingBox(Plane plane) => new BoundingBox(BoundingPoints(), Geometry.Transform.ChangeBasis(Plane.WorldXY, plane));
-        public BoundingBox GetBoundingBox(Plane plane, out Box worldBox)
-        {
-            var bb = GetBoundingBox(plane);
-            worldBox = bb.IsValid ? new Box(plane, bb) : Box.Unset;
-            return bb;
-        }
         public bool Transform(Transform xform)
         {
             ApplyTransform(xform);
             _userData?.TransformAll(xform);
             return true;
         }
-        public bool Translate(Vector3d translationVector) => Transform(Geometry.Transform.Translation(translationVector));
-        public bool Translate(double x, double y, double z) => Translate(new Vector3d(x, y, z));
-        public bool Rotate(double angleRadians, Vector3d rotationAxis, Point3d rotationCenter) => Transform(Geometry.Transform.Rotation(angleRadians, rotationAxis, rotationCenter));
-        public bool Scale(double scaleFactor) => Transform(Geometry.Transform.Scale(Point3d.Origin, scaleFactor));
 
         public virtual GeometryBase Duplicate()
         {
@@ -80,18 +65,7 @@ namespace Rhino.Geometry
             _userStrings = new Dictionary<string, string>(source._userStrings);
             _userData = source._userData?.CopyTo(this);
         }
-        public GeometryBase DuplicateShallow() => Duplicate();
 
-        public bool SetUserString(string key, string value) { if (value == null) _userStrings.Remove(key); else _userStrings[key] = value; return true; }
-        public string GetUserString(string key) => _userStrings.TryGetValue(key, out var v) ? v : null;
-        public System.Collections.Specialized.NameValueCollection GetUserStrings()
-        {
-            var c = new System.Collections.Specialized.NameValueCollection();
-            foreach (var kv in _userStrings) c.Add(kv.Key, kv.Value);
-            return c;
-        }
-        public bool DeleteUserString(string key) => _userStrings.Remove(key);
-        public void DeleteAllUserStrings() => _userStrings.Clear();
 
         public void Dispose() { }
     }

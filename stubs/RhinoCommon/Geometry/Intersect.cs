@@ -2,7 +2,6 @@
 // Intersections of lines, planes and polyline curves (every curve is a polyline here) by plain math.
 namespace Rhino.Geometry.Intersect
 {
-    public enum PlaneCircleIntersection { None = 0, Tangent = 1, Secant = 2, Parallel = 3, Coincident = 4 }
 
     public class IntersectionEvent
     {
@@ -49,34 +48,6 @@ namespace Rhino.Geometry.Intersect
             if (tolerance > 0 && lineA.PointAt(a).DistanceTo(lineB.PointAt(b)) > tolerance) return false;
             return !finiteSegments || tolerance > 0 || lineA.PointAt(a).DistanceTo(lineB.PointAt(b)) <= 1e-9;
         }
-        public static bool LinePlane(Line line, Plane plane, out double lineParameter)
-        {
-            var dn = line.Direction * plane.ZAxis;
-            lineParameter = 0;
-            if (Math.Abs(dn) <= 1e-14) return false;
-            lineParameter = ((plane.Origin - line.From) * plane.ZAxis) / dn;
-            return true;
-        }
-        public static bool PlanePlane(Plane planeA, Plane planeB, out Line intersectionLine)
-        {
-            var dir = Vector3d.CrossProduct(planeA.ZAxis, planeB.ZAxis);
-            intersectionLine = Line.Unset;
-            if (dir.IsTiny(1e-12)) return false;
-            // Point on both planes: intersect a line lying in A (perpendicular to dir) with B.
-            var inA = Vector3d.CrossProduct(dir, planeA.ZAxis);
-            if (!LinePlane(new Line(planeA.Origin, inA), planeB, out var t)) return false;
-            var p = planeA.Origin + inA * t;
-            intersectionLine = new Line(p, dir);
-            return true;
-        }
-        public static bool PlanePlanePlane(Plane a, Plane b, Plane c, out Point3d point)
-        {
-            point = Point3d.Unset;
-            if (!PlanePlane(a, b, out var l)) return false;
-            if (!LinePlane(l, c, out var t)) return false;
-            point = l.PointAt(t);
-            return true;
-        }
 
         /// <summary>Crossings between the segments of two polyline curves.</summary>
         public static CurveIntersections CurveCurve(Curve curveA, Curve curveB, double tolerance, double overlapTolerance)
@@ -114,8 +85,6 @@ namespace Rhino.Geometry.Intersect
                 }
             return new CurveIntersections(events);
         }
-        public static CurveIntersections CurveSelf(Curve curve, double tolerance) => new CurveIntersections(new List<IntersectionEvent>());
-        public static CurveIntersections CurveLine(Curve curve, Line line, double tolerance, double overlapTolerance) => CurveCurve(curve, new LineCurve(line), tolerance, overlapTolerance);
 
         /// <summary>Points where the polyline curve crosses the plane.</summary>
         public static CurveIntersections CurvePlane(Curve curve, Plane plane, double tolerance)
@@ -138,22 +107,6 @@ namespace Rhino.Geometry.Intersect
                 events.Add(new IntersectionEvent { PointA = p, PointA2 = p, PointB = p, PointB2 = p, ParameterA = curve.FromIndex(i + t) });
             }
             return new CurveIntersections(events);
-        }
-        public static bool LineBox(Line line, BoundingBox box, double tolerance, out Interval lineParameters)
-        {
-            double t0 = double.MinValue, t1 = double.MaxValue;
-            lineParameters = Interval.Unset;
-            for (int k = 0; k < 3; k++)
-            {
-                double o = line.From[k], d = line.Direction[k], lo = box.Min[k] - tolerance, hi = box.Max[k] + tolerance;
-                if (Math.Abs(d) < 1e-15) { if (o < lo || o > hi) return false; continue; }
-                double a = (lo - o) / d, b = (hi - o) / d;
-                if (a > b) { var x = a; a = b; b = x; }
-                t0 = Math.Max(t0, a); t1 = Math.Min(t1, b);
-                if (t0 > t1) return false;
-            }
-            lineParameters = new Interval(t0, t1);
-            return true;
         }
     }
 }

@@ -11,11 +11,7 @@ namespace Rhino.Geometry
         public int A, B, C, D;
         public MeshFace(int a, int b, int c) { A = a; B = b; C = c; D = c; }
         public MeshFace(int a, int b, int c, int d) { A = a; B = b; C = c; D = d; }
-        public static MeshFace Unset => new MeshFace(-1, -1, -1, -1);
         public bool IsTriangle => C == D;
-        public bool IsQuad => C != D;
-        public bool IsValid() => A >= 0 && B >= 0 && C >= 0 && D >= 0 && A != B && B != C && A != C;
-        public int this[int i] => i == 0 ? A : i == 1 ? B : i == 2 ? C : D;
         public MeshFace Flip() => IsTriangle ? new MeshFace(A, C, B) : new MeshFace(A, D, C, B);
         internal int[] Corners => IsTriangle ? new[] { A, B, C } : new[] { A, B, C, D };
         public bool Equals(MeshFace o) => A == o.A && B == o.B && C == o.C && D == o.D;
@@ -26,17 +22,6 @@ namespace Rhino.Geometry
     public class MeshingParameters
     {
         public MeshingParameters() { }
-        public MeshingParameters(double density) { }
-        public MeshingParameters(double density, double minimumEdgeLength) { }
-        public static MeshingParameters Default => new MeshingParameters();
-        public static MeshingParameters FastRenderMesh => new MeshingParameters();
-        public static MeshingParameters QualityRenderMesh => new MeshingParameters();
-        public static MeshingParameters Minimal => new MeshingParameters();
-        public bool JaggedSeams { get; set; }
-        public bool SimplePlanes { get; set; }
-        public double MinimumEdgeLength { get; set; }
-        public double MaximumEdgeLength { get; set; }
-        public double GridAngle { get; set; }
     }
 
     [Serializable]
@@ -55,7 +40,6 @@ namespace Rhino.Geometry
         public MeshVertexNormalList Normals => new MeshVertexNormalList(this);
         public MeshFaceNormalList FaceNormals => new MeshFaceNormalList(this);
         public MeshTopologyEdgeList TopologyEdges => new MeshTopologyEdgeList(this);
-        public bool IsClosed => TopologyEdges.Count > 0 && Enumerable.Range(0, TopologyEdges.Count).All(i => TopologyEdges.GetConnectedFaces(i).Length == 2);
 
         internal Vector3d FaceNormal(MeshFace f)
         {
@@ -101,19 +85,6 @@ namespace Rhino.Geometry
             V = nv; F = nf; N.Clear();
             if (modifyNormals) Normals.ComputeNormals();
         }
-        /// <summary>Merges vertices at the same location.</summary>
-        public void Weld(double angleToleranceRadians)
-        {
-            var nv = new List<Point3f>(); var map = new int[V.Count];
-            for (int i = 0; i < V.Count; i++)
-            {
-                var k = nv.FindIndex(p => ((Point3d)p).DistanceTo(V[i]) <= 1e-9);
-                if (k < 0) { nv.Add(V[i]); k = nv.Count - 1; }
-                map[i] = k;
-            }
-            V = nv; F = F.Select(f => new MeshFace(map[f.A], map[f.B], map[f.C], map[f.D])).ToList(); N.Clear();
-            Normals.ComputeNormals();
-        }
         public void RebuildNormals() { FaceNormals.ComputeFaceNormals(); Normals.ComputeNormals(); }
         /// <summary>Turns faces so neighbours agree with the first face (walk over shared edges).</summary>
         public int UnifyNormals()
@@ -148,12 +119,6 @@ namespace Rhino.Geometry
             return flipped;
         }
         bool Same(int i, int j) => i == j || ((Point3d)V[i]).DistanceTo(V[j]) <= 1e-9;
-        public void Flip(bool vertexNormals, bool faceNormals, bool faceOrientation)
-        {
-            if (faceOrientation) F = F.Select(f => f.Flip()).ToList();
-            if (vertexNormals) N = N.Select(n => new Vector3f(-n.X, -n.Y, -n.Z)).ToList();
-            if (faceNormals) FN = FN.Select(n => new Vector3f(-n.X, -n.Y, -n.Z)).ToList();
-        }
         public Mesh DuplicateMesh() => (Mesh)Duplicate();
         /// <summary>Edges where the two faces meet at a crease (more than 1 degree), and naked edges.</summary>
         public Line[] GetHardEdges()
@@ -166,13 +131,6 @@ namespace Rhino.Geometry
             }
             return r.ToArray();
         }
-        public Polyline[] GetNakedEdges()
-        {
-            var te = TopologyEdges; var lines = new List<Curve>();
-            for (int i = 0; i < te.Count; i++) if (te.GetConnectedFaces(i).Length == 1) lines.Add(new LineCurve(te.EdgeLine(i)));
-            return Curve.JoinCurves(lines, 1e-9).Select(c => new Polyline(c.Pts)).ToArray();
-        }
-        public double Area() => F.Sum(f => { var c = f.Corners.Select(i => (Point3d)V[i]).ToArray(); var a = Vector3d.CrossProduct(c[1] - c[0], c[2] - c[0]).Length / 2; if (c.Length == 4) a += Vector3d.CrossProduct(c[2] - c[0], c[3] - c[0]).Length / 2; return a; });
 
         protected internal override IEnumerable<Point3d> BoundingPoints() => V.Select(p => (Point3d)p);
         protected internal override bool MorphPoints(Func<Point3d, Point3d> f) { V = V.Select(p => (Point3f)f(p)).ToList(); if (N.Count > 0) Normals.ComputeNormals(); FN.Clear(); return true; }
@@ -205,7 +163,6 @@ namespace Rhino.Geometry
                 return m;
             }).ToArray();
         }
-        public static Mesh[] CreateFromBrep(Brep brep) => CreateFromBrep(brep, MeshingParameters.Default);
         public static Mesh CreateFromClosedPolyline(Polyline polyline)
         {
             if (polyline == null || polyline.Count < 4) return null;
@@ -216,16 +173,6 @@ namespace Rhino.Geometry
             m.V.AddRange(pts.Select(p => (Point3f)p));
             foreach (var t in EarClip(pts, pl)) m.F.Add(new MeshFace(t[0], t[1], t[2]));
             m.Normals.ComputeNormals();
-            return m;
-        }
-        public static Mesh CreateFromBox(Box box, int xCount, int yCount, int zCount) => CreateFromBrep(box.ToBrep(), null).Aggregate(new Mesh(), (a, b) => { a.Append(b); return a; });
-        public static Mesh CreateFromBox(BoundingBox box, int xCount, int yCount, int zCount) => CreateFromBox(new Box(box), xCount, yCount, zCount);
-        public static Mesh CreateFromPlane(Plane plane, Interval xInterval, Interval yInterval, int xCount, int yCount)
-        {
-            var m = new Mesh();
-            m.Vertices.Add(plane.PointAt(xInterval.T0, yInterval.T0)); m.Vertices.Add(plane.PointAt(xInterval.T1, yInterval.T0));
-            m.Vertices.Add(plane.PointAt(xInterval.T1, yInterval.T1)); m.Vertices.Add(plane.PointAt(xInterval.T0, yInterval.T1));
-            m.Faces.AddFace(0, 1, 2, 3); m.Normals.ComputeNormals();
             return m;
         }
 
@@ -286,17 +233,10 @@ namespace Rhino.Geometry.Collections
     {
         readonly Mesh _m;
         internal MeshVertexList(Mesh m) { _m = m; }
-        public int Count => _m.V.Count;
-        public Point3f this[int index] { get => _m.V[index]; set => _m.V[index] = value; }
         public int Add(Point3d vertex) { _m.V.Add((Point3f)vertex); return _m.V.Count - 1; }
         public int Add(Point3f vertex) { _m.V.Add(vertex); return _m.V.Count - 1; }
-        public int Add(double x, double y, double z) => Add(new Point3d(x, y, z));
         public int Add(float x, float y, float z) => Add(new Point3f(x, y, z));
         public void AddVertices(IEnumerable<Point3d> vertices) { foreach (var v in vertices) Add(v); }
-        public bool SetVertex(int index, Point3d vertex) { _m.V[index] = (Point3f)vertex; return true; }
-        public Point3d[] ToPoint3dArray() => _m.V.Select(p => (Point3d)p).ToArray();
-        public bool CombineIdentical(bool ignoreNormals, bool ignoreAdditional) { _m.Weld(Math.PI); return true; }
-        public void Clear() => _m.V.Clear();
         public IEnumerator<Point3f> GetEnumerator() => _m.V.GetEnumerator();
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
     }
@@ -306,15 +246,9 @@ namespace Rhino.Geometry.Collections
         readonly Mesh _m;
         internal MeshFaceList(Mesh m) { _m = m; }
         public int Count => _m.F.Count;
-        public MeshFace this[int index] { get => _m.F[index]; set => _m.F[index] = value; }
         public int AddFace(int a, int b, int c) => AddFace(new MeshFace(a, b, c));
         public int AddFace(int a, int b, int c, int d) => AddFace(new MeshFace(a, b, c, d));
         public int AddFace(MeshFace face) { _m.F.Add(face); _m.FN.Clear(); return _m.F.Count - 1; }
-        public void AddFaces(IEnumerable<MeshFace> faces) { foreach (var f in faces) AddFace(f); }
-        public Point3d GetFaceCenter(int index) { var c = _m.F[index].Corners.Select(i => (Point3d)_m.V[i]).ToList(); return new Point3d(c.Average(p => p.X), c.Average(p => p.Y), c.Average(p => p.Z)); }
-        public int TriangleCount => _m.F.Count(f => f.IsTriangle);
-        public int QuadCount => _m.F.Count(f => f.IsQuad);
-        public void Clear() => _m.F.Clear();
         public IEnumerator<MeshFace> GetEnumerator() => _m.F.GetEnumerator();
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
     }
@@ -323,8 +257,6 @@ namespace Rhino.Geometry.Collections
     {
         readonly Mesh _m;
         internal MeshVertexNormalList(Mesh m) { _m = m; }
-        public int Count => _m.N.Count;
-        public Vector3f this[int index] => _m.N[index];
         /// <summary>Vertex normal = normalised sum of the normals of the faces using the vertex.</summary>
         public bool ComputeNormals()
         {
@@ -333,8 +265,6 @@ namespace Rhino.Geometry.Collections
             _m.N = sums.Select(s => { s.Unitize(); return new Vector3f((float)s.X, (float)s.Y, (float)s.Z); }).ToList();
             return true;
         }
-        public int Add(Vector3d normal) { _m.N.Add(new Vector3f((float)normal.X, (float)normal.Y, (float)normal.Z)); return _m.N.Count - 1; }
-        public void Clear() => _m.N.Clear();
         public IEnumerator<Vector3f> GetEnumerator() => _m.N.GetEnumerator();
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
     }
@@ -343,7 +273,6 @@ namespace Rhino.Geometry.Collections
     {
         readonly Mesh _m;
         internal MeshFaceNormalList(Mesh m) { _m = m; }
-        public int Count => _m.FN.Count;
         public Vector3f this[int index] => _m.FN[index];
         public bool ComputeFaceNormals()
         {

@@ -1,7 +1,7 @@
 // Stand-in for RhinoCommon (Rhino is not available here): plain data and math only.
 namespace Rhino.Geometry
 {
-    public enum PlaneFitResult { Failure = -1, Success = 0, Inconclusive = 1 }
+    public enum PlaneFitResult { Failure = -1, Success = 0 }
 
     [Serializable]
     public struct Plane : IEquatable<Plane>
@@ -9,7 +9,6 @@ namespace Rhino.Geometry
         public Point3d Origin;
         public Vector3d XAxis, YAxis, ZAxis;
 
-        public Plane(Plane other) { this = other; }
         public Plane(Point3d origin, Vector3d normal)
         {
             Origin = origin;
@@ -27,9 +26,6 @@ namespace Rhino.Geometry
             YAxis = yDirection - (yDirection * XAxis) * XAxis; YAxis.Unitize();
             ZAxis = Vector3d.CrossProduct(XAxis, YAxis); ZAxis.Unitize();
         }
-        public Plane(Point3d origin, Point3d xPoint, Point3d yPoint) : this(origin, xPoint - origin, yPoint - origin) { }
-        public Plane(double a, double b, double c, double d)
-            : this(new Point3d(-a * d / (a * a + b * b + c * c), -b * d / (a * a + b * b + c * c), -c * d / (a * a + b * b + c * c)), new Vector3d(a, b, c)) { }
 
         public static Plane WorldXY => new Plane { Origin = Point3d.Origin, XAxis = Vector3d.XAxis, YAxis = Vector3d.YAxis, ZAxis = Vector3d.ZAxis };
         public static Plane WorldYZ => new Plane { Origin = Point3d.Origin, XAxis = Vector3d.YAxis, YAxis = Vector3d.ZAxis, ZAxis = Vector3d.XAxis };
@@ -38,14 +34,11 @@ namespace Rhino.Geometry
 
         public Vector3d Normal => ZAxis;
         public bool IsValid => Origin.IsValid && XAxis.IsValid && YAxis.IsValid && ZAxis.IsValid && !ZAxis.IsTiny();
-        public double[] GetPlaneEquation() => new[] { ZAxis.X, ZAxis.Y, ZAxis.Z, -(ZAxis.X * Origin.X + ZAxis.Y * Origin.Y + ZAxis.Z * Origin.Z) };
-        public double ValueAt(Point3d p) => (p - Origin) * ZAxis;
         public Point3d PointAt(double u, double v) => Origin + XAxis * u + YAxis * v;
         public Point3d PointAt(double u, double v, double w) => Origin + XAxis * u + YAxis * v + ZAxis * w;
         public bool ClosestParameter(Point3d p, out double s, out double t) { var d = p - Origin; s = d * XAxis; t = d * YAxis; return true; }
         public Point3d ClosestPoint(Point3d p) { ClosestParameter(p, out var s, out var t); return PointAt(s, t); }
         public double DistanceTo(Point3d p) => (p - Origin) * ZAxis;
-        public bool RemapToPlaneSpace(Point3d p, out Point3d mapped) { var d = p - Origin; mapped = new Point3d(d * XAxis, d * YAxis, d * ZAxis); return true; }
         public bool Transform(Transform xform)
         {
             var o = xform * Origin;
@@ -54,12 +47,10 @@ namespace Rhino.Geometry
             this = new Plane(o, x, y);
             return IsValid;
         }
-        public bool Translate(Vector3d delta) { Origin += delta; return true; }
         public bool Rotate(double angle, Vector3d axis) => Rotate(angle, axis, Origin);
         public bool Rotate(double angle, Vector3d axis, Point3d center) => Transform(Geometry.Transform.Rotation(angle, axis, center));
         public bool Flip() { var x = XAxis; XAxis = YAxis; YAxis = x; ZAxis = -ZAxis; return true; }
         public Plane Clone() => this;
-        public bool EpsilonEquals(Plane other, double epsilon) => Origin.EpsilonEquals(other.Origin, epsilon) && XAxis.EpsilonEquals(other.XAxis, epsilon) && YAxis.EpsilonEquals(other.YAxis, epsilon) && ZAxis.EpsilonEquals(other.ZAxis, epsilon);
 
         /// <summary>Least-squares plane through points: centroid and the normal of the smallest spread (power iteration on the covariance).</summary>
         public static PlaneFitResult FitPlaneToPoints(IEnumerable<Point3d> points, out Plane plane)
@@ -130,23 +121,6 @@ namespace Rhino.Geometry
 
         public bool IsIdentity => this == Identity;
         public bool IsValid { get { for (int i = 0; i < 16; i++) if (!RhinoMath.IsValidDouble(this[i / 4, i % 4])) return false; return true; } }
-        public bool IsZero { get { for (int i = 0; i < 16; i++) if (this[i / 4, i % 4] != 0) return false; return true; } }
-        public double Determinant
-        {
-            get
-            {
-                var m = ToArray(); double det = 1;
-                for (int c = 0; c < 4; c++)
-                {
-                    int p = c; for (int r = c + 1; r < 4; r++) if (Math.Abs(m[r, c]) > Math.Abs(m[p, c])) p = r;
-                    if (m[p, c] == 0) return 0;
-                    if (p != c) { for (int k = 0; k < 4; k++) { var t = m[c, k]; m[c, k] = m[p, k]; m[p, k] = t; } det = -det; }
-                    det *= m[c, c];
-                    for (int r = c + 1; r < 4; r++) { var f = m[r, c] / m[c, c]; for (int k = c; k < 4; k++) m[r, k] -= f * m[c, k]; }
-                }
-                return det;
-            }
-        }
 
         double[,] ToArray() { var m = new double[4, 4]; for (int i = 0; i < 16; i++) m[i / 4, i % 4] = this[i / 4, i % 4]; return m; }
 
@@ -174,7 +148,6 @@ namespace Rhino.Geometry
             return true;
         }
 
-        public Transform Transpose() { var t = new Transform(); for (int i = 0; i < 16; i++) t[i % 4, i / 4] = this[i / 4, i % 4]; return t; }
 
         public static Transform Translation(Vector3d motion) => Translation(motion.X, motion.Y, motion.Z);
         public static Transform Translation(double dx, double dy, double dz) { var t = Identity; t.M03 = dx; t.M13 = dy; t.M23 = dz; return t; }
@@ -188,7 +161,6 @@ namespace Rhino.Geometry
 
         /// <summary>Rotation by an angle about an axis through a centre (Rodrigues).</summary>
         public static Transform Rotation(double angleRadians, Vector3d axis, Point3d center) => Rotation(Math.Sin(angleRadians), Math.Cos(angleRadians), axis, center);
-        public static Transform Rotation(double angleRadians, Point3d center) => Rotation(angleRadians, Vector3d.ZAxis, center);
         public static Transform Rotation(double sinAngle, double cosAngle, Vector3d axis, Point3d center)
         {
             var a = axis; a.Unitize();
@@ -200,30 +172,6 @@ namespace Rhino.Geometry
             var moved = r * center;
             r.M03 = center.X - moved.X; r.M13 = center.Y - moved.Y; r.M23 = center.Z - moved.Z;
             return r;
-        }
-        public static Transform Rotation(Vector3d startDirection, Vector3d endDirection, Point3d rotationCenter)
-        {
-            var a = startDirection; var b = endDirection; a.Unitize(); b.Unitize();
-            var axis = Vector3d.CrossProduct(a, b);
-            var s = axis.Length; var c = a * b;
-            if (s < 1e-12)
-            {
-                if (c > 0) return Identity;
-                axis.PerpendicularTo(a);
-                return Rotation(0, -1, axis, rotationCenter);
-            }
-            return Rotation(s, c, axis, rotationCenter);
-        }
-        public static Transform Mirror(Plane mirrorPlane) => Mirror(mirrorPlane.Origin, mirrorPlane.ZAxis);
-        public static Transform Mirror(Point3d pointOnMirrorPlane, Vector3d normalToMirrorPlane)
-        {
-            var n = normalToMirrorPlane; n.Unitize();
-            var d = (Vector3d)pointOnMirrorPlane * n;
-            var m = Identity;
-            m.M00 = 1 - 2 * n.X * n.X; m.M01 = -2 * n.X * n.Y; m.M02 = -2 * n.X * n.Z; m.M03 = 2 * d * n.X;
-            m.M10 = -2 * n.Y * n.X; m.M11 = 1 - 2 * n.Y * n.Y; m.M12 = -2 * n.Y * n.Z; m.M13 = 2 * d * n.Y;
-            m.M20 = -2 * n.Z * n.X; m.M21 = -2 * n.Z * n.Y; m.M22 = 1 - 2 * n.Z * n.Z; m.M23 = 2 * d * n.Z;
-            return m;
         }
 
         // Frame matrix: local (u,v,w) -> world.
@@ -241,12 +189,6 @@ namespace Rhino.Geometry
         public static Transform PlaneToPlane(Plane plane0, Plane plane1) => Frame(plane1) * Inverse(Frame(plane0));
         /// <summary>Coordinates expressed in plane0 become coordinates expressed in plane1.</summary>
         public static Transform ChangeBasis(Plane plane0, Plane plane1) => Inverse(Frame(plane1)) * Frame(plane0);
-        public static Transform ChangeBasis(Vector3d initialBasisX, Vector3d initialBasisY, Vector3d initialBasisZ, Vector3d finalBasisX, Vector3d finalBasisY, Vector3d finalBasisZ)
-        {
-            var a = Frame(new Plane { Origin = Point3d.Origin, XAxis = initialBasisX, YAxis = initialBasisY, ZAxis = initialBasisZ });
-            var b = Frame(new Plane { Origin = Point3d.Origin, XAxis = finalBasisX, YAxis = finalBasisY, ZAxis = finalBasisZ });
-            return Inverse(b) * a;
-        }
         /// <summary>Orthogonal projection onto a plane.</summary>
         public static Transform PlanarProjection(Plane plane)
         {
@@ -271,7 +213,6 @@ namespace Rhino.Geometry
             t.M20 = -dd.Z * n.X; t.M21 = -dd.Z * n.Y; t.M22 = 1 - dd.Z * n.Z; t.M23 = d * dd.Z;
             return t;
         }
-        public static Transform Multiply(Transform a, Transform b) => a * b;
 
         public static Transform operator *(Transform a, Transform b)
         {
@@ -287,7 +228,6 @@ namespace Rhino.Geometry
             if (w == 0) w = 1;
             return new Point3d((m.M00 * p.X + m.M01 * p.Y + m.M02 * p.Z + m.M03) / w, (m.M10 * p.X + m.M11 * p.Y + m.M12 * p.Z + m.M13) / w, (m.M20 * p.X + m.M21 * p.Y + m.M22 * p.Z + m.M23) / w);
         }
-        public static Vector3d operator *(Transform m, Vector3d v) => new Vector3d(m.M00 * v.X + m.M01 * v.Y + m.M02 * v.Z, m.M10 * v.X + m.M11 * v.Y + m.M12 * v.Z, m.M20 * v.X + m.M21 * v.Y + m.M22 * v.Z);
         public static bool operator ==(Transform a, Transform b) { for (int i = 0; i < 16; i++) if (a[i / 4, i % 4] != b[i / 4, i % 4]) return false; return true; }
         public static bool operator !=(Transform a, Transform b) => !(a == b);
         public bool Equals(Transform o) => this == o;

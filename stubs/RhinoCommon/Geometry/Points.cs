@@ -5,12 +5,9 @@ namespace Rhino
     {
         public const double UnsetValue = -1.23432101234321e+308;
         public const double ZeroTolerance = 1.0e-12;
-        public const double SqrtEpsilon = 1.490116119385000000e-8;
         public static bool IsValidDouble(double x) => x != UnsetValue && !double.IsNaN(x) && !double.IsInfinity(x);
         public static double ToRadians(double degrees) => degrees * Math.PI / 180.0;
-        public static double ToDegrees(double radians) => radians * 180.0 / Math.PI;
         public static double Clamp(double v, double min, double max) => v < min ? min : v > max ? max : v;
-        public static bool EpsilonEquals(double x, double y, double epsilon) => Math.Abs(x - y) <= epsilon;
     }
 
 }
@@ -24,34 +21,16 @@ namespace Rhino.Geometry
         public Point3d(double x, double y, double z) { X = x; Y = y; Z = z; }
         public Point3d(Point3d p) { X = p.X; Y = p.Y; Z = p.Z; }
         public Point3d(Vector3d v) { X = v.X; Y = v.Y; Z = v.Z; }
-        public Point3d(Point3f p) { X = p.X; Y = p.Y; Z = p.Z; }
         public static Point3d Origin => new Point3d(0, 0, 0);
         public static Point3d Unset => new Point3d(RhinoMath.UnsetValue, RhinoMath.UnsetValue, RhinoMath.UnsetValue);
         public bool IsValid => RhinoMath.IsValidDouble(X) && RhinoMath.IsValidDouble(Y) && RhinoMath.IsValidDouble(Z);
-        public double this[int i] { get => i == 0 ? X : i == 1 ? Y : Z; set { if (i == 0) X = value; else if (i == 1) Y = value; else Z = value; } }
         public double DistanceTo(Point3d other) => (this - other).Length;
-        public double DistanceToSquared(Point3d other) => (this - other).SquareLength;
         public void Transform(Transform xform) => this = xform * this;
-        public bool EpsilonEquals(Point3d other, double epsilon) => Math.Abs(X - other.X) <= epsilon && Math.Abs(Y - other.Y) <= epsilon && Math.Abs(Z - other.Z) <= epsilon;
-        public static Point3d Add(Point3d p, Vector3d v) => p + v;
-        public static Point3d Subtract(Point3d p, Vector3d v) => p - v;
-        public static Point3d operator +(Point3d a, Point3d b) => new Point3d(a.X + b.X, a.Y + b.Y, a.Z + b.Z);
         public static Point3d operator +(Point3d a, Vector3d b) => new Point3d(a.X + b.X, a.Y + b.Y, a.Z + b.Z);
-        public static Point3d operator +(Vector3d a, Point3d b) => new Point3d(a.X + b.X, a.Y + b.Y, a.Z + b.Z);
         public static Vector3d operator -(Point3d a, Point3d b) => new Vector3d(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
-        public static Point3d operator -(Point3d a, Vector3d b) => new Point3d(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
-        public static Point3d operator -(Point3d a) => new Point3d(-a.X, -a.Y, -a.Z);
-        public static Point3d operator *(Point3d a, double t) => new Point3d(a.X * t, a.Y * t, a.Z * t);
-        public static Point3d operator *(double t, Point3d a) => new Point3d(a.X * t, a.Y * t, a.Z * t);
-        public static Point3d operator /(Point3d a, double t) => new Point3d(a.X / t, a.Y / t, a.Z / t);
         public static bool operator ==(Point3d a, Point3d b) => a.X == b.X && a.Y == b.Y && a.Z == b.Z;
         public static bool operator !=(Point3d a, Point3d b) => !(a == b);
-        public static bool operator <(Point3d a, Point3d b) => a.CompareTo(b) < 0;
-        public static bool operator >(Point3d a, Point3d b) => a.CompareTo(b) > 0;
-        public static bool operator <=(Point3d a, Point3d b) => a.CompareTo(b) <= 0;
-        public static bool operator >=(Point3d a, Point3d b) => a.CompareTo(b) >= 0;
         public static implicit operator Point3d(Point3f p) => new Point3d(p.X, p.Y, p.Z);
-        public static explicit operator Point3d(Vector3d v) => new Point3d(v.X, v.Y, v.Z);
         public static explicit operator Vector3d(Point3d p) => new Vector3d(p.X, p.Y, p.Z);
         public int CompareTo(Point3d o) => X != o.X ? X.CompareTo(o.X) : Y != o.Y ? Y.CompareTo(o.Y) : Z.CompareTo(o.Z);
         public bool Equals(Point3d o) => this == o;
@@ -65,7 +44,6 @@ namespace Rhino.Geometry
     {
         public float X, Y, Z;
         public Point3f(float x, float y, float z) { X = x; Y = y; Z = z; }
-        public static Point3f Unset => new Point3f(-1.234321e+38f, -1.234321e+38f, -1.234321e+38f);
         public static explicit operator Point3f(Point3d p) => new Point3f((float)p.X, (float)p.Y, (float)p.Z);
         public static bool operator ==(Point3f a, Point3f b) => a.X == b.X && a.Y == b.Y && a.Z == b.Z;
         public static bool operator !=(Point3f a, Point3f b) => !(a == b);
@@ -88,12 +66,6 @@ namespace Rhino.Geometry
     {
         public double X, Y;
         public Point2d(double x, double y) { X = x; Y = y; }
-        public Point2d(Point3d p) { X = p.X; Y = p.Y; }
-        public static Point2d Origin => new Point2d(0, 0);
-        public static Point2d Unset => new Point2d(RhinoMath.UnsetValue, RhinoMath.UnsetValue);
-        public double DistanceTo(Point2d o) => Math.Sqrt((X - o.X) * (X - o.X) + (Y - o.Y) * (Y - o.Y));
-        public static Point2d operator +(Point2d a, Vector2d b) => new Point2d(a.X + b.X, a.Y + b.Y);
-        public static Vector2d operator -(Point2d a, Point2d b) => new Vector2d(a.X - b.X, a.Y - b.Y);
         public static bool operator ==(Point2d a, Point2d b) => a.X == b.X && a.Y == b.Y;
         public static bool operator !=(Point2d a, Point2d b) => !(a == b);
         public bool Equals(Point2d o) => this == o;
@@ -107,14 +79,6 @@ namespace Rhino.Geometry
     {
         public double X, Y;
         public Vector2d(double x, double y) { X = x; Y = y; }
-        public static Vector2d Zero => new Vector2d(0, 0);
-        public static Vector2d Unset => new Vector2d(RhinoMath.UnsetValue, RhinoMath.UnsetValue);
-        public double Length => Math.Sqrt(X * X + Y * Y);
-        public bool Unitize() { var l = Length; if (l <= 0) return false; X /= l; Y /= l; return true; }
-        public static Vector2d operator +(Vector2d a, Vector2d b) => new Vector2d(a.X + b.X, a.Y + b.Y);
-        public static Vector2d operator -(Vector2d a, Vector2d b) => new Vector2d(a.X - b.X, a.Y - b.Y);
-        public static Vector2d operator *(Vector2d a, double t) => new Vector2d(a.X * t, a.Y * t);
-        public static double operator *(Vector2d a, Vector2d b) => a.X * b.X + a.Y * b.Y;
         public static bool operator ==(Vector2d a, Vector2d b) => a.X == b.X && a.Y == b.Y;
         public static bool operator !=(Vector2d a, Vector2d b) => !(a == b);
         public bool Equals(Vector2d o) => this == o;
@@ -129,18 +93,15 @@ namespace Rhino.Geometry
         public double X, Y, Z;
         public Vector3d(double x, double y, double z) { X = x; Y = y; Z = z; }
         public Vector3d(Point3d p) { X = p.X; Y = p.Y; Z = p.Z; }
-        public Vector3d(Vector3d v) { X = v.X; Y = v.Y; Z = v.Z; }
         public static Vector3d Zero => new Vector3d(0, 0, 0);
         public static Vector3d XAxis => new Vector3d(1, 0, 0);
         public static Vector3d YAxis => new Vector3d(0, 1, 0);
         public static Vector3d ZAxis => new Vector3d(0, 0, 1);
         public static Vector3d Unset => new Vector3d(RhinoMath.UnsetValue, RhinoMath.UnsetValue, RhinoMath.UnsetValue);
-        public double this[int i] { get => i == 0 ? X : i == 1 ? Y : Z; set { if (i == 0) X = value; else if (i == 1) Y = value; else Z = value; } }
         public double Length => Math.Sqrt(X * X + Y * Y + Z * Z);
         public double SquareLength => X * X + Y * Y + Z * Z;
         public bool IsValid => RhinoMath.IsValidDouble(X) && RhinoMath.IsValidDouble(Y) && RhinoMath.IsValidDouble(Z);
         public bool IsZero => X == 0 && Y == 0 && Z == 0;
-        public bool IsUnitVector => Math.Abs(Length - 1.0) <= RhinoMath.SqrtEpsilon;
         public bool IsTiny() => IsTiny(RhinoMath.ZeroTolerance);
         public bool IsTiny(double tolerance) => Math.Abs(X) <= tolerance && Math.Abs(Y) <= tolerance && Math.Abs(Z) <= tolerance;
         public bool Unitize()
@@ -150,36 +111,6 @@ namespace Rhino.Geometry
             X /= l; Y /= l; Z /= l;
             return true;
         }
-        public void Reverse() { X = -X; Y = -Y; Z = -Z; }
-        public void Transform(Transform xform) => this = xform * this;
-        public bool Rotate(double angleRadians, Vector3d rotationAxis)
-        {
-            this = Geometry.Transform.Rotation(angleRadians, rotationAxis, Point3d.Origin) * this;
-            return true;
-        }
-        public bool PerpendicularTo(Vector3d other)
-        {
-            var a = Math.Abs(other.X); var b = Math.Abs(other.Y); var c = Math.Abs(other.Z);
-            this = a <= b && a <= c ? new Vector3d(0, -other.Z, other.Y) : b <= c ? new Vector3d(-other.Z, 0, other.X) : new Vector3d(-other.Y, other.X, 0);
-            return !IsZero;
-        }
-        /// <summary>1 parallel, -1 antiparallel, 0 not parallel.</summary>
-        public int IsParallelTo(Vector3d other) => IsParallelTo(other, RhinoMath.ToRadians(1.0));
-        public int IsParallelTo(Vector3d other, double angleTolerance)
-        {
-            var l = Length * other.Length;
-            if (l <= 0) return 0;
-            var cos = (this * other) / l;
-            var tol = Math.Cos(angleTolerance);
-            return cos >= tol ? 1 : cos <= -tol ? -1 : 0;
-        }
-        public bool IsPerpendicularTo(Vector3d other) => IsPerpendicularTo(other, RhinoMath.ToRadians(1.0));
-        public bool IsPerpendicularTo(Vector3d other, double angleTolerance)
-        {
-            var l = Length * other.Length;
-            return l > 0 && Math.Abs((this * other) / l) <= Math.Sin(angleTolerance);
-        }
-        public bool EpsilonEquals(Vector3d other, double epsilon) => Math.Abs(X - other.X) <= epsilon && Math.Abs(Y - other.Y) <= epsilon && Math.Abs(Z - other.Z) <= epsilon;
         public static Vector3d CrossProduct(Vector3d a, Vector3d b) => new Vector3d(a.Y * b.Z - a.Z * b.Y, a.Z * b.X - a.X * b.Z, a.X * b.Y - a.Y * b.X);
         public static double VectorAngle(Vector3d a, Vector3d b)
         {
@@ -187,20 +118,7 @@ namespace Rhino.Geometry
             if (l <= 0) return RhinoMath.UnsetValue;
             return Math.Acos(RhinoMath.Clamp((a * b) / l, -1, 1));
         }
-        public static double VectorAngle(Vector3d a, Vector3d b, Plane plane)
-        {
-            var x = plane.XAxis; var y = plane.YAxis;
-            var a2 = Math.Atan2(a * y, a * x); var b2 = Math.Atan2(b * y, b * x);
-            var d = b2 - a2;
-            while (d < 0) d += 2 * Math.PI;
-            return d;
-        }
         public static double Multiply(Vector3d a, Vector3d b) => a * b;
-        public static Vector3d Multiply(Vector3d a, double t) => a * t;
-        public static Vector3d Multiply(double t, Vector3d a) => a * t;
-        public static Vector3d Add(Vector3d a, Vector3d b) => a + b;
-        public static Vector3d Subtract(Vector3d a, Vector3d b) => a - b;
-        public static Vector3d Negate(Vector3d a) => -a;
         public static Vector3d operator +(Vector3d a, Vector3d b) => new Vector3d(a.X + b.X, a.Y + b.Y, a.Z + b.Z);
         public static Vector3d operator -(Vector3d a, Vector3d b) => new Vector3d(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
         public static Vector3d operator -(Vector3d a) => new Vector3d(-a.X, -a.Y, -a.Z);
@@ -210,10 +128,6 @@ namespace Rhino.Geometry
         public static Vector3d operator /(Vector3d a, double t) => new Vector3d(a.X / t, a.Y / t, a.Z / t);
         public static bool operator ==(Vector3d a, Vector3d b) => a.X == b.X && a.Y == b.Y && a.Z == b.Z;
         public static bool operator !=(Vector3d a, Vector3d b) => !(a == b);
-        public static bool operator <(Vector3d a, Vector3d b) => a.CompareTo(b) < 0;
-        public static bool operator >(Vector3d a, Vector3d b) => a.CompareTo(b) > 0;
-        public static bool operator <=(Vector3d a, Vector3d b) => a.CompareTo(b) <= 0;
-        public static bool operator >=(Vector3d a, Vector3d b) => a.CompareTo(b) >= 0;
         public int CompareTo(Vector3d o) => X != o.X ? X.CompareTo(o.X) : Y != o.Y ? Y.CompareTo(o.Y) : Z.CompareTo(o.Z);
         public bool Equals(Vector3d o) => this == o;
         public override bool Equals(object obj) => obj is Vector3d v && this == v;
@@ -226,30 +140,16 @@ namespace Rhino.Geometry
     {
         public double T0, T1;
         public Interval(double t0, double t1) { T0 = t0; T1 = t1; }
-        public Interval(Interval other) { T0 = other.T0; T1 = other.T1; }
         public static Interval Unset => new Interval(RhinoMath.UnsetValue, RhinoMath.UnsetValue);
-        public double this[int i] { get => i == 0 ? T0 : T1; set { if (i == 0) T0 = value; else T1 = value; } }
         public double Min => Math.Min(T0, T1);
         public double Max => Math.Max(T0, T1);
         public double Mid => (T0 + T1) / 2;
         public double Length => T1 - T0;
         public bool IsValid => RhinoMath.IsValidDouble(T0) && RhinoMath.IsValidDouble(T1);
-        public bool IsIncreasing => T0 < T1;
-        public bool IsDecreasing => T0 > T1;
-        public bool IsSingleton => T0 == T1;
         public double ParameterAt(double normalized) => T0 + normalized * (T1 - T0);
         public double NormalizedParameterAt(double t) => T1 == T0 ? 0 : (t - T0) / (T1 - T0);
-        public bool IncludesParameter(double t) => t >= Min && t <= Max;
-        public bool IncludesParameter(double t, bool strict) => strict ? t > Min && t < Max : IncludesParameter(t);
-        public void Swap() { var t = T0; T0 = T1; T1 = t; }
-        public void MakeIncreasing() { if (T0 > T1) Swap(); }
-        public void Grow(double t) { if (!IsValid) { T0 = T1 = t; return; } if (T0 <= T1) { if (t < T0) T0 = t; if (t > T1) T1 = t; } else { if (t > T0) T0 = t; if (t < T1) T1 = t; } }
-        public static Interval FromUnion(Interval a, Interval b) => new Interval(Math.Min(a.Min, b.Min), Math.Max(a.Max, b.Max));
         public static bool operator ==(Interval a, Interval b) => a.T0 == b.T0 && a.T1 == b.T1;
         public static bool operator !=(Interval a, Interval b) => !(a == b);
-        public static Interval operator +(Interval a, double t) => new Interval(a.T0 + t, a.T1 + t);
-        public static Interval operator -(Interval a, double t) => new Interval(a.T0 - t, a.T1 - t);
-        public static Interval operator *(Interval a, double t) => new Interval(a.T0 * t, a.T1 * t);
         public bool Equals(Interval o) => this == o;
         public override bool Equals(object obj) => obj is Interval i && this == i;
         public override int GetHashCode() => T0.GetHashCode() ^ (T1.GetHashCode() * 397);

@@ -15,9 +15,9 @@ namespace Rhino.Input
 {
     public enum GetResult
     {
-        NoResult = 0, Cancel = 1, Nothing = 2, Option = 3, Number = 4, Color = 5, Undo = 6, Miss = 7, Point = 8, Point2d = 9, Line2d = 10, Rectangle2d = 11,
-        Object = 12, String = 13, CustomMessage = 14, Timeout = 15, Circle = 16, Plane = 17, Cylinder = 18, Sphere = 19, Angle = 20, Distance = 21,
-        Direction = 22, Frame = 23, User1 = 0xFFFFFFF, ExitRhino = 0x0FFFFFFF,
+        NoResult = 0, Cancel = 1, Nothing = 2, Option = 3, Number = 4, Point = 8, 
+        Object = 12, String = 13, 
+        ExitRhino = 0x0FFFFFFF,
     }
 
     /// <summary>One-call prompts.</summary>
@@ -34,28 +34,6 @@ namespace Rhino.Input
                 return r == GetResult.Object ? Result.Success : r == GetResult.Nothing ? Result.Nothing : Result.Cancel;
             }
         }
-        public static Result GetMultipleObjects(string prompt, bool acceptNothing, ObjectType filter, out ObjRef[] rhObjects)
-        {
-            rhObjects = null;
-            using (var go = new Custom.GetObject())
-            {
-                go.SetCommandPrompt(prompt); go.AcceptNothing(acceptNothing); go.GeometryFilter = filter;
-                var r = go.GetMultiple(1, 0);
-                if (r == GetResult.Object) rhObjects = go.Objects();
-                return r == GetResult.Object ? Result.Success : r == GetResult.Nothing ? Result.Nothing : Result.Cancel;
-            }
-        }
-        public static Result GetPoint(string prompt, bool acceptNothing, out Point3d point)
-        {
-            point = Point3d.Unset;
-            using (var gp = new Custom.GetPoint())
-            {
-                gp.SetCommandPrompt(prompt); gp.AcceptNothing(acceptNothing);
-                var r = gp.Get();
-                if (r == GetResult.Point) point = gp.Point();
-                return r == GetResult.Point ? Result.Success : r == GetResult.Nothing ? Result.Nothing : Result.Cancel;
-            }
-        }
         public static Result GetString(string prompt, bool acceptNothing, ref string outputString)
         {
             using (var gs = new Custom.GetString())
@@ -65,27 +43,6 @@ namespace Rhino.Input
                 var r = gs.Get();
                 if (r == GetResult.String) outputString = gs.StringResult();
                 return r == GetResult.String ? Result.Success : r == GetResult.Nothing ? Result.Nothing : Result.Cancel;
-            }
-        }
-        public static Result GetNumber(string prompt, bool acceptNothing, ref double outputNumber)
-        {
-            using (var gn = new Custom.GetNumber())
-            {
-                gn.SetCommandPrompt(prompt); gn.AcceptNothing(acceptNothing); gn.SetDefaultNumber(outputNumber);
-                var r = gn.Get();
-                if (r == GetResult.Number) outputNumber = gn.Number();
-                return r == GetResult.Number ? Result.Success : r == GetResult.Nothing ? Result.Nothing : Result.Cancel;
-            }
-        }
-        public static Result GetBool(string prompt, bool acceptNothing, string offPrompt, string onPrompt, ref bool boolValue)
-        {
-            var t = new Custom.OptionToggle(boolValue, offPrompt, onPrompt);
-            using (var go = new Custom.GetOption())
-            {
-                go.SetCommandPrompt(prompt); go.AcceptNothing(acceptNothing); go.AddOptionToggle("Value", ref t);
-                var r = go.Get();
-                if (r == GetResult.Option) boolValue = t.CurrentValue;
-                return r == GetResult.Cancel ? Result.Cancel : Result.Success;
             }
         }
     }
@@ -106,7 +63,6 @@ namespace Rhino.Input.Custom
     {
         public OptionDouble(double initialValue) { InitialValue = CurrentValue = initialValue; }
         public OptionDouble(double initialValue, double lowerLimit, double upperLimit) : this(initialValue) { Lower = lowerLimit; Upper = upperLimit; }
-        public OptionDouble(double initialValue, bool setLowerLimit, double limit) : this(initialValue) { if (setLowerLimit) Lower = limit; else Upper = limit; }
         internal double? Lower, Upper;
         public double InitialValue { get; }
         public double CurrentValue { get; set; }
@@ -114,11 +70,7 @@ namespace Rhino.Input.Custom
 
     public class OptionInteger
     {
-        public OptionInteger(int initialValue) { InitialValue = CurrentValue = initialValue; }
-        public OptionInteger(int initialValue, int lowerLimit, int upperLimit) : this(initialValue) { Lower = lowerLimit; Upper = upperLimit; }
-        public OptionInteger(int initialValue, bool setLowerLimit, int limit) : this(initialValue) { if (setLowerLimit) Lower = limit; else Upper = limit; }
         internal int? Lower, Upper;
-        public int InitialValue { get; }
         public int CurrentValue { get; set; }
     }
 
@@ -127,7 +79,6 @@ namespace Rhino.Input.Custom
         internal CommandLineOption(int index, string name) { Index = index; EnglishName = name; }
         public int Index { get; }
         public string EnglishName { get; }
-        public string LocalName => EnglishName;
         public int CurrentListOptionIndex { get; internal set; } = -1;
         public string StringOptionValue { get; internal set; }
         public double NumericOptionValue { get; internal set; } = RhinoMath.UnsetValue;
@@ -148,37 +99,21 @@ namespace Rhino.Input.Custom
         internal Point3d PointValue = Point3d.Unset;
 
         public void SetCommandPrompt(string prompt) => Prompt = prompt;
-        public void SetCommandPromptDefault(string defaultValue) => _default = defaultValue;
         public void SetDefaultString(string defaultValue) => _default = defaultValue;
-        public void SetDefaultNumber(double defaultNumber) => _default = defaultNumber.ToString(CultureInfo.InvariantCulture);
         public void AcceptNothing(bool enable) => _acceptNothing = enable;
-        public void AcceptNumber(bool enable, bool acceptZero) => _acceptNumber = enable;
-        public void AcceptString(bool enable) => _acceptString = enable;
-        public void AcceptPoint(bool enable) => _acceptPoint = enable;
-        public void AcceptUndo(bool enable) { }
-        public void AcceptEnterWhenDone(bool enable) => _acceptNothing = enable;
-        public void EnableTransparentCommands(bool enable) { }
 
         int Add(CommandLineOption o) { _options.Add(o); return o.Index; }
         public int AddOption(string englishOption) => Add(new CommandLineOption(_options.Count + 1, englishOption));
-        public int AddOption(string englishOption, string englishOptionValue) => Add(new CommandLineOption(_options.Count + 1, englishOption) { StringOptionValue = englishOptionValue });
-        public int AddOption(string englishOption, string englishOptionValue, bool hiddenOptionValue) => AddOption(englishOption, englishOptionValue);
         public int AddOptionList(string englishOptionName, IEnumerable<string> listValues, int listCurrentIndex)
             => Add(new CommandLineOption(_options.Count + 1, englishOptionName) { List = listValues.ToList(), CurrentListOptionIndex = listCurrentIndex });
         public int AddOptionToggle(string englishName, ref OptionToggle toggleValue) => Add(new CommandLineOption(_options.Count + 1, englishName) { Toggle = toggleValue });
         public int AddOptionDouble(string englishName, ref OptionDouble numberValue) => Add(new CommandLineOption(_options.Count + 1, englishName) { Double = numberValue });
         public int AddOptionDouble(string englishName, ref OptionDouble numberValue, string prompt) => AddOptionDouble(englishName, ref numberValue);
-        public int AddOptionInteger(string englishName, ref OptionInteger intValue) => Add(new CommandLineOption(_options.Count + 1, englishName) { Integer = intValue });
-        public int AddOptionInteger(string englishName, ref OptionInteger intValue, string prompt) => AddOptionInteger(englishName, ref intValue);
-        public void ClearCommandOptions() => _options.Clear();
 
         public GetResult Result() => _result;
         public CommandLineOption Option() => _option;
-        public int OptionIndex() => _option?.Index ?? -1;
-        public double Number() => _number;
         public string StringResult() => _string;
         public Point3d Point() => PointValue;
-        public bool GotDefault() => false;
         /// <summary>Cancel for Cancel; Failure when nothing was got; Success otherwise (Nothing and Option included).</summary>
         public Result CommandResult() => _result == GetResult.Cancel ? Commands.Result.Cancel : _result == GetResult.NoResult || _result == GetResult.ExitRhino ? Commands.Result.Failure : Commands.Result.Success;
 
@@ -219,7 +154,6 @@ namespace Rhino.Input.Custom
             }
         }
         protected void SetString(string s) => _string = s;
-        protected void SetNumber(double n) => _number = n;
         protected void SetResult(GetResult r) => _result = r;
 
         bool TryOption(string answer, bool exact)
@@ -294,21 +228,11 @@ namespace Rhino.Input.Custom
     {
         public GetString() { }
         public GetResult Get() => Ask(s => { SetString(s); return GetResult.String; });
-        public GetResult GetLiteralString() => Get();
     }
 
     public class GetNumber : GetBaseClass
     {
-        double? _lower, _upper;
         public GetNumber() { }
-        public void SetLowerLimit(double lowerLimit, bool strictlyGreaterThan) => _lower = lowerLimit;
-        public void SetUpperLimit(double upperLimit, bool strictlyLessThan) => _upper = upperLimit;
-        public GetResult Get() => Ask(s =>
-        {
-            if (!double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out var n)) return null;
-            if ((_lower is double lo && n < lo) || (_upper is double hi && n > hi)) { RhinoApp.WriteLine("Number is out of range."); return null; }
-            SetNumber(n); return GetResult.Number;
-        });
     }
 
     public class GetPoint : GetBaseClass
@@ -317,17 +241,9 @@ namespace Rhino.Input.Custom
         Curve _curve; Plane? _plane; Line? _line;
         public GetPoint() { }
         public void SetBasePoint(Point3d basePoint, bool showDistanceInStatusBar) => _base = basePoint;
-        public bool TryGetBasePoint(out Point3d basePoint) { basePoint = _base; return _base.IsValid; }
         public void DrawLineFromPoint(Point3d startPoint, bool showDistanceInStatusBar) { }
-        public void EnableDrawLineFromPoint(bool enable) { }
         public void PermitOrthoSnap(bool permit) { }
-        public void PermitObjectSnap(bool permit) { }
-        public void PermitElevatorMode(int permit) { }
         public bool Constrain(Curve curve, bool allowPickingPointOffObject) { _curve = curve; return curve != null; }
-        public bool Constrain(Plane plane, bool allowElevator) { _plane = plane; return true; }
-        public bool Constrain(Line line) { _line = line; return true; }
-        public bool Constrain(Point3d from, Point3d to) { _line = new Line(from, to); return true; }
-        public void ClearConstraints() { _curve = null; _plane = null; _line = null; }
         /// <summary>The typed point, moved onto the constraint (closest point) when there is one.</summary>
         public GetResult Get() => Ask(s =>
         {
@@ -338,7 +254,6 @@ namespace Rhino.Input.Custom
             PointValue = p;
             return GetResult.Point;
         });
-        public GetResult Get(bool onMouseUp) => Get();
     }
 
     public delegate bool GetObjectGeometryFilter(RhinoObject rhObject, GeometryBase geometry, ComponentIndex componentIndex);
@@ -351,24 +266,14 @@ namespace Rhino.Input.Custom
         public GetObject() { }
         public ObjectType GeometryFilter { get; set; } = ObjectType.AnyObject;
         public bool SubObjectSelect { get; set; } = true;
-        public bool GroupSelect { get; set; }
         public bool AlreadySelectedObjectSelect { get; set; }
         public bool DeselectAllBeforePostSelect { get; set; } = true;
-        public bool OneByOnePostSelect { get; set; }
-        public bool ReferenceObjectSelect { get; set; } = true;
-        public bool BottomObjectPreference { get; set; }
-        public bool ChooseOneQuestion { get; set; }
-        public bool InactiveDetailPickEnabled { get; set; }
         public bool ObjectsWerePreselected { get; private set; }
         public int ObjectCount => _picked.Count;
         public void EnablePreSelect(bool enable, bool ignoreUnacceptablePreselectedObjects) => _preselect = enable;
         public void DisablePreSelect() => _preselect = false;
-        public void EnablePostSelect(bool enable) { }
         public void EnableClearObjectsOnEntry(bool enable) { }
         public void EnableUnselectObjectsOnExit(bool enable) { }
-        public void EnableHighlight(bool enable) { }
-        public void EnableSelPrevious(bool enable) { }
-        public void SetCustomGeometryFilter(GetObjectGeometryFilter filter) => _filter = filter;
         public virtual bool CustomGeometryFilter(RhinoObject rhObject, GeometryBase geometry, ComponentIndex componentIndex) => _filter?.Invoke(rhObject, geometry, componentIndex) ?? true;
         public ObjRef Object(int index) => index >= 0 && index < _picked.Count ? _picked[index] : null;
         public ObjRef[] Objects() => _picked.ToArray();

@@ -8,10 +8,9 @@ using Rhino.FileIO;
 
 namespace Rhino.PlugIns
 {
-    public enum LoadReturnCode { Success = 1, ErrorShowDialog = 0, ErrorNoDialog = -1 }
-    public enum PlugInLoadTime { Disabled = 0, AtStartup = 1, WhenNeeded = 2, WhenNeededIgnoreDockingBars = 6, WhenNeededOrOptionsDialog = 10, WhenNeededOrTabbedDockBar = 18 }
+    public enum LoadReturnCode { Success = 1, ErrorShowDialog = 0 }
+    public enum PlugInLoadTime { Disabled = 0, AtStartup = 1, WhenNeeded = 2 }
     public enum LoadPlugInResult { Success = 0, SuccessAlreadyLoaded = 1, ErrorUnknown = 2 }
-    public enum PlugInType { None = 0, Render = 1, FileImport = 2, FileExport = 4, Digitizer = 8, Utility = 16, DisplayPipeline = 32, DisplayEngine = 64, Any = 127 }
 
     public abstract class PlugIn
     {
@@ -27,14 +26,10 @@ namespace Rhino.PlugIns
             using (var md5 = System.Security.Cryptography.MD5.Create()) return new Guid(md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(t.FullName ?? t.Name)));
         }
         public string Name => Assembly.GetName().Name;
-        public string Version => Assembly.GetName().Version?.ToString();
         public Assembly Assembly => GetType().Assembly;
         public virtual PlugInLoadTime LoadTime => PlugInLoadTime.WhenNeeded;
-        public PersistentSettings Settings { get; } = new PersistentSettings();
-        public Command[] GetCommands() => Command.GetCommandNames().Where(c => c.PlugIn == this).ToArray();
 
         protected virtual LoadReturnCode OnLoad(ref string errorMessage) => LoadReturnCode.Success;
-        protected virtual void OnShutdown() { }
         protected virtual bool ShouldCallWriteDocument(FileWriteOptions options) => false;
         protected virtual void WriteDocument(RhinoDoc doc, BinaryArchiveWriter archive, FileWriteOptions options) { }
         protected virtual void ReadDocument(RhinoDoc doc, BinaryArchiveReader archive, FileReadOptions options) { }
@@ -46,7 +41,6 @@ namespace Rhino.PlugIns
         public static PlugIn[] LoadedPlugIns => _loaded.ToArray();
         public static PlugIn Find(Guid plugInId) => _loaded.FirstOrDefault(p => p.Id == plugInId);
         public static PlugIn Find(Assembly pluginAssembly) => _loaded.FirstOrDefault(p => p.Assembly == pluginAssembly);
-        public static bool PlugInExists(Guid id, out bool loaded, out bool loadProtected) { loaded = Find(id) != null; loadProtected = false; return loaded; }
 
         /// <summary>Loads a plug-in assembly (.rhp or .dll) from a path.</summary>
         public static LoadPlugInResult LoadPlugIn(string path, out Guid plugInId)
@@ -90,6 +84,5 @@ namespace Rhino.PlugIns
             _loaded.Add(plugIn);
             return plugIn;
         }
-        public static void UnloadAll() { foreach (var p in _loaded) p.OnShutdown(); _loaded.Clear(); }
     }
 }

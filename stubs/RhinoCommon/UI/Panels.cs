@@ -5,8 +5,7 @@ using Rhino.PlugIns;
 
 namespace Rhino.UI
 {
-    public enum ShowPanelReason { Show = 0, ShowOnDeactivate = 1, ShowOnActivate = 2, ShowForDocument = 3 }
-    public enum PanelType { PerDoc = 0, System = 1 }
+    public enum ShowPanelReason { Show = 0 }
 
     public interface IPanel
     {
@@ -21,18 +20,12 @@ namespace Rhino.UI
         static readonly Dictionary<Guid, Registered> _panels = new Dictionary<Guid, Registered>();
 
         public static void RegisterPanel(PlugIn plugin, Type panelType, string caption, System.Drawing.Icon icon) => Register(plugin, panelType, caption, icon);
-        public static void RegisterPanel(PlugIn plugin, Type panelType, string caption, System.Drawing.Icon icon, PanelType panelType2) => Register(plugin, panelType, caption, icon);
-        public static void RegisterPanel(PlugIn plugin, Type panelType, string caption, System.Drawing.Bitmap icon) => Register(plugin, panelType, caption, icon);
         static void Register(PlugIn plugin, Type panelType, string caption, object icon) => _panels[panelType.GUID] = new Registered { PlugIn = plugin, Type = panelType, Caption = caption, Icon = icon };
 
-        public static Guid[] GetOpenPanelIds() => _panels.Where(p => p.Value.Visible).Select(p => p.Key).ToArray();
         public static bool IsPanelVisible(Guid panelId) => _panels.TryGetValue(panelId, out var p) && p.Visible;
         public static bool IsPanelVisible(Guid panelId, bool isSelectedTab) => IsPanelVisible(panelId);
         public static object GetPanel(Guid panelId) => _panels.TryGetValue(panelId, out var p) ? p.Instance : null;
-        public static T GetPanel<T>(uint documentSerialNumber) where T : class => _panels.Values.Select(p => p.Instance).OfType<T>().FirstOrDefault();
-        public static object GetPanel(Guid panelId, RhinoDoc rhinoDoc) => GetPanel(panelId);
 
-        public static void OpenPanel(Guid panelId) => OpenPanel(panelId, true);
         /// <summary>Creates the panel (once) and shows its Eto control in a window titled with the caption.</summary>
         public static void OpenPanel(Guid panelId, bool makeSelectedPanel)
         {
@@ -52,24 +45,13 @@ namespace Rhino.UI
             p.Visible = true;
             (p.Instance as IPanel)?.PanelShown(RhinoDoc.ActiveDoc.RuntimeSerialNumber, ShowPanelReason.Show);
         }
-        public static void ClosePanel(Guid panelId)
-        {
-            if (!_panels.TryGetValue(panelId, out var p) || !p.Visible) return;
-            p.Visible = false;
-            (p.Instance as IPanel)?.PanelHidden(RhinoDoc.ActiveDoc.RuntimeSerialNumber, ShowPanelReason.Show);
-            p.Window?.Close();
-        }
     }
 
     /// <summary>Asks for a file name on the command line; Enter keeps FileName.</summary>
     public class OpenFileDialog
     {
         public string FileName { get; set; }
-        public string[] FileNames => FileName == null ? Array.Empty<string>() : new[] { FileName };
         public string Title { get; set; } = "Open";
-        public string Filter { get; set; }
-        public string InitialDirectory { get; set; }
-        public bool MultiSelect { get; set; }
         public bool ShowOpenDialog()
         {
             var a = RhinoApp.ReadAnswer($"{Title} file name" + (string.IsNullOrEmpty(FileName) ? "" : $" <{FileName}>"));
@@ -85,8 +67,6 @@ namespace Rhino.UI
         public string FileName { get; set; }
         public string DefaultExt { get; set; }
         public string Title { get; set; } = "Save";
-        public string Filter { get; set; }
-        public string InitialDirectory { get; set; }
         public bool ShowSaveDialog()
         {
             var a = RhinoApp.ReadAnswer($"{Title} file name" + (string.IsNullOrEmpty(FileName) ? "" : $" <{FileName}>"));
@@ -98,8 +78,4 @@ namespace Rhino.UI
         }
     }
 
-    public static class Dialogs
-    {
-        public static void ShowMessage(string message, string title) => RhinoApp.WriteLine($"{title}: {message}");
-    }
 }
