@@ -45,8 +45,7 @@ namespace RenraNexRhino.Members
             for (int i = 0; i < operations.Count(); i++)
             {
                 var op = operations[i];
-                // Operation.Location is the normalized axis parameter (the current core's form; it was
-                // a distance along the member); e.g. 300 on a 1200 member is 0.25.
+                // Operation.Location is the normalized axis parameter; e.g. 300 along a 1200 member is 0.25.
                 OpGrips[i] = new OperationGrip(op) { OriginalLocation = Member.Axis.PointAtParameter(op.Location).ToRhinoPoint3d() };
                 base.AddGrip(OpGrips[i]);
             }

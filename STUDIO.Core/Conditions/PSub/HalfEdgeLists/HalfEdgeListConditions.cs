@@ -36,10 +36,6 @@ namespace STUDIO.Core.Conditions.PSub.HalfEdgeLists
     [Serializable]
     public class IsClosed : Condition<HalfEdgeList>
     {
-        public IsClosed()
-        {
-        }
-
         public override bool Check(HalfEdgeList value)
         {
             if (value == null || value.Count == 0) return false;
