@@ -10,6 +10,7 @@ using RenraNex.GH.Core.Resources;
 using RenraNex.GH.Core.Params;
 using RenraNex.Stud.MemberTypes;
 using RenraNex.Members;
+using RenraNex.Systems.HSS.MemberTypes;
 
 namespace RenraNexGH.Members
 {
@@ -49,6 +50,15 @@ namespace RenraNexGH.Members
             // The solve stops here when no member type is supplied.
             if (!DA.GetData(0, ref memberType))
                 return;
+
+            // A member type that is not HSS sets no outputs.
+            if (!(memberType?.Value is HssMemberType hssMemberType))
+                return;
+
+            DA.SetData(0, hssMemberType.Name);
+            DA.SetData(1, hssMemberType.Width);
+            DA.SetData(2, hssMemberType.Height);
+            DA.SetData(3, hssMemberType.MaterialThickness);
         }
 
         protected override Bitmap Icon => RenraNexGHResources.RenraNex_Red;

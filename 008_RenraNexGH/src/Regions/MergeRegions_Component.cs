@@ -2,11 +2,13 @@ using Grasshopper.Kernel;
 using Rhino.Collections;
 using RenraNex.GH.Core.Params;
 using RenraNex.Regions;
+using RenraNex.Regions.Processors;
 using RenraNex.Structures;
 using STUDIO.GH.Components;
 using STUDIO.RhinoCommon.Extensions;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Drawing;
 
 namespace RenraNexGH.Regions
@@ -53,6 +55,8 @@ namespace RenraNexGH.Regions
 
             DA.GetDataList(1, regions);
 
+            Structure structure = MergeRegions_Processor.MergeRegions(regions.Select(r => r.Value), name);
+            DA.SetData(0, new GH_Structure(structure));
         }
 
 

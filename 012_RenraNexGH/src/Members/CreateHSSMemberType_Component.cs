@@ -1,13 +1,14 @@
 using Grasshopper.Kernel;
 using RenraNex.GH.Core.Params;
 using RenraNex.GH.Core.Resources;
+using RenraNex.Systems.HSS.MemberTypes;
 using System;
 using System.Drawing;
 
 namespace RenraNex.GH.Members;
 
 /// <summary>
-/// Reads HSS dimensions and checks width and height.
+/// Builds an HSS member type from its name, width, height, wall thickness and corner radius.
 /// </summary>
 public class CreateHSSMemberType_Component : STUDIO.GH.Components.STUDIOLicensedComponent
 {
@@ -93,6 +94,8 @@ public class CreateHSSMemberType_Component : STUDIO.GH.Components.STUDIOLicensed
 			AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "Dimensions must be larger than 0");
 			return;
 		}
+
+		DA.SetData(0, new GH_MemberType(new HssMemberType(width, height, thickness, radius) { Name = name }));
 	}
 	protected override Bitmap Icon => RenraNexGHResources.RenraNex_Red;
 	public override Guid ComponentGuid => new Guid("E01455D4-684D-4120-9760-E3D9814B19D9");

@@ -1,6 +1,6 @@
 using RenraNex.Assemblies;
 using RenraNex.Members;
-using RenraNex.Members.Processors;
+using RenraNex.Members.Helpers;
 using RenraNex.Structures;
 using System;
 using System.Collections.Generic;
@@ -13,7 +13,7 @@ namespace RenraNex.Regions.Processors
         public static Structure MergeRegions(IEnumerable<Region> regions, String structureName)
         {
             // first merge any member axes that are collinear.
-            var mmProcessor = new MergeColinearMembers_MProcessor(regions.SelectMany(r => r.Members), new List<Member>());
+            var mmProcessor = new MergeColinearMembers(regions.SelectMany(r => r.Members), new List<Member>());
 
             // Collinear axes across all regions are merged first, so the structure receives the
             // merged members and connections rewired to them, not the originals.
