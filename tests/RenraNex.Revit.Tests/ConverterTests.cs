@@ -169,6 +169,9 @@ namespace RenraNex.Revit.Tests
 
             Assert.Equal("M1", RevitModel.Output(component, "Result").Single().ScriptVariable());
             Assert.Contains(component.RuntimeMessages(GH_RuntimeMessageLevel.Warning), m => m.Contains("Missing"));
+            // The log is a list output: its one entry arrives, with no failed-conversion error.
+            Assert.Contains("Missing", Assert.IsType<GH_LogEntry>(Assert.Single(RevitModel.Output(component, "Log"))).Value.Message);
+            Assert.Empty(component.RuntimeMessages(GH_RuntimeMessageLevel.Error));
         }
     }
 }

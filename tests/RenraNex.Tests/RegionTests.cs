@@ -113,6 +113,26 @@ namespace RenraNex.Tests
         }
 
         [Fact]
+        public void PriorityByDirectionMapsVerticalAndHorizontalMembersIntoItsRange()
+        {
+            Fixture.NewProject();
+            var setup = new RenraNex.Regions.Utility.MemberSetup { MemberTypeId = Fixture.S350.Id };
+            setup.Modifiers.Add(new RenraNex.Regions.Modifiers.PriorityByDirection(new Vector3d(0, 1, 0), new Domain(0, 10), true));
+            var recipe = new Recipe(new List<IRegionStrategy>
+            {
+                new RenraNex.Regions.Strategies.Edge.MemberOnEdge(setup),
+                new RenraNex.Regions.Strategies.Face.WallFill(600, setup, null),
+            }) { Name = "P" };
+            var outline = new STUDIO.Core.Geometry.Polygon(new[] { new Point2d(0, 0), new Point2d(3000, 0), new Point2d(3000, 2400), new Point2d(0, 2400) });
+            var region = new Region(new Asset<Recipe>(recipe, AssetSource.Local), STUDIO.Core.Geometry.Subdivision.PSub.FromPolygons(outline, new STUDIO.Core.Geometry.Polygon[0]), Plane.XY);
+
+            region.Generate();
+
+            Assert.All(region.Members, m => Assert.Equal(Math.Abs(m.Axis.Start.X - m.Axis.End.X) < 0.01 ? 10 : 0, m.Priority));
+            Assert.Equal(6, region.Members.Count(m => m.Priority == 10));
+        }
+
+        [Fact]
         public void UndoRemovesTheRegionAndRedoBringsTheSameOneBack()
         {
             var region = Create();

@@ -94,7 +94,7 @@ public class AddStudOperations_Component_OBSOLETE : STUDIOLicensedComponent
             {
                 // A missing operation condition keeps every operation. The member condition is
                 // passed as is, possibly null, to When.
-                changes.Add(new AddOperation(operation, intersector) {OperationCondition = operationConditionRef?.Value ?? new TrueCondition<MemberOperationPair>() }.When(memberConditionRef?.Value));
+                changes.Add(new AddOperation(operation, intersector, tolerance) {OperationCondition = operationConditionRef?.Value ?? new TrueCondition<MemberOperationPair>() }.When(memberConditionRef?.Value));
 
             }
             else AddRuntimeMessage(GH_RuntimeMessageLevel.Warning, "Some of the provided geometry were not valid intersectors.");

@@ -44,9 +44,9 @@ namespace RenraNex.Regions.Modifiers
                 // coordinates before it is compared.
                 Vector3d dir = member.Axis.DirectionAtParameter(0);
                 dir.Transform(plane2world);
-                // The projection is remapped into the priority range and rounded. PriorityDomain
-                // is not used here.
-                member.Priority = (int)Math.Round(domain.RemapParameterToValue(projection(dir)));
+                // The projection is remapped from its own domain into the priority range and
+                // rounded.
+                member.Priority = (int)Math.Round(PriorityDomain.RemapParameterToValue(domain.RemapValueToParameter(projection(dir))));
             }
         }
     }

@@ -66,8 +66,8 @@ namespace RenraNex.GH.Drawing.Generic
                 GH_ParamAccess.item);
             pManager.AddVectorParameter("Direction", "V", "Dimension direction (2D)", GH_ParamAccess.item);
 
-            // Origin, dimension generator and direction are optional in the UI, but CreateBase
-            // still returns null when D or V has no data.
+            // Origin, dimension generator and direction are optional; CreateBase keeps its
+            // defaults for any of them left empty.
             pManager[1].Optional = true;
             pManager[2].Optional = true;
             pManager[3].Optional = true;
@@ -85,12 +85,9 @@ namespace RenraNex.GH.Drawing.Generic
             // The return value is ignored: a missing origin leaves the empty wrapper, whose Value
             // is passed on as the origin.
             DA.GetData(1, ref origin);
-            if (!DA.GetData(2, ref dimGen))
-                return null;
-            // The direction input is optional, yet an empty one ends the solve, so the X-axis
-            // default above is never used.
-            if (!DA.GetData(3, ref dir))
-                return null;
+            // Likewise a missing dimension generator or direction keeps the defaults above.
+            DA.GetData(2, ref dimGen);
+            DA.GetData(3, ref dir);
 
             // Drops null wrappers and wrappers holding no generator, so a partly empty list still
             // produces dimensions.

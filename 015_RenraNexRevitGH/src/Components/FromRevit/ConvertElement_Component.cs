@@ -77,7 +77,7 @@ namespace RenraNex.Revit.GH.Components.FromRevit
                 access.SetOutput("Result", cu.ToGoo(r));
             }
 
-            access.SetOutput("Log", context.Logger.Entries.Select(d => new GH_LogEntry(d)));
+            access.SetOutputList("Log", context.Logger.Entries.Select(d => new GH_LogEntry(d)));
         }
     }
 }
