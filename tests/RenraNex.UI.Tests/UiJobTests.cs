@@ -8,6 +8,7 @@ using RenraNex.IO.Export.Trees.Ops.Sort;
 using RenraNex.Members;
 using RenraNex.Projects;
 using RenraNex.Serialization;
+using RenraNex.Stud.MemberTypes;
 using RenraNex.UI.Components;
 using RenraNex.UI.Components.Forms;
 using RenraNex.UI.Recipes.Core.Kits.MemberTrees;
@@ -121,6 +122,36 @@ namespace RenraNex.UI.Tests
             var imported = Assert.Single(target.Structures);
             Assert.Equal("S1", imported.Name);
             Assert.Equal(memberIds, imported.Members.Select(m => m.Id).OrderBy(id => id));
+        }
+
+        [Fact]
+        public void AssetsTabAddsTheMemberTypesOfAStudFileAndOfAJsonFileToTheActiveProject()
+        {
+            var source = Model.NewProject("Wall_A");
+            Model.AddWall(source);
+            RenraNexIO.SaveProject(source, folder);
+            var fromStud = source.MemberTypes.Single();
+            var fromJson = new StudMemberType((RenraNex.Stud.Machines.StudMachine)source.Machines.Single()) { Id = Guid.NewGuid(), Name = "J350" };
+            File.WriteAllText(Path.Combine(folder, "Types.json"), System.Text.Json.JsonSerializer.Serialize(new IMemberType[] { fromJson }));
+
+            var target = Model.NewProject("Target");
+            var vm = new TestViewModel { ActiveProject = target };
+            Ui.Run(() =>
+            {
+                var view = new AuthenticatedView(vm);
+                var form = Ui.Show(view);
+                var adds = view.Children.OfType<SegmentedButton>().Select(b => (MenuSegmentedItem)b.Items.Single()).ToList();
+                // Member types from both files; the connection types' Add finds none in the json.
+                foreach (var (add, item, file) in new[] { (0, "From .stud File", "Wall_A.stud"), (0, "From .json File", "Types.json"), (1, "From .json File", "Types.json") })
+                {
+                    PickedFiles.Next = new[] { Path.Combine(folder, file) };
+                    adds[add].Menu.Items.Single(i => i.Text == item).PerformClick();
+                }
+                form.Close();
+            });
+
+            Assert.Equal(new[] { fromStud.Id, fromJson.Id }, target.MemberTypes.Select(t => t.Id));
+            Assert.Empty(target.ConnectionTypes);
         }
 
         [Fact]

@@ -130,38 +130,46 @@ namespace RenraNex.Projects
 
             try
             {
-                string jsonText = File.ReadAllText(jsonFilePath);
-                JsonElement root = JsonDocument.Parse(jsonText).RootElement;
-                List<T> allAssets = new List<T>();
-                if (root.ValueKind == JsonValueKind.Array)
-                {
-                    foreach (var item in root.EnumerateArray())
-                    {
-                        // Each element is deserialized on its own, so one bad entry is logged and
-                        // skipped instead of dropping the whole file.
-                        try
-                        {
-                            T asset = JsonSerializer.Deserialize<T>(item.GetRawText());
-                            if (asset != null) allAssets.Add(asset);
-                        }
-                        catch (Exception ex)
-                        {
-                            Console.WriteLine(ex.ToString());
-                        }
-                    }
-                }
-                else
-                {
-                    // A root that is not an array still reaches TryAddAssetsToLibrary with an
-                    // empty list, which adds nothing.
-                    Console.WriteLine("JSON content is not an array.");
-                }
-                TryAddAssetsToLibrary(allAssets, AssetClass.Local);
+                TryAddAssetsToLibrary(ReadAssetsFromJson<T>(jsonFilePath), AssetClass.Local);
             }
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
             }
+        }
+        /// <summary>
+        /// Reads the assets of type T from a json file holding an array of assets, as the installed
+        /// Assets/*.json files do.
+        /// </summary>
+        public static List<T> ReadAssetsFromJson<T>(string jsonFilePath)
+            where T : IRenraNexAsset
+        {
+            string jsonText = File.ReadAllText(jsonFilePath);
+            JsonElement root = JsonDocument.Parse(jsonText).RootElement;
+            List<T> allAssets = new List<T>();
+            if (root.ValueKind == JsonValueKind.Array)
+            {
+                foreach (var item in root.EnumerateArray())
+                {
+                    // Each element is deserialized on its own, so one bad entry is logged and
+                    // skipped instead of dropping the whole file.
+                    try
+                    {
+                        T asset = JsonSerializer.Deserialize<T>(item.GetRawText());
+                        if (asset != null) allAssets.Add(asset);
+                    }
+                    catch (Exception ex)
+                    {
+                        Console.WriteLine(ex.ToString());
+                    }
+                }
+            }
+            else
+            {
+                // A root that is not an array gives an empty list, which adds nothing.
+                Console.WriteLine("JSON content is not an array.");
+            }
+            return allAssets;
         }
         public async Task LoadCloudTypes(AssetClass assetClass)
         {

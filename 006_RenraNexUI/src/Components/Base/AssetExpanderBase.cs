@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Linq;
 using RenraNex.UI.Components.Panels;
 using RenraNex.Projects;
+using RenraNex.Serialization;
 using System;
 using System.Reflection;
 using System.ComponentModel;
@@ -155,12 +156,12 @@ namespace RenraNex.UI.Components.Base
                             new ButtonMenuItem
                             {
                                 Text = "From .stud File",
-                                Command = new Command()
+                                Command = new Command((sender, e) => AddFileAssets("Add From .stud File", new FileFilter("Stud Files", "stud"), file => RenraNexIO.LoadProject(file).GetTable<T>()))
                             },
                             new ButtonMenuItem
                             {
                                 Text = "From .json File",
-                                Command = new Command()
+                                Command = new Command((sender, e) => AddFileAssets("Add From .json File", new FileFilter("Json Files", "json"), TypeLibrary.ReadAssetsFromJson<T>))
                             }
                         }
                     },
@@ -388,6 +389,22 @@ namespace RenraNex.UI.Components.Base
                 }
                 T importedType = typeLibTable.Get(importedId);
                 RenraNexProject.ActiveProject.AddAsset<T>(importedType);
+            }
+        }
+        /// <summary>
+        /// Adds to the active project the assets of type T that read gives for the file picked in
+        /// the dialog; a file holding none adds nothing.
+        /// </summary>
+        private void AddFileAssets(string title, FileFilter filter, Func<string, IEnumerable<T>> read)
+        {
+            var fileDialog = new OpenFileDialog { Title = title, Filters = { filter } };
+            if (fileDialog.ShowDialog(projectAssetListBox.ParentWindow) != DialogResult.Ok)
+            {
+                return;
+            }
+            foreach (T asset in read(fileDialog.FileName))
+            {
+                RenraNexProject.ActiveProject.AddAsset<T>(asset);
             }
         }
         /// <summary>
