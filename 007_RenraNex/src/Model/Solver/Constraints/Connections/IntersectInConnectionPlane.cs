@@ -12,6 +12,7 @@ namespace RenraNex.Model.Solver.Constraints.Connections
     /// <summary>
     /// The member axes meet in the plane of the connection: the two connection points lie apart by no
     /// more than the tolerance along the connection's planar normal (members in one plane, e.g. a wall).
+    /// Parallel members meeting at a point have no connection plane, so they do not meet in one.
     /// </summary>
     [Serializable]
     public class IntersectInConnectionPlane : ComponentConstraintTemplate<Connection, IConnectionType>
@@ -24,7 +25,7 @@ namespace RenraNex.Model.Solver.Constraints.Connections
         {
             Vector3d normal = connection.GetPlanarConnectionNormal();
             Vector3d spring = connection.GetConnectionPoint(connection.MemberIds[0]) - connection.GetConnectionPoint(connection.MemberIds[1]);
-            bool inPlane = normal == null || Math.Abs(spring.Dot(normal.Normalized())) <= Math.Max(Tolerance, connection.DistanceTolerance);
+            bool inPlane = normal != null && Math.Abs(spring.Dot(normal.Normalized())) <= Math.Max(Tolerance, connection.DistanceTolerance);
             return new List<IConstraint> { new NaryConstraint<Connection, IConnectionType>(new[] { csp.ConnectionTypeVariables[connection.Id] }, _ => inPlane) };
         }
 
