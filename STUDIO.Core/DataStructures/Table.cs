@@ -34,7 +34,7 @@ namespace STUDIO.Core.DataStructures
         public bool Contains(Guid id) => _byId.ContainsKey(id);
         public bool Contains(T item) => item != null && _byId.ContainsKey(item.Id);
 
-        /// <summary>Adds at the end; throws when an item with the same id is already present.</summary>
+        /// <summary>Adds at the end; an item whose id is already present takes the stored item's place (as Replace).</summary>
         public void Add(T item) => AddItem(item, true);
 
         public void AddRange(IEnumerable<T> items)
@@ -89,7 +89,7 @@ namespace STUDIO.Core.DataStructures
             if (item == null) throw new ArgumentNullException(nameof(item));
             // Adding the very item already stored is a no-op (007 ReplaceMembers replaces, then re-adds through SwitchContext).
             if (_byId.TryGetValue(item.Id, out var stored) && ReferenceEquals(stored, item)) return;
-            if (_byId.ContainsKey(item.Id)) throw new ArgumentException($"An item with id {item.Id} is already in the table.");
+            if (_byId.ContainsKey(item.Id)) { Replace(item); return; }
             _byId.Add(item.Id, item);
             _items.Add(item);
             if (raise) OnAddItem?.Invoke(this, item.Id);

@@ -74,6 +74,33 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
+        public void G1_TwoLibraryWallsSavedLoadIntoTheTemplateProjectAndSaveAgain()
+        {
+            RenraNexProject.OpenNew();
+            string dir = TempDir();
+            void Save(string name, IEnumerable<Structure> structures)
+            {
+                var save = new RenraNex.GH.IO.SaveProject_Component();
+                save.Set(0, dir);
+                save.Set(1, name);
+                save.Set(2, structures.Select(s => new GH_Structure(s)).ToArray());
+                save.Set(3, true);
+                save.SolveBehindSignIn();
+                Assert.True(File.Exists(Path.Combine(dir, name + ".stud")));
+            }
+            var walls = new[] { LibraryStructure(), LibraryStructure() };
+            Save("Walls", walls);
+
+            var load = new LoadProject_Component();
+            load.Set(0, Path.Combine(dir, "Walls.stud"));
+            load.Set(1, true);
+            load.SolveBehindSignIn();
+            var loaded = load.Out<Structure>(0);
+            Assert.Equal(walls.Select(w => w.Id), loaded.Select(s => s.Id));
+            Save("Again", loaded);
+        }
+
+        [Fact]
         public void G16_HowickCsvImportsIntoOneFrameOfTheGivenMembers()
         {
             RenraNexProject.OpenNew();

@@ -72,6 +72,34 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
+        public void DeconstructMemberGivesTheJustificationsAsIntegers()
+        {
+            var create = new CreateMember_Component();
+            create.Set(0, WallLines[0]);
+            create.Set(3, Stud350);
+            create.Set(5, 2);
+            create.Set(6, 1);
+            create.SolveBehindSignIn();
+            var deconstruct = new DeconstructMember_Component();
+            deconstruct.Set(0, create.Out(0).Single());
+            deconstruct.SolveBehindSignIn();
+
+            Assert.Equal(2, deconstruct.Out<int>(5).Single());
+            Assert.Equal(1, deconstruct.Out<int>(6).Single());
+        }
+
+        [Fact]
+        public void StudMemberTypeFromTheInstalledMachineTakesTheMachineWidthAsItsWidth()
+        {
+            var create = new CreateStudMemberType_Component();
+            create.Set(1, new GH_Machine(RenraNex.Projects.TypeLibrary.Instance.Machines.Single()));
+            create.SolveBehindSignIn();
+            var type = create.Out<IMemberType>(0).Single();
+
+            Assert.Equal((88.9, 41.3, "889S413-0"), (type.Width, type.Height, type.Name));
+        }
+
+        [Fact]
         public void HostSolveOfALicensedComponentEndsInTheSignInErrorWithEmptyOutputs()
         {
             var create = new CreateMember_Component();

@@ -72,7 +72,7 @@ namespace RenraNex.Rhino.Tests
         });
 
         /// <summary>The wall of Wall.Command, its studs of the shipped S350 type with its stud machine (which gives punches their outline).</summary>
-        static RenraNex.Structures.Structure BuildOnAMachine()
+        internal static RenraNex.Structures.Structure BuildOnAMachine()
         {
             var command = Wall.Command("S1");
             RhinoSession.Ui(() =>

@@ -51,16 +51,26 @@ namespace RenraNex.Tests
             Assert.Single(region.Members, m => Horizontal(m, 2400) && m.Length >= 3000);
             Assert.Single(region.Members, m => Vertical(m, 0) && m.Length >= 2400);
             Assert.Single(region.Members, m => Vertical(m, 3000) && m.Length >= 2400);
-            // Jambs on both sides of the opening and a header over it.
-            Assert.Single(region.Members, m => Vertical(m, 1000) && Math.Abs(m.Length - 1200) < 0.01);
-            Assert.Single(region.Members, m => Vertical(m, 1900) && Math.Abs(m.Length - 1200) < 0.01);
-            Assert.Single(region.Members, m => Horizontal(m, 1800) && Math.Abs(m.Length - 900) < 0.01);
+            // Jambs on both sides of the opening and a header over it, outside the opening, each running on over the other by its 41.3 flange at both ends.
+            Assert.Single(region.Members, m => Vertical(m, 1000) && Math.Abs(m.Length - 1282.6) < 0.01);
+            Assert.Single(region.Members, m => Vertical(m, 1900) && Math.Abs(m.Length - 1282.6) < 0.01);
+            Assert.Single(region.Members, m => Horizontal(m, 1800) && Math.Abs(m.Length - 982.6) < 0.01);
             // Wall fill at 600: full studs clear of the opening, short ones above and below it.
             Assert.Single(region.Members, m => Vertical(m, 600) && m.Length >= 2400);
             Assert.Single(region.Members, m => Vertical(m, 2400) && m.Length >= 2400);
             Assert.Equal(2, region.Members.Count(m => Vertical(m, 1200) && m.Length < 700));
             Assert.Equal(2, region.Members.Count(m => Vertical(m, 1800) && m.Length < 700));
             Assert.NotEmpty(region.Connections);
+        }
+
+        [Fact]
+        public void TheNewProjectsRecipeFramesInsideTheOutlineAndClearOfTheOpening()
+        {
+            Fixture.NewProject();
+            Assert.Equal("R1", Assert.Single(RenraNexProject.ActiveProject.Recipes).Name);
+            var boxes = Create(Rectangle(1000, 600, 1900, 1800)).Members.Select(m => m.GetBoundingBox(Plane.XY)).ToList();
+            Assert.All(boxes, b => Assert.True(b.X.Min > -0.01 && b.X.Max < 3000.01 && b.Y.Min > -0.01 && b.Y.Max < 2400.01));
+            Assert.All(boxes, b => Assert.True(b.X.Max < 1000.01 || b.X.Min > 1899.99 || b.Y.Max < 600.01 || b.Y.Min > 1799.99));
         }
 
         [Fact]

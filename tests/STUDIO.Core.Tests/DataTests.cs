@@ -133,12 +133,11 @@ namespace STUDIO.Core.Tests
 
             var a = new Stud { Name = "A" }; var b = new Stud { Name = "B" }; var c = new Stud { Name = "C" };
             table.AddRange(new[] { a, b, c });
-            Assert.Throws<ArgumentException>(() => table.Add(new Stud { Id = a.Id, Name = "A again" }));
-
-            // Replace by id keeps the place in the order.
+            // Adding an item whose id is held, or replacing by id, keeps the place in the order.
+            table.Add(new Stud { Id = a.Id, Name = "A2" });
             var b2 = new Stud { Id = b.Id, Name = "B2" };
             table.Replace(b2);
-            Assert.Equal(new[] { "A", "B2", "C" }, table.Select(s => s.Name));
+            Assert.Equal(new[] { "A2", "B2", "C" }, table.Select(s => s.Name));
             Assert.True(table.TryGet(b.Id, out var found) && found == b2);
             table.Replace(new Stud { Name = "not in table" });
 
@@ -155,7 +154,7 @@ namespace STUDIO.Core.Tests
 
             table.Clear();
             Assert.Empty(table);
-            Assert.Equal(new[] { "add A", "add B", "add C", "replace B2", "remove gone", "clear" }, log);
+            Assert.Equal(new[] { "add A", "add B", "add C", "replace A2", "replace B2", "remove gone", "clear" }, log);
         }
 
         private class GroupByWall : GroupLeaves<Stud, string>

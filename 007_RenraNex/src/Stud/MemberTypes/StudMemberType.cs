@@ -35,8 +35,8 @@ namespace RenraNex.Stud.MemberTypes
         }
 
         /// <summary>
-        /// Takes its dimensions from the machine; FlangeHeight is passed as the width argument and
-        /// machine Width as the height argument.
+        /// Takes its dimensions from the machine: the machine's Width is the type's width and its
+        /// FlangeHeight the type's height.
         /// </summary>
         public StudMemberType(StudMachine studMachine, StudSection section = StudSection.C) : this(studMachine,
             section,

@@ -5,9 +5,11 @@ namespace STUDIO.Core.Geometry.Intersect.Results
     {
         // Where two curves meet within tolerance: a point hit per touching pair of segments, or
         // an overlap for collinear overlapping segments. Arcs and circles go through their fine
-        // polylines. True when there is any hit.
+        // polylines. True when there is any hit. A tolerance of 0 (or less) is the global tolerance,
+        // so a crossing whose closest points differ by rounding is still found.
         public static bool Intersect(ICurve a, ICurve b, double tolerance, out List<Curve3dCurve3dHit> hits)
         {
+            if (tolerance <= 0) tolerance = Settings.ActiveSettings.AbsoluteTolerance;
             hits = new List<Curve3dCurve3dHit>();
             double totalA = a.Length, totalB = b.Length;
             double runA = 0;

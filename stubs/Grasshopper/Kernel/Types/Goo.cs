@@ -60,6 +60,7 @@ namespace Grasshopper.Kernel.Types
                 case int i: value = i; return true;
                 case long l: value = l; return true;
                 case bool b: value = b ? 1 : 0; return true;
+                case Enum e: value = Convert.ToDouble(e); return true;
                 case string s: return double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
                 default: return false;
             }
