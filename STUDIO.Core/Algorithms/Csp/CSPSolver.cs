@@ -1,6 +1,7 @@
 // Backtracking CSP solver. Variables are picked by the selection strategy (default: the first
 // unassigned one in problem order) and their domain values are tried in order. After each
-// assignment, the active constraints whose variables are all assigned must hold.
+// assignment, the active constraints whose variables are all assigned must hold, and every
+// unassigned variable sharing a named constraint with the one assigned must keep a value that fits.
 // Constraints that do not name their variables are judged on partial assignments as well: the
 // solver notes which variables one looks at and judges it again only when one of those changes.
 // One that reads an unassigned value (GetValue throws) waits for it; one that fails prunes the
@@ -125,6 +126,22 @@ namespace STUDIO.Core.Algorithms.Csp
                         if (!constraint.Variables.All(assignment.IsAssigned))
                             continue;
                         if (constraint.IsActive(assignment) && !constraint.IsSatisfied(assignment))
+                            return false;
+                    }
+                    // Forward checking: an unassigned neighbour with no value its decided named
+                    // constraints allow prunes the branch now, not after every variable between.
+                    foreach (var other in list.SelectMany(c => c.Variables).Distinct().Where(v => !assignment.IsAssigned(v)).ToList())
+                    {
+                        bool fits = false;
+                        foreach (var value in other.Domain)
+                        {
+                            assignment.Set(other, value);
+                            fits = _named[other].All(c => !c.Variables.All(assignment.IsAssigned) || !c.IsActive(assignment) || c.IsSatisfied(assignment));
+                            assignment.Unassign(other);
+                            if (fits)
+                                break;
+                        }
+                        if (!fits)
                             return false;
                     }
                 }

@@ -208,7 +208,7 @@ namespace RenraNex.Sandbox.GH.Mellafen.Functions
             return lst;
         }
 
-        private Domain GetZDomain(Member member) => new Domain(new[] { member.Axis.Start.Z, member.Axis.End.Z });
+        private Domain GetZDomain(Member member) => new Domain(new[] { member.Axis.Analytical.Start.Z, member.Axis.Analytical.End.Z });
 
         /// <summary>
         /// Positive when the bay point lies in the member's positive assembly-X direction.

@@ -1,0 +1,54 @@
+using RenraNex.GH.Core.Params;
+using RenraNex.GH.Regions.Edge;
+using RenraNex.GH.Regions.Face;
+using RenraNex.GH.Regions.Main;
+using RenraNex.GH.Regions.Modifiers;
+using RenraNex.Projects;
+using RenraNex.Regions;
+using Rhino.Geometry;
+using Xunit;
+
+namespace RenraNex.GH.Tests
+{
+    /// <summary>[MOD] Prefer Connection Type on a wall fill's member setup, through Create Region behind the sign-in check.</summary>
+    public class PreferConnectionTypeTests
+    {
+        [Fact]
+        public async Task PreferredHandshakeOnTheWallFillBeforeTheEdgesGivesARegion()
+        {
+            var s350 = new GH_MemberType(TypeLibrary.Instance.MemberTypes.First(t => t.Name == "S350"));
+            var handshake = TypeLibrary.Instance.ConnectionTypes.First(t => t.Name == "Stud Handshake");
+            var prefer = new PreferConnectionType_Component();
+            prefer.Set(0, new GH_ConnectionType(handshake));
+            prefer.SolveBehindSignIn();
+            var setup = new CreateMemberSetup();
+            setup.Set(1, s350);
+            setup.Set(6, prefer.Out(0).Single());
+            setup.SolveBehindSignIn();
+            var wallFill = new WallFill_Component();
+            wallFill.Set(0, 600.0);
+            wallFill.Set(1, new Point3d(0, 0, 0));
+            wallFill.Set(2, setup.Out(0).Single());
+            wallFill.SolveBehindSignIn();
+            var edges = new MemberOnEdge();
+            edges.SolveBehindSignIn();
+            var recipe = new CreateRecipe();
+            recipe.Set(0, wallFill.Out(0).Single(), edges.Out(0).Single());
+            recipe.SolveBehindSignIn();
+
+            var region = new CreateRegion();
+            region.Set(0, JobTests.WallPSub(3000, 2400));
+            region.Set(1, recipe.Out(0).Single());
+            region.Set(2, s350);
+            // Bounded: a search that does not end fails the test instead of hanging it.
+            var solve = Task.Run(region.SolveBehindSignIn);
+            Assert.Same(solve, await Task.WhenAny(solve, Task.Delay(TimeSpan.FromSeconds(120))));
+
+            var result = (Region)region.Out(0).Single().ScriptVariable();
+            Assert.Equal(8, result.Members.Count);
+            // Handshakes turn the members to face out of the wall, so the edges meet them as handshakes too.
+            Assert.Equal(12, result.Connections.Count);
+            Assert.All(result.Connections, c => Assert.Equal(handshake.Id, c.ConnectionTypeId));
+        }
+    }
+}
