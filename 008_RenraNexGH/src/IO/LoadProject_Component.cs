@@ -56,7 +56,7 @@ namespace RenraNexGH.IO
 
 
                 // These collections are appended, not replaced. Loading twice, or recomputing with
-                // Load still true, adds the same items again. Recipes are not merged into the
+                // Load still true, puts the same items in again in place of those with their ids. Recipes are not merged into the
                 // active project and are only output.
                 RenraNexProject.ActiveProject.Machines.AddRange(project.Machines);
                 RenraNexProject.ActiveProject.MemberTypes.AddRange(project.MemberTypes);
