@@ -50,6 +50,17 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
+        public void G1_MemberTypesListWithLibraryTypesNamesEachTypeOnce()
+        {
+            RenraNex.Projects.RenraNexProject.OpenNew();
+            var list = new RenraNex.GH.Assets.MemberTypes_ValueList();
+            list.GetType().GetMethod("MenuHandler", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)!
+                .Invoke(list, new object[] { new System.Windows.Forms.ToolStripMenuItem("Include Library Types"), EventArgs.Empty });
+
+            Assert.Equal(new[] { "R350", "S350", "T350" }, list.ListItems.Select(i => i.Name).OrderBy(n => n));
+        }
+
+        [Fact]
         public void G2_GenericStudMemberTypeTakesItsSizesAndSection()
         {
             var type = (StudMemberType)Stud350.Value;

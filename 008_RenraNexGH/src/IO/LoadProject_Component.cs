@@ -55,9 +55,10 @@ namespace RenraNexGH.IO
                 project.SetLengthUnits(RhinoDoc.ActiveDoc.ModelUnitSystem.ToStudioUnits());
 
 
-                // These collections are appended, not replaced. Loading twice, or recomputing with
-                // Load still true, puts the same items in again in place of those with their ids. Recipes are not merged into the
-                // active project and are only output.
+                // The loaded items are added to these collections; one whose id is already there
+                // takes the place of the item with that id, so loading twice, or recomputing with
+                // Load still true, leaves one of each. Recipes are not merged into the active
+                // project and are only output.
                 RenraNexProject.ActiveProject.Machines.AddRange(project.Machines);
                 RenraNexProject.ActiveProject.MemberTypes.AddRange(project.MemberTypes);
                 RenraNexProject.ActiveProject.ConnectionTypes.AddRange(project.ConnectionTypes);
