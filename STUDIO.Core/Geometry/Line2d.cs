@@ -79,7 +79,7 @@ namespace STUDIO.Core.Geometry
         }
 
         // A positive distance shifts the ray to its right (jamb, header and wall-fill rays in 007 rely on it).
-        public Ray2d Offset(double distance) => new Ray2d(Origin - Direction.GetNormal().Normalized() * distance, Direction.Duplicate());
+        public Ray2d Offset(double distance) => new Ray2d(Origin + Direction.GetNormal().Normalized() * distance, Direction.Duplicate());
 
         // The segment from Origin to Origin + Direction, placed on the plane.
         public Line To3d(Plane plane) => ((Line2d)this).To3d(plane);

@@ -143,7 +143,7 @@ namespace STUDIO.Core.Geometry
             V = new Domain(pts.Select(p => p.Dot(YAxis)));
         }
 
-        [JsonIgnore] public Vector2d YAxis => XAxis.GetNormal();
+        [JsonIgnore] public Vector2d YAxis => XAxis.GetNormal().Reverse();
 
         public Point2d GetPoint(double u, double v) => Origin + XAxis * u + YAxis * v;
 
@@ -280,7 +280,7 @@ namespace STUDIO.Core.Geometry
             Origin = origin; XAxis = xAxis;
         }
 
-        [JsonIgnore] internal Vector2d YAxis => XAxis.Normalized().GetNormal();
+        [JsonIgnore] internal Vector2d YAxis => XAxis.Normalized().GetNormal().Reverse();
 
         // The frame placed on a plane as a 3d plane.
         public Plane ToPlane3d(Plane plane) => new Plane(Origin.To3d(plane), XAxis.To3d(plane), YAxis.To3d(plane));

@@ -105,7 +105,7 @@ namespace STUDIO.Core.Geometry
         public static Transform2d CreateWorldToFrame(Frame2d f)
         {
             var x = f.XAxis.Normalized();
-            var y = x.GetNormal();
+            var y = x.GetNormal().Reverse();
             var o = f.Origin;
             return new Transform2d
             {

@@ -80,8 +80,8 @@ namespace STUDIO.Core.Geometry
 
         internal Vector2d Duplicate() => new Vector2d(X, Y);
 
-        // Decision: the normal is the vector turned +90 degrees (counter-clockwise, to the left).
-        public Vector2d GetNormal() => new Vector2d(-Y, X);
+        // The normal is the vector turned -90 degrees (clockwise, to the right).
+        public Vector2d GetNormal() => new Vector2d(Y, -X);
 
         public double Dot(Vector2d v) => X * v.X + Y * v.Y;
 

@@ -23,7 +23,7 @@ namespace RenraNex.GH.Tests
 {
     public class ColinearMemberTests
     {
-        private static Region Region(IGH_Goo outline, params IGH_Goo[] strategies)
+        internal static Region Region(IGH_Goo outline, params IGH_Goo[] strategies)
         {
             var recipe = new CreateRecipe();
             recipe.Set(0, strategies);
@@ -36,7 +36,7 @@ namespace RenraNex.GH.Tests
             return (Region)region.Out(0).Single().ScriptVariable();
         }
 
-        private static IGH_Goo Setup(IGH_Goo modifier)
+        internal static IGH_Goo Setup(IGH_Goo modifier)
         {
             var setup = new CreateMemberSetup();
             setup.Set(1, new GH_MemberType(TypeLibrary.Instance.MemberTypes.First(t => t.Name == "S350")));
@@ -45,7 +45,7 @@ namespace RenraNex.GH.Tests
             return setup.Out(0).Single();
         }
 
-        private static IGH_Goo Ray(Point3d origin, Vector3d direction)
+        internal static IGH_Goo Ray(Point3d origin, Vector3d direction)
         {
             var ray = new Explicit3d_Component();
             ray.Set(0, origin);

@@ -55,9 +55,9 @@ namespace RenraNex.Tests
             Assert.Single(region.Members, m => Vertical(m, 1000) && Math.Abs(m.Length - 1282.6) < 0.01);
             Assert.Single(region.Members, m => Vertical(m, 1900) && Math.Abs(m.Length - 1282.6) < 0.01);
             Assert.Single(region.Members, m => Horizontal(m, 1800) && Math.Abs(m.Length - 982.6) < 0.01);
-            // Wall fill at 600: full studs clear of the opening, short ones above and below it.
-            Assert.Single(region.Members, m => Vertical(m, 600) && m.Length >= 2400);
-            Assert.Single(region.Members, m => Vertical(m, 2400) && m.Length >= 2400);
+            // Wall fill at 600: full studs clear of the opening standing between the tracks, short ones above and below it.
+            Assert.Single(region.Members, m => Vertical(m, 600) && Math.Abs(m.Length - 2394.62) < 0.01);
+            Assert.Single(region.Members, m => Vertical(m, 2400) && Math.Abs(m.Length - 2394.62) < 0.01);
             Assert.Equal(2, region.Members.Count(m => Vertical(m, 1200) && m.Length < 700));
             Assert.Equal(2, region.Members.Count(m => Vertical(m, 1800) && m.Length < 700));
             Assert.NotEmpty(region.Connections);

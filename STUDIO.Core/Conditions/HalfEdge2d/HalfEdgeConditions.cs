@@ -47,7 +47,7 @@ namespace STUDIO.Core.Conditions.HalfEdge2d
         }
 
         public override bool Check(IHalfEdge value) =>
-            value.ToVector().GetNormal().Reverse().Normalized().Dot(Direction.Normalized()) > Tolerance;
+            value.ToVector().GetNormal().Normalized().Dot(Direction.Normalized()) > Tolerance;
 
         public override string ToString() => $"On side {Direction}";
     }

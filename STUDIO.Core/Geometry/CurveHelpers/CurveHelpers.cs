@@ -84,8 +84,8 @@ namespace STUDIO.Core.Geometry.CurveHelpers
             for (int i = 0; i < n; i++)
             {
                 bool hasPrev = closed || i > 0, hasNext = closed || i < n - 1;
-                Vector2d nPrev = hasPrev ? (pts[i] - pts[(i - 1 + n) % n]).Normalized().GetNormal() : null;
-                Vector2d nNext = hasNext ? (pts[(i + 1) % n] - pts[i]).Normalized().GetNormal() : null;
+                Vector2d nPrev = hasPrev ? (pts[i] - pts[(i - 1 + n) % n]).Normalized().GetNormal().Reverse() : null;
+                Vector2d nNext = hasNext ? (pts[(i + 1) % n] - pts[i]).Normalized().GetNormal().Reverse() : null;
                 if (nPrev == null) { result.Add(pts[i] + nNext * d); continue; }
                 if (nNext == null) { result.Add(pts[i] + nPrev * d); continue; }
                 var bis = nPrev + nNext;

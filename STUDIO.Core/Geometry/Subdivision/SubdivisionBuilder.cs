@@ -240,10 +240,11 @@ namespace STUDIO.Core.Geometry.Subdivision
             Geo.InteriorPoint(new[] { f.OuterComponent }.Concat(f.InnerComponents)
                 .Select(h => Face2d.Ring(h).Select(e => e.Origin.Location).ToList()).ToList());
 
-        /// <summary>True when the point lies inside the bounded face (inside its outer ring, outside its inner rings).</summary>
+        /// <summary>True when the point lies inside the bounded face (inside its outer ring, outside its inner rings, off its edges).</summary>
         public static bool InFace(Face2d f, Point2d p)
         {
             if (f.IsUnbounded || f.OuterComponent == null) return false;
+            if (f.GetAllHalfEdges().Any(h => Geo.DistToSeg(p.X, p.Y, h.Origin.Location.X, h.Origin.Location.Y, h.Destination.Location.X, h.Destination.Location.Y) <= Geo.Tol)) return false;
             if (!Geo.InPolygon(p, Face2d.Ring(f.OuterComponent).Select(e => e.Origin.Location).ToList())) return false;
             return !f.InnerComponents.Any(h => Geo.InPolygon(p, Face2d.Ring(h).Select(e => e.Origin.Location).ToList()));
         }

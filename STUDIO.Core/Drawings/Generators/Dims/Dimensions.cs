@@ -1,8 +1,8 @@
 // Dimensions: a dimension generator (IDimGenerator) turns measured points into drawing elements;
 // Dimensions<T> collects the points from point generators. Points are measured along Direction
 // in order of their position along it (coincident positions are merged); the dimension line runs
-// parallel to Direction through the origin point, or past the points on their left side (the
-// normal of Direction) when there is no origin.
+// parallel to Direction through the origin point, or past the points on their left side when
+// there is no origin.
 using STUDIO.Core.Drawings.Generators.Points;
 using STUDIO.Core.Drawings.Objects;
 using STUDIO.Core.Drawings.Style;
@@ -23,7 +23,7 @@ namespace STUDIO.Core.Drawings.Generators.Dims
         public DimStations(List<Point2d> points, Vector2d direction, Point2d origin)
         {
             Direction = direction == null || direction.Length < Tolerance.ZeroLength ? Vector2d.WorldX : direction.Normalized();
-            Normal = Direction.GetNormal();
+            Normal = Direction.GetNormal().Reverse();
             var tolerance = Settings.ActiveSettings.AbsoluteTolerance;
             Points = new List<Point2d>();
             var all = points.Where(p => p != null).ToList();

@@ -104,7 +104,7 @@ namespace STUDIO.Core.Geometry.Subdivision.Operations
                 throw new ArgumentException($"The PSub has no half-edge {HalfEdgeId}.");
             var dir = he.ToVector().Normalized();
             var mid = he.ToLine2d().PointAtParameter(0.5);
-            var origin = mid + dir.GetNormal() * Distance;
+            var origin = mid - dir.GetNormal() * Distance;
             if (!SubdivisionBuilder.InFace(he.IncidentFace, origin))
                 throw new InvalidOperationException("The offset lies outside the face of the half-edge.");
             var line = new RayPSubIntersection(new Ray2d(origin, dir), Source).GetIntersectionLine(new SpanOrigin());

@@ -39,7 +39,7 @@ namespace STUDIO.Core.Geometry.Rays.Generators.Generic
         public IEnumerable<Ray2d> GetRays(object item, RayGenContext context) =>
             GeneratorDispatch.GetRays(Generator, item, context).Select(r =>
             {
-                var x = r.Direction.Normalized(); var y = x.GetNormal();
+                var x = r.Direction.Normalized(); var y = x.GetNormal().Reverse();
                 return new Ray2d(r.Origin + x * Location.X + y * Location.Y, x * Direction.X + y * Direction.Y);
             }).ToList();
 

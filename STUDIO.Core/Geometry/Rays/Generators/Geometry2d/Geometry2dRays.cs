@@ -60,7 +60,7 @@ namespace STUDIO.Core.Geometry.Rays.Generators.Geometry2d
             var steps = Spacings.Where(s => s > tol).ToList();
             foreach (var ray in Generator.GetRays(item, context))
             {
-                var n = ray.Direction.GetNormal().Normalized().Reverse();
+                var n = ray.Direction.GetNormal().Normalized();
                 var rect = item.GetBoundingRectangle(ray.Direction);
                 var side = rect.Corners.Select(c => (c - ray.Origin).Dot(n)).ToList();
                 double min = side.Min() - tol, max = side.Max() + tol;

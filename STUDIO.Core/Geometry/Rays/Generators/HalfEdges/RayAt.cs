@@ -19,7 +19,7 @@ namespace STUDIO.Core.Geometry.Rays.Generators.HalfEdges
         {
             var dir = item.ToVector().Normalized();
             var origin = item.ToLine2d().PointAtParameter(Parameter) + dir * Offset;
-            return new[] { new Ray2d(origin, dir.GetNormal()) };
+            return new[] { new Ray2d(origin, dir.GetNormal().Reverse()) };
         }
 
         public void Scale(double factor) => Offset *= factor;
