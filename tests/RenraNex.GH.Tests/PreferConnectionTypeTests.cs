@@ -3,6 +3,7 @@ using RenraNex.GH.Regions.Edge;
 using RenraNex.GH.Regions.Face;
 using RenraNex.GH.Regions.Main;
 using RenraNex.GH.Regions.Modifiers;
+using RenraNex.Members;
 using RenraNex.Projects;
 using RenraNex.Regions;
 using Rhino.Geometry;
@@ -16,13 +17,37 @@ namespace RenraNex.GH.Tests
         [Fact]
         public async Task PreferredHandshakeOnTheWallFillBeforeTheEdgesGivesARegion()
         {
+            var handshake = TypeLibrary.Instance.ConnectionTypes.First(t => t.Name == "Stud Handshake");
+            var result = await WallFillThenEdges(null);
+            Assert.Equal(8, result.Members.Count);
+            // Handshakes turn the members to face out of the wall, so the edges meet them as handshakes too.
+            Assert.Equal(12, result.Connections.Count);
+            Assert.All(result.Connections, c => Assert.Equal(handshake.Id, c.ConnectionTypeId));
+        }
+
+        [Fact]
+        public async Task PreferredHandshakeAtYJustificationTopWithBothConnectionTypesGivesARegion()
+        {
+            var library = TypeLibrary.Instance.ConnectionTypes;
+            var handshake = library.First(t => t.Name == "Stud Handshake");
+            var result = await WallFillThenEdges(2, new GH_ConnectionType(library.First(t => t.Name == "Stud In Plane")), new GH_ConnectionType(handshake));
+            // A handshake's members are coplanar at Y justification Bottom and face opposite ways: the solver moves
+            // them from Top to Bottom, and every connection holds as a handshake.
+            Assert.All(result.Members, m => Assert.Equal(YJustification.Bottom, m.YJustification));
+            Assert.Equal(12, result.Connections.Count);
+            Assert.All(result.Connections, c => Assert.Equal(handshake.Id, c.ConnectionTypeId));
+        }
+
+        // Wall fill (Spacing 600, the handshake preferred) then Member On Edge, both S350 at the given Y justification
+        // (null: the components' defaults), through Create Region on a 3000 × 2400 outline with these connection types.
+        private static async Task<Region> WallFillThenEdges(int? yJustification, params GH_ConnectionType[] connectionTypes)
+        {
             var s350 = new GH_MemberType(TypeLibrary.Instance.MemberTypes.First(t => t.Name == "S350"));
             var handshake = TypeLibrary.Instance.ConnectionTypes.First(t => t.Name == "Stud Handshake");
             var prefer = new PreferConnectionType_Component();
             prefer.Set(0, new GH_ConnectionType(handshake));
             prefer.SolveBehindSignIn();
-            var setup = new CreateMemberSetup();
-            setup.Set(1, s350);
+            var setup = MemberSetup(s350, yJustification);
             setup.Set(6, prefer.Out(0).Single());
             setup.SolveBehindSignIn();
             var wallFill = new WallFill_Component();
@@ -31,6 +56,12 @@ namespace RenraNex.GH.Tests
             wallFill.Set(2, setup.Out(0).Single());
             wallFill.SolveBehindSignIn();
             var edges = new MemberOnEdge();
+            if (yJustification != null)
+            {
+                var edgeSetup = MemberSetup(s350, yJustification);
+                edgeSetup.SolveBehindSignIn();
+                edges.Set(0, edgeSetup.Out(0).Single());
+            }
             edges.SolveBehindSignIn();
             var recipe = new CreateRecipe();
             recipe.Set(0, wallFill.Out(0).Single(), edges.Out(0).Single());
@@ -40,15 +71,21 @@ namespace RenraNex.GH.Tests
             region.Set(0, JobTests.WallPSub(3000, 2400));
             region.Set(1, recipe.Out(0).Single());
             region.Set(2, s350);
+            if (connectionTypes.Length > 0)
+                region.Set(3, connectionTypes);
             // Bounded: a search that does not end fails the test instead of hanging it.
             var solve = Task.Run(region.SolveBehindSignIn);
             Assert.Same(solve, await Task.WhenAny(solve, Task.Delay(TimeSpan.FromSeconds(120))));
+            return (Region)region.Out(0).Single().ScriptVariable();
+        }
 
-            var result = (Region)region.Out(0).Single().ScriptVariable();
-            Assert.Equal(8, result.Members.Count);
-            // Handshakes turn the members to face out of the wall, so the edges meet them as handshakes too.
-            Assert.Equal(12, result.Connections.Count);
-            Assert.All(result.Connections, c => Assert.Equal(handshake.Id, c.ConnectionTypeId));
+        private static CreateMemberSetup MemberSetup(GH_MemberType memberType, int? yJustification)
+        {
+            var setup = new CreateMemberSetup();
+            setup.Set(1, memberType);
+            if (yJustification != null)
+                setup.Set(5, yJustification.Value);
+            return setup;
         }
     }
 }

@@ -5,8 +5,10 @@
 // Constraints that do not name their variables are judged on partial assignments as well: the
 // solver notes which variables one looks at and judges it again only when one of those changes.
 // One that reads an unassigned value (GetValue throws) waits for it; one that fails prunes the
-// branch. Every constraint is judged on the complete assignment, so the search gives the same
-// first solution as checking those constraints only at the end, without trying every combination.
+// branch. A variable whose values all fail sends the search back to the latest variable that those
+// failures, or the failures below it, looked at: the variables assigned between cannot mend them.
+// Every constraint is judged on the complete assignment, so the search gives the same first
+// solution as checking those constraints only at the end, without trying every combination.
 using System.Threading;
 
 namespace STUDIO.Core.Algorithms.Csp
@@ -67,11 +69,17 @@ namespace STUDIO.Core.Algorithms.Csp
                 var top = stack[stack.Count - 1];
                 if (top.Next >= top.Values.Count)
                 {
-                    assignment.Unassign(top.Variable);
-                    stack.RemoveAt(stack.Count - 1);
-                    StepTaken?.Invoke(problem, new Assignment(assignment));
+                    // Back to the latest variable its failures looked at, which takes those on.
+                    top.Conflicts.Remove(top.Variable);
+                    do
+                    {
+                        assignment.Unassign(stack[stack.Count - 1].Variable);
+                        stack.RemoveAt(stack.Count - 1);
+                        StepTaken?.Invoke(problem, new Assignment(assignment));
+                    } while (stack.Count > 0 && !top.Conflicts.Contains(stack[stack.Count - 1].Variable));
                     if (stack.Count == 0)
                         return null;
+                    stack[stack.Count - 1].Conflicts.UnionWith(top.Conflicts);
                     continue;
                 }
 
@@ -79,7 +87,7 @@ namespace STUDIO.Core.Algorithms.Csp
                 top.Next++;
                 StepTaken?.Invoke(problem, new Assignment(assignment));
 
-                if (search.IsConsistent(top.Variable, assignment))
+                if (search.IsConsistent(top.Variable, assignment, top.Conflicts))
                     descend = true;
             }
         }
@@ -117,7 +125,8 @@ namespace STUDIO.Core.Algorithms.Csp
 
             public int VariableCount { get; }
 
-            public bool IsConsistent(IVariable changed, Assignment assignment)
+            // When false, conflicts gets (at least) the variables the failing constraint looked at.
+            public bool IsConsistent(IVariable changed, Assignment assignment, HashSet<IVariable> conflicts)
             {
                 if (_named.TryGetValue(changed, out var list))
                 {
@@ -126,7 +135,10 @@ namespace STUDIO.Core.Algorithms.Csp
                         if (!constraint.Variables.All(assignment.IsAssigned))
                             continue;
                         if (constraint.IsActive(assignment) && !constraint.IsSatisfied(assignment))
+                        {
+                            conflicts.UnionWith(constraint.Variables);
                             return false;
+                        }
                     }
                     // Forward checking: an unassigned neighbour with no value its decided named
                     // constraints allow prunes the branch now, not after every variable between.
@@ -142,18 +154,19 @@ namespace STUDIO.Core.Algorithms.Csp
                                 break;
                         }
                         if (!fits)
+                        {
+                            conflicts.UnionWith(_named[other].SelectMany(c => c.Variables));
                             return false;
+                        }
                     }
                 }
 
                 if (assignment.Count == VariableCount)
                 {
-                    foreach (var unnamed in _unnamed)
-                    {
-                        if (unnamed.Constraint.IsActive(assignment) && !unnamed.Constraint.IsSatisfied(assignment))
-                            return false;
-                    }
-                    return true;
+                    assignment.Reads = conflicts;
+                    bool holds = _unnamed.All(u => !u.Constraint.IsActive(assignment) || u.Constraint.IsSatisfied(assignment));
+                    assignment.Reads = null;
+                    return holds;
                 }
 
                 // Judge those never judged yet and those that looked at the changed variable.
@@ -163,12 +176,13 @@ namespace STUDIO.Core.Algorithms.Csp
                     due.AddRange(watching);
                 bool consistent = true;
                 foreach (var unnamed in due)
-                    consistent &= Judge(unnamed, assignment);
+                    consistent &= Judge(unnamed, assignment, conflicts);
                 return consistent;
             }
 
-            // False only when the constraint is active and fails on values it could read.
-            private bool Judge(Unnamed unnamed, Assignment assignment)
+            // False only when the constraint is active and fails on values it could read (then added
+            // to conflicts).
+            private bool Judge(Unnamed unnamed, Assignment assignment, HashSet<IVariable> conflicts)
             {
                 foreach (var variable in unnamed.Reads)
                     _watchers[variable].Remove(unnamed);
@@ -189,6 +203,8 @@ namespace STUDIO.Core.Algorithms.Csp
                 }
 
                 unnamed.Reads = reads;
+                if (!holds)
+                    conflicts.UnionWith(reads);
                 if (reads.Count == 0)
                     _unjudged.Add(unnamed);
                 foreach (var variable in reads)
@@ -220,6 +236,8 @@ namespace STUDIO.Core.Algorithms.Csp
             public IVariable Variable { get; }
             public System.Collections.IList Values { get; }
             public int Next { get; set; }
+            // The variables that the failures of its values, and those below them, looked at.
+            public HashSet<IVariable> Conflicts { get; } = new HashSet<IVariable>();
         }
     }
 }
