@@ -35,7 +35,7 @@ namespace Grasshopper.Kernel.Special
 
 namespace Grasshopper.GUI.Canvas
 {
-    public enum GH_CanvasChannel { Groups, Wires }
+    public enum GH_CanvasChannel { Groups, Wires, Objects }
     public enum GH_ObjectResponse { Ignore, Capture, Release, Handled }
     public enum GH_Palette { Normal, Warning }
 }

@@ -79,9 +79,9 @@ public sealed class FooterButtonAttributes : GH_ComponentAttributes
     /// <inheritdoc />
     protected override void Render(GH_Canvas canvas, Graphics g, GH_CanvasChannel channel)
     {
-        // The button is drawn on the Wires channel only, so it is not drawn twice across channels.
+        // The button is drawn on the Objects channel only, so it is not drawn twice across channels.
         // Other channels render the body as normal.
-        if (channel == GH_CanvasChannel.Wires)
+        if (channel == GH_CanvasChannel.Objects)
         {
             // 1. Render with body-only bounds
             var saved = Bounds; // Save the actual bounds
@@ -125,10 +125,12 @@ public sealed class FooterButtonAttributes : GH_ComponentAttributes
         // The hover test is widened by 1 unit on each side, so the hand cursor appears at the
         // edge.
         var locatedOnButton = Inflate(_btnBounds, 1, 1).Contains(e.CanvasLocation);
+        if (!_captured && !locatedOnButton)
+            return base.RespondToMouseMove(sender, e);
         sender.Cursor = !_captured & locatedOnButton ? Cursors.Hand : Cursors.Default;
 
-        // While the mouse is not captured, the move is reported as handled, which keeps the cursor
-        // change and ends default handling.
+        // While the mouse is not captured and is over the button, the move is reported as handled,
+        // which keeps the cursor change and ends default handling.
         if (!_captured)
             return GH_ObjectResponse.Handled;
 
@@ -186,7 +188,14 @@ public sealed class FooterButtonAttributes : GH_ComponentAttributes
     public override GH_ObjectResponse RespondToMouseDoubleClick(GH_Canvas sender, GH_CanvasMouseEvent e)
     {
         // Intercept double clicks on the node so the dialog is launched only once
-        if (_bodyBounds.Contains(e.CanvasLocation) || _btnBounds.Contains(e.CanvasLocation))
+        if (_btnBounds.Contains(e.CanvasLocation))
+        {
+            // The first click on the button has already launched the dialog
+            _captured = false;
+            return GH_ObjectResponse.Handled;
+        }
+
+        if (_bodyBounds.Contains(e.CanvasLocation))
         {
             Instances.DocumentEditor?.BeginInvoke(new Action(_onClick));
             return GH_ObjectResponse.Handled;
