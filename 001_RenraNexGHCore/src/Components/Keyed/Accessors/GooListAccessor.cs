@@ -26,7 +26,7 @@ public sealed class GooListAccessor<TGoo, TValue> : ListAccessorBase<TValue, Goo
         if (_access.GetDataList<TGoo>(_index.Value, _gooList) && _gooList.Count > 0)
         {
             // Filter out null goos
-            _gooList = _gooList.Where(g => g.Value is not null).ToList();
+            _gooList = _gooList.Where(g => g is not null && g.Value is not null).ToList();
             _list = _gooList.Select(g => g.Value).ToList();
             // A list made entirely of null goos counts as missing.
             _hasList = _list.Count > 0;

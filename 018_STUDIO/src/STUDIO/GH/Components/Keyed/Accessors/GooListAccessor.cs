@@ -33,7 +33,7 @@ namespace STUDIO.GH.Components.Keyed.Accessors
 
             // Nulls are filtered before both lists are built, so _gooList[i].Value == _list[i].
             // For example, wrappers [a, null, b] give a value list of [a, b].
-            _gooList = _gooList.Where(g => g.Value != null).ToList();
+            _gooList = _gooList.Where(g => g != null && g.Value != null).ToList();
             _list = _gooList.Select(g => g.Value!).ToList();
             // If every item is null, _hasList stays false even though the input was wired.
             _hasList = _list.Count > 0;
