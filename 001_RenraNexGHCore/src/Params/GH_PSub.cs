@@ -143,7 +143,7 @@ namespace RenraNex.GH.Core.Params
         /// <summary>
         /// A Guid request returns the subdivision id; all other targets go to the base cast.
         /// </summary>
-        public virtual bool CastTo<Q>(ref Q target)
+        public override bool CastTo<Q>(ref Q target)
         {
             if (typeof(Q) == typeof(GH_Guid))
             {

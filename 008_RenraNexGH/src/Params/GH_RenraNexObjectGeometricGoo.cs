@@ -24,10 +24,9 @@ namespace RenraNexGH.Params
         #region Methods
 
         /// <summary>
-        /// Declared virtual, not override, so this hides the base CastTo; a caller holding the base
-        /// type reaches the base version and never gets the Guid cast.
+        /// Overrides the base CastTo, so a caller holding the base type gets the Guid cast too.
         /// </summary>
-        public virtual bool CastTo<Q>(ref Q target)
+        public override bool CastTo<Q>(ref Q target)
         {
             if (typeof(Q) == typeof(GH_Guid))
             {

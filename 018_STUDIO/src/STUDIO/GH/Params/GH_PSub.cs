@@ -124,7 +124,7 @@ namespace STUDIO.GH.Params
         /// <summary>
         /// A PSub can feed Guid inputs through its Id; any other target goes to the base cast.
         /// </summary>
-        public virtual bool CastTo<Q>(ref Q target)
+        public override bool CastTo<Q>(ref Q target)
         {
             if (typeof(Q).IsAssignableFrom(typeof(GH_Guid)))
             {
