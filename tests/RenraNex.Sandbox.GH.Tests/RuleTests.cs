@@ -243,6 +243,15 @@ namespace RenraNex.Sandbox.GH.Tests
             Assert.Equal(new[] { m[1] }, Matching(1, 2));
         }
 
+        [Fact]
+        public void AnAssemblyStepTrimsItsTargetAndAddedNames()
+        {
+            var step = RenraNex.Sandbox.GH.AssemblySteps.Model.AssemblyStep.From("1-Wall /9-Window, 10-Door");
+
+            Assert.Equal("1-Wall", step.To);
+            Assert.Equal(new[] { "9-Window", "10-Door" }, step.Add);
+        }
+
         // ---- G25 domain split ----
 
         [Fact]

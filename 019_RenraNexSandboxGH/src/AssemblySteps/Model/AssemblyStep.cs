@@ -28,11 +28,11 @@ public class AssemblyStep
         if (slashIndex < 0)
             throw new ArgumentException($"Input must contain a '/' separator: '{input}'");
 
-        var to = input.Substring(0, slashIndex);
+        var to = input.Substring(0, slashIndex).Trim();
         var addPart = input.Substring(slashIndex + 1);
 
-        // Added names are trimmed but the target is not, so "1-Wall /9-Window" gives the target
-        // "1-Wall ".
+        // Added names and the target are trimmed, so "1-Wall /9-Window" gives the target
+        // "1-Wall".
         var add = addPart.Split(',').Select(s => s.Trim()).ToList();
 
         return new AssemblyStep(add, to);
