@@ -20,8 +20,8 @@ namespace RenraNex.Sandbox.GH.Tests
     /// <summary>Add K Bracing on a wall frame, solved by the host.</summary>
     public class KBracingTests
     {
-        [Fact]
-        public void KBracingBetweenTwoInteriorStudsGivesBothDiagonals()
+        /// <summary>An 1800 x 2400 frame braced at the given bay points.</summary>
+        private static (Structure Frame, Structure Braced) Brace(params Point3d[] bayPoints)
         {
             // An 1800 x 2400 frame: bottom, mid and top rails, studs every 600 that the in-plane joints trim into the rails.
             var type = S350();
@@ -34,20 +34,36 @@ namespace RenraNex.Sandbox.GH.Tests
             builder.AddMemberTypes(new[] { type });
             builder.AddConnectionType(inPlane);
             var frame = builder.GetStructure();
-            Assert.Equal(2.69, frame.Members.First(m => m.Name == "Stud").Axis.Start.Z, 6);
 
             var bracing = new AddKBracing_Component();
             bracing.Set("Structure", new GH_Structure(frame));
-            bracing.Set("Points", new Point3d(900, 0, 600));
+            bracing.Set("Points", bayPoints.Cast<object>().ToArray());
             bracing.Set("Member Type", new GH_MemberType(type));
             bracing.Solve();
 
             Assert.Empty(bracing.Errors());
-            var braced = ((GH_Structure)bracing.Out("Structure").Single()).Value;
+            return (frame, ((GH_Structure)bracing.Out("Structure").Single()).Value);
+        }
+
+        [Fact]
+        public void KBracingBetweenTwoInteriorStudsGivesBothDiagonals()
+        {
+            var (frame, braced) = Brace(new Point3d(900, 0, 600));
+            Assert.Equal(2.69, frame.Members.First(m => m.Name == "Stud").Axis.Start.Z, 6);
             var diagonals = braced.Members.Where(m => m.Priority == 20).OrderBy(m => m.Axis.PointAtParameter(0.5).Z).ToList();
             // Bottom rail to the mid rail's lower half, and its upper half to the top rail.
             Assert.Equal(2, diagonals.Count);
             Assert.True(diagonals[0].Axis.PointAtParameter(0.5).Z < 1200 && diagonals[1].Axis.PointAtParameter(0.5).Z > 1200);
+        }
+
+        [Fact]
+        public void KBracingInTwoBaysSplitsTheRailTheyShareOnce()
+        {
+            var (_, braced) = Brace(new Point3d(300, 0, 600), new Point3d(900, 0, 600));
+
+            Assert.Equal(4, braced.Members.Count(m => m.Priority == 20));
+            // The mid rail and one copy of it, not one copy a bay.
+            Assert.Equal(2, braced.Members.Count(m => m.Name == "Rail" && Math.Abs(m.Axis.PointAtParameter(0.5).Z - 1200) < 100));
         }
     }
 }

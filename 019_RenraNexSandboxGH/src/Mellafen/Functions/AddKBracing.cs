@@ -26,6 +26,7 @@ namespace RenraNex.Sandbox.GH.Mellafen.Functions
         private readonly ICondition<Member> _memberFilter;
         private readonly List<Point3d> _bayPoints;
         private readonly List<Point3d> _avoidPoints;
+        private readonly Dictionary<Guid, Member[]> _splitHorizontals = new Dictionary<Guid, Member[]>();
 
         public AddKBracing(IMemberType memberType, ICondition<Member> memberFilter, List<Point3d> bayPoints, List<Point3d> avoidPoints)
         {
@@ -39,10 +40,11 @@ namespace RenraNex.Sandbox.GH.Mellafen.Functions
         {
             var toAdd = new List<Member>();
             var toModify = new List<Member>();
+            _splitHorizontals.Clear();
             foreach (var point in _bayPoints)
             {
-                // Results are gathered across all bay points and applied in one batch, so a
-                // horizontal shared by two bay points is modified twice.
+                // Results are gathered across all bay points and applied in one batch; a
+                // horizontal shared by two bay points is split once and its pair reused.
                 GenerateMembers(structure, point, _avoidPoints, out var modify, out var add);
                 toAdd.AddRange(add);
                 toModify.AddRange(modify);
@@ -66,6 +68,12 @@ namespace RenraNex.Sandbox.GH.Mellafen.Functions
             for (int i = 1; i < horizontals.Count - 1; i += 1)
             {
                 var up = horizontals[i];
+                if (_splitHorizontals.TryGetValue(up.Id, out var split))
+                {
+                    members.Add(split[0]);
+                    members.Add(split[1]);
+                    continue;
+                }
                 // The copy gets a fresh id and no connections so it is added as a new member,
                 // offset by one member height along the original's normal.
                 var down = up.Duplicate();
@@ -93,6 +101,7 @@ namespace RenraNex.Sandbox.GH.Mellafen.Functions
                     members.Add(down);
                     members.Add(modified);
                 }
+                _splitHorizontals[up.Id] = new[] { members[members.Count - 2], members[members.Count - 1] };
             }
             members.Add(horizontals.Last());
 
