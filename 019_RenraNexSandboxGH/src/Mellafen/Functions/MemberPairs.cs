@@ -72,10 +72,10 @@ namespace RenraNex.Sandbox.GH.Mellafen.Functions
                 filtered = source.OrderByDescending(d => d.Size).ToList();
             }
 
-            //removing the first one, almost always zero since it is the space between the two members
+            //removing the smallest one, almost always zero since it is the space between the two members
             if (filtered.Count > 1)
             {
-                filtered.RemoveAt(0);
+                filtered.RemoveAt(filtered.Count - 1);
             }
             //5. Check for free domain
             if (filtered.Count == 0)
