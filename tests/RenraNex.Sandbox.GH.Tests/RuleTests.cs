@@ -87,6 +87,23 @@ namespace RenraNex.Sandbox.GH.Tests
             Assert.All(structure.Members, m => Assert.Equal(structure.Assemblies.Single().Id, m.AssemblyId));
         }
 
+        [Fact]
+        public void APunchAtAJointOfTwoMembersIsAppliedOnceToEachAndOtherHolesStay()
+        {
+            var spec = new FromSTP().Import(new List<(object, string)>
+            {
+                (Axis(1000), "AXIS_M1_P1000_0_0_0,0,1_A1"),
+                (new LineCurve(new Point3d(1000, 0, 0), new Point3d(2000, 0, 0)), "AXIS_M2_P1000_0_0_0,0,1_A1"),
+                (new Point3d(1000, 0, 0), "PUNCH_HOLE"),
+                (new Point3d(500, 0, 0), "PUNCH_HOLE"),
+            });
+
+            var structure = new StrutProjectImporter(new UnistrutLibrary()).Import(spec).Single();
+
+            // M1 keeps its own second hole of the same type.
+            Assert.Equal(new[] { 2, 1 }, structure.Members.Select(m => m.Operations.Count));
+        }
+
         // ---- G23 Mellafen ----
 
         private static Structure Noggins(Structure wall, IMemberType type, double minBay, params GeometryBase[] openings)

@@ -116,6 +116,21 @@ namespace RenraNex.Sandbox.GH.Unistrut.Model
             };
         }
 
+        /// <summary>
+        /// Two punches are the same when their types match and their intersectors lie on each
+        /// other within tolerance.
+        /// </summary>
+        private bool IsSamePunch(PunchSpec a, PunchSpec b)
+        {
+            return Equals(a.PunchType, b.PunchType) && (a.Intersector, b.Intersector) switch
+            {
+                (Point3d p, Point3d q) => p.DistanceTo(q) <= Tolerance,
+                (Curve l, Curve k) => l.Start.DistanceTo(k.Start) <= Tolerance && l.End.DistanceTo(k.End) <= Tolerance,
+                (Plane p, Plane q) => p.IsCoplanar(q, Tolerance),
+                _ => false,
+            };
+        }
+
         private Member CreateRelativeMember(MemberSpec memberSpec, RelativeMember relativeMember, List<PunchSpec> originalPunches, ref List<PunchSpec> transformedPunches)
         {
             var memberPlane = GetProfilePlane(memberSpec);
@@ -142,7 +157,7 @@ namespace RenraNex.Sandbox.GH.Unistrut.Model
             }
 
             // Each punch is shifted by the same translation as this member, so it still meets the
-            // offset member; one copy is added per relative member.
+            // offset member; a copy is added unless the same punch is already in the list.
             foreach (var punchSpec in originalPunches)
             {
                 // move intersector with translation
@@ -158,7 +173,10 @@ namespace RenraNex.Sandbox.GH.Unistrut.Model
                 intersector.Transform(translation);
 
                 var transformedSpec = new PunchSpec(intersector, punchSpec.PunchType);
-                transformedPunches.Add(transformedSpec);
+                if (!transformedPunches.Any(t => IsSamePunch(t, transformedSpec)))
+                {
+                    transformedPunches.Add(transformedSpec);
+                }
             }
 
             return member;
