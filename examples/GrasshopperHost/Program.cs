@@ -70,7 +70,7 @@ namespace GrasshopperHost
             var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
             while (dir != null && !File.Exists(Path.Combine(dir.FullName, "Directory.Build.props"))) dir = dir.Parent;
             if (dir == null) return new List<string>();
-            return dir.GetDirectories("0*")
+            return dir.GetDirectories()
                 .SelectMany(part => Directory.Exists(Path.Combine(part.FullName, "bin"))
                     ? Directory.GetFiles(Path.Combine(part.FullName, "bin"), "*.*", SearchOption.AllDirectories)
                     : new string[0])

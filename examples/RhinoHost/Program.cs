@@ -12,7 +12,7 @@ static class Program
     static int Main(string[] args)
     {
         var rhp = Path.GetFullPath(args.Length > 0 ? args[0]
-            : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "011_RenraNexRhino", "bin", "Debug", "RenraNex.Rhino.rhp"));
+            : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "RenraNex.Rhino", "bin", "Debug", "RenraNex.Rhino.rhp"));
         // As Rhino does, assemblies a plug-in asks for by name are looked up in the plug-in's folder.
         AppDomain.CurrentDomain.AssemblyResolve += (s, e) =>
         {
