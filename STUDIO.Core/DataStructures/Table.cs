@@ -87,7 +87,7 @@ namespace STUDIO.Core.DataStructures
         private void AddItem(T item, bool raise)
         {
             if (item == null) throw new ArgumentNullException(nameof(item));
-            // Adding the very item already stored is a no-op (007 ReplaceMembers replaces, then re-adds through SwitchContext).
+            // Adding the very item already stored is a no-op (RenraNex ReplaceMembers replaces, then re-adds through SwitchContext).
             if (_byId.TryGetValue(item.Id, out var stored) && ReferenceEquals(stored, item)) return;
             if (_byId.ContainsKey(item.Id)) { Replace(item); return; }
             _byId.Add(item.Id, item);

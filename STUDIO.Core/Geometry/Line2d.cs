@@ -78,7 +78,7 @@ namespace STUDIO.Core.Geometry
             return l2 < Tolerance.ZeroLength ? 0 : (p - Origin).Dot(Direction) / l2;
         }
 
-        // A positive distance shifts the ray to its right (jamb, header and wall-fill rays in 007 rely on it).
+        // A positive distance shifts the ray to its right (jamb, header and wall-fill rays in RenraNex rely on it).
         public Ray2d Offset(double distance) => new Ray2d(Origin + Direction.GetNormal().Normalized() * distance, Direction.Duplicate());
 
         // The segment from Origin to Origin + Direction, placed on the plane.

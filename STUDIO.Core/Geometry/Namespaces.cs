@@ -1,6 +1,6 @@
 // Namespaces of the geometry area that callers import but that hold no type. An empty namespace
 // block is not emitted into the assembly, so each holds an internal marker to make it visible.
-// 013's drawing writers alias this type (using Point = STUDIO.Core.Geometry.Vector.Point) and use nothing of it.
+// STUDIO.RhinoCommon.Drawings's drawing writers alias this type (using Point = STUDIO.Core.Geometry.Vector.Point) and use nothing of it.
 namespace STUDIO.Core.Geometry.Vector { public class Point { } }
 namespace STUDIO.Core.Geometry.Vectors { internal static class NamespaceMarker { } }
 namespace STUDIO.Core.Geometry.Comparers { internal static class NamespaceMarker { } }

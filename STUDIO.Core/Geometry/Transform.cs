@@ -4,7 +4,7 @@ using STUDIO.Core.Maths;
 namespace STUDIO.Core.Geometry
 {
     // Decision: row-vector convention (p' = p * Matrix, translation in M41..M43, matching the
-    // STUDIO <-> Rhino conversion in 013). So a * b means "apply a, then b".
+    // STUDIO <-> Rhino conversion in STUDIO.RhinoCommon.Drawings). So a * b means "apply a, then b".
     public class Transform
     {
         public Matrix4 Matrix { get; set; } = new Matrix4();

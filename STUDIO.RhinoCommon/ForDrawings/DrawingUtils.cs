@@ -1,4 +1,4 @@
-// Compiled into STUDIO.RhinoCommon.Drawings (013), whose RhinoDrawingAttributes it takes; excluded
+// Compiled into STUDIO.RhinoCommon.Drawings, whose RhinoDrawingAttributes it takes; excluded
 // from the STUDIO.RhinoCommon project.
 using System.Drawing;
 using Rhino.Display;

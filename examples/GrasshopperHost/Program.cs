@@ -13,7 +13,7 @@ namespace GrasshopperHost
 
         public static int Main(string[] args)
         {
-            // --revit: open a stand-in Revit document first and load only the Revit loader (016) unless files are given.
+            // --revit: open a stand-in Revit document first and load only the Revit loader (RenraNex.Revit.GH.Loader) unless files are given.
             bool revit = args.Contains("--revit");
             if (revit) { args = args.Where(a => a != "--revit").ToArray(); RevitMode.OpenDocument(); }
             var files = args.Length > 0 ? args.ToList() : FindBuiltPlugIns().Where(f => !revit || Path.GetFileName(f) == "RenraNex.Revit.GH.Loader.dll").ToList();

@@ -1,5 +1,5 @@
 // Revit mode of the Grasshopper start (--revit): opens a stand-in Revit document as Rhino.Inside.Revit would, so that
-// RevitAPI (version 24) is loaded and 016's loader bounce-loads revit/2024/RenraNex.Revit.GH through the component server.
+// RevitAPI (version 24) is loaded and the loader (RenraNex.Revit.GH.Loader) bounce-loads revit/2024/RenraNex.Revit.GH through the component server.
 using System.Runtime.CompilerServices;
 
 namespace GrasshopperHost

@@ -1,4 +1,4 @@
-// Stand-in for AWSSDK.CognitoIdentityProvider (not served): the client and the model types 004 uses. No call reaches a service.
+// Stand-in for AWSSDK.CognitoIdentityProvider (not served): the client and the model types STUDIO.Auth uses. No call reaches a service.
 using Amazon.Runtime;
 
 namespace Amazon.CognitoIdentityProvider

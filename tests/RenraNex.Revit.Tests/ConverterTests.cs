@@ -1,4 +1,4 @@
-// The element converters (003) that the Revit import components (015) build and run.
+// The element converters (RenraNex.Revit) that the Revit import components (RenraNex.Revit.GH) build and run.
 using Autodesk.Revit.DB;
 using Grasshopper.Kernel;
 using Grasshopper.Kernel.Types;

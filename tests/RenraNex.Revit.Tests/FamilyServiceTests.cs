@@ -1,4 +1,4 @@
-// The Revit family service and member placement (003) behind Add Structure to Revit.
+// The Revit family service and member placement (RenraNex.Revit) behind Add Structure to Revit.
 using Autodesk.Revit.DB;
 using ZJustification = Autodesk.Revit.DB.Structure.ZJustification;
 using Microsoft.Extensions.Options;

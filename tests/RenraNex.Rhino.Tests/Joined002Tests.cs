@@ -1,4 +1,4 @@
-// Issue 20: the member and mesh-structure commands that stand only in the older 002, joined into RenraNex.Rhino and run
+// Issue 20: the member and mesh-structure commands that stand only in the older RenraNexRhino, joined into RenraNex.Rhino and run
 // by name through the Rhino stand-in's command dispatch with typed answers (they are not gated).
 using RenraNexRhino.MeshStructure;
 using RenraNexRhino.Members;
@@ -62,7 +62,7 @@ namespace RenraNex.Rhino.Tests
             Assert.Empty(Lines());
         }
 
-        /// <summary>Puts a member object (002) for the member in the document, in the place of a plain line.</summary>
+        /// <summary>Puts a member object (RenraNexRhino) for the member in the document, in the place of a plain line.</summary>
         static MemberObject AddMemberObject(RenraNex.Members.Member member) => RhinoSession.Ui(() =>
         {
             var memberObject = new MemberData(member).CreateMemberObject();

@@ -1,4 +1,4 @@
-// Constraint solving, dimensions and multiviews as 007 and the GH drawing components use them (issue 10).
+// Constraint solving, dimensions and multiviews as RenraNex and the GH drawing components use them (issue 10).
 using STUDIO.Core.Algorithms.Csp;
 using STUDIO.Core.Algorithms.Csp.Constraints;
 using STUDIO.Core.Drawings;

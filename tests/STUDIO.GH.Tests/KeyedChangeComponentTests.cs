@@ -1,4 +1,4 @@
-// A keyed change component (a StructureChangeComponent of RenraNex.GH.Core, as 012's Remove Members derives it) solved
+// A keyed change component (a StructureChangeComponent of RenraNex.GH.Core, as RenraNex.GH's Remove Members derives it) solved
 // by the Grasshopper stand-in host on a RenraNex structure: the change applies to a copy, which is regenerated.
 using System.Drawing;
 using Grasshopper.Kernel;

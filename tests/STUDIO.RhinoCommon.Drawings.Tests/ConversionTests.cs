@@ -1,4 +1,4 @@
-// STUDIO.Core geometry to Rhino and back, through 013's GeometryConversions as its callers use them.
+// STUDIO.Core geometry to Rhino and back, through STUDIO.RhinoCommon.Drawings's GeometryConversions as its callers use them.
 using STUDIO.RhinoCommon.Extensions;
 using Xunit;
 using S = STUDIO.Core.Geometry;

@@ -1,5 +1,5 @@
-// A drawing of one member with a dimension, rendered by 013 and baked into the stand-in document,
-// joined as 012's Draw and Bake Drawing components do it (through STUDIO.GH's GH_Drawing):
+// A drawing of one member with a dimension, rendered by STUDIO.RhinoCommon.Drawings and baked into the stand-in document,
+// joined as RenraNex.GH's Draw and Bake Drawing components do it (through STUDIO.GH's GH_Drawing):
 // Drawing.Create -> RhinoDrawingRenderer.Render -> placed on the drawing plane -> RhinoDrawing.Bake.
 using RenraNex.Drawings.Members;
 using RenraNex.Drawings.Points.Members;

@@ -27,7 +27,7 @@ namespace RenraNexRhino.Members
 
     internal static class MemberDetailLevelExtensions
     {
-        /// <summary>The mesh detail the visualizer (009) draws a level at.</summary>
+        /// <summary>The mesh detail the visualizer (RenraNex.Rhino.Core.Visualization) draws a level at.</summary>
         public static RenraNex.Rhino.Core.Visualization.MemberMeshDetailLevel ToMeshDetailLevel(this MemberDetailLevel level) => level switch
         {
             MemberDetailLevel.Full or MemberDetailLevel.Brep => RenraNex.Rhino.Core.Visualization.MemberMeshDetailLevel.High,

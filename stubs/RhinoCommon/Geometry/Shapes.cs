@@ -23,7 +23,7 @@ namespace Rhino.Geometry
         }
         public double DistanceTo(Point3d p, bool limitToFiniteSegment) => p.DistanceTo(ClosestPoint(p, limitToFiniteSegment));
         public bool Transform(Transform xform) { From = xform * From; To = xform * To; return true; }
-        // Typed Curve (the object is a NurbsCurve): 001 GH_Member collects Select(l => l.ToNurbsCurve()).ToList() into a List<Curve>.
+        // Typed Curve (the object is a NurbsCurve): RenraNex.GH.Core GH_Member collects Select(l => l.ToNurbsCurve()).ToList() into a List<Curve>.
         public Curve ToNurbsCurve() => new NurbsCurve(new[] { From, To });
         public static bool operator ==(Line a, Line b) => a.From == b.From && a.To == b.To;
         public static bool operator !=(Line a, Line b) => !(a == b);

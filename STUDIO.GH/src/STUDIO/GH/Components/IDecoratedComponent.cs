@@ -1,4 +1,4 @@
-// Marker for components built from a base object plus optional decorator inputs (012 DecoratedComponentBase).
+// Marker for components built from a base object plus optional decorator inputs (RenraNex.GH DecoratedComponentBase).
 namespace STUDIO.GH.Components
 {
     public interface IDecoratedComponent<TObj, TGoo>

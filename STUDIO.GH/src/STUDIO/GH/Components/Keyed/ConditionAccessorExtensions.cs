@@ -1,4 +1,4 @@
-// OrTrue reachable from STUDIO.GH.Components.Keyed (012 change components import only this namespace).
+// OrTrue reachable from STUDIO.GH.Components.Keyed (RenraNex.GH change components import only this namespace).
 // Typed on the accessor interface, so where Keyed.Extensions is also imported its exact-typed OrTrue is chosen.
 using STUDIO.Core.Conditions;
 using STUDIO.Core.Conditions.Primitives;

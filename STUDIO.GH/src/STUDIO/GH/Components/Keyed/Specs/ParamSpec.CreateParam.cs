@@ -1,4 +1,4 @@
-// The spec's CreateParam, which IParamSpec and PersistentParamSpec call and 018 lacks.
+// The spec's CreateParam, which IParamSpec and PersistentParamSpec call and STUDIO.GH lacks.
 using Grasshopper.Kernel;
 
 namespace STUDIO.GH.Components.Keyed.Specs
