@@ -32,8 +32,8 @@ namespace RenraNex.Model
 
     public ComponentContext(IEnumerable<IMemberType> memberTypes, IEnumerable<IConnectionType> connectionTypes)
     {
-      this.MemberTypes = new List<IMemberType>((IEnumerable<IMemberType>) memberTypes);
-      this.ConnectionTypes = new List<IConnectionType>((IEnumerable<IConnectionType>) connectionTypes);
+      this.MemberTypes = new List<IMemberType>(memberTypes);
+      this.ConnectionTypes = new List<IConnectionType>(connectionTypes);
     }
 
     /// <summary>
@@ -78,7 +78,7 @@ namespace RenraNex.Model
     /// </summary>
     public Table<T> GetComponentTable<T>() where T : Identifiable
     {
-      return this.GetType().GetProperties().Where<PropertyInfo>((Func<PropertyInfo, bool>) (p => typeof (Table<T>).IsAssignableFrom(p.PropertyType))).FirstOrDefault()?.GetValue((object) this) as Table<T>;
+      return this.GetType().GetProperties().Where<PropertyInfo>(p => typeof (Table<T>).IsAssignableFrom(p.PropertyType)).FirstOrDefault()?.GetValue(this) as Table<T>;
     }
 
     /// <summary>
@@ -87,7 +87,7 @@ namespace RenraNex.Model
     /// </summary>
     public List<T> GetComponentTypeList<T>() where T : Identifiable
     {
-      return this.GetType().GetProperties().Where<PropertyInfo>((Func<PropertyInfo, bool>) (p => typeof (List<T>).IsAssignableFrom(p.PropertyType))).FirstOrDefault()?.GetValue((object) this) as List<T>;
+      return this.GetType().GetProperties().Where<PropertyInfo>(p => typeof (List<T>).IsAssignableFrom(p.PropertyType)).FirstOrDefault()?.GetValue(this) as List<T>;
     }
   }
 }
