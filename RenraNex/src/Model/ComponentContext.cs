@@ -42,15 +42,15 @@ namespace RenraNex.Model
     /// </summary>
     public void AddComponent(IComponent component)
     {
-      if (component is Member point1)
+      if (component is Member member)
       {
-        this.Members.Add(point1);
+        this.Members.Add(member);
       }
       else
       {
-        if (!(component is Connection element1))
+        if (!(component is Connection connection))
           throw new ArgumentException("Component type " + component.GetType().Name + " is not supported.");
-        this.Connections.Add(element1);
+        this.Connections.Add(connection);
       }
     }
 
@@ -60,15 +60,15 @@ namespace RenraNex.Model
     /// </summary>
     public void AddComponentType(IComponentType type)
     {
-      if (type is IMemberType element1 && !this.MemberTypes.Contains(element1))
+      if (type is IMemberType memberType && !this.MemberTypes.Contains(memberType))
       {
-        this.MemberTypes.Add(element1);
+        this.MemberTypes.Add(memberType);
       }
       else
       {
-        if (!(type is IConnectionType element2) || this.ConnectionTypes.Contains(element2))
+        if (!(type is IConnectionType connectionType) || this.ConnectionTypes.Contains(connectionType))
           throw new ArgumentException("Component type " + type.GetType().Name + " is not supported.");
-        this.ConnectionTypes.Add(element2);
+        this.ConnectionTypes.Add(connectionType);
       }
     }
 
