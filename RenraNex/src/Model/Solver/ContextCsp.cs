@@ -57,25 +57,25 @@ namespace RenraNex.Model.Solver
       // Dictionary.Add throws on a duplicate key before AddVariable runs. A repeated id therefore
       // leaves both the dictionary and the problem unchanged.
       this.NormalVariables.Add((memberId, segmentIndex), variable);
-      this.AddVariable((IVariable) variable);
+      this.AddVariable(variable);
     }
 
     public void AddMemberTypeVariable(Guid memberId, IVariable<Member, IMemberType> variable)
     {
       this.MemberTypeVariables.Add(memberId, variable);
-      this.AddVariable((IVariable) variable);
+      this.AddVariable(variable);
     }
 
     public void AddXJustificationeVariable(Guid memberId, IVariable<Member, XJustification> variable)
     {
       this.XJustificationVariables.Add(memberId, variable);
-      this.AddVariable((IVariable) variable);
+      this.AddVariable(variable);
     }
 
     public void AddYJustificationeVariable(Guid memberId, IVariable<Member, YJustification> variable)
     {
       this.YJustificationVariables.Add(memberId, variable);
-      this.AddVariable((IVariable) variable);
+      this.AddVariable(variable);
     }
 
     /// <summary>
@@ -84,7 +84,7 @@ namespace RenraNex.Model.Solver
     public void AddConnectionTypeVariable(Guid memberId, IVariable<Connection, IConnectionType> variable)
     {
       this.ConnectionTypeVariables.Add(memberId, variable);
-      this.AddVariable((IVariable) variable);
+      this.AddVariable(variable);
     }
   }
 }
