@@ -79,11 +79,11 @@ namespace RenraNex.Model.Solver
     }
 
     /// <summary>
-    /// The key is the connection's id, despite the parameter name.
+    /// The key is the connection's id.
     /// </summary>
-    public void AddConnectionTypeVariable(Guid memberId, IVariable<Connection, IConnectionType> variable)
+    public void AddConnectionTypeVariable(Guid connectionId, IVariable<Connection, IConnectionType> variable)
     {
-      this.ConnectionTypeVariables.Add(memberId, variable);
+      this.ConnectionTypeVariables.Add(connectionId, variable);
       this.AddVariable(variable);
     }
   }

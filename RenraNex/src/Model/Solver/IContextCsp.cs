@@ -57,9 +57,9 @@ namespace RenraNex.Model.Solver
             Guid memberId, IVariable<Member, YJustification> variable);
 
         /// <summary>
-        /// The parameter is named memberId, but the variable belongs to a connection.
+        /// The variable belongs to a connection and is keyed by its id.
         /// </summary>
         void AddConnectionTypeVariable(
-            Guid memberId, IVariable<Connection, IConnectionType> variable);
+            Guid connectionId, IVariable<Connection, IConnectionType> variable);
     }
 }
