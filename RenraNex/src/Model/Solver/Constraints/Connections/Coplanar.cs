@@ -18,9 +18,9 @@ namespace RenraNex.Model.Solver.Constraints.Connections
         public TJustification MatchingJustification { get; set; }
         public double Tolerance { get; set; }
 
-        internal Coplanar(TJustification coplanarYJustification, double tolerance)
+        internal Coplanar(TJustification matchingJustification, double tolerance)
         {
-            MatchingJustification = coplanarYJustification;
+            MatchingJustification = matchingJustification;
             Tolerance = tolerance;
         }
 

@@ -31,9 +31,9 @@ namespace RenraNex.Model.Solver.Constraints.Connections
         public TJustification MatchingJustification { get; set; }
         public double Tolerance { get; set; }
 
-        internal CoplanarBase(TJustification coplanarYJustification, double tolerance)
+        internal CoplanarBase(TJustification matchingJustification, double tolerance)
         {
-            MatchingJustification = coplanarYJustification;
+            MatchingJustification = matchingJustification;
             Tolerance = tolerance;
         }
 
