@@ -74,10 +74,10 @@ public class JambsAndHeadersOpeningSetup : OpeningSetup
         }
 
         // Concat keeps the jamb entries first, so every jamb runs before any header or sill.
-        foreach (var stratdictjambsmer in jamb.Concat(header)) 
+        foreach (var edgeStrategy in jamb.Concat(header)) 
         {
-            var edge = rb.PSub.HalfEdges[stratdictjambsmer.Key];
-            ((IComponentStrategy<HalfEdge2d>)stratdictjambsmer.Value).Execute(edge, rb);
+            var edge = rb.PSub.HalfEdges[edgeStrategy.Key];
+            ((IComponentStrategy<HalfEdge2d>)edgeStrategy.Value).Execute(edge, rb);
         }
     }
 

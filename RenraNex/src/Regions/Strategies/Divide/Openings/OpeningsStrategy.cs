@@ -30,10 +30,10 @@ public class OpeningsStrategy : FaceStrategy
     {
         var openings = GetOpenings(rb, face.Id);
 
-        foreach (var stratdictjambsmer in openings)
+        foreach (var cavityOpening in openings)
         {
-            var edge = stratdictjambsmer.Key;
-            var opening = stratdictjambsmer.Value;
+            var edge = cavityOpening.Key;
+            var opening = cavityOpening.Value;
             // A cavity that no setup matched is left without framing.
             if (opening == null) continue;
             opening.Execute(edge, rb);
