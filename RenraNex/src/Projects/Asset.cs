@@ -84,7 +84,7 @@ namespace RenraNex.Projects
             }
         }
 
-        IRenraNexObject IAsset.Value => (IRenraNexObject)Value;
+        IRenraNexObject IAsset.Value => Value;
 
         private System.Guid _id;
 

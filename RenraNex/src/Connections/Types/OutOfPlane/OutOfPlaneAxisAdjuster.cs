@@ -59,7 +59,7 @@ namespace RenraNex.Connections.Types.OutOfPlane
         #region IScalable
         public override void Scale(double factor)
         {
-            ((IScalable)Condition).Scale(factor);
+            Condition.Scale(factor);
             base.Scale(factor);
         }
         #endregion

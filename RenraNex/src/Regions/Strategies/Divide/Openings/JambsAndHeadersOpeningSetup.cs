@@ -77,7 +77,7 @@ public class JambsAndHeadersOpeningSetup : OpeningSetup
         foreach (var edgeStrategy in jamb.Concat(header)) 
         {
             var edge = rb.PSub.HalfEdges[edgeStrategy.Key];
-            ((IComponentStrategy<HalfEdge2d>)edgeStrategy.Value).Execute(edge, rb);
+            edgeStrategy.Value.Execute(edge, rb);
         }
     }
 
