@@ -216,9 +216,9 @@ namespace RenraNex.Connections
                 var memberBasePointOffset = (memberDimpleOffset / Math.Sin(angle) - otherDimpleOffset / Math.Tan(angle)) / Math.Sin(angle);
                 var otherBasePointOffset = (otherDimpleOffset / Math.Sin(angle) - memberDimpleOffset / Math.Tan(angle)) / Math.Sin(angle);
 
-                var temp = member.Normal * memberBasePointOffset + otherMember.Normal * otherBasePointOffset;
+                var basePointOffset = member.Normal * memberBasePointOffset + otherMember.Normal * otherBasePointOffset;
 
-                var basePoint = intersection + temp;
+                var basePoint = intersection + basePointOffset;
 
                 // The dimple distance along the member is taken from the shifted base point, not
                 // from the raw intersection.
@@ -251,9 +251,9 @@ namespace RenraNex.Connections
 
                 if (lipCut != null)
                 {
-                    // Adding temp a second time moves from the base point to the other member's
+                    // Adding basePointOffset a second time moves from the base point to the other member's
                     // dimple point. The lip cut spans from there to lipCutPoint.
-                    var otherDimplePoint = basePoint + temp;
+                    var otherDimplePoint = basePoint + basePointOffset;
                     var notchLength = memberHeight / (Math.Sin(angle) * Math.Tan(angle));
                     var lipOffset = notchLength * Math.Cos(angle) + memberHeight;
 
