@@ -540,9 +540,7 @@ namespace RenraNex.Connections
             var validNormals = normal.Cross(member.Axis.DirectionAtPoint(connection.IntersectionPoint)).Normalized();
             // Both directions perpendicular to the connection normal and to this member's axis are
             // allowed.
-            var valid = new List<Triple>() { validNormals, validNormals.Reverse() };
-
-            return valid;
+            return new List<Triple>() { validNormals, validNormals.Reverse() };
         }
 
         public override bool CanConnect(IEnumerable<Members.Member> members, double distanceTolerance, double planarityTolerance)

@@ -205,8 +205,7 @@ namespace RenraNex.Connections
 			// degrees apart in normal terms (userAxis·n = 0.5), the step along the axis is 4 / 0.5
 			// = 8. It divides by zero when the other axis is perpendicular to this member's
 			// normal.
-			Triple PerpCompInMemberDirVec = (memberNormal.Dot(memberNormal) / userAxis.Dot(memberNormal)) * userAxis;
-			return PerpCompInMemberDirVec;
+			return (memberNormal.Dot(memberNormal) / userAxis.Dot(memberNormal)) * userAxis;
 		}
 		public override bool ShouldAdjustAxisPoint(Connection connection, Member member, bool startPoint)
 		{

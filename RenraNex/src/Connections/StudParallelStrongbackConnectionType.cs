@@ -23,8 +23,7 @@ public class StudParallelStrongbackConnectionType : ConnectionType
     private Line GetAxisIntersection(Member member1, Member member2, double planarityTolerance)
     {
         var (member1Segment, member2Segment) = GetClosestParallelAxisSegments(member1, member2, planarityTolerance);
-        var intersection = Line.CreateBooleanIntersection([member1Segment, member2Segment]);
-        return intersection;
+        return Line.CreateBooleanIntersection([member1Segment, member2Segment]);
     }
     public override Dictionary<Member, List<IOperation>> ComputeMemberOperations(Connection connection)
     {
@@ -440,8 +439,7 @@ public class StudParallelStrongbackConnectionType : ConnectionType
         // Face-in spacing is the hypotenuse of (web punch offset + half the flange height) and
         // half the flange width. Example: offset 1, height 6 and width 1.625 give sqrt(16 + 0.66)
         // = about 4.08.
-        var distance = Math.Sqrt(Math.Pow(webOffset + flangeMemberHeight / 2, 2) + Math.Pow(flangeMemberWidth / 2, 2));
-        return distance;
+        return Math.Sqrt(Math.Pow(webOffset + flangeMemberHeight / 2, 2) + Math.Pow(flangeMemberWidth / 2, 2));
     }
 
     private double GetIntersectionDistance_FaceOut(StudMemberType webMemberType, StudMemberType flangeMemberType)
@@ -452,8 +450,7 @@ public class StudParallelStrongbackConnectionType : ConnectionType
 
         // Face-out replaces the sum with the difference of offset and half the height. Example:
         // offset 1, height 6 and width 1.625 give sqrt(4 + 0.66) = about 2.16.
-        var distance = Math.Sqrt(Math.Pow(webOffset - flangeMemberHeight / 2, 2) + Math.Pow(flangeMemberWidth / 2, 2));
-        return distance;
+        return Math.Sqrt(Math.Pow(webOffset - flangeMemberHeight / 2, 2) + Math.Pow(flangeMemberWidth / 2, 2));
     }
 
     public override void Scale(double factor)

@@ -83,8 +83,7 @@ namespace RenraNex.Connections
 		{
 			var forwardAxis = GetForwardAxis(member, connection);
 			var dotProduct = forwardAxis.Dot(otherMember.Normal);
-			var b = dotProduct < 0;
-			return b;
+			return dotProduct < 0;
 		}
 
 		/// <summary>

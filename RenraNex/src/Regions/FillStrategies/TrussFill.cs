@@ -176,9 +176,7 @@ namespace RenraNex.Regions.FillStrategies
             // Rays start at the lowest y of the extents and point +Y, so each crosses the full
             // height of the box.
             var rayYValue = dcel.Vertices.Select(v => v.Location.Y).Min();
-            var rays = boundingBoxXValues.Select(x => new Ray2d(new Point2d(x, rayYValue), new Vector2d(0, 1))).ToList();
-
-            return rays;
+            return boundingBoxXValues.Select(x => new Ray2d(new Point2d(x, rayYValue), new Vector2d(0, 1))).ToList();
         }
 
         private double GetMemberTypeHeight(Region region)

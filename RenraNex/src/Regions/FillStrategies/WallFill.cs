@@ -166,9 +166,7 @@ namespace RenraNex.Regions.FillStrategies
 
             // Get lowest y value from the dcel
             var rayYValue = dcel.Vertices.Select(v => v.Location.Y).Min();
-            var rays = rayXValues.Select(x => new Ray2d(new Point2d(x, rayYValue), new Vector2d(0, 1))).ToList();
-
-            return rays;
+            return rayXValues.Select(x => new Ray2d(new Point2d(x, rayYValue), new Vector2d(0, 1))).ToList();
         }
 
         private List<Member> CreateMembers(Region region, IEnumerable<Line2d> axes, String prefix, Int32 priority)

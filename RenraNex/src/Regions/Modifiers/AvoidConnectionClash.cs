@@ -78,8 +78,7 @@ namespace RenraNex.Regions.Modifiers
                 offsetMin *= -1.0;
                 offsetMax *= -1.0;
             }
-            var originDomain = new Domain(new[] { originNormalParam + offsetMin, originNormalParam + offsetMax });
-            return originDomain;
+            return new Domain(new[] { originNormalParam + offsetMin, originNormalParam + offsetMax });
         }
 
         double GetOffset(Domain origin, List<Domain> keepOuts)

@@ -50,9 +50,7 @@ namespace RenraNex.Drawings.Points.Members
 
             Point3d location = item.Axis.PointAtParameter(AxisParameter) + heightDifference + widthDifference;
 
-            List<Point2d> points = new List<Point2d>(1) { location.To2d(view.Plane) };
-
-            return points;
+            return new List<Point2d>(1) { location.To2d(view.Plane) };
         }
     }
 }
