@@ -12,7 +12,7 @@ namespace RenraNex.Members.Helpers
 
       // The enum difference counts half-widths between the two justifications; e.g. a difference
       // of 2 on a width of 90 shifts the plane 90 along u.
-      var u_offset = (int)(planeJustification - memberJustification) * (memberType.Width / 2d);
+      var u_offset = (planeJustification - memberJustification) * (memberType.Width / 2d);
 
       return new Plane(axis.PointAtParameter(parameter) + u * u_offset, t, w);
     }
@@ -25,7 +25,7 @@ namespace RenraNex.Members.Helpers
 
       // Same rule on height: a difference of 1 on a height of 200 moves the plane 100 along the
       // normal.
-      var w_offset = (int)(planeJustification - memberJustification) * (memberType.Height / 2d);
+      var w_offset = (planeJustification - memberJustification) * (memberType.Height / 2d);
 
       return new Plane(axis.PointAtParameter(parameter) + w * w_offset, u, t);
     }

@@ -61,7 +61,7 @@ namespace RenraNex.Stud.ConnectionTypes.InPlane
             Vector3d offsetVector = connection.GetLocalMemberDirection(member.Id) * setup1.HorizontalOffset;
             
             double num = member.Axis.ParameterAtPoint(point + offsetVector);
-            member.Operations.Add(new Machine1dPunch((IMachine1dPunchType)operationType1, num, OperationSource.Connection, connection.Id));
+            member.Operations.Add(new Machine1dPunch(operationType1, num, OperationSource.Connection, connection.Id));
         }
 
         private Plane GetAlignmentPlane(

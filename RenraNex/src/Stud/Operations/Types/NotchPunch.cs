@@ -38,7 +38,7 @@ public class NotchPunch : Machine1dPunchType
         // Centred domains mean the notch extends Length/2 each way from the punch position.
         var x = new Domain(-WebWidth / 2, WebWidth / 2);
         var y = new Domain(-Length / 2, Length / 2);
-        yield return new StudOperationPunch(StudProfileFace.Web, 0, new Rectangle2d(Point2d.Origin, Vector2d.WorldX, x, y)) as IFeatureFaceShape;
+        yield return new StudOperationPunch(StudProfileFace.Web, 0, new Rectangle2d(Point2d.Origin, Vector2d.WorldX, x, y));
     }
 
     public override void Scale(double factor)
