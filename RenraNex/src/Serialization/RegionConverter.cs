@@ -39,7 +39,7 @@ namespace RenraNex.Serialization
                 Structure baseCopy = base.Read(ref baseReader, typeof(Structure), options);
 
                 // construct
-                Region region = new Region(recipe, originalExtents, plane)
+                return new Region(recipe, originalExtents, plane)
                 {
                     Id = baseCopy.Id,
                     Name = baseCopy.Name,
@@ -50,8 +50,6 @@ namespace RenraNex.Serialization
                     ConnectionTypeIds = baseCopy.ConnectionTypeIds,
                     MemberTypeIds = baseCopy.MemberTypeIds
                 };
-
-                return region;
             }
         }
 

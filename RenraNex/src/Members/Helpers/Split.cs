@@ -52,8 +52,7 @@ namespace RenraNex.Members.Helpers
         private static double MapParameter(double oldLocation, IParameterized1d oldAxis, IParameterized1d newAxis)
         {
             Point3d pt = oldAxis.PointAtParameter(oldLocation);
-            double mappedParameter = newAxis.ParameterAtPoint(pt);
-            return mappedParameter;
+            return newAxis.ParameterAtPoint(pt);
         }
     }
 }

@@ -123,14 +123,13 @@ namespace RenraNex.Members.StudMemberTypeHelpers {
         }
 
         private static ICurve To3d(IGeometry2d elem, Plane plane) {
-            ICurve curve = elem switch {
+            return elem switch {
                 Rectangle2d rect => rect.ToPolyline2d().To3d(plane),
                 Circle2d circle => circle.To3d(plane),
                 Polyline2d poly => poly.To3d(plane),
                 Line2d line => line.To3d(plane),
                 _ => throw new NotImplementedException("Unsupported 2D geometry type for extrusion to 3D")
             };
-            return curve;
         }
 
         public static Polyline CreateStudProfile(StudMemberType type) {

@@ -39,12 +39,10 @@ namespace RenraNex.Stud.MemberTypes
             // Machine profiles use only the U or C shape; an R section is drawn as a C.
             if (section == StudSection.U)
             {
-                var studProfile = CreateUProfile(machine.Width, GetMachineProfileOverallHeight(machine, section), machine.LipWidth);
-                return studProfile; 
+                return CreateUProfile(machine.Width, GetMachineProfileOverallHeight(machine, section), machine.LipWidth);
             }
 
-            var profile = CreateCProfile(machine.Width, machine.Height, machine.LipWidth);
-            return profile;
+            return CreateCProfile(machine.Width, machine.Height, machine.LipWidth);
 
         }
 
@@ -83,8 +81,7 @@ namespace RenraNex.Stud.MemberTypes
                 (topRight + rx),
                 (topRight + lipVectorX)
             };
-            var profile = new Polyline(points);
-            return profile;
+            return new Polyline(points);
         }
 
         private static Polyline CreateCProfile(double width, double height, double lipWidth)
@@ -106,8 +103,7 @@ namespace RenraNex.Stud.MemberTypes
                 (heightVector + vectorX),
                 (heightVector + lipVectorX)
             };
-            var profile = new Polyline(points);
-            return profile;
+            return new Polyline(points);
         }
 
         private static Polyline CreateUProfile(double width, double height, double lipWidth)
@@ -127,8 +123,7 @@ namespace RenraNex.Stud.MemberTypes
                 (vectorX + lipVectorY),
                 (vectorX + heightVector)
             };
-            var profile = new Polyline(points);
-            return profile;
+            return new Polyline(points);
         }
 
         private static Polyline RemoveZeroLengthSegments(Polyline profile)

@@ -59,9 +59,7 @@ namespace RenraNex.Stud.ConnectionTypes.Extendable
             var comparer = new DirectionalComparer<Point3d>(GetExtensionDirection(connection), 0.001);
             // The R end that sorts first along the extension direction, within a tolerance of
             // 0.001.
-            var designedOverlapEnd = rMemberPoints.OrderBy(c => c, comparer).First();
-
-            return designedOverlapEnd;
+            return rMemberPoints.OrderBy(c => c, comparer).First();
         }
 
         private static Point3d GetCollapsedOverlapEnd(Connection connection)

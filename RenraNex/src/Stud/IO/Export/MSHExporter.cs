@@ -23,10 +23,8 @@ namespace RenraNex.Stud.IO.Export
         {
             // This header never depends on the members or options, so ExportUnits shows only in
             // the scaled values and is not declared.
-            var header = new List<CSVRow>(1)
+            return new List<CSVRow>(1)
                              {new CSVRow("DETAILS", "", "USA")};
-
-            return header;
         }
 
         override protected CSVRow GetComponentLine(Member member, int quantity, FabExportOptions options)

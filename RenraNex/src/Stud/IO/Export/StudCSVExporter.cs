@@ -36,8 +36,7 @@ namespace RenraNex.Stud.IO.Export
         override public IExportableData CreateExportData(IMachine machine, IEnumerable<Member> members, FabExportOptions options)
         {
             var uniqueMembers = GetUniqueMemberCounter(members);
-            var csv = GetCsv(uniqueMembers, options);
-            return csv;
+            return GetCsv(uniqueMembers, options);
         }
 
         protected StudCSVExporter() {}

@@ -22,7 +22,6 @@ public class XmlImporter
     public List<Structure> Import(string xml)
     {
         var spec = XmlToSpec.FromString(xml);
-        var model = SpecToDomain.Import(spec);
-        return model;
+        return SpecToDomain.Import(spec);
     }
 }

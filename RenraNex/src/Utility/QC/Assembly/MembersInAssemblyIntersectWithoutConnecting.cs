@@ -81,9 +81,7 @@ namespace RenraNex.Utility.QC.Assembly
             // members that are not axis-aligned.
             Plane memberPlane = assembly.Plane.AlignXAxisWith(member.Axis.DirectionAtParameter(0));
             Box memberBoundingBox = member.GetBoundingBox(memberPlane);
-            Rectangle memberRectangle = new Rectangle(memberBoundingBox.X, memberBoundingBox.Y, memberPlane);
-
-            return memberRectangle;
+            return new Rectangle(memberBoundingBox.X, memberBoundingBox.Y, memberPlane);
         }
 
         private Point3d GetErrorLocation(Member x, Member y)

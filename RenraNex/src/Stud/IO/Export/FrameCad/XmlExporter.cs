@@ -41,12 +41,10 @@ namespace RenraNex.Stud.IO.Export.FrameCad
 
             // Here the path from the options is the whole name, with no extension passed in as it
             // is for FIM.
-            var xml = new XML(xmlDoc)
+            return new XML(xmlDoc)
             {
                 Name = options.GetFilePath(members)
             };
-
-            return xml;
         }
     }
 }

@@ -16,8 +16,6 @@ public static class FrameSpecUtils {
 
     var env2d = Rectangle2d.CreateBoundingRectangle(axes, frame, frame.X);
 
-    Polyline envelope = env2d.ToPolyline2d().To3d(frame);
-
-    return envelope;
+    return env2d.ToPolyline2d().To3d(frame);
   }
 }

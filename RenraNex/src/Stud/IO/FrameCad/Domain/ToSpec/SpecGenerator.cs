@@ -59,7 +59,7 @@ public class SpecGenerator : IDomainToSpec {
     // The same name is used for the specification and its single plan.
     string planName = exportOptions.GetGroupName(members);
 
-    FrameCadXmlSpec specification = new() {
+    return new() {
       Name = planName,
       Plans =
         [new PlanSpec()
@@ -76,7 +76,5 @@ public class SpecGenerator : IDomainToSpec {
       StickRef = StickRef.Centre,
       DateDrawn = DateTime.Now
     };
-
-    return specification;
   }
 }

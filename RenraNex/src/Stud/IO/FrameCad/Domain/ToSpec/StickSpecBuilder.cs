@@ -57,7 +57,7 @@ namespace RenraNex.Stud.IO.FrameCad.Domain.ToSpec
                 _ => StickType.Stud,
             };
 
-            var stick = new StickSpec
+            return new StickSpec
             {
                 Name = m.Name,
                 Type = type,
@@ -67,8 +67,6 @@ namespace RenraNex.Stud.IO.FrameCad.Domain.ToSpec
                 Flipped = pose.Flipped,
                 Profile = ToProfile(mt),
             };
-            
-            return stick;
         }
 
         public static StickProfile ToProfile(StudMemberType mt)

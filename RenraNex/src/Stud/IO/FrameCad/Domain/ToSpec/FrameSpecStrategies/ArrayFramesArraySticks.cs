@@ -77,8 +77,7 @@ namespace RenraNex.Stud.IO.FrameCad.Domain.ToSpec.FrameSpecStrategies
             var box = new Box(items, Plane);
             // New origin is FrameSpacing beyond the furthest X of existing frames, at their lowest
             // Y and highest Z, mapped back to world coordinates.
-            var originPoint = Plane.Orient(new(box.X.Max + FrameSpacing, box.Y.Min, box.Z.Max));
-            return originPoint;
+            return Plane.Orient(new(box.X.Max + FrameSpacing, box.Y.Min, box.Z.Max));
         }
     }
 }

@@ -73,9 +73,7 @@ public class XmlToSpecV1 : IXmlToSpec
                 _tolerance
                 );
         
-        var spec = _root.Read(root, userHandoffOptions);
-        
-        return spec;
+        return _root.Read(root, userHandoffOptions);
     }
     
     // ReSharper disable once SuggestBaseTypeForParameter
