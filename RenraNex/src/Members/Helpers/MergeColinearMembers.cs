@@ -261,10 +261,10 @@ namespace RenraNex.Members.Helpers
             if (!CanMerge(member1, member2))
                 throw new InvalidOperationException("Attempted to merge members that cannot be merged");
 
-            Line bool1 = member1.Axis.Analytical as Line;
-            Line bool2 = member2.Axis.Analytical as Line;
+            Line line1 = member1.Axis.Analytical as Line;
+            Line line2 = member2.Axis.Analytical as Line;
 
-            Line merged = Line.CreateBooleanUnion(new[] { bool1, bool2 }).First();
+            Line merged = Line.CreateBooleanUnion(new[] { line1, line2 }).First();
 
             Vector3d norm = GetAverageNormal(member1, member2);
             int priority = Math.Max(member1.Priority, member2.Priority);
