@@ -49,9 +49,9 @@ public class CompositeCommand : ICommand
 	public bool Undo()
 	{
 		// Children are undone in reverse order, and their own Undo results are ignored.
-		for (int num = _executedCommands.Count - 1; num >= 0; num--)
+		for (int i = _executedCommands.Count - 1; i >= 0; i--)
 		{
-			_executedCommands[num].Undo();
+			_executedCommands[i].Undo();
 		}
 		return true;
 	}

@@ -60,8 +60,8 @@ namespace RenraNex.Stud.ConnectionTypes.InPlane
             // end up apart by design.
             Vector3d offsetVector = connection.GetLocalMemberDirection(member.Id) * setup1.HorizontalOffset;
             
-            double num = member.Axis.ParameterAtPoint(point + offsetVector);
-            member.Operations.Add(new Machine1dPunch(operationType1, num, OperationSource.Connection, connection.Id));
+            double location = member.Axis.ParameterAtPoint(point + offsetVector);
+            member.Operations.Add(new Machine1dPunch(operationType1, location, OperationSource.Connection, connection.Id));
         }
 
         private Plane GetAlignmentPlane(
@@ -75,12 +75,12 @@ namespace RenraNex.Stud.ConnectionTypes.InPlane
             // Half flange height, or half section height when there is no stud machine, measured
             // from the bottom. For example, a 3.5 flange with punch offset 0.25 gives a plane at
             // 2.0.
-            double num = (memberType.StudMachine?.FlangeHeight ?? memberType.Height) / 2.0;
+            double offset = (memberType.StudMachine?.FlangeHeight ?? memberType.Height) / 2.0;
             if (operationType != null)
-                num += operationType.VerticalOffset;
+                offset += operationType.VerticalOffset;
             if (setup != null)
-                num += setup.VerticalOffset;
-            return member.GetPlane(YJustification.Bottom, parameter).Offset(num);
+                offset += setup.VerticalOffset;
+            return member.GetPlane(YJustification.Bottom, parameter).Offset(offset);
         }
 
         public FlangeConnectionSetup GetSetup(Member member, Connection connection)

@@ -54,12 +54,12 @@ namespace RenraNex.Stud.ConnectionTypes.InPlane
             bool isAtStart = IsAtStart(member, connection);
             Line extensionRay = GetExtensionRay(member, connection);
             Member otherMember = connection.GetOtherMember(member);
-            double num1 = 0.0;
+            double extension = 0.0;
             if (MemberConnection.IsOrthogonal.Check(member, connection, AngularTolerance))
             {
                 // For a square joint, the extension reaches the farther of the two outer section
                 // corner points along the extension ray.
-                num1 = new List<Point3d>(2)
+                extension = new List<Point3d>(2)
         {
           YYPointHelper.GetPointAt(YYPoint.BottomBottom, member, connection, distanceTolerance),
           YYPointHelper.GetPointAt(YYPoint.TopTop, member, connection, distanceTolerance)
@@ -68,9 +68,9 @@ namespace RenraNex.Stud.ConnectionTypes.InPlane
                 // thickness so it sits inside that member's flange.
                 if (MemberConnection.IsHighestPriority.Check(member, connection))
                 {
-                    num1 -= PerpendicularClearance;
+                    extension -= PerpendicularClearance;
                     if (otherMember.MemberType is IHasMaterialThickness memberType)
-                        num1 -= memberType.MaterialThickness;
+                        extension -= memberType.MaterialThickness;
                 }
             }
             else
@@ -81,19 +81,19 @@ namespace RenraNex.Stud.ConnectionTypes.InPlane
                     throw new InvalidOperationException("StudInPlaneAxisAdjuster can only be used with stud member types.");
                 // These are fractions of the section height. For example, a flange height of 3.5
                 // on a 3.5 section gives 0.5, the centre line.
-                double num2 = (memberType1.StudMachine?.FlangeHeight ?? memberType1.Height) / memberType1.Height / 2.0;
+                double memberJustification = (memberType1.StudMachine?.FlangeHeight ?? memberType1.Height) / memberType1.Height / 2.0;
                 StudMachine studMachine = memberType2.StudMachine;
-                double num3 = studMachine == null ? memberType2.Height : studMachine.FlangeHeight;
-                double num4 = num3 / memberType2.Height / 2.0;
-                Point3d point3d = ConnectionPoint.JustifiedYY(connection, member, otherMember, num2, 0.0, num4, 0.0);
+                double otherFlangeHeight = studMachine == null ? memberType2.Height : studMachine.FlangeHeight;
+                double otherMemberJustification = otherFlangeHeight / memberType2.Height / 2.0;
+                Point3d point3d = ConnectionPoint.JustifiedYY(connection, member, otherMember, memberJustification, 0.0, otherMemberJustification, 0.0);
                 // For angled joints the member runs DimpleExtension beyond the point where the two
                 // flange centre lines meet.
-                num1 = extensionRay.ParameterAtPoint(point3d) + DimpleExtension;
+                extension = extensionRay.ParameterAtPoint(point3d) + DimpleExtension;
             }
             if (isAtStart)
-                startExtension = num1;
+                startExtension = extension;
             else
-                endExtension = num1;
+                endExtension = extension;
         }
 
         /// <summary>

@@ -56,8 +56,8 @@ namespace RenraNex.Stud.ConnectionTypes.Shared
             MemberSegment involvedSegment = connection.GetInvolvedSegment(member.Id);
             // Each shared point is projected onto the member's own involved segment before it is
             // turned into a parameter, so both members get holes at the same spot in space.
-            foreach (double num in points.Select(p => involvedSegment.Axis.ClosestPointOnLine(p, false)).Select(p => member.Axis.ParameterAtPoint(p)))
-                member.Operations.Add(new Machine1dPunch(opType, num, OperationSource.Connection, connection.Id));
+            foreach (double location in points.Select(p => involvedSegment.Axis.ClosestPointOnLine(p, false)).Select(p => member.Axis.ParameterAtPoint(p)))
+                member.Operations.Add(new Machine1dPunch(opType, location, OperationSource.Connection, connection.Id));
         }
 
         protected virtual IEnumerable<double> GetOffsets(
