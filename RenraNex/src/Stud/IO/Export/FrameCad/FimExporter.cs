@@ -40,10 +40,10 @@ namespace RenraNex.Stud.IO.Export.FrameCad
             // The XML options carry the export units, the project units and the distance
             // tolerance, so values are converted and compared against the active project's
             // tolerance.
-            var oo = new XmlIoOptions(ExportUnits, RenraNexProject.ActiveProject.LengthUnits,
+            var xmlOptions = new XmlIoOptions(ExportUnits, RenraNexProject.ActiveProject.LengthUnits,
                 RenraNexProject.ActiveProject.DistanceTolerance);
             var spec = SpecGenerator.Create(members, ExportUnits, options);
-            var xmlDoc = XmlBuilder.Build(spec, oo);
+            var xmlDoc = XmlBuilder.Build(spec, xmlOptions);
             var memoryStream = FimPacker.Pack(xmlDoc);
 
             // The machine argument is ignored, and the file name comes from the options with the

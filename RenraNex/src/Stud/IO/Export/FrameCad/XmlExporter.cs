@@ -35,9 +35,9 @@ namespace RenraNex.Stud.IO.Export.FrameCad
         {
             // The active project supplies the source units and tolerance, so an active project
             // must be set before exporting.
-            var oo = new XmlIoOptions(ExportUnits, RenraNexProject.ActiveProject.LengthUnits, RenraNexProject.ActiveProject.DistanceTolerance);
+            var xmlOptions = new XmlIoOptions(ExportUnits, RenraNexProject.ActiveProject.LengthUnits, RenraNexProject.ActiveProject.DistanceTolerance);
             var spec = SpecGenerator.Create(members, ExportUnits, options);
-            var xmlDoc = XmlBuilder.Build(spec, oo);
+            var xmlDoc = XmlBuilder.Build(spec, xmlOptions);
 
             // Here the path from the options is the whole name, with no extension passed in as it
             // is for FIM.
