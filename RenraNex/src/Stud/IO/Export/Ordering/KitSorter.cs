@@ -95,7 +95,7 @@ namespace RenraNex.Stud.IO.Export.Ordering
                 scores.UpdateStack(index);
             }
             
-            HandleEmptyBottoms(kit);
+            HandleEmptyTops(kit);
 
             return true;
         }
@@ -120,39 +120,39 @@ namespace RenraNex.Stud.IO.Export.Ordering
         /// Stacks with empty tops are paired: the second stack's bottom members become the first's
         /// top, halving the number of such stacks; an odd one is kept alone.
         /// </summary>
-        private void HandleEmptyBottoms(Kit kit)
+        private void HandleEmptyTops(Kit kit)
         {
-            var emptyBottoms = kit.Stacks.Where(s => s.Top.IsEmpty).ToList();
-            if (emptyBottoms.Count() <= 1)
+            var emptyTops = kit.Stacks.Where(s => s.Top.IsEmpty).ToList();
+            if (emptyTops.Count() <= 1)
             {
                 return;
             }
-            var bottomsToCreate = new List<Stack>();
-            for (var i = 0; i < emptyBottoms.Count(); i += 2)
+            var combinedStacks = new List<Stack>();
+            for (var i = 0; i < emptyTops.Count(); i += 2)
             {
                 // in case the number isn't divisible by 2, safely break
-                if (i >= emptyBottoms.Count() - 1)
+                if (i >= emptyTops.Count() - 1)
                 {
-                    bottomsToCreate.Add(emptyBottoms.ElementAt(i));
+                    combinedStacks.Add(emptyTops.ElementAt(i));
                     break;
                 }
-                var topStack = emptyBottoms.ElementAt(i);
-                var bottomStack = emptyBottoms.ElementAt(i + 1);
+                var topStack = emptyTops.ElementAt(i);
+                var bottomStack = emptyTops.ElementAt(i + 1);
                 foreach (var m in bottomStack.Bottom.Members)
                 {
                     topStack.Top.Add(m);
                 }
-                bottomsToCreate.Add(topStack);
+                combinedStacks.Add(topStack);
             }
 
             // The paired and unpaired stacks are moved to the end of the kit, after the filled
             // stacks.
-            foreach (var m in emptyBottoms.ToList())
+            foreach (var m in emptyTops.ToList())
             {
                 kit.Stacks.Remove(m);
             }
 
-            foreach (var m in bottomsToCreate)
+            foreach (var m in combinedStacks)
             {
                 kit.Stacks.Add(m);
             }
