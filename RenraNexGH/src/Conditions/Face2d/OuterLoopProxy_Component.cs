@@ -13,9 +13,9 @@ namespace RenraNexGH.Conditions.Face2d
     /// Grasshopper component that wraps a halfedge list condition so it is applied to a face's
     /// outer edge loop.
     /// </summary>
-    public class OuterLoopProxy_Component1 : STUDIOLicensedComponent
+    public class OuterLoopProxy_Component : STUDIOLicensedComponent
     {
-        public OuterLoopProxy_Component1() : base("(Face) Outer Loop Proxy"
+        public OuterLoopProxy_Component() : base("(Face) Outer Loop Proxy"
                                         , "OLoop"
                                         , "Condition that uses a face's outer edge loop (Halfedge List) as a proxy."
                                         , "RenraNex"

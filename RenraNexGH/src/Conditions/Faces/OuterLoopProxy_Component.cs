@@ -12,9 +12,9 @@ namespace RenraNexGH.Conditions.Faces
     /// Wraps a half-edge list condition so it can be applied to faces through their outer edge
     /// loop.
     /// </summary>
-    public class OuterLoopProxy_Component1 : STUDIOLicensedComponent
+    public class OuterLoopProxy_Component : STUDIOLicensedComponent
     {
-        public OuterLoopProxy_Component1()
+        public OuterLoopProxy_Component()
           : base("(Face) Outer Loop Proxy", "OLoop",
               "Condition that uses a face's outer edge loop (Halfedge List) as a proxy.",
               "RenraNex", "Conditions")
