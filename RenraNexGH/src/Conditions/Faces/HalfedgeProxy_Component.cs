@@ -22,7 +22,7 @@ namespace RenraNexGH.Conditions.Faces
         /// <summary>
         /// Exposure for ribbon
         /// </summary>
-        public override GH_Exposure Exposure => (GH_Exposure)256;
+        public override GH_Exposure Exposure => GH_Exposure.octonary;
 
         /// <summary>
         /// Register Input Params

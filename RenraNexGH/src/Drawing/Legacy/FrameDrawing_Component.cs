@@ -28,10 +28,9 @@ namespace RenraNexGH.Drawing.Legacy
         {
         }
         /// <summary>
-        /// Raw exposure value cast straight to the enum; keep it as is so the component stays in
-        /// the same ribbon slot.
+        /// Octonary exposure; keep it as is so the component stays in the same ribbon slot.
         /// </summary>
-        public override GH_Exposure Exposure => (GH_Exposure)256;
+        public override GH_Exposure Exposure => GH_Exposure.octonary;
         protected override void RegisterInputParams(GH_Component.GH_InputParamManager pManager)
         {
             pManager.AddParameter(new Assembly_Param(), "Frames", "F", "Frames", GH_ParamAccess.item);

@@ -21,10 +21,9 @@ namespace RenraNexGH.Members.Transform
         public MembersInMachine_Component() : base("Members In Machine", "InMach", "Create a members in a machine member transform", "RenraNex", "01_Members") { }
 
         /// <summary>
-        /// Raw exposure value 256 is passed through as a GH_Exposure flag and decides which panel
-        /// section shows the component.
+        /// The octonary exposure flag decides which panel section shows the component.
         /// </summary>
-        public override GH_Exposure Exposure => (GH_Exposure)256;
+        public override GH_Exposure Exposure => GH_Exposure.octonary;
 
         protected override void RegisterInputParams(GH_InputParamManager pManager)
         {
