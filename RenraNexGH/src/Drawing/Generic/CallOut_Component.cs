@@ -52,8 +52,7 @@ namespace RenraNexGH.Drawing.Generic
             {
                 // Null entries and entries with a null value are dropped rather than passed to the
                 // factory.
-                var vals = list.Where(i => i?.Value != null).Select(l => l.Value);
-                return vals;
+                return list.Where(i => i?.Value != null).Select(l => l.Value);
             }
             
             try

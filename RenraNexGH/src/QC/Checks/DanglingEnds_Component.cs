@@ -54,13 +54,11 @@ namespace RenraNexGH.QC.Checks
             DA.GetDataList(0, lengths);
             DA.GetData(1, ref _condition);
 
-            DanglingEnds check = new DanglingEnds()
+            return new DanglingEnds()
             {
                 ConcernLengths = new List<STUDIO.Core.Geometry.Domain>(lengths.Select(i => i.ToStudioDomain())),
                 Condition = _condition?.Value ?? new TrueCondition<RenraNex.Members.Member>()
             };
-
-            return check;
         }
 
         #endregion Overrides of Component

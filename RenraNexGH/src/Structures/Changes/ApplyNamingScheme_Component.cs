@@ -48,12 +48,10 @@ namespace RenraNexGH.Structures.Changes
             // If the ordering input is unset, applyOrdering keeps its default of false.
             DA.GetData(InOffset + 1, ref applyOrdering);
 
-            var namingScheme = new NamingScheme(setups.Select(g => g.Value))
+            return new NamingScheme(setups.Select(g => g.Value))
             {
                 SortMembers = applyOrdering
             };
-
-            return namingScheme;
         }
     }
 }

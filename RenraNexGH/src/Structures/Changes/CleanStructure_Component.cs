@@ -47,13 +47,11 @@ namespace RenraNexGH.Structures.Changes
 
             // The two values passed to the options constructor are then overridden for these two
             // properties by the initializer, which runs after the constructor.
-            var cleanStructure = new CleanStructure(new CleanStructureOptions(true, true)
+            return new CleanStructure(new CleanStructureOptions(true, true)
             {
                 RemoveUnusedMemberTypes = removeUnusedMemberTypes,
                 RemoveUnusedConnectionTypes = removeUnusedConnectionTypes
             });
-
-            return cleanStructure;
         }
     }
 }
