@@ -69,11 +69,11 @@ namespace RenraNexGH.Regions.Face
 
             // Unset becomes null rather than a converted point, so WallFill receives no origin
             // instead of a point holding the Unset coordinates.
-            STUDIO.Core.Geometry.Point3d origin2 = (origin == Point3d.Unset) ? null : origin.ToStudioPoint3d();
+            STUDIO.Core.Geometry.Point3d studioOrigin = (origin == Point3d.Unset) ? null : origin.ToStudioPoint3d();
             // A goo with no value falls back to a default MemberSetup, so WallFill never receives
             // a null setup.
             RenraNex.Regions.Utility.MemberSetup setup = _setup.Value ?? new RenraNex.Regions.Utility.MemberSetup();
-            return new RenraNex.Regions.Strategies.Face.WallFill(spacing, setup, origin2);
+            return new RenraNex.Regions.Strategies.Face.WallFill(spacing, setup, studioOrigin);
         }
 
         #endregion Overrides of FaceStrategyComponentBase

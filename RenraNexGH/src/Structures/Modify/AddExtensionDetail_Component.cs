@@ -103,7 +103,7 @@ namespace RenraNexGH.Structures.Modify
                 }
             }
 
-            List<StudMemberType> memberTypes1 = new List<StudMemberType>();
+            List<StudMemberType> studMemberTypes = new List<StudMemberType>();
             foreach (var mt in memberTypes)
             {
                 // Unlike geometry, one member type of the wrong kind (or null) stops the whole
@@ -113,10 +113,10 @@ namespace RenraNexGH.Structures.Modify
                     AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "Member Type must be a Stud Member Type");
                     return;
                 }
-                memberTypes1.Add(studMemberType);
+                studMemberTypes.Add(studMemberType);
             }
 
-            List<StudExtendableConnectionType> connectionTypes1 = new List<StudExtendableConnectionType>();
+            List<StudExtendableConnectionType> extendableConnectionTypes = new List<StudExtendableConnectionType>();
             foreach (var mt in connectionTypes)
             {
                 // A single connection type that is not extendable, or is null, aborts the solve;
@@ -126,14 +126,14 @@ namespace RenraNexGH.Structures.Modify
                     AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "Connection Type must be a Stud Extendable Connection Type");
                     return;
                 }
-                connectionTypes1.Add(studExtendableConnectionType);
+                extendableConnectionTypes.Add(studExtendableConnectionType);
             }
 
             // Null or non-condition values are dropped silently. With no conditions given, the
             // list is empty and is still passed to the setup.
             var conditions = gH_Conditions.Select(c => c.Value).OfType<ICondition<Member>>().ToList();
 
-            var setup = AddExtendableDetailSetup.CreateFrom(connectionTypes1, memberTypes1, intersectors, conditions);
+            var setup = AddExtendableDetailSetup.CreateFrom(extendableConnectionTypes, studMemberTypes, intersectors, conditions);
             var func = new AddExtendableDetail(setup);
             // Execute changes the duplicated structure in place, and that same instance is wrapped
             // for output.
