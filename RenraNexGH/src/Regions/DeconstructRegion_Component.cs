@@ -45,12 +45,12 @@ namespace RenraNexGH.Regions
             if (!DA.GetData(0, ref reg))
                 return;
 
-            var sredR = reg.Value;
+            var region = reg.Value;
 
 
             // The extents go out through Duplicate, paired with the region plane converted to a
             // Rhino plane.
-            DA.SetData(0, new GH_PlanarSubdivision(sredR.Extents.Duplicate(), sredR.Plane.ToRhinoPlane()));
+            DA.SetData(0, new GH_PlanarSubdivision(region.Extents.Duplicate(), region.Plane.ToRhinoPlane()));
         }
 
 
