@@ -15,9 +15,9 @@ namespace RenraNex.GH.Conditions.Faces
     /// Grasshopper component that wraps a Halfedge List condition so it is applied to a face's
     /// outer edge loop.
     /// </summary>
-    public class OuterLoopProxy_Component1 : STUDIOLicensedComponent
+    public class OuterLoopProxy_Component : STUDIOLicensedComponent
     {
-        public OuterLoopProxy_Component1() : base("(Face) Outer Loop Proxy", "OLoop",
+        public OuterLoopProxy_Component() : base("(Face) Outer Loop Proxy", "OLoop",
             "Condition that uses a face's outer edge loop (Halfedge List) as a proxy.", 
             "RenraNex", "Conditions") { }
 
