@@ -54,10 +54,10 @@ namespace RenraNex.GH.Conditions.Faces
             DA.GetData(3, ref matchType);
             // Arguments go in the order condition, match type, outer, inner, which differs from
             // the input order.
-            var tempCondition = new STUDIO.Core.Conditions.PSub.Faces.HalfedgeProxy(condition.Value,
+            var proxy = new STUDIO.Core.Conditions.PSub.Faces.HalfedgeProxy(condition.Value,
                 (MatchType)matchType, includeOuter, includeInner);
 
-            DA.SetData(0, new GH_Condition(tempCondition));
+            DA.SetData(0, new GH_Condition(proxy));
         }
         protected override System.Drawing.Bitmap Icon => Core.Resources.RenraNexGHResources.RenraNex_Red;
         public override Guid ComponentGuid => new Guid("8E3394FA-2D41-465F-9BCC-81EAFE77FABE");

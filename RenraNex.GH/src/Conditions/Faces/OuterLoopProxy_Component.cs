@@ -40,9 +40,9 @@ namespace RenraNex.GH.Conditions.Faces
             // output.
             if (!DA.GetData(0, ref condition)) return;
             // The wrapped condition's Value is passed on directly without any further check.
-            var tempCondition = new OuterLoopProxy(condition.Value);
+            var proxy = new OuterLoopProxy(condition.Value);
 
-            DA.SetData(0, new GH_Condition(tempCondition));
+            DA.SetData(0, new GH_Condition(proxy));
         }
         protected override System.Drawing.Bitmap Icon => Core.Resources.RenraNexGHResources.RenraNex_Red;
         public override Guid ComponentGuid => new Guid("63A6AC71-FDE1-4BAB-B251-25382BFCB5BD");
