@@ -39,7 +39,7 @@ namespace RenraNex.GH.IO
             if (!DA.GetDataList(0, values))
                 return;
             CSVRow csvRow = new CSVRow((IEnumerable<object>)values);
-            DA.SetData(0, (object)new GH_CSVRow(csvRow));
+            DA.SetData(0, new GH_CSVRow(csvRow));
         }
 
         protected override Bitmap Icon => RenraNexGHResources.RenraNex_Red;

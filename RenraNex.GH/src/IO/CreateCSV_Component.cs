@@ -46,7 +46,7 @@ namespace RenraNex.GH.IO
         protected override void SolveInstance(IGH_DataAccess DA)
         {
             string name = string.Empty;
-            GH_CSVRow header = (GH_CSVRow)null;
+            GH_CSVRow header = null;
             List<GH_CSVRow> rows = new List<GH_CSVRow>();
             string delimeter = ",";
             DA.GetData(0, ref name);
@@ -61,9 +61,9 @@ namespace RenraNex.GH.IO
             if (header != null)
                 csv.Header = header.Value;
             // Rows are replaced as a whole; with no rows connected the CSV gets an empty list.
-            csv.Rows = rows.Select<GH_CSVRow, CSVRow>((Func<GH_CSVRow, CSVRow>)(r => r.Value)).ToList<CSVRow>();
+            csv.Rows = rows.Select<GH_CSVRow, CSVRow>(r => r.Value).ToList<CSVRow>();
             csv.Delimeter = delimeter;
-            DA.SetData(0, (object)new GH_CSV(csv));
+            DA.SetData(0, new GH_CSV(csv));
         }
 
         protected override Bitmap Icon => RenraNexGHResources.RenraNex_Red;

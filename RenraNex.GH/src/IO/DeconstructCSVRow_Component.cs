@@ -4,7 +4,6 @@ using STUDIO.GH.Components;
 using STUDIO.GH.Params;
 using RenraNex.GH.Core.Resources;
 using System;
-using System.Collections;
 using System.Drawing;
 
 namespace RenraNex.GH.IO
@@ -33,7 +32,7 @@ namespace RenraNex.GH.IO
 
         protected override void SolveInstance(IGH_DataAccess da)
         {
-            GH_CSVRow ghCsvRow = (GH_CSVRow)null;
+            GH_CSVRow ghCsvRow = null;
             // Stops quietly when no row arrives or the row holds no value, leaving the output
             // empty.
             if (!da.GetData(0, ref ghCsvRow))
@@ -42,7 +41,7 @@ namespace RenraNex.GH.IO
             if (csvRow == null)
                 return;
             // The row itself is enumerated as its list of values.
-            da.SetDataList(0, (IEnumerable)csvRow);
+            da.SetDataList(0, csvRow);
         }
 
         protected override Bitmap Icon => RenraNexGHResources.RenraNex_Red;

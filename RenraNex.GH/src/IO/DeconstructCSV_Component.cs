@@ -4,7 +4,6 @@ using STUDIO.GH.Components;
 using STUDIO.GH.Params;
 using RenraNex.GH.Core.Resources;
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 
@@ -36,19 +35,19 @@ namespace RenraNex.GH.IO
 
         protected override void SolveInstance(IGH_DataAccess da)
         {
-            GH_CSV ghCsv = (GH_CSV)null;
+            GH_CSV ghCsv = null;
             // A missing input, or a wrapper without a CSV, leaves all outputs empty.
             if (!da.GetData(0, ref ghCsv) || ghCsv == null)
                 return;
             CSV csv = ghCsv.Value;
             if (csv == null)
                 return;
-            da.SetData(0, (object)csv.Name);
+            da.SetData(0, csv.Name);
             // The header output stays empty when the CSV has none.
             if (csv.Header != null)
-                da.SetData(1, (object)new GH_CSVRow(csv.Header));
+                da.SetData(1, new GH_CSVRow(csv.Header));
             // Each row is wrapped again so it can feed the row components downstream.
-            da.SetDataList(2, (IEnumerable<object>)csv.Rows.Select<CSVRow, GH_CSVRow>((Func<CSVRow, GH_CSVRow>)(r => new GH_CSVRow(r))));
+            da.SetDataList(2, csv.Rows.Select<CSVRow, GH_CSVRow>(r => new GH_CSVRow(r)));
         }
 
         protected override Bitmap Icon => RenraNexGHResources.RenraNex_Red;

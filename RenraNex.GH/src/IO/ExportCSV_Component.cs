@@ -40,7 +40,7 @@ namespace RenraNex.GH.IO
         {
             string path = string.Empty;
             string name = string.Empty;
-            GH_CSV ghCsv = (GH_CSV)null;
+            GH_CSV ghCsv = null;
             bool exportCsv = false;
             if (!da.GetData(0, ref path))
                 return;

@@ -65,9 +65,9 @@ namespace RenraNex.GH.Members.Naming
             DA.GetData(5, ref considerOrientation);
             // An absent condition, or a wrapper holding no value, falls back to a condition that
             // accepts every member, so the setup always applies to something.
-            object obj = memberCondition == null ? (object)null : memberCondition.Value;
+            object obj = memberCondition == null ? null : memberCondition.Value;
             if (obj == null)
-                obj = (object)new TrueCondition<Member>();
+                obj = new TrueCondition<Member>();
             // Only X and Y are kept; any Z component of the input vectors is dropped, e.g. (1, 2,
             // 5) sorts as (1, 2).
             Vector2d primarySortDirection1 = new Vector2d(primarySortDirection.X, primarySortDirection.Y);
@@ -77,7 +77,7 @@ namespace RenraNex.GH.Members.Naming
             // argument.
             sortedNamingSetup.ConsiderAssemblyOrientation = considerOrientation;
             SortedNamingSetup namingScheme = sortedNamingSetup;
-            DA.SetData(0, (object)new GH_NamingSetup((INamingSetup)namingScheme));
+            DA.SetData(0, new GH_NamingSetup(namingScheme));
         }
 
         protected override Bitmap Icon => RenraNexGHResources.RenraNex_Red;

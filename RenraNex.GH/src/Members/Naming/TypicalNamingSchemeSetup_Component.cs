@@ -48,11 +48,11 @@ namespace RenraNex.GH.Members.Naming
                 return;
             // With no condition given, a condition that accepts every member is used, so the name
             // applies to all members.
-            object obj = ghMemberCondition == null ? (object)null : ghMemberCondition.Value;
+            object obj = ghMemberCondition == null ? null : ghMemberCondition.Value;
             if (obj == null)
-                obj = (object)new TrueCondition<Member>();
+                obj = new TrueCondition<Member>();
             TypicalNamingSetup typicalNamingSetup = new TypicalNamingSetup(name, (ICondition<Member>)obj);
-            DA.SetData(0, (object)new GH_NamingSetup((INamingSetup)typicalNamingSetup));
+            DA.SetData(0, new GH_NamingSetup(typicalNamingSetup));
         }
 
         protected override Bitmap Icon => RenraNexGHResources.RenraNex_Red;
