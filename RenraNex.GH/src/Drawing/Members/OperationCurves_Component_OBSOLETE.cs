@@ -38,8 +38,7 @@ namespace RenraNex.GH.Drawing.Members
         }
         protected override IDrawingGenerator<Member> CreateBase(IGH_DataAccess DA)
         {
-            var drawing = new Drawings.Members.OperationCurves();
-            return drawing;
+            return new Drawings.Members.OperationCurves();
         }
     }
 }

@@ -76,8 +76,7 @@ namespace RenraNex.GH.Members.Naming
             // Orientation is set after construction because the constructor takes no such
             // argument.
             sortedNamingSetup.ConsiderAssemblyOrientation = considerOrientation;
-            SortedNamingSetup namingScheme = sortedNamingSetup;
-            DA.SetData(0, new GH_NamingSetup(namingScheme));
+            DA.SetData(0, new GH_NamingSetup(sortedNamingSetup));
         }
 
         protected override Bitmap Icon => RenraNexGHResources.RenraNex_Red;

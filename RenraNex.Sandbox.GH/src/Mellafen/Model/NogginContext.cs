@@ -133,8 +133,7 @@ namespace RenraNex.Sandbox.GH.Mellafen.Model
 
             var keepOutLines = setup.KeepOuts.Select(d =>
             {
-                var ln = new Line(setup.Datum.PointAtParameter(d.Min), setup.Datum.PointAtParameter(d.Max));
-                return ln;
+                return new Line(setup.Datum.PointAtParameter(d.Min), setup.Datum.PointAtParameter(d.Max));
             });
 
             return keepOutLines.Select(k => Line.CreateBooleanIntersection(new[] { segment, k })).OfType<Line>().Any();

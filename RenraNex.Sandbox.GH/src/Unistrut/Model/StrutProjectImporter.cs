@@ -192,8 +192,7 @@ namespace RenraNex.Sandbox.GH.Unistrut.Model
 
             // The second vector fed in is the spec's profile Y axis, so the plane's axes are
             // swapped relative to the local names above.
-            var plane = new Plane(memberSpec.Axis.Start, yAxis, xAxis);
-            return plane;
+            return new Plane(memberSpec.Axis.Start, yAxis, xAxis);
         }
 
         private IChange<Structure> Import(List<PunchSpec> punchSpecs)
