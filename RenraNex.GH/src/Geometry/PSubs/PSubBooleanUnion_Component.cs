@@ -50,9 +50,9 @@ namespace RenraNex.GH.Geometry.PSubs
             PSub psub1 = psubAGoo.Value.Duplicate();
             PSub psub2 = psubBGoo.Value.Duplicate();
 
-            var x = new PSubBoolean(psub1, psub2);
+            var booleanPsub = new PSubBoolean(psub1, psub2);
 
-            var union = x.GetUnion();
+            var union = booleanPsub.GetUnion();
 
             // The result takes the plane of A only; the plane of B is dropped, so swapping the
             // inputs can change where the union sits.

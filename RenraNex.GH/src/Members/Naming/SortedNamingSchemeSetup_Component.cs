@@ -70,9 +70,9 @@ namespace RenraNex.GH.Members.Naming
                 obj = new TrueCondition<Member>();
             // Only X and Y are kept; any Z component of the input vectors is dropped, e.g. (1, 2,
             // 5) sorts as (1, 2).
-            Vector2d primarySortDirection1 = new Vector2d(primarySortDirection.X, primarySortDirection.Y);
-            Vector2d secondarySortingDirection1 = new Vector2d(secondarySortingDirection.X, secondarySortingDirection.Y);
-            SortedNamingSetup sortedNamingSetup = new SortedNamingSetup((ICondition<Member>)obj, prefix, primarySortDirection1, secondarySortingDirection1, combineLikeMembers);
+            Vector2d primarySortDirection2d = new Vector2d(primarySortDirection.X, primarySortDirection.Y);
+            Vector2d secondarySortingDirection2d = new Vector2d(secondarySortingDirection.X, secondarySortingDirection.Y);
+            SortedNamingSetup sortedNamingSetup = new SortedNamingSetup((ICondition<Member>)obj, prefix, primarySortDirection2d, secondarySortingDirection2d, combineLikeMembers);
             // Orientation is set after construction because the constructor takes no such
             // argument.
             sortedNamingSetup.ConsiderAssemblyOrientation = considerOrientation;
