@@ -196,9 +196,9 @@ namespace RenraNex.Sandbox.GH.Mellafen.Functions
             // Only horizontals whose height range overlaps both studs' shared height range are
             // kept, sorted bottom to top by midpoint.
             var elevationRange = Domain.CreateIntersection(new[] { GetZDomain(left), GetZDomain(right) });
-            var condition2 = new IntersectsPlane(new Plane(point, assemblyPlane.Z, Vector3d.WorldZ), 0.01);
+            var horizontalCondition = new IntersectsPlane(new Plane(point, assemblyPlane.Z, Vector3d.WorldZ), 0.01);
             horizontals = structure.Members
-                .Where(condition2.Check)
+                .Where(horizontalCondition.Check)
                 .Where(m => elevationRange.DoesIntersect(GetZDomain(m)))
                 .OrderBy(m => m.Axis.PointAtParameter(0.5).Z).ToList();
             horizontals = FilterHorizontals(horizontals);
