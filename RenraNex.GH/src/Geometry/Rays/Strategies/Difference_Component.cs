@@ -68,9 +68,9 @@ namespace RenraNex.GH.Geometry.Rays.Strategies
 
             // Only the wrapped strategies are passed on; the subtractor order is kept as it was
             // collected from the input.
-            var study = new Difference(baseStrategy.Value, subtractors.Select(s => s.Value).ToList());
+            var difference = new Difference(baseStrategy.Value, subtractors.Select(s => s.Value).ToList());
             
-            DA.SetData(0, new GH_RayLineStrategy(study));
+            DA.SetData(0, new GH_RayLineStrategy(difference));
         }
 
         #endregion

@@ -56,9 +56,9 @@ namespace RenraNex.GH.Geometry.Rays.Strategies
 
             // Builds an Intersection despite the variable name; the list order is kept as
             // collected.
-            var union = new Intersection(strategies.Select(s => s.Value).ToList());
+            var intersection = new Intersection(strategies.Select(s => s.Value).ToList());
             
-            DA.SetData(0, new GH_RayLineStrategy(union));
+            DA.SetData(0, new GH_RayLineStrategy(intersection));
         }
 
         #endregion

@@ -66,9 +66,9 @@ namespace RenraNex.GH.Geometry.Rays.Strategies
 
             // NegativePositive takes the positive strategy first, matching input 0, so the two
             // arguments must not be swapped.
-            var study = new NegativePositive(positive.Value, negative.Value);
+            var negativePositive = new NegativePositive(positive.Value, negative.Value);
             
-            DA.SetData(0, new GH_RayLineStrategy(study));
+            DA.SetData(0, new GH_RayLineStrategy(negativePositive));
         }
         
         #endregion

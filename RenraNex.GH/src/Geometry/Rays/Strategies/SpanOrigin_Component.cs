@@ -46,9 +46,9 @@ namespace RenraNex.GH.Geometry.Rays.Strategies
         {
             // A new instance is created on every solve; the name refers to SpanOrigin, not
             // XPositive.
-            var xPositive = new SpanOrigin();
+            var spanOrigin = new SpanOrigin();
             
-            DA.SetData(0, new GH_RayLineStrategy(xPositive));
+            DA.SetData(0, new GH_RayLineStrategy(spanOrigin));
         }
 
         #endregion
