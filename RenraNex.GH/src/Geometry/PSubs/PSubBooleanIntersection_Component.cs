@@ -46,9 +46,9 @@ namespace RenraNex.GH.Geometry.PSubs
 
             // The result takes A's plane; B's plane is not read, so B is taken in A's 2D
             // coordinates.
-            var subdivisionDifference = new GH_PSub(new PSub(new STUDIO.Core.Geometry.Subdivision.PSubBoolean(subdivisionA, subdivisionB).GetIntersection()), planarSubdivisionA_GH.Plane3d);
+            var subdivisionIntersection = new GH_PSub(new PSub(new STUDIO.Core.Geometry.Subdivision.PSubBoolean(subdivisionA, subdivisionB).GetIntersection()), planarSubdivisionA_GH.Plane3d);
 
-            DA.SetData(0, subdivisionDifference);
+            DA.SetData(0, subdivisionIntersection);
         }
         protected override System.Drawing.Bitmap Icon => RenraNex.GH.Core.Resources.RenraNexGHResources.RenraNex_Red;
 
