@@ -37,9 +37,7 @@ namespace RenraNex.GH.Structures.Changes
 
         protected override IChange<Structure> GetChange(ParamAccess access)
         {
-            var change = access.Change<Structure>("Change").OrNull();
-
-            return change;
+            return access.Change<Structure>("Change").OrNull();
         }
     }
 }

@@ -64,9 +64,7 @@ namespace RenraNex.GH.Structures.Changes
          var removeChange = new RemoveOperations(memberOperationCondition);
          // RemoveOperations acts on members, so MembersProxy lifts it to a change on the whole
          // structure.
-         var proxiedChange = new MembersProxy(removeChange);
-
-         return proxiedChange;
+         return new MembersProxy(removeChange);
       }
    }
 }

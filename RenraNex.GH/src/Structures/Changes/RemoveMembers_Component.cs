@@ -61,9 +61,7 @@ namespace RenraNex.GH.Structures.Changes
          var memberCondition = access.Condition<Member>("Member Condition")
             .OrTrue();
 
-         var removeChange = new RemoveMembers(memberCondition);
-
-         return removeChange;
+         return new RemoveMembers(memberCondition);
       }
    }
 }

@@ -96,9 +96,7 @@ namespace RenraNex.GH.Structures.Changes
             return null;
 
          var members = new SplitMember(intersectors, tolerance).When(condition);
-         var proxied = new MembersProxy(members);
-
-         return proxied;
+         return new MembersProxy(members);
       }
    }
 }

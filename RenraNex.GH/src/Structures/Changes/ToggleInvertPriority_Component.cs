@@ -67,9 +67,7 @@ namespace RenraNex.GH.Structures.Changes
          var change = new ToggleInvertPriority().When(condition);
          // ToggleInvertPriority acts on single connections; ConnectionsProxy applies it across the
          // structure.
-         var proxied = new ConnectionsProxy(change);
-
-         return proxied;
+         return new ConnectionsProxy(change);
       }
    }
 }
