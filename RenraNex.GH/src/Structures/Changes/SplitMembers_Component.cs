@@ -95,8 +95,8 @@ namespace RenraNex.GH.Structures.Changes
          if (access.HasErrors)
             return null;
 
-         var members = new SplitMember(intersectors, tolerance).When(condition);
-         return new MembersProxy(members);
+         var splitMember = new SplitMember(intersectors, tolerance).When(condition);
+         return new MembersProxy(splitMember);
       }
    }
 }
