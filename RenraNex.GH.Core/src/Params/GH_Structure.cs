@@ -69,9 +69,9 @@ namespace RenraNex.GH.Core.Params
             }
             else if (source is GH_Region ghRegion)
             {
-                // Region goo is converted with an explicit cast and no Duplicate call, unlike the
-                // assembly branch above.
-                Value = (Structure)ghRegion.Value;
+                // Region goo is taken as it is, with no Duplicate call, unlike the assembly branch
+                // above.
+                Value = ghRegion.Value;
                 return true;
             }
 

@@ -43,7 +43,7 @@ namespace RenraNex.GH.Core.Utilities
             // way.
             if (geo is IGH_Line line)
             {
-                intersector = new CurveMemberIntersector((Curve)line.Value.ToStudioLine());
+                intersector = new CurveMemberIntersector(line.Value.ToStudioLine());
                 return true;
             }
             if (geo is IGH_Plane plane)

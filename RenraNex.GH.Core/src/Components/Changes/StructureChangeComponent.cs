@@ -25,10 +25,9 @@ namespace RenraNex.GH.Core.Components.Changes
         }
 
         /// <summary>
-        /// Duplication goes through Assembly&lt;Structure&gt;, so a structure that is not one
-        /// throws an invalid cast here.
+        /// Duplication uses Structure's override of Assembly&lt;Structure&gt;.Duplicate.
         /// </summary>
-        protected override Structure DuplicateObject(Structure original) => ((Assembly<Structure>)original).Duplicate();
+        protected override Structure DuplicateObject(Structure original) => original.Duplicate();
 
         protected override void AfterApplyChange(Structure obj)
         {
