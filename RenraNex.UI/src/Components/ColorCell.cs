@@ -88,7 +88,7 @@ namespace RenraNex.UI.Components
             {
                 Region region => new RenraNex.Commands.Regions.ModifyColor(_renraNexObject.Id, newColor),
                 Structure structure => new RenraNex.Commands.Structures.ModifyColor(_renraNexObject.Id, newColor),
-                Frame frame => new RenraNex.Commands.Assemblies.ModifyColor(((RenraNexObject)frame.Parent).Id,
+                Frame frame => new RenraNex.Commands.Assemblies.ModifyColor(frame.Parent.Id,
                     _renraNexObject.Id, newColor),
                 Member member => new RenraNex.Commands.Members.ModifyColor(member.StructureId, _renraNexObject.Id, newColor),
                 _ => null

@@ -43,7 +43,7 @@ namespace RenraNex.UI.Components
                 if (value != null)
                 {
                     // The label is rebuilt only when the row holds a RenraNexObject.
-                    renraNexObject = value as RenraNexObject;
+                    renraNexObject = value;
                     textBox = new Label
                     {
                         Text = renraNexObject.Name

@@ -404,7 +404,7 @@ namespace RenraNex.UI.ViewModels
                         SelectedObject =
                             RenraNexProject.ActiveProject.
                             Structures.Get((this.SelectedObject as IAssembly).Parent.Id).
-                            Assemblies.Get(this.SelectedObject.Id) as IAssembly;
+                            Assemblies.Get(this.SelectedObject.Id);
                     }
                     else if (t == typeof(Member))
                     {

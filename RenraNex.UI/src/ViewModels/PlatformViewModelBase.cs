@@ -265,7 +265,7 @@ public abstract class PlatformViewModelBase<TPlatformContext, TPlatformObject, T
                 }
                 else if (selectedObjectType == typeof(RenraNex.Regions.Region))
                 {
-                    SelectedObject = (RenraNexProject.ActiveProject.Structures.Get(((RenraNex.Regions.Region)(SelectedObject as RenraNex.Regions.Region)!).Id) as RenraNex.Regions.Region)!;
+                    SelectedObject = (RenraNexProject.ActiveProject.Structures.Get((SelectedObject as RenraNex.Regions.Region)!.Id) as RenraNex.Regions.Region)!;
                 }
                 else if (selectedObjectType.BaseType == typeof(IAssembly))
                 {
@@ -273,7 +273,7 @@ public abstract class PlatformViewModelBase<TPlatformContext, TPlatformObject, T
                 }
                 else if (selectedObjectType == typeof(Member))
                 {
-                    SelectedObject = RenraNexProject.ActiveProject.Structures.Get(((Member)SelectedObject as Member)!.StructureId).Members.Get(((Member)SelectedObject!).Id);
+                    SelectedObject = RenraNexProject.ActiveProject.Structures.Get(((Member)SelectedObject)!.StructureId).Members.Get(((Member)SelectedObject!).Id);
                 }
             }
             catch

@@ -199,7 +199,7 @@ namespace RenraNex.UI.Components.Commands
             // project with only the types added so far.
             RenraNexProject.ActiveProject.MemberTypes.Clear();
 
-            foreach (object memberType in updateTypes as object[])
+            foreach (object memberType in updateTypes)
             {
               // Entries that are not MemberType are added as null.
               RenraNexProject.ActiveProject.MemberTypes.Add(memberType as MemberType);

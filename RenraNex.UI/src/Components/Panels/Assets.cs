@@ -115,26 +115,26 @@ namespace RenraNex.UI.Components.Panels
         {
             // Project and collection events may be raised off the UI thread, so the refresh is
             // marshalled through Invoke before touching controls.
-            Application.Instance.Invoke((Action)(() =>
+            Application.Instance.Invoke(() =>
             {
                 RefreshTypeLibraryView();
-            }));
+            });
         }
 
         private void Panel_Shown(object sender, EventArgs e)
         {
-            Application.Instance.Invoke((Action)(() =>
+            Application.Instance.Invoke(() =>
             {
                 RefreshTypeLibraryView();
-            }));
+            });
         }
 
         private void AssetTypes_Changed(object sender, Guid id)
         {
-            Application.Instance.Invoke((Action)(() =>
+            Application.Instance.Invoke(() =>
             {
                 RefreshTypeLibraryView();
-            }));
+            });
         }
 
         /// <summary>

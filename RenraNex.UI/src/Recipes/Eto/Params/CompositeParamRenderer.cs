@@ -77,7 +77,7 @@ internal class CompositeParamRenderer : IParamRenderer<Control, ICompositeParam>
                 layout.AddRow(c);       // ← makes it vertical
             }
             // The trailing empty row takes up spare height, so the children stay at the top.
-            layout.AddRow((Control[]?)null); // filler
+            layout.AddRow(null); // filler
         }
 
         return layout;
@@ -100,7 +100,7 @@ internal class CompositeParamRenderer : IParamRenderer<Control, ICompositeParam>
 
         var inner = RenderLayoutNode(group.Content, context);
         layout.AddRow(inner);
-        layout.AddRow((Control[]?)null); // filler
+        layout.AddRow(null); // filler
         return layout;
     }
 }
