@@ -90,8 +90,7 @@ namespace RenraNex.GH.Core.Params
             }
 
             // The && skips the GH_Box conversion whenever the brep geometry is not a box.
-            var check = brep.Value.IsBox() && box.CastFrom(brep);
-            return check;
+            return brep.Value.IsBox() && box.CastFrom(brep);
         }
         public override string? ToString() => Value.ToString();
         #endregion

@@ -29,8 +29,7 @@ namespace RenraNex.UI.Components
 
         protected override Control OnCreateCell(CellEventArgs args)
         {
-            var sfNamePanel = new Panel();
-            return sfNamePanel;
+            return new Panel();
         }
 
         protected override void OnConfigureCell(CellEventArgs args,

@@ -166,11 +166,9 @@ namespace RenraNex.UI.Components.Commands
             // to the error message.
             object[] types = RenraNexProject.ActiveProject.Machines.Cast<StudMachine>().ToArray();
 
-            object[] m = types;
-
             // The "as" cast yields null here because an object[] is not a StudMachine[], and the
             // loop below then throws after the collection was cleared.
-            StudMachine[] updatedMachines = UpdateTypeFromUIValues(m, sfObjectForm) as StudMachine[];
+            StudMachine[] updatedMachines = UpdateTypeFromUIValues(types, sfObjectForm) as StudMachine[];
 
             RenraNexProject.ActiveProject.Machines.Clear();
 
@@ -191,9 +189,8 @@ namespace RenraNex.UI.Components.Commands
             }
 
             IRenraNexObject[] all = types.ToArray();
-            object[] m = all;
 
-            object[] updateTypes = UpdateTypeFromUIValues(m, sfObjectForm);
+            object[] updateTypes = UpdateTypeFromUIValues(all, sfObjectForm);
 
             // The collection is cleared before re-adding, so a failure inside the loop leaves the
             // project with only the types added so far.
@@ -210,9 +207,8 @@ namespace RenraNex.UI.Components.Commands
           case "ConnectionTypes":
           {
             object[] types = RenraNexProject.ActiveProject.ConnectionTypes.Cast<ConnectionType>().ToArray();
-            object[] m = types;
 
-            ConnectionType[] updatedConnectionTypes = UpdateTypeFromUIValues(m, sfObjectForm) as ConnectionType[];
+            ConnectionType[] updatedConnectionTypes = UpdateTypeFromUIValues(types, sfObjectForm) as ConnectionType[];
 
             RenraNexProject.ActiveProject.ConnectionTypes.Clear();
 
@@ -226,9 +222,8 @@ namespace RenraNex.UI.Components.Commands
           case "Recipes":
           {
             object[] types = RenraNexProject.ActiveProject.Recipes.ToArray();
-            object[] m = types;
 
-            UpdateTypeFromUIValues(m, sfObjectForm);
+            UpdateTypeFromUIValues(types, sfObjectForm);
 
             break;
           }

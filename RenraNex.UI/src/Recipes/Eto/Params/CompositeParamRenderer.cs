@@ -29,8 +29,7 @@ internal class CompositeParamRenderer : IParamRenderer<Control, ICompositeParam>
 
         Control BuildRoot()
         {
-            var root = RenderLayoutNode(param.BuildLayout(), context);
-            return root;
+            return RenderLayoutNode(param.BuildLayout(), context);
         }
     }
 

@@ -265,7 +265,6 @@ public abstract class ControlMode<TPlatformContext, TSFObject, TPlatformObject, 
         // the override sets.
         GetBoundRenraNexObject(controlObject, out var sfObject, out var structureId);
 
-        var binding = new RichControlBinding<TSFObject, TPlatformObject, TControlIdentifier>(controlObject, controlId, sfObject, structureId);
-        return binding;
+        return new RichControlBinding<TSFObject, TPlatformObject, TControlIdentifier>(controlObject, controlId, sfObject, structureId);
     }
 }

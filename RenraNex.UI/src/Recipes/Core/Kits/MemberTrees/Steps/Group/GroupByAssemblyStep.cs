@@ -24,8 +24,7 @@ public class GroupByAssemblyStep : StepBase<ITreeOp<Member>>
 
     public override ITreeOp<Member> ToOp()
     {
-        var op = new GroupByAssembly() { LevelName = _level.Value };
-        return op;
+        return new GroupByAssembly() { LevelName = _level.Value };
     }
 
     /// <summary>

@@ -24,8 +24,7 @@ public class GroupByMachineStep : StepBase<ITreeOp<Member>>
 
     public override ITreeOp<Member> ToOp()
     {
-        var op = new GroupByMachine() { LevelName = _level.Value };
-        return op;
+        return new GroupByMachine() { LevelName = _level.Value };
     }
 
     /// <summary>

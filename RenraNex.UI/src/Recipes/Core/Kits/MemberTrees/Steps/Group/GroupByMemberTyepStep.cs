@@ -24,8 +24,7 @@ public class GroupByMemberTyepStep : StepBase<ITreeOp<Member>>
 
     public override ITreeOp<Member> ToOp()
     {
-        var op = new GroupByMemberType() { LevelName = _level.Value };
-        return op;
+        return new GroupByMemberType() { LevelName = _level.Value };
     }
 
     /// <summary>

@@ -23,8 +23,7 @@ public class GroupByStructureStep : StepBase<ITreeOp<Member>>
 
     public override ITreeOp<Member> ToOp()
     {
-        var op = new GroupByStructure() { LevelName = _level.Value };
-        return op;
+        return new GroupByStructure() { LevelName = _level.Value };
     }
 
     /// <summary>
