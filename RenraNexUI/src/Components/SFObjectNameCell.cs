@@ -23,9 +23,7 @@ public class SFObjectNameCell : CustomCell
     {
         // The cell's Label is set in OnConfigureCell, because cells are created once and then
         // reused for different rows.
-        Panel panel = new();
-
-        return panel;
+        return new Panel();
     }
 
     protected override void OnConfigureCell(CellEventArgs args, Control control)

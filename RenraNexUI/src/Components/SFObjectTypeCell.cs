@@ -24,8 +24,7 @@ namespace RenraNexUI.Components
 
         protected override Control OnCreateCell(CellEventArgs args)
         {
-            var panel = new Panel();
-            return panel;
+            return new Panel();
         }
         protected override void OnConfigureCell(CellEventArgs args, Control control)
         {

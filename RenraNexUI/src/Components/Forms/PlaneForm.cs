@@ -110,8 +110,7 @@ namespace RenraNexUI.Components.Forms
             );
 
             // The new plane is built from the origin and the X and Y rows.
-            Plane plane = new Plane(origin, X, Y);
-            return plane;
+            return new Plane(origin, X, Y);
         }
     }
 }
