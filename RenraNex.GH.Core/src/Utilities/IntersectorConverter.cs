@@ -3,9 +3,6 @@ using RenraNex.Members.DetailGenerators.Intersectors;
 using RenraNex.Projects;
 using STUDIO.Core.Geometry;
 using STUDIO.RhinoCommon.Extensions;
-using IGH_Line = Grasshopper.Kernel.Types.GH_Line;
-using IGH_Plane = Grasshopper.Kernel.Types.GH_Plane;
-using IGH_Point = Grasshopper.Kernel.Types.GH_Point;
 
 namespace RenraNex.GH.Core.Utilities
 {
@@ -29,7 +26,7 @@ namespace RenraNex.GH.Core.Utilities
             if (geo == null)
                 return false;
 
-            if (geo is IGH_Point point)
+            if (geo is GH_Point point)
             {
                 intersector = new PointMemberIntersector(point.Value.ToStudioPoint3d());
                 return true;
@@ -41,12 +38,12 @@ namespace RenraNex.GH.Core.Utilities
             }
             // A line is wrapped as a curve intersector, so lines and curves cut members the same
             // way.
-            if (geo is IGH_Line line)
+            if (geo is GH_Line line)
             {
                 intersector = new CurveMemberIntersector(line.Value.ToStudioLine());
                 return true;
             }
-            if (geo is IGH_Plane plane)
+            if (geo is GH_Plane plane)
             {
                 intersector = new PlaneMemberIntersector(plane.Value.ToStudioPlane());
                 return true;
