@@ -29,8 +29,7 @@ namespace RenraNex.UI.Components
 
         protected override Control OnCreateCell(CellEventArgs args)
         {
-            var sfNamePanel = new Panel();
-            return sfNamePanel;
+            return new Panel();
         }
 
         protected override void OnConfigureCell(CellEventArgs args,
@@ -43,7 +42,7 @@ namespace RenraNex.UI.Components
                 if (value != null)
                 {
                     // The label is rebuilt only when the row holds a RenraNexObject.
-                    renraNexObject = value as RenraNexObject;
+                    renraNexObject = value;
                     textBox = new Label
                     {
                         Text = renraNexObject.Name
