@@ -21,7 +21,7 @@ namespace RenraNexRhino.Members
         /// 构件细节与构件所有操作表达
         /// </summary>
         DetailMemberAndOperations,
-        // The levels MemberObject, MemberData and GetMemberBrep use (issue 20).
+        // The levels MemberObject, MemberData and GetMemberBrep use.
         None, Simple, Detailed, Full, Brep
     }
 
