@@ -51,9 +51,9 @@ namespace RenraNexRhino.Members.Commands
                 {
                     // Picked objects that are not MemberObject are skipped without failing the
                     // command.
-                    var temp = gp.Object(i).Object() as MemberObject;
-                    if (temp != null)
-                        members.Add(temp);
+                    var memberObject = gp.Object(i).Object() as MemberObject;
+                    if (memberObject != null)
+                        members.Add(memberObject);
                 }
             }
             foreach (var member in members)
