@@ -244,24 +244,24 @@ namespace RenraNexRhino.UI.Services.ControlModes.MemberMode
         /// </summary>
         private Dictionary<DisplayMaterial, Mesh> BuildMeshes(IEnumerable<MemberDisplayData> members)
         {
-            var temp = new Dictionary<DisplayMaterial, List<Mesh>>();
+            var meshesByMaterial = new Dictionary<DisplayMaterial, List<Mesh>>();
             foreach (var member in members)
             {
                 if (member.MemberMesh != null)
                 {
                     var material = GetMaterial(member.Color);
-                    if (temp.TryGetValue(material, out var meshList))
+                    if (meshesByMaterial.TryGetValue(material, out var meshList))
                     {
                         meshList.Add(member.MemberMesh);
                     }
                     else
                     {
-                        temp.Add(material, new List<Mesh>(1) { member.MemberMesh });
+                        meshesByMaterial.Add(material, new List<Mesh>(1) { member.MemberMesh });
                     }
                 }
             }
             var result = new Dictionary<DisplayMaterial, Mesh>();
-            foreach (var item in temp)
+            foreach (var item in meshesByMaterial)
             {
                 var mesh = new Mesh();
                 // Append copies the listed meshes into the new mesh, so the cached member meshes
