@@ -75,7 +75,7 @@ namespace RenraNex.Rhino.Core.Visualization
 
             // Section narrowing factor, the inner width over the outer width; a width of 92 and a
             // thickness of 1 gives (92 - 2) / 92, about 0.978.
-            var myI = ((stud.Width) - (2 * stud.MaterialThickness)) / stud.Width;
+            var scaleFactor = ((stud.Width) - (2 * stud.MaterialThickness)) / stud.Width;
 
             // Overlapping swage domains are merged first so adjacent punches produce one box
             // rather than overlapping cutters.
@@ -92,7 +92,7 @@ namespace RenraNex.Rhino.Core.Visualization
             // swage zone has its own vertices to move.
             var splitBreps = SplitBreps(breps, [.. swageBoxes, .. transitionBoxes], tol);
 
-            var shrinkenBreps = ShrinkBreps(splitBreps, teaserTransitionBoxes, tol, myI);
+            var shrinkenBreps = ShrinkBreps(splitBreps, teaserTransitionBoxes, tol, scaleFactor);
 
             foreach (var b in shrinkenBreps)
             {
