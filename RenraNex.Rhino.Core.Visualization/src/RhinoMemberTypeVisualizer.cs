@@ -38,8 +38,7 @@ public class RhinoMemberTypeVisualizer : IRhinoMemberTypeVisualizer
         IEnumerable<OperationCurve3d> curves = geometry.Geometry
                                                     .OfType<OperationCurve3d>();
         IEnumerable<ICurve> trimmedCurves = curves.Select(g => g.Curve).ToList();
-        var rhCurves = trimmedCurves.Select(c => c.ToRhinoCurve()).ToList();
-        return rhCurves;
+        return trimmedCurves.Select(c => c.ToRhinoCurve()).ToList();
     }
     /// <summary>
     /// The solids use the active document's absolute tolerance for joining, boolean and offset
