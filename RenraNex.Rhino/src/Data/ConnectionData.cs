@@ -24,8 +24,7 @@ namespace RenraNex.Rhino.Data
         protected override Connection GetProjectObject(RenraNexProject project)
         {
             var structure = project.Structures[StructureId];
-            var connection = structure.Connections[RenraNexObjectId];
-            return connection; 
+            return structure.Connections[RenraNexObjectId];
         }
     }
 }

@@ -22,8 +22,7 @@ namespace RenraNex.Rhino.Data
         protected override Member GetProjectObject(RenraNexProject project)
         {
             var structure = project.Structures[StructureId];
-            var member = structure.Members[RenraNexObjectId];
-            return member; 
+            return structure.Members[RenraNexObjectId];
         }
     }
 }
