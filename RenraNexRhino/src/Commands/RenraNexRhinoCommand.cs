@@ -52,9 +52,7 @@ namespace RenraNexRhino.Commands
         {
             Regex regex = new Regex("[^a-zA-Z0-9 ]");
 
-            string output = regex.Replace(input, "").Replace(" ", "_");
-
-            return output;
+            return regex.Replace(input, "").Replace(" ", "_");
         }
 
 
