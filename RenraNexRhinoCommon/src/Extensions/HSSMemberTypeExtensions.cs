@@ -77,9 +77,7 @@ namespace RenraNexRhinoCommon.Extensions
         /// </summary>
         public static List<Curve> GetMemberCurves(this HSSMemberType memberType, Member member)
         {
-            var curves = new List<Curve>();
-
-            return curves;
+            return new List<Curve>();
         }
 
         /// <summary>

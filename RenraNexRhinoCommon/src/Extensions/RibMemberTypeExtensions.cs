@@ -53,14 +53,12 @@ namespace RenraNexRhinoCommon.Extensions
         {
             // Collects 3D curves only from rib operations attached to the member, in operation
             // order.
-            var curves = member.Operations
+            return member.Operations
                 .Where(op => op is RibOperation)
                 .Select(op => op as RibOperation)
                 .SelectMany(op => op.Get3dCurves(member))
                 .Select(c => c.ToCurve())
                 .ToList();
-
-            return curves;
         }
 
         public static GeometryBase Get2DRepresentation(this RibMemberType memberType, Member member)

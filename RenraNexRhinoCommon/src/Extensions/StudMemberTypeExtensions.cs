@@ -112,9 +112,7 @@ namespace RenraNexRhinoCommon.Extensions
             var transform = Rhino.Geometry.Transform.Translation(normal.ToRhinoVector3d());
             plane.Transform(transform);
 
-            var te = TextEntity.Create(member.Name, plane, dimStyle, false, 0, 0);
-
-            return te;
+            return TextEntity.Create(member.Name, plane, dimStyle, false, 0, 0);
         }
 
         public static GeometryBase Get2DRepresentation(this StudMemberType memberType, RenraNex.Members.Member member)
@@ -139,8 +137,7 @@ namespace RenraNexRhinoCommon.Extensions
 
             // The flat view is the axis swept along its start normal by the adjusted height, so
             // curved axes keep one normal throughout.
-            var surface = Surface.CreateExtrusion(axis, normal.ToRhinoVector3d());
-            return surface;
+            return Surface.CreateExtrusion(axis, normal.ToRhinoVector3d());
         }
 
         public static Rhino.Geometry.Curve Get2DRepresentationCurve(this StudMemberType memberType, RenraNex.Members.Member member)
