@@ -81,7 +81,7 @@ public class RhinoMemberTypeVisualizer : IRhinoMemberTypeVisualizer
 
         // One dimension style per profile name is created on first use and reused afterwards, with
         // text height set to 0.75 of the profile height.
-        string dimStyleName = "RenraNexDisplay::" + ((INamed)profile).Name + "_3D";
+        string dimStyleName = "RenraNexDisplay::" + profile.Name + "_3D";
         DimensionStyle dimstyle = RhinoDoc.ActiveDoc.DimStyles.FindName(dimStyleName);
         if (dimstyle == null)
         {
