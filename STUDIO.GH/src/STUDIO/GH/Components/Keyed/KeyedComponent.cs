@@ -97,7 +97,7 @@ namespace STUDIO.GH.Components.Keyed
             IParamSpec spec = registry.InsertAt(index);
             if (spec is null) throw new InvalidOperationException($"Cannot insert param at index {index}");
 
-            return (IGH_Param)spec.CreateParam();
+            return spec.CreateParam();
         }
         public bool DestroyParameter(GH_ParameterSide side, int index)
         {
