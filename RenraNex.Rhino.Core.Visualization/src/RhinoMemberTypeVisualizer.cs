@@ -38,8 +38,7 @@ public class RhinoMemberTypeVisualizer : IRhinoMemberTypeVisualizer
         IEnumerable<OperationCurve3d> curves = geometry.Geometry
                                                     .OfType<OperationCurve3d>();
         IEnumerable<ICurve> trimmedCurves = curves.Select(g => g.Curve).ToList();
-        var rhCurves = trimmedCurves.Select(c => c.ToRhinoCurve()).ToList();
-        return rhCurves;
+        return trimmedCurves.Select(c => c.ToRhinoCurve()).ToList();
     }
     /// <summary>
     /// The solids use the active document's absolute tolerance for joining, boolean and offset
@@ -82,7 +81,7 @@ public class RhinoMemberTypeVisualizer : IRhinoMemberTypeVisualizer
 
         // One dimension style per profile name is created on first use and reused afterwards, with
         // text height set to 0.75 of the profile height.
-        string dimStyleName = "RenraNexDisplay::" + ((INamed)profile).Name + "_3D";
+        string dimStyleName = "RenraNexDisplay::" + profile.Name + "_3D";
         DimensionStyle dimstyle = RhinoDoc.ActiveDoc.DimStyles.FindName(dimStyleName);
         if (dimstyle == null)
         {
