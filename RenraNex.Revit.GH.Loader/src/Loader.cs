@@ -96,8 +96,7 @@ namespace RenraNex.Revit.GH.Loader
             var ver = revitApi.GetName().Version;
             // Maps the RevitAPI assembly's major version to a year folder name, e.g. major 24
             // gives 2024, so "revit/2024" is probed.
-            int year = 2000 + ver.Major;
-            return year;
+            return 2000 + ver.Major;
         }
     }
 }
