@@ -69,9 +69,7 @@ namespace STUDIO.RhinoCommon.Drawings
                 DimensionStyle? dimStyle = RhinoDoc.ActiveDoc.DimStyles.FindName(DimensionStyle);
                 if (dimStyle is not null) { return dimStyle; }
             }
-            DimensionStyle? fallbackDimStyle = RhinoDoc.ActiveDoc.DimStyles.First();
-
-            return fallbackDimStyle;
+            return RhinoDoc.ActiveDoc.DimStyles.First();
         }
 
         /// <summary>

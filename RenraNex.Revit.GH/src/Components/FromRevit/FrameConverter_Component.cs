@@ -53,9 +53,7 @@ namespace RenraNex.Revit.GH.Components.FromRevit
             var n = access.Item<GH_Converter<string>, IConverter<string>>("Name Converter").OrNull();
 
             // A null name converter is passed through as-is.
-            var c0 = new FrameConverter(m, c) { NameConverter = n };
-
-            return c0;
+            return new FrameConverter(m, c) { NameConverter = n };
         }
 
         protected override IGH_Goo CreateTypedResultGoo(RenraNex.Structures.Structure result)

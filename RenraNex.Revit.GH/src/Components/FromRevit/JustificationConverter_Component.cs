@@ -31,9 +31,7 @@ namespace RenraNex.Revit.GH.Components.FromRevit
             // Null makes the base solve return early, so no converter is output.
             if (access.HasErrors) { return null; }
 
-            var c = new JustificationConverter(j);
-
-            return c;
+            return new JustificationConverter(j);
         }
 
         /// <summary>
