@@ -34,7 +34,7 @@ namespace RenraNex.Revit.GH.Params
             }
             if (typeof(Q).IsAssignableFrom(typeof(Element)))
             {
-                object element = (Element)Value;
+                object element = Value;
                 target = (Q)element;
                 return true;
             }

@@ -45,7 +45,7 @@ public class GH_RevitDocument : GH_Goo<Document>
 
         if (typeof(Q).IsAssignableFrom(typeof(Document)))
         {
-            object doc = (Document)Value; 
+            object doc = Value; 
             target = (Q)doc;
             return true;
         }

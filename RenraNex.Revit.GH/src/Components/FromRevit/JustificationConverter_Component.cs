@@ -39,7 +39,7 @@ namespace RenraNex.Revit.GH.Components.FromRevit
         /// </summary>
         protected override IGH_Goo CreateTypedResultGoo(JustificationSpec result)
         {
-            return new GH_String(((object)result).ToString());
+            return new GH_String(result.ToString());
         }
     }
 }
