@@ -15,7 +15,7 @@ namespace STUDIO.Core.Geometry.Intersect
             var n1 = a.Z; var n2 = b.Z; var n3 = c.Z;
             var n23 = n2.Cross(n3);
             double det = n1.Dot(n23);
-            if (Math.Abs(det) <= Math.Max(tolerance, 1e-12)) return false;
+            if (Math.Abs(det) <= Math.Max(tolerance, Tolerance.ZeroLength)) return false;
             double d1 = n1.Dot(a.Origin), d2 = n2.Dot(b.Origin), d3 = n3.Dot(c.Origin);
             var p = (n23 * d1 + n3.Cross(n1) * d2 + n1.Cross(n2) * d3) / det;
             point = new Point3d(p.X, p.Y, p.Z);

@@ -69,7 +69,7 @@ namespace STUDIO.Core.Geometry.Subdivision
             for (int k = 0; k + 1 < ys.Count; k++)
             {
                 double h = ys[k + 1] - ys[k];
-                if (h <= 1e-12) continue;
+                if (h <= Tolerance.ZeroLength) continue;
                 double y = (ys[k] + ys[k + 1]) / 2;
                 var xs = new List<double>();
                 foreach (var r in rings)
@@ -118,7 +118,7 @@ namespace STUDIO.Core.Geometry.Subdivision
                     double d1x = a.BX - a.AX, d1y = a.BY - a.AY, d2x = b.BX - b.AX, d2y = b.BY - b.AY;
                     double l1 = Math.Sqrt(d1x * d1x + d1y * d1y), l2 = Math.Sqrt(d2x * d2x + d2y * d2y);
                     double den = d1x * d2y - d1y * d2x;
-                    if (Math.Abs(den) <= 1e-12 * l1 * l2) continue; // parallel: overlaps are found below
+                    if (Math.Abs(den) <= Tolerance.ZeroLength * l1 * l2) continue; // parallel: overlaps are found below
                     double ex = b.AX - a.AX, ey = b.AY - a.AY;
                     double t = (ex * d2y - ey * d2x) / den, u = (ex * d1y - ey * d1x) / den;
                     if (t < -tol / l1 || t > 1 + tol / l1 || u < -tol / l2 || u > 1 + tol / l2) continue;

@@ -20,7 +20,7 @@ namespace STUDIO.Core.Geometry.Intersect
             double dx = ray.Direction.X, dy = ray.Direction.Y, ex = b.X - a.X, ey = b.Y - a.Y;
             double den = dx * ey - dy * ex;
             double ld = Math.Sqrt(dx * dx + dy * dy), le = Math.Sqrt(ex * ex + ey * ey);
-            if (le <= Tolerance.ZeroLength || Math.Abs(den) <= 1e-12 * ld * le) return false;
+            if (le <= Tolerance.ZeroLength || Math.Abs(den) <= Tolerance.ZeroLength * ld * le) return false;
             double fx = a.X - ray.Origin.X, fy = a.Y - ray.Origin.Y;
             t = (fx * ey - fy * ex) / den;
             double u = (fx * dy - fy * dx) / den;
