@@ -66,12 +66,12 @@ namespace Rhino.Geometry
                 var a = pts[i] - c; var b = pts[(i + 1) % pts.Count] - c;
                 n += Vector3d.CrossProduct(a, b);
             }
-            if (n.IsTiny(1e-12))
+            if (n.IsTiny(RhinoMath.ZeroTolerance))
             {
                 var far = pts.OrderByDescending(p => p.DistanceTo(c)).First() - c;
                 foreach (var p in pts) { var cr = Vector3d.CrossProduct(far, p - c); if (!cr.IsTiny(1e-9)) { n = cr; break; } }
             }
-            if (n.IsTiny(1e-12)) return PlaneFitResult.Failure;
+            if (n.IsTiny(RhinoMath.ZeroTolerance)) return PlaneFitResult.Failure;
             plane = new Plane(c, n);
             return PlaneFitResult.Success;
         }
@@ -205,7 +205,7 @@ namespace Rhino.Geometry
         {
             var n = plane.ZAxis; n.Unitize();
             var dn = direction * n;
-            if (Math.Abs(dn) < 1e-12) return Unset;
+            if (Math.Abs(dn) < RhinoMath.ZeroTolerance) return Unset;
             var dd = direction / dn; var d = (Vector3d)plane.Origin * n;
             var t = Identity;
             t.M00 = 1 - dd.X * n.X; t.M01 = -dd.X * n.Y; t.M02 = -dd.X * n.Z; t.M03 = d * dd.X;
