@@ -31,9 +31,7 @@ namespace RenraNex.Revit.GH.Components.FromRevit
             // Null makes the base solve return early, so no converter is output.
             if (access.HasErrors) { return null; }
 
-            var c = new JustificationConverter(j);
-
-            return c;
+            return new JustificationConverter(j);
         }
 
         /// <summary>
@@ -41,7 +39,7 @@ namespace RenraNex.Revit.GH.Components.FromRevit
         /// </summary>
         protected override IGH_Goo CreateTypedResultGoo(JustificationSpec result)
         {
-            return new GH_String(((object)result).ToString());
+            return new GH_String(result.ToString());
         }
     }
 }
