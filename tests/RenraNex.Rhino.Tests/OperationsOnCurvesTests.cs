@@ -15,7 +15,7 @@ namespace RenraNex.Rhino.Tests
         public void ALineAcrossTheStudsMakesAHoleInEachAtAnyHeight()
         {
             Wall.NewDocument();
-            var wall = Joined002Tests.BuildOnAMachine();
+            var wall = JoinedMemberAndMeshTests.BuildOnAMachine();
             var service = wall.Members.First().MemberType.GetOperationPrototypes().Single(o => o.Name == "SERVICE");
             var adds = new[] { 1200.0, 900 }
                 .Select(z => new AddOperation(service, new CurveMemberIntersector(new LineCurve(new Point3d(-100, 0, z), new Point3d(700, 0, z)).ToStudioCurve())))

@@ -16,7 +16,7 @@ using static RenraNex.GH.Tests.MemberStructureJobTests;
 
 namespace RenraNex.GH.Tests
 {
-    public class Joined008ScheduleTests
+    public class JoinedScheduleTests
     {
         private static List<string> ScheduleRows(bool order)
         {

@@ -8,7 +8,7 @@ using static RenraNex.GH.Tests.MemberStructureJobTests;
 
 namespace RenraNex.GH.Tests
 {
-    public class Joined008DevTests
+    public class JoinedSolveStructureTests
     {
         [Fact]
         public void G27_SolveStructureSolvesTheMembersAndOutputsEachSearchStep()

@@ -28,7 +28,7 @@ using static RenraNex.GH.Tests.MemberStructureJobTests;
 
 namespace RenraNex.GH.Tests
 {
-    public class Joined008Tests
+    public class JoinedComponentTests
     {
         private static string TempDir() => Path.Combine(Path.GetTempPath(), "renranex-gh-" + Guid.NewGuid().ToString("N"));
 

@@ -13,7 +13,7 @@ using static RenraNex.GH.Tests.MemberStructureJobTests;
 
 namespace RenraNex.GH.Tests
 {
-    public class Joined008OperationTests
+    public class JoinedOperationTests
     {
         /// <summary>A vertical 2400 stud of the library's S350, whose machine knows the "Dimple" punch.</summary>
         private static GH_Member Stud()

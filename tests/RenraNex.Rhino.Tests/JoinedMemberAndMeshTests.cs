@@ -9,7 +9,7 @@ using Xunit;
 
 namespace RenraNex.Rhino.Tests
 {
-    public class Joined002Tests
+    public class JoinedMemberAndMeshTests
     {
         static Guid AddSquareMesh() => RhinoSession.Ui(() =>
         {

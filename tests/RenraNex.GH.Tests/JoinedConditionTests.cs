@@ -11,7 +11,7 @@ using Xunit;
 
 namespace RenraNex.GH.Tests
 {
-    public class Joined008ConditionTests
+    public class JoinedConditionTests
     {
         private static ICondition Condition(GH_Component component, params object[] inputs)
         {

@@ -13,7 +13,7 @@ using Xunit;
 
 namespace RenraNex.GH.Tests
 {
-    public class Joined008RegionTests
+    public class JoinedRegionStrategyTests
     {
         private static GH_MemberType Library(string name) => new GH_MemberType(TypeLibrary.Instance.MemberTypes.First(t => t.Name == name));
 
