@@ -38,7 +38,7 @@ namespace RenraNex.GH.Tests
     public class JobTests
     {
         [Fact]
-        public void G1_ToJsonWritesTheObjectsProperties()
+        public void ToJsonWritesTheObjectsProperties()
         {
             var member = MemberStructureJobTests.Members()[0];
             member.Value.Name = "Stud-A";
@@ -50,7 +50,7 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G1_MemberTypesListWithLibraryTypesNamesEachTypeOnce()
+        public void MemberTypesListWithLibraryTypesNamesEachTypeOnce()
         {
             RenraNex.Projects.RenraNexProject.OpenNew();
             var list = new RenraNex.GH.Assets.MemberTypes_ValueList();
@@ -61,7 +61,7 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G2_GenericStudMemberTypeTakesItsSizesAndSection()
+        public void GenericStudMemberTypeTakesItsSizesAndSection()
         {
             var type = (StudMemberType)Stud350.Value;
             Assert.Equal("S350", type.Name);
@@ -81,7 +81,7 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G3_RectangleLinesMakeAPSubWithFourVerticesAndAFace()
+        public void RectangleLinesMakeAPSubWithFourVerticesAndAFace()
         {
             var create = new CreatePSub_Component();
             create.Set(0, new LineCurve(new Point3d(0, 0, 0), new Point3d(3000, 0, 0)), new LineCurve(new Point3d(3000, 0, 0), new Point3d(3000, 2400, 0)),
@@ -108,7 +108,7 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G5_WallFillRecipeCarriesSpacingAndMemberSetup()
+        public void WallFillRecipeCarriesSpacingAndMemberSetup()
         {
             var setup = new CreateMemberSetup();
             setup.Set(1, Stud350);
@@ -133,7 +133,7 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G4_RegionFromTheLibraryRecipeIsFilledWithMembers()
+        public void RegionFromTheLibraryRecipeIsFilledWithMembers()
         {
             var library = RenraNex.Projects.TypeLibrary.Instance;
             var region = new CreateRegion();
@@ -152,7 +152,7 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G4_RegionWithoutARecipeTakesTheLibrarysFirst()
+        public void RegionWithoutARecipeTakesTheLibrarysFirst()
         {
             var region = new CreateRegion();
             region.Set(0, WallPSub(3000, 2400));
@@ -163,7 +163,7 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G7_RemoveMembersByLengthLeavesTheTwoStuds()
+        public void RemoveMembersByLengthLeavesTheTwoStuds()
         {
             var length = new Length_Component();
             length.Set(0, new Interval(0, 1000));
@@ -180,7 +180,7 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G8_AddPunchPutsOneOperationOnEachStudItCrosses()
+        public void AddPunchPutsOneOperationOnEachStudItCrosses()
         {
             var punch = new AddPunch_Component();
             punch.Set("Structure", new GH_Structure(Structure()));
@@ -194,7 +194,7 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G9_ExtensionDetailSplitsTheStudsAtThePlane()
+        public void ExtensionDetailSplitsTheStudsAtThePlane()
         {
             var setup = new RenraNex.GH.Structures.Extenda.CreateExtendableDetailSetup_Component();
             var extendable = new GH_ConnectionType(RenraNex.Projects.TypeLibrary.Instance.ConnectionTypes.First(t => t.Name == "Stud Extendable"));
@@ -213,7 +213,7 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G10_SortedNamingGivesPrefixedNamesAlongX()
+        public void SortedNamingGivesPrefixedNamesAlongX()
         {
             var members = MemberStructureJobTests.Members();
             var frame = new CreateFrame_Component();
@@ -244,7 +244,7 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G13_MemberTreeScheduleCountsLikeMembers()
+        public void MemberTreeScheduleCountsLikeMembers()
         {
             var tree = new CreateMemberTree_Component();
             tree.Set(0, new GH_Structure(Structure()));
@@ -262,7 +262,7 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G11_FilterMembersAlignedWithZKeepsTheTwoStuds()
+        public void FilterMembersAlignedWithZKeepsTheTwoStuds()
         {
             var aligned = new IsAlignedWithDirection_Component();
             aligned.Set(0, new Vector3d(0, 0, 1));
@@ -277,7 +277,7 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G12_AddedAttributeIsReadBack()
+        public void AddedAttributeIsReadBack()
         {
             var add = new AddAttribute_Component();
             add.Set("RenraNex Object", MemberStructureJobTests.Members()[0]);
@@ -294,7 +294,7 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G17_SameNamedMembersOfTwoLengthsFailTheFabCheck()
+        public void SameNamedMembersOfTwoLengthsFailTheFabCheck()
         {
             var sameName = new SameNameFabCheck_Component();
             sameName.SolveBehindSignIn();
@@ -309,7 +309,7 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G13_UnknownTreeOpsAreSkippedWithAWarning()
+        public void UnknownTreeOpsAreSkippedWithAWarning()
         {
             var tree = new CreateMemberTree_Component();
             tree.Set(0, new GH_Structure(Structure()));
@@ -321,7 +321,7 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G14_KittingKeepsEveryMemberOfTheTree()
+        public void KittingKeepsEveryMemberOfTheTree()
         {
             var tree = new CreateMemberTree_Component();
             tree.Set(0, new GH_Structure(Structure()));
@@ -338,7 +338,7 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G15_MembersWithoutAMachineAreSkippedByTheExport()
+        public void MembersWithoutAMachineAreSkippedByTheExport()
         {
             var tree = new CreateMemberTree_Component();
             tree.Set(0, new GH_Structure(Structure()));
@@ -358,7 +358,7 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G18_LabelAtAnExplicitPointIsDrawnInTheWallView()
+        public void LabelAtAnExplicitPointIsDrawnInTheWallView()
         {
             var point = new RenraNex.GH.Drawing.Points.Generic.Explicit3d_Component();
             point.Set(0, new Point3d(300, 0, 1200));

@@ -50,7 +50,7 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G1_LoadProjectOutputsTheSavedStructuresAndMergesItsMemberTypes()
+        public void LoadProjectOutputsTheSavedStructuresAndMergesItsMemberTypes()
         {
             RenraNexProject.OpenNew();
             var saved = new RenraNexProject { Name = "P1" };
@@ -74,7 +74,7 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G1_TwoLibraryWallsSavedLoadIntoTheTemplateProjectAndSaveAgain()
+        public void TwoLibraryWallsSavedLoadIntoTheTemplateProjectAndSaveAgain()
         {
             RenraNexProject.OpenNew();
             string dir = TempDir();
@@ -101,7 +101,7 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G16_HowickCsvImportsIntoOneFrameOfTheGivenMembers()
+        public void HowickCsvImportsIntoOneFrameOfTheGivenMembers()
         {
             RenraNexProject.OpenNew();
             RenraNexProject.ActiveProject.MemberTypes.Add(Stud350.Value);
@@ -118,7 +118,7 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G16_FrameCadXmlImportsTheFramesMembers()
+        public void FrameCadXmlImportsTheFramesMembers()
         {
             RenraNexProject.OpenNew();
             var structure = LibraryStructure();
@@ -137,7 +137,7 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G14_DeconstructKitListsMembersStackByStackBottomBeforeTop()
+        public void DeconstructKitListsMembersStackByStackBottomBeforeTop()
         {
             var members = Structure().Members.ToList();
             var kit = new Kit();
@@ -166,7 +166,7 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G27_SolveCspAssignsValuesThatMeetTheScriptedConstraint()
+        public void SolveCspAssignsValuesThatMeetTheScriptedConstraint()
         {
             var x = Variable("x", 3.0, 2.0, 1.0);
             var y = Variable("y", 1.0, 2.0, 3.0);
@@ -184,7 +184,7 @@ namespace RenraNex.GH.Tests
             Assert.Equal(new[] { 1.0, 3.0 }, solve.Out<double>(0));
         }
             [Fact]
-        public void G6_MembersInALineLaysTheMembersEndToEndWithTheGap()
+        public void MembersInALineLaysTheMembersEndToEndWithTheGap()
         {
             var line = new MembersInALine_Component();
             line.Set(0, Plane.WorldXY);
@@ -205,7 +205,7 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G3_RayFromInsideTheWallRunsToItsFirstEdge()
+        public void RayFromInsideTheWallRunsToItsFirstEdge()
         {
             var ray = new CreateRay_Component();
             ray.Set(0, new Point3d(100, 1200, 0));
@@ -223,7 +223,7 @@ namespace RenraNex.GH.Tests
             Assert.Equal(0, result.To.DistanceTo(new Point3d(3000, 1200, 0)), 6);
         }
             [Fact]
-        public void G10_NameMembersGivesPrefixedLettersInOrder()
+        public void NameMembersGivesPrefixedLettersInOrder()
         {
             var name = new NameMembers_Component();
             name.Set(0, MemberStructureJobTests.Members().ToArray());
@@ -235,7 +235,7 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G11_HasAttributeHoldsOnlyForTheMatchingValue()
+        public void HasAttributeHoldsOnlyForTheMatchingValue()
         {
             var add = new RenraNex.GH.RenraNexObjects.Changes.AddAttribute_Component();
             add.Set("RenraNex Object", MemberStructureJobTests.Members()[0]);
@@ -258,7 +258,7 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G12_ChangeAllIdsGivesEveryMemberANewId()
+        public void ChangeAllIdsGivesEveryMemberANewId()
         {
             var structure = Structure();
             var change = new RenraNexGH.Utility.ChangeAllIdsInStructure_Component();
@@ -272,7 +272,7 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G15_KitOrdererPutsTheLongMembersOnBottomsAndTheShortOneOnATop()
+        public void KitOrdererPutsTheLongMembersOnBottomsAndTheShortOneOnATop()
         {
             var structure = Structure();
             var orderer = new KitOrderer_Component();

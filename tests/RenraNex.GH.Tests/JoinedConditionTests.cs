@@ -21,7 +21,7 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G11_HalfEdgeConditionsCheckTheEdgesOfARectangularFace()
+        public void HalfEdgeConditionsCheckTheEdgesOfARectangularFace()
         {
             Point2d P(double x, double y) => new Point2d(x, y);
             var psub = PSub.FromLines(new[] { new Line2d(P(0, 0), P(3000, 0)), new Line2d(P(3000, 0), P(3000, 2400)),

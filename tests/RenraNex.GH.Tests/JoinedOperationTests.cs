@@ -30,7 +30,7 @@ namespace RenraNex.GH.Tests
         private static double[] Heights(Member member) => member.Operations.Select(o => Math.Round(member.Axis.PointAtParameter(o.Location).Z, 6)).OrderBy(z => z).ToArray();
 
         [Fact]
-        public void G8_OperationsOnCurvesPlanesAndPointsGoWhereTheyMeetTheStud()
+        public void OperationsOnCurvesPlanesAndPointsGoWhereTheyMeetTheStud()
         {
             RenraNexProject.OpenNew();
             var onCurves = new AddStudOperationsOnCurves_Component();
@@ -62,7 +62,7 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G8_AssemblyPlanesAddOperationsOnlyToTheMembersTheyCross()
+        public void AssemblyPlanesAddOperationsOnlyToTheMembersTheyCross()
         {
             RenraNexProject.OpenNew();
             var onPlanes = new RenraNexGH.Assemblies.AddStudOperationsOnPlanes_Component();
@@ -75,7 +75,7 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G2_RibMemberTypeIsARibbedSectionThatCreateMemberTakes()
+        public void RibMemberTypeIsARibbedSectionThatCreateMemberTakes()
         {
             RenraNexProject.OpenNew();
             var rib = new CreateRibMemberType_Component();

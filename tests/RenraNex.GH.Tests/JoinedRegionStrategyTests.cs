@@ -34,7 +34,7 @@ namespace RenraNex.GH.Tests
             region.Members.Where(m => Math.Abs(m.Axis.Start.X - m.Axis.End.X) < 1e-6).Select(m => Math.Round(m.Axis.Start.X, 3)).OrderBy(x => x);
 
         [Fact]
-        public void G5_ParallelMembersFillTheWallAtTheirSpacing()
+        public void ParallelMembersFillTheWallAtTheirSpacing()
         {
             var parallel = new ParallelMembersStrategy();
             parallel.Set(0, 600.0);
@@ -47,7 +47,7 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G5_LineAndPointMemberGeneratorsPlaceOneMemberEach()
+        public void LineAndPointMemberGeneratorsPlaceOneMemberEach()
         {
             var line = new LineMemberGenerator();
             line.Set(0, new LineCurve(new Point3d(1000, 0, 0), new Point3d(1000, 2400, 0)));
@@ -64,7 +64,7 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G5_BorderStrategiesPutAMemberOnEachEdgeTypedByItsDirection()
+        public void BorderStrategiesPutAMemberOnEachEdgeTypedByItsDirection()
         {
             var border = new SimpleBorder_Component();
             border.Set(0, Library("T350"));
@@ -85,7 +85,7 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G5_WallPanelizerCutsTheWallIntoPanelsAndTheTrussFillWorksPerPanel()
+        public void WallPanelizerCutsTheWallIntoPanelsAndTheTrussFillWorksPerPanel()
         {
             var panelizer = new WallPanelizerStrategy_Component();
             panelizer.Set(0, new GH_Recipe(TypeLibrary.Instance.Recipes.First()));
@@ -106,7 +106,7 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G5_FarSideTwinMemberAddsAMemberBeyondEachPack()
+        public void FarSideTwinMemberAddsAMemberBeyondEachPack()
         {
             var pack = new RenraNex.GH.Regions.Packs.EmptyPack();
             pack.Set(0, 100.0);

@@ -37,7 +37,7 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G13_MemberScheduleWritesOneRowPerLengthInLengthOrder()
+        public void MemberScheduleWritesOneRowPerLengthInLengthOrder()
         {
             // The two 2400 studs share a row; ordered by length, the 600 plate comes first.
             Assert.Equal(new[] { "600,1", "2400,2" }, ScheduleRows(order: true));
@@ -45,7 +45,7 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G6_MemberDetailGivesThePunchCurvesOfEachProfileFace()
+        public void MemberDetailGivesThePunchCurvesOfEachProfileFace()
         {
             // The library's S350 has a machine, which gives the SERVICE punch its shape.
             var s350 = new GH_MemberType(TypeLibrary.Instance.MemberTypes.First(t => t.Name == "S350"));

@@ -11,7 +11,7 @@ namespace RenraNex.GH.Tests
     public class JoinedSolveStructureTests
     {
         [Fact]
-        public void G27_SolveStructureSolvesTheMembersAndOutputsEachSearchStep()
+        public void SolveStructureSolvesTheMembersAndOutputsEachSearchStep()
         {
             RenraNexProject.OpenNew();
             var solve = new SolveStructure();

@@ -16,7 +16,7 @@ namespace RenraNex.Revit.Tests
     public class RevitJobTests
     {
         [Fact]
-        public void Job37_GetFramingDataFromElement_GivesSurfacePlaneAndDepthPerLayerOfABasicWall()
+        public void GetFramingDataFromElement_GivesSurfacePlaneAndDepthPerLayerOfABasicWall()
         {
             var doc = new Document();
             var wall = RevitModel.WallWithLayers(doc, 12, 9, 0.25, 0.5);
@@ -42,7 +42,7 @@ namespace RenraNex.Revit.Tests
         }
 
         [Fact]
-        public void Job37_GetFramingPSubFromElement_GivesOneSubdivisionPerLayerOfAFloor()
+        public void GetFramingPSubFromElement_GivesOneSubdivisionPerLayerOfAFloor()
         {
             var doc = new Document();
             Floor floor = null!;
@@ -72,7 +72,7 @@ namespace RenraNex.Revit.Tests
         }
 
         [Fact]
-        public void Job38_AddStructureToRevit_PlacesOneFramingInstancePerAxisSegment_WithTheMemberTypesSymbol()
+        public void AddStructureToRevit_PlacesOneFramingInstancePerAxisSegment_WithTheMemberTypesSymbol()
         {
             RevitModel.LoadPlugIn();
             var doc = new Document();
@@ -116,7 +116,7 @@ namespace RenraNex.Revit.Tests
         }
 
         [Fact]
-        public void Job38_AddStructureToRevit_WithoutRun_LeavesTheDocumentAlone()
+        public void AddStructureToRevit_WithoutRun_LeavesTheDocumentAlone()
         {
             RevitModel.LoadPlugIn();
             var doc = new Document();
@@ -134,7 +134,7 @@ namespace RenraNex.Revit.Tests
         }
 
         [Fact]
-        public void Job38_UpdateJoins_ReappliesAbutAtTheWallsJoinedEnds()
+        public void UpdateJoins_ReappliesAbutAtTheWallsJoinedEnds()
         {
             var doc = new Document();
             RhinoInside.Revit.Revit.ActiveDBDocument = doc;

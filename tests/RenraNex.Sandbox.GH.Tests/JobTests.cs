@@ -37,7 +37,7 @@ namespace RenraNex.Sandbox.GH.Tests
         }
 
         [Fact]
-        public void G22_StrutSpecFromATaggedAxisAndPunchImportsAsAStructure()
+        public void StrutSpecFromATaggedAxisAndPunchImportsAsAStructure()
         {
             var spec = new CreateStrutProject_Component();
             spec.Set(0, new LineCurve(new Point3d(0, 0, 0), new Point3d(1000, 0, 0)), new Point3d(500, 0, 0));
@@ -64,7 +64,7 @@ namespace RenraNex.Sandbox.GH.Tests
         }
 
         [Fact]
-        public void G23_StaggeredNogginOnTwoStudsSitsAtTheOffsetAboveOrBelowTheLine()
+        public void StaggeredNogginOnTwoStudsSitsAtTheOffsetAboveOrBelowTheLine()
         {
             var type = S350();
             var noggin = new AddStaggeredNoggin_Component();
@@ -84,7 +84,7 @@ namespace RenraNex.Sandbox.GH.Tests
         }
 
         [Fact]
-        public void G24_WorkPackageWithACsvAssetExportsItsFileToTheFolder()
+        public void WorkPackageWithACsvAssetExportsItsFileToTheFolder()
         {
             var csv = new CSV { Name = "members", Header = new CSVRow("Name", "Length") };
             csv.AddRow(new CSVRow("M1", 600));
@@ -115,7 +115,7 @@ namespace RenraNex.Sandbox.GH.Tests
         }
 
         [Fact]
-        public void G25_DomainSplitFillsTheIntervalWithPrototypeCopies()
+        public void DomainSplitFillsTheIntervalWithPrototypeCopies()
         {
             var split = new DomainSplit_Component();
             split.Set(0, new Interval(0, 3000));
