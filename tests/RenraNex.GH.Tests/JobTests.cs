@@ -34,7 +34,7 @@ using static RenraNex.GH.Tests.MemberStructureJobTests;
 
 namespace RenraNex.GH.Tests
 {
-    /// <summary>One short test a Grasshopper job (jobs.md §8), each through the real components behind the sign-in check.</summary>
+    /// <summary>One short test a Grasshopper job, each through the real components behind the sign-in check.</summary>
     public class JobTests
     {
         [Fact]

@@ -1,4 +1,4 @@
-// Components joined from RenraNexGH (issue 19): one short test a job, each behind the sign-in check.
+// Components joined from RenraNexGH: one short test a job, each behind the sign-in check.
 using RenraNex.GH.Core.Params;
 using RenraNex.GH.Members;
 using RenraNex.GH.Structures.Main;

@@ -1,4 +1,4 @@
-// Half-edge and half-edge list condition components joined from RenraNexGH (issue 19, G11), behind the sign-in check.
+// Half-edge and half-edge list condition components joined from RenraNexGH, behind the sign-in check.
 using RenraNexGH.Conditions.HalfEdge2d;
 using RenraNexGH.Conditions.HalfEdgeLists;
 using Grasshopper.Kernel;

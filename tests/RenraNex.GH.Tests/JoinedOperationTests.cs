@@ -1,4 +1,4 @@
-// Operation and type components joined from RenraNexGH (issue 19, G8 and G2), each behind the sign-in check.
+// Operation and type components joined from RenraNexGH, each behind the sign-in check.
 using RenraNex.GH.Core.Params;
 using RenraNex.GH.Members;
 using RenraNex.Members;

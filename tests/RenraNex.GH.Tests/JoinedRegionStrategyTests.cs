@@ -1,4 +1,4 @@
-// The legacy region strategies joined from RenraNexGH (issue 19, G5): each fed into Create Recipe / Create Region
+// The legacy region strategies joined from RenraNexGH: each fed into Create Recipe / Create Region
 // on a 3000 x 2400 wall, behind the sign-in check.
 using Grasshopper.Kernel.Types;
 using RenraNex.GH.Core.Params;

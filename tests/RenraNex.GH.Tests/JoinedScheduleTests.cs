@@ -1,4 +1,4 @@
-// Member Schedule (G13) and Get Member Detail (G6), joined from RenraNexGH (issue 19), behind the sign-in check.
+// Member Schedule and Get Member Detail, joined from RenraNexGH, behind the sign-in check.
 using Grasshopper.Kernel.Types;
 using RenraNex.GH.Comparers.Members;
 using RenraNex.GH.Core.Params;

@@ -1,4 +1,4 @@
-// Solve Structure, joined from RenraNexGH's Dev components (issue 19, G27), behind the sign-in check.
+// Solve Structure, joined from RenraNexGH's Dev components, behind the sign-in check.
 using Grasshopper.Kernel.Types;
 using RenraNex.Projects;
 using RenraNex.Structures;

@@ -1,5 +1,5 @@
 // The side of a region edge, an opening's edge or a pack's band the members' sections lie on, at the member setup's
-// default Y justification (Bottom), through the components behind the sign-in check (issue 31).
+// default Y justification (Bottom), through the components behind the sign-in check.
 using Grasshopper.Kernel;
 using Grasshopper.Kernel.Types;
 using RenraNex.GH.Regions.Edge;

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace RenraNex.GH.Tests
 {
-    /// <summary>G6: members and a structure built directly (jobs.md #15), and the licence gate on the host's full solve.</summary>
+    /// <summary>Members and a structure built directly, and the licence gate on the host's full solve.</summary>
     public class MemberStructureJobTests
     {
         internal static readonly LineCurve[] WallLines =
@@ -19,7 +19,7 @@ namespace RenraNex.GH.Tests
             new LineCurve(new Point3d(0, 0, 0), new Point3d(600, 0, 0)),
         };
 
-        /// <summary>S350: the generic stud member type of jobs.md #7.</summary>
+        /// <summary>S350: the generic stud member type.</summary>
         internal static GH_MemberType S350()
         {
             var create = new CreateGenericStudMemberType_Component();

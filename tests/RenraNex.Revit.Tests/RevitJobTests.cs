@@ -1,4 +1,4 @@
-// One test a Revit job (reference/jobs.md 37 and 38), through the components as Grasshopper solves them.
+// One test a Revit job, through the components as Grasshopper solves them.
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using Grasshopper.Kernel;

@@ -1,4 +1,4 @@
-// Jobs 33 and 35: editing in Rhino (gated commands fail when signed out; the design commands they build run
+// Editing in Rhino (gated commands fail when signed out; the design commands they build run
 // through the plug-in's control mode service, with undo) and the ungated selection and history commands.
 using RenraNex.Commands;
 using RenraNex.Commands.Project;

@@ -1,4 +1,4 @@
-// Issue 20: MakeFrameDrawing (RenraNexRhino, with RenraNexRhinoCommon's FrameDrawing) and GetStudMemberFlangeHoleAxes (RenraNexRhino), joined into
+// MakeFrameDrawing (RenraNexRhino, with RenraNexRhinoCommon's FrameDrawing) and GetStudMemberFlangeHoleAxes (RenraNexRhino), joined into
 // RenraNex.Rhino and run by name through the Rhino stand-in's command dispatch with typed answers (they are not gated).
 using RenraNex.Assemblies;
 using RenraNex.Commands.Structures;

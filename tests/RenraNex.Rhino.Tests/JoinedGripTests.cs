@@ -1,4 +1,4 @@
-// Issue 20: the grip and display commands that stand only in the older RenraNexRhino (SFEditOperations, AddConnectionToEdge,
+// The grip and display commands that stand only in the older RenraNexRhino (SFEditOperations, AddConnectionToEdge,
 // ConnectionPointsOn, SFDisplayOptions), joined into RenraNex.Rhino and run by name through the Rhino stand-in's command
 // dispatch with typed answers. A grip is moved as a drag ends in Rhino: its location is set, then the document updates
 // the object from its grips.

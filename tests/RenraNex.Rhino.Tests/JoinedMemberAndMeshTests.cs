@@ -1,4 +1,4 @@
-// Issue 20: the member and mesh-structure commands that stand only in the older RenraNexRhino, joined into RenraNex.Rhino and run
+// The member and mesh-structure commands that stand only in the older RenraNexRhino, joined into RenraNex.Rhino and run
 // by name through the Rhino stand-in's command dispatch with typed answers (they are not gated).
 using RenraNexRhino.MeshStructure;
 using RenraNexRhino.Members;

@@ -1,4 +1,4 @@
-// Jobs 4 and 5: the project saved as a .stud file and imported, and persisted inside the document.
+// The project saved as a .stud file and imported, and persisted inside the document.
 using RenraNex.Commands.Project;
 using RenraNex.Projects;
 using RenraNex.Serialization;

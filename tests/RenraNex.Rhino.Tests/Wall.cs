@@ -1,4 +1,4 @@
-// A small wall built as job 15 of the reference does: three stud members, normal (0,-1,0), one member type.
+// A small wall: three stud members, normal (0,-1,0), one member type.
 using RenraNex.Commands;
 using RenraNex.Commands.Structures;
 using RenraNex.Connections;

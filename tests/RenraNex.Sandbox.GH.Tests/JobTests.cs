@@ -20,7 +20,7 @@ using StudioVector = STUDIO.Core.Geometry.Vector3d;
 
 namespace RenraNex.Sandbox.GH.Tests
 {
-    /// <summary>One short test a job (jobs.md G22–G25, #39–40), each component solved behind the sign-in check or by the host.</summary>
+    /// <summary>One short test a job, each component solved behind the sign-in check or by the host.</summary>
     public class JobTests
     {
         internal static StudMemberType S350(double height = 41.3) =>

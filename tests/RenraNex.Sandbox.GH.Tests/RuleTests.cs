@@ -30,7 +30,7 @@ namespace RenraNex.Sandbox.GH.Tests
         private static Exception SolveError(GH_Component component) =>
             Assert.Throws<TargetInvocationException>(() => component.SolveBehindSignIn()).InnerException;
 
-        // ---- G22 Unistrut ----
+        // ---- Unistrut ----
 
         [Fact]
         public void StpTagsGroupMembersByAssemblySkipOtherTagsAndShareEveryPunch()
@@ -104,7 +104,7 @@ namespace RenraNex.Sandbox.GH.Tests
             Assert.Equal(new[] { 2, 1 }, structure.Members.Select(m => m.Operations.Count));
         }
 
-        // ---- G23 Mellafen ----
+        // ---- Mellafen ----
 
         private static Structure Noggins(Structure wall, IMemberType type, double minBay, params GeometryBase[] openings)
         {
@@ -153,7 +153,7 @@ namespace RenraNex.Sandbox.GH.Tests
             Assert.Equal(300, added.Single().Axis.PointAtParameter(0.5).X, 6);
         }
 
-        // ---- G24 work packages ----
+        // ---- work packages ----
 
         private static GH_RenraNexObject CsvAsset(string name)
         {
@@ -232,7 +232,7 @@ namespace RenraNex.Sandbox.GH.Tests
             Assert.Equal(new[] { "2000" }, buckets[1].Children.Select(b => b.Attributes["Length"]));
         }
 
-        // ---- G25 assembly steps ----
+        // ---- assembly steps ----
 
         [Fact]
         public void AssemblyStepsAddEachAssemblyInTurnAndHoldDelayedMembersUntilTheirAssembliesAreIn()
@@ -269,7 +269,7 @@ namespace RenraNex.Sandbox.GH.Tests
             Assert.Equal(new[] { "9-Window", "10-Door" }, step.Add);
         }
 
-        // ---- G25 domain split ----
+        // ---- domain split ----
 
         [Fact]
         public void PrototypesLongerThanTheDomainPlaceNothing()

@@ -1,4 +1,4 @@
-// Member trees and schedules to CSV (job 25), fabrication export to Howick CSV and its import (jobs 27, 29), FrameCAD XML import.
+// Member trees and schedules to CSV, fabrication export to Howick CSV and its import, FrameCAD XML import.
 using RenraNex.IO.Export;
 using RenraNex.IO.Export.Schedules.Members;
 using RenraNex.IO.Export.Schedules.Members.Columns;

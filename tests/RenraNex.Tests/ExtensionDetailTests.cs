@@ -1,4 +1,4 @@
-// Job 20 (extension details) as SFAddExtensionDetail runs it: extendable detail setups for a plane,
+// Extension details as SFAddExtensionDetail runs it: extendable detail setups for a plane,
 // one AddExtensionDetail command per structure in a composite, executed by the command manager.
 using System.Diagnostics;
 using RenraNex.Commands;
@@ -20,7 +20,7 @@ namespace RenraNex.Tests
 {
     public class ExtensionDetailTests
     {
-        /// <summary>The job-15 studs rising to 2500, so the plane at z=2400 cuts a 100 piece off each top.</summary>
+        /// <summary>The studs of Fixture.ThreeMembers rising to 2500, so the plane at z=2400 cuts a 100 piece off each top.</summary>
         private static Structure TallS1()
         {
             Fixture.NewProject();

@@ -1,4 +1,4 @@
-// Shared setup: a new active project opened from the template (it takes the shipped assets), and the job-15 members.
+// Shared setup: a new active project opened from the template (it takes the shipped assets), and the three wall members.
 using RenraNex.Connections;
 using RenraNex.Members;
 using RenraNex.Projects;
@@ -41,7 +41,7 @@ namespace RenraNex.Tests
             return member;
         }
 
-        /// <summary>Job 15: studs at x=0 and x=600 standing 2400 high on a 600 bottom plate, in the XZ plane.</summary>
+        /// <summary>Studs at x=0 and x=600 standing 2400 high on a 600 bottom plate, in the XZ plane.</summary>
         public static List<Member> ThreeMembers() => new List<Member>
         {
             Stud(0, 0, 0, 2400, "A"), Stud(600, 0, 600, 2400, "B"), Stud(0, 0, 600, 0, "C"),

@@ -1,4 +1,4 @@
-// Machining operations (job 19), naming (job 21) and member filters (job 22) on the job-15 structure, applied as the
+// Machining operations, naming and member filters on the three-member wall structure, applied as the
 // change components do: duplicate, apply, regenerate.
 using RenraNex.Changes.Members;
 using RenraNex.Changes.Structures.Proxies;

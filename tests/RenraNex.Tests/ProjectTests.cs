@@ -1,4 +1,4 @@
-// Installed assets, the web settings, and the .stud project round trip (jobs 3, 4, 6).
+// Installed assets, the web settings, and the .stud project round trip.
 using RenraNex.Projects;
 using RenraNex.Serialization;
 using RenraNex.Stud.Machines;

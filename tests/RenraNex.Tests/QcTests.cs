@@ -1,4 +1,4 @@
-// Health checks (job 31): Dangling Ends run on a structure as Run Health Check does.
+// Health checks: Dangling Ends run on a structure as Run Health Check does.
 using RenraNex.Utility.QC.Assembly;
 using STUDIO.Core.Geometry;
 using Xunit;

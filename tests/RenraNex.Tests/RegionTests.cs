@@ -1,4 +1,4 @@
-// Regions from an outline with an opening and the shipped recipe R1 (jobs 10, 11, 34), run as SFCreateRegion runs it:
+// Regions from an outline with an opening and the shipped recipe R1, run as SFCreateRegion runs it:
 // the CreateRegion command through the command manager.
 using RenraNex.Commands;
 using RenraNex.Commands.Regions;

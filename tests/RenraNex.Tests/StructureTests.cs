@@ -1,4 +1,4 @@
-// Connections and the change pipeline on the job-15 structure (jobs 15, 16, 17), applied as the change components do:
+// Connections and the change pipeline on the three-member wall structure, applied as the change components do:
 // duplicate the structure, apply the change, regenerate.
 using RenraNex.Changes.Members;
 using RenraNex.Changes.Structures;
@@ -172,7 +172,7 @@ namespace RenraNex.Tests
             var members = Fixture.ThreeMembers();
             foreach (var m in members) m.Axis.Segments.ForEach(s => s.Normal = new Vector3d(0, -1, 0));
             var structure = Fixture.Build(members, connect: true);
-            // Job 15 gives the normal (0,-1,0); the in-plane type needs normals across the wall, and the solve finds them.
+            // The members are given the normal (0,-1,0); the in-plane type needs normals across the wall, and the solve finds them.
             Assert.Equal(2, structure.Connections.Count);
             Assert.All(structure.Members.SelectMany(m => m.Axis.Segments), s => Assert.Equal(0, s.Normal.Y, 6));
         }

@@ -24,7 +24,7 @@ namespace RenraNex.UI.Tests
             return project;
         }
 
-        /// <summary>Adds the wall of job 15 to the project: studs "B" at x=0, "A" at x=600 and track "C" along the bottom, in the XZ plane.</summary>
+        /// <summary>Adds a three-member wall to the project: studs "B" at x=0, "A" at x=600 and track "C" along the bottom, in the XZ plane.</summary>
         public static Structure AddWall(RenraNexProject project, string name = "S1")
         {
             var machine = new StudMachine("M1") { Id = Guid.NewGuid(), Width = 88.9, Height = 41.3, LipWidth = 12.7 };

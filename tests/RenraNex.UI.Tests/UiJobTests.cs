@@ -1,4 +1,4 @@
-// One test a UI job of RenraNex.UI (issue 14), each through the screen a person uses, under Eto.Platform.Gtk.
+// One test a UI job of RenraNex.UI, each through the screen a person uses, under Eto.Platform.Gtk.
 using System.Reflection;
 using Eto.Forms;
 using RenraNex.Commands;

@@ -1,4 +1,4 @@
-// Conditions, changes and comparers as the GH components and RenraNex combine them (issue 8).
+// Conditions, changes and comparers as the GH components and RenraNex combine them.
 using STUDIO.Core.Changes;
 using STUDIO.Core.Changes.Abstractions;
 using STUDIO.Core.Comparers;

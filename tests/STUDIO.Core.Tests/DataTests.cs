@@ -1,4 +1,4 @@
-// Serialization, tables, trees and CSV as the project JSON and the schedules use them (issue 9).
+// Serialization, tables, trees and CSV as the project JSON and the schedules use them.
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using STUDIO.Core.Conditions;

@@ -1,4 +1,4 @@
-// Constraint solving, dimensions and multiviews as RenraNex and the GH drawing components use them (issue 10).
+// Constraint solving, dimensions and multiviews as RenraNex and the GH drawing components use them.
 using STUDIO.Core.Algorithms.Csp;
 using STUDIO.Core.Algorithms.Csp.Constraints;
 using STUDIO.Core.Drawings;

@@ -1,4 +1,4 @@
-// Rules of STUDIO.Core geometry that the jobs rest on (issue 6).
+// Rules of STUDIO.Core geometry that the jobs rest on.
 using STUDIO.Core.Geometry;
 using STUDIO.Core.Geometry.Enums;
 using STUDIO.Core.Geometry.Intersect;

@@ -1,4 +1,4 @@
-// Planar subdivision, rays and line strategies as RenraNex's region strategies use them (issue 7).
+// Planar subdivision, rays and line strategies as RenraNex's region strategies use them.
 using STUDIO.Core.DataStructures.Maps;
 using STUDIO.Core.Geometry;
 using STUDIO.Core.Geometry.Intersect;
