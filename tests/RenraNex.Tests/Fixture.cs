@@ -14,7 +14,7 @@ namespace RenraNex.Tests
         // As the change components do: duplicate, apply, regenerate.
         public static Structure Apply(Structure structure, STUDIO.Core.Changes.Abstractions.IChange<Structure> change)
         {
-            var copy = ((RenraNex.Assemblies.Assembly<Structure>)structure).Duplicate();
+            var copy = structure.Duplicate();
             change.Apply(copy);
             copy.Regenerate();
             return copy;

@@ -62,7 +62,7 @@ namespace STUDIO.Core.Tests
             new Part { Name = "T2", Length = 5 },
         };
 
-        private static bool[] Truth(ICondition c) => Parts.Select(p => c.Check((object)p)).ToArray();
+        private static bool[] Truth(ICondition c) => Parts.Select(p => c.Check(p)).ToArray();
 
         [Fact]
         public void FactoryAndOrNotTruthTables()
