@@ -1,4 +1,4 @@
-// Solve Structure, joined from RenraNexGH's Dev components (issue 19, G27), behind the sign-in check.
+// Solve Structure, joined from RenraNexGH's Dev components, behind the sign-in check.
 using Grasshopper.Kernel.Types;
 using RenraNex.Projects;
 using RenraNex.Structures;
@@ -8,10 +8,10 @@ using static RenraNex.GH.Tests.MemberStructureJobTests;
 
 namespace RenraNex.GH.Tests
 {
-    public class Joined008DevTests
+    public class JoinedSolveStructureTests
     {
         [Fact]
-        public void G27_SolveStructureSolvesTheMembersAndOutputsEachSearchStep()
+        public void SolveStructureSolvesTheMembersAndOutputsEachSearchStep()
         {
             RenraNexProject.OpenNew();
             var solve = new SolveStructure();

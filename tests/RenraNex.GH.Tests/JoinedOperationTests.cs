@@ -1,4 +1,4 @@
-// Operation and type components joined from RenraNexGH (issue 19, G8 and G2), each behind the sign-in check.
+// Operation and type components joined from RenraNexGH, each behind the sign-in check.
 using RenraNex.GH.Core.Params;
 using RenraNex.GH.Members;
 using RenraNex.Members;
@@ -13,7 +13,7 @@ using static RenraNex.GH.Tests.MemberStructureJobTests;
 
 namespace RenraNex.GH.Tests
 {
-    public class Joined008OperationTests
+    public class JoinedOperationTests
     {
         /// <summary>A vertical 2400 stud of the library's S350, whose machine knows the "Dimple" punch.</summary>
         private static GH_Member Stud()
@@ -30,7 +30,7 @@ namespace RenraNex.GH.Tests
         private static double[] Heights(Member member) => member.Operations.Select(o => Math.Round(member.Axis.PointAtParameter(o.Location).Z, 6)).OrderBy(z => z).ToArray();
 
         [Fact]
-        public void G8_OperationsOnCurvesPlanesAndPointsGoWhereTheyMeetTheStud()
+        public void OperationsOnCurvesPlanesAndPointsGoWhereTheyMeetTheStud()
         {
             RenraNexProject.OpenNew();
             var onCurves = new AddStudOperationsOnCurves_Component();
@@ -62,7 +62,7 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G8_AssemblyPlanesAddOperationsOnlyToTheMembersTheyCross()
+        public void AssemblyPlanesAddOperationsOnlyToTheMembersTheyCross()
         {
             RenraNexProject.OpenNew();
             var onPlanes = new RenraNexGH.Assemblies.AddStudOperationsOnPlanes_Component();
@@ -75,7 +75,7 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G2_RibMemberTypeIsARibbedSectionThatCreateMemberTakes()
+        public void RibMemberTypeIsARibbedSectionThatCreateMemberTakes()
         {
             RenraNexProject.OpenNew();
             var rib = new CreateRibMemberType_Component();

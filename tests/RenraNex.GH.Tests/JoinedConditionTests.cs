@@ -1,4 +1,4 @@
-// Half-edge and half-edge list condition components joined from RenraNexGH (issue 19, G11), behind the sign-in check.
+// Half-edge and half-edge list condition components joined from RenraNexGH, behind the sign-in check.
 using RenraNexGH.Conditions.HalfEdge2d;
 using RenraNexGH.Conditions.HalfEdgeLists;
 using Grasshopper.Kernel;
@@ -11,7 +11,7 @@ using Xunit;
 
 namespace RenraNex.GH.Tests
 {
-    public class Joined008ConditionTests
+    public class JoinedConditionTests
     {
         private static ICondition Condition(GH_Component component, params object[] inputs)
         {
@@ -21,7 +21,7 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
-        public void G11_HalfEdgeConditionsCheckTheEdgesOfARectangularFace()
+        public void HalfEdgeConditionsCheckTheEdgesOfARectangularFace()
         {
             Point2d P(double x, double y) => new Point2d(x, y);
             var psub = PSub.FromLines(new[] { new Line2d(P(0, 0), P(3000, 0)), new Line2d(P(3000, 0), P(3000, 2400)),
