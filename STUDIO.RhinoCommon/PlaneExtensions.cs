@@ -12,7 +12,7 @@ namespace STUDIO.RhinoCommon
             var z = plane.ZAxis;
             z.Unitize();
             var x = direction - z * (direction * z);
-            if (x.Length < Rhino.RhinoMath.ZeroTolerance || !x.Unitize()) return plane;
+            if (x.Length < 1e-12 || !x.Unitize()) return plane;
             var y = Vector3d.CrossProduct(z, x);
             return new Plane(plane.Origin, x, y);
         }
