@@ -36,12 +36,12 @@ public class ExtractMembersFromStructure : ICommand
 	public bool Execute()
 	{
 		Structure structure;
-		Structure item;
+		Structure extractedStructure;
 		// On redo the structures saved by Undo are reused so ids stay stable.
 		if (_remainingStructure != null)
 		{
 			structure = _remainingStructure;
-			item = _extractedStructure;
+			extractedStructure = _extractedStructure;
 		}
 		else
 		{
@@ -49,18 +49,18 @@ public class ExtractMembersFromStructure : ICommand
 			{
 				throw new InvalidOperationException("No member IDs provided.");
 			}
-			if (!RenraNexProject.ActiveProject.Structures.TryGet(StructureId, out var item2))
+			if (!RenraNexProject.ActiveProject.Structures.TryGet(StructureId, out var originalStructure))
 			{
 				throw new InvalidOperationException("Structure does not exist in project.");
 			}
-			_originalStructure = item2;
+			_originalStructure = originalStructure;
 			structure = _originalStructure.Duplicate();
-			if (!StructureHelpers.ExtractMembers(structure, MemberIds, out item))
+			if (!StructureHelpers.ExtractMembers(structure, MemberIds, out extractedStructure))
 			{
 				return false;
 			}
 			// Appends "X" to the extracted structure's name to tell it apart from the source.
-			item.Name += "X";
+			extractedStructure.Name += "X";
 		}
 		// If every member was extracted, the source structure is removed instead of replaced.
 		if (structure != null && structure.Members.Count > 0)
@@ -71,9 +71,9 @@ public class ExtractMembersFromStructure : ICommand
 		{
 			RenraNexProject.ActiveProject.Structures.Remove(structure);
 		}
-		RenraNexProject.ActiveProject.Structures.Add(item);
+		RenraNexProject.ActiveProject.Structures.Add(extractedStructure);
 		_remainginStructureId = structure.Id;
-		_extractedStructureId = item.Id;
+		_extractedStructureId = extractedStructure.Id;
 		return true;
 	}
 
@@ -81,9 +81,9 @@ public class ExtractMembersFromStructure : ICommand
 	{
 		// The remaining structure may be absent if it was removed for being empty; the original is
 		// then added back.
-		if (RenraNexProject.ActiveProject.Structures.TryGet(_remainginStructureId, out var item))
+		if (RenraNexProject.ActiveProject.Structures.TryGet(_remainginStructureId, out var remainingStructure))
 		{
-			_remainingStructure = item;
+			_remainingStructure = remainingStructure;
 			RenraNexProject.ActiveProject.Structures.Replace(_originalStructure);
 		}
 		else
@@ -91,9 +91,9 @@ public class ExtractMembersFromStructure : ICommand
 			RenraNexProject.ActiveProject.Structures.Add(_originalStructure);
 		}
 		// The extracted structure is saved before removal so redo can add it back.
-		if (RenraNexProject.ActiveProject.Structures.TryGet(_extractedStructureId, out var item2))
+		if (RenraNexProject.ActiveProject.Structures.TryGet(_extractedStructureId, out var extractedStructure))
 		{
-			_extractedStructure = item2;
+			_extractedStructure = extractedStructure;
 			RenraNexProject.ActiveProject.Structures.Remove(_extractedStructureId);
 		}
 		return true;
