@@ -25,17 +25,17 @@ namespace RenraNex.Drawings.Members
         public override IEnumerable<IDrawingElement> Generate(Member item, ViewSettings view)
         {
             List<IDrawingElement> elements = [];
-            foreach (var item2 in item.Axis.Segments)
+            foreach (var segment in item.Axis.Segments)
             {
                 // Oblique segments give the None side and are not drawn.
-                IEnumerable<IDrawingElement> side = GetViewSide(item2, view) switch
+                IEnumerable<IDrawingElement> side = GetViewSide(segment, view) switch
                 {
-                    MemberViewSide.Left => DrawSide(item, item2, view),
-                    MemberViewSide.Right => DrawSide(item, item2, view),
-                    MemberViewSide.Top => DrawSide(item, item2, view),
-                    MemberViewSide.Bottom => DrawSide(item, item2, view),
-                    MemberViewSide.Start => DrawProfile(item, item2, view, true),
-                    MemberViewSide.End => DrawProfile(item, item2, view, false),
+                    MemberViewSide.Left => DrawSide(item, segment, view),
+                    MemberViewSide.Right => DrawSide(item, segment, view),
+                    MemberViewSide.Top => DrawSide(item, segment, view),
+                    MemberViewSide.Bottom => DrawSide(item, segment, view),
+                    MemberViewSide.Start => DrawProfile(item, segment, view, true),
+                    MemberViewSide.End => DrawProfile(item, segment, view, false),
                     _ => [],
                 };
                 elements.AddRange(side);
