@@ -66,13 +66,13 @@ public class CommandManager
 	/// </summary>
 	public bool Execute(ICommand command, bool addToHistory = true)
 	{
-		bool flag = true;
+		bool succeeded = true;
 		try
 		{
-			// A command that throws leaves flag true, so the executed event still reports success
+			// A command that throws leaves succeeded true, so the executed event still reports success
 			// and nothing is pushed to history.
-			flag = command.Execute();
-			if (flag)
+			succeeded = command.Execute();
+			if (succeeded)
 			{
 				if (addToHistory)
 				{
@@ -92,8 +92,8 @@ public class CommandManager
 			OnCommandFailed?.Invoke("Command execution failed with the following error: " + ex.Message);
 		}
 		// Raised even after an exception, so listeners always see one event per call.
-		OnCommandExecuted?.Invoke(this, new CommandExecutedEventArgs(command, flag, addToHistory, CommandExecutionType.Execute));
-		return flag;
+		OnCommandExecuted?.Invoke(this, new CommandExecutedEventArgs(command, succeeded, addToHistory, CommandExecutionType.Execute));
+		return succeeded;
 	}
     public bool Undo()
     {
