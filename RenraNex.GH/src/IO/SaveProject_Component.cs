@@ -184,7 +184,7 @@ namespace RenraNex.GH.IO
         {
             if (index == 3)
             {
-                var param = new Machine_Param
+                return new Machine_Param
                 {
                     NickName = "M",
                     Name = "Machines",
@@ -192,12 +192,10 @@ namespace RenraNex.GH.IO
                     Access = GH_ParamAccess.list,
                     Optional = true,
                 };
-
-                return param;
             }
             else if (index == 4)
             {
-                var param = new MemberType_Param
+                return new MemberType_Param
                 {
                     NickName = "MT",
                     Name = "MemberTypes",
@@ -205,12 +203,10 @@ namespace RenraNex.GH.IO
                     Access = GH_ParamAccess.list,
                     Optional = true,
                 };
-
-                return param;
             }
             else if (index == 5)
             {
-                var param = new ConnectionType_Param
+                return new ConnectionType_Param
                 {
                     NickName = "CT",
                     Name = "ConnectionTypes",
@@ -218,12 +214,10 @@ namespace RenraNex.GH.IO
                     Access = GH_ParamAccess.list,
                     Optional = true,
                 };
-
-                return param;
             }
             else if (index == 6)
             {
-                var param = new Recipe_Param
+                return new Recipe_Param
                 {
                     NickName = "R",
                     Name = "Recipes",
@@ -231,8 +225,6 @@ namespace RenraNex.GH.IO
                     Access = GH_ParamAccess.list,
                     Optional = true,
                 };
-
-                return param;
             }
 
             return null;

@@ -37,13 +37,11 @@ namespace RenraNex.GH.RenraNexObjects.Changes
         {
             // Missing inputs become null, which SetProperties is given to mean "leave this
             // property alone"; the change is returned even when both are null.
-            var props = new SetProperties()
+            return new SetProperties()
             {
                 Name = context.Text("Name").OrNull(),
                 Color = context.Colour("Color").OrNullable()
             };
-
-            return props;
         }
     }
 }

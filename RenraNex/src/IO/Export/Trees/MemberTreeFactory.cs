@@ -26,15 +26,13 @@ namespace RenraNex.IO.Export.Trees
             ops = ops ?? new List<ITreeOp<Member>>();
 
             // Create tree
-            Tree<Member> tree = TreeFactory.Build(
+            return TreeFactory.Build(
                 items: members,
                 ops: ops,
                 name: assembly.Name,
                 type: assembly is Structure ? "Structure" : assembly is not null ? "Assembly" : "Root",
                 assembly: assembly,
                 getName: m => m.Name);
-
-            return tree;
         }
     }
 }
