@@ -190,9 +190,7 @@ public class StudCsvComponentLineBuilder
         // start uses parameter 0 and end uses parameter 1.
         var justifiedAxis = member.GetPlane(YJustification.Middle, 0);
 
-        var start2d = justifiedAxis.Project(axis.Start).To2d(planarAssembly.Plane);
-
-        return start2d;
+        return justifiedAxis.Project(axis.Start).To2d(planarAssembly.Plane);
     }
 
     private Point2d GetEndLocation(Member member)
@@ -206,9 +204,7 @@ public class StudCsvComponentLineBuilder
         var axis = member.Axis;
         var justifiedAxis = member.GetPlane(YJustification.Middle, 1);
 
-        var end2d = justifiedAxis.Project(axis.End).To2d(planarAssembly.Plane);
-
-        return end2d;
+        return justifiedAxis.Project(axis.End).To2d(planarAssembly.Plane);
     }
 
     protected virtual bool LabelIsNormal(Member member)

@@ -82,14 +82,13 @@ namespace RenraNex.Members
 		Curve CreateProfile()
 		{
 			// Unknown section values fall back to a C profile.
-			Curve profile = Section switch
+			return Section switch
 			{
 				StudSection.C => CreateCProfile(),
 				StudSection.U => CreateUProfile(),
 				StudSection.R => CreateRProfile(),
 				_ => CreateCProfile(),
 			};
-			return profile;
 		}
 
 		/// <summary>

@@ -104,7 +104,7 @@ namespace RenraNex.Connections.Types
         private static IEnumerable<Point3d> GetAllPoints(Members.Member member, Connection connection)
         {
             // Include the connection member's axis end when creating axis end shapes
-            var pts = new List<Point3d>
+            return new List<Point3d>
                 {
                     GetPointAt(XXPoint.LeftLeft, member, connection),
                     GetPointAt(XXPoint.LeftRight, member, connection),
@@ -112,8 +112,6 @@ namespace RenraNex.Connections.Types
                     GetPointAt(XXPoint.RightLeft, member, connection),
                     GetAxisEndPoint(member, connection)
                 }.Where(p => p != null);
-
-            return pts;
         }
 
         #endregion

@@ -39,8 +39,7 @@ namespace RenraNex.Operations.RibOperations
             // The Y axis is normal × tangent, giving a frame that lies in the member plane at the
             // location.
             var directionY = member.Normal.Cross(directionX);
-            var plane = new Plane(origin, directionX, directionY);
-            return plane;
+            return new Plane(origin, directionX, directionY);
         }
 
         public List<Curve> Get3dCurves(Member member)
