@@ -36,7 +36,7 @@ public class NotCondition_Component : STUDIOLicensedComponent
         
         // A null wrapper or a value that is not ICondition also yields no output instead of an
         // exception.
-        var condition = ghCondition?.Value as Condition;
+        var condition = ghCondition?.Value;
         if (condition is null) return;
 
         // The inverted condition is created by the shared factory.

@@ -37,7 +37,7 @@ namespace RenraNex.GH.Conditions.Members
 
             // The member type value is cast to Identifiable to obtain its Id; if the value does
             // not implement it, the cast throws InvalidCastException.
-            RenraNex.Conditions.Members.IsMemberType isMemberType = new RenraNex.Conditions.Members.IsMemberType(((Identifiable)memberType.Value).Id);
+            RenraNex.Conditions.Members.IsMemberType isMemberType = new RenraNex.Conditions.Members.IsMemberType(memberType.Value.Id);
             DA.SetData(0, new GH_Condition<Member>(isMemberType));
         }
 

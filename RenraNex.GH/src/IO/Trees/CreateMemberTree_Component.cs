@@ -40,19 +40,19 @@ namespace RenraNex.GH.IO.Trees
         {
             {
                 "GroupByStructure",
-                new GroupByStructure() as ITreeOp<Member>
+                new GroupByStructure()
             },
             {
                 "GroupByAssembly",
-                new GroupByAssembly() as ITreeOp<Member>
+                new GroupByAssembly()
             },
             {
                 "GroupByMemberType",
-                new GroupByMemberType() as ITreeOp<Member>
+                new GroupByMemberType()
             },
             {
                 "GroupByMachine",
-                new GroupByMachine() as ITreeOp<Member>
+                new GroupByMachine()
             }
         };
 

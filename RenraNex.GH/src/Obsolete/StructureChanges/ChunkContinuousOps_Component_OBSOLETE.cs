@@ -60,7 +60,7 @@ namespace RenraNex.GH.Obsolete.StructureChanges
             if (!DA.GetData(InOffset + 4, ref chunkOverlap)) return null;
 
             return new MembersProxy(
-                (new ChunkContinuousPunches(opName, chunkLength, chunkGap, chunkOverlap) as IChange<Member>).When(memberCondition.Value)
+                new ChunkContinuousPunches(opName, chunkLength, chunkGap, chunkOverlap).When(memberCondition.Value)
                 );
         }
     }

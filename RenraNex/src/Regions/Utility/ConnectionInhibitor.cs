@@ -18,19 +18,19 @@ namespace RenraNex.Regions.Utility
         public ConnectionInhibitor(bool allowSameFace, bool allowSameFaceEdges, bool allowOtherEdges, bool allowOtherFaces)
         {
             SameFace = allowSameFace
-                ? (ICondition<MemberConnectionPair>)new TrueCondition<MemberConnectionPair>()
+                ? new TrueCondition<MemberConnectionPair>()
                 : new FalseCondition<MemberConnectionPair>();
 
             SameFaceEdges = allowSameFaceEdges
-                ? (ICondition<MemberConnectionPair>)new TrueCondition<MemberConnectionPair>()
+                ? new TrueCondition<MemberConnectionPair>()
                 : new FalseCondition<MemberConnectionPair>();
 
             OtherEdges = allowOtherEdges
-                ? (ICondition<MemberConnectionPair>)new TrueCondition<MemberConnectionPair>()
+                ? new TrueCondition<MemberConnectionPair>()
                 : new FalseCondition<MemberConnectionPair>();
 
             OtherFaces = allowOtherFaces
-                ? (ICondition<MemberConnectionPair>)new TrueCondition<MemberConnectionPair>()
+                ? new TrueCondition<MemberConnectionPair>()
                 : new FalseCondition<MemberConnectionPair>();
         }
 

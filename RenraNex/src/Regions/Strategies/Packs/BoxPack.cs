@@ -91,7 +91,7 @@ namespace RenraNex.Regions.Strategies.Packs
                     var seedOffset = seed.SeedOffset;
                     var normal3d = seed.Normal;
                     // duplicate b/c we don't want to keep modifying tips
-                    var closeBox = tips.Duplicate() as Line2d;
+                    var closeBox = tips.Duplicate();
                     var mods = new List<IMemberModifier>
                     {
                         new TransformMember(Transform.CreateTranslation(offsetSide + seedOffset)),
