@@ -46,6 +46,8 @@ public class DomainPunchGenerator : Change<Member>, IChange<Member>
     /// </summary>
     public override void Apply(Member member)
     {
+        if (!MemberCondition.Check(member)) return;
+        
         // Get matching domains
         if (!Intersector.TryGetIntersection(member, Tolerance, out var domains)) return;
         // Intersection domains are length fractions; multiplying by length gives real lengths. For
