@@ -280,8 +280,8 @@ namespace RenraNex.Members.DetailGenerators
 		/// </summary>
 		static IEnumerable<StudOperation> GetIntraMemberNotchOperations(Member member, StudMemberType memberType, double jointLocation, double jointAngle)
 		{
-			// This spacing is not converted from inches, unlike the lip cut spacing.
-			double minNotchSpacing = 0.125;
+			// This spacing is converted from inches, like the lip cut spacing.
+			double minNotchSpacing = 0.125 * LengthUnitHelpers.GetConversionFactor(LengthUnits.Inches, RenraNexProject.ActiveProject.LengthUnits);
 			EndTrussPunch endTrussOp = memberType.StudMachine.GetOperation("EndTruss") as EndTrussPunch;
 			double endTrussLength = endTrussOp.Length;
 			NotchPunch notchOpType = memberType.StudMachine.GetOperation("Notch") as NotchPunch;
