@@ -66,6 +66,7 @@ namespace RenraNex.Members.Helpers
                 else
                 {
                     toMember = _fromMember;
+                    toMember.ConnectionIds.Clear();
                     toMember.Axis = (SegmentedMemberAxis)toAxis;
                 }
 
