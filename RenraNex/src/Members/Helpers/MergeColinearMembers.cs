@@ -174,7 +174,7 @@ namespace RenraNex.Members.Helpers
                     ConnectionMemberData newData = new ConnectionMemberData(newParameter);
 
                     connection.MemberData.Remove(data.Key);
-                    connection.MemberData.Add(newId, newData);
+                    connection.MemberData[newId] = newData;
                 }
             }
 
