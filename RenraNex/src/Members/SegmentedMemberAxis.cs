@@ -212,6 +212,8 @@ namespace RenraNex.Members
             // Cross products remove the tangential part of the normal. A normal parallel to the
             // tangent gives a zero vector.
             var crossZ = normal.Cross(tangent);
+            if (crossZ.Dot(crossZ) == 0)
+                return null;
             return tangent.Cross(crossZ).Normalized();
         }
 
