@@ -171,7 +171,7 @@ namespace RenraNex.Members
 			// The first three digits of the number with 3 decimals and the point removed, so 3.625
 			// gives "362". Any group separator from N3 for values of 1000 or more is kept as a
 			// character.
-			IEnumerable<char> digits = number.ToString("N3").Where(c => !c.Equals('.')).Take<char>(3);
+			IEnumerable<char> digits = number.ToString("N3", System.Globalization.CultureInfo.InvariantCulture).Where(c => !c.Equals('.')).Take<char>(3);
 			return string.Join("", digits);
 		}
 
