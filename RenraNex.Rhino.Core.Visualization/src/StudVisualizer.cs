@@ -132,7 +132,14 @@ namespace RenraNex.Rhino.Core.Visualization
             foreach (var brep in breps)
             {
                 var res = brep.Split(cutters, tol);
-                splits.AddRange(res);
+                if (res.Length == 0)
+                {
+                    splits.Add(brep);
+                }
+                else
+                {
+                    splits.AddRange(res);
+                }
             }
 
             // Split pieces are joined back so each stud stays one solid for vertex moves.
