@@ -193,11 +193,14 @@ namespace RenraNexRhinoCommon.Extensions
         }
         public static List<Rhino.Geometry.Brep> GetVeryDetailBrep(this StudMemberType memberType, RenraNex.Members.Member member)
         {
-            // The breps are read by index in step with the segments below, so this relies on
-            // GetDetailBrep returning exactly one joined brep per segment in the same order; a
-            // null return fails on the first index.
+            // The breps are read by index in step with the segments below when GetDetailBrep
+            // returns one joined brep per segment; otherwise each brep is matched against the
+            // span of the whole member.
             var outlineBreps = GetDetailBrep(memberType, member);
+            if (outlineBreps == null)
+                throw new Exception("Failed to create stud detail brep");
             var memberSegements = GetMemberSegements(member);
+            var perSegment = outlineBreps.Count == memberSegements.Count;
 
             // The tolerance is capped at a tenth of the material thickness so the offset and
             // Boolean steps stay finer than the wall they cut: with thickness 1.0 and model
@@ -208,9 +211,9 @@ namespace RenraNexRhinoCommon.Extensions
 
             var results = new List<Rhino.Geometry.Brep>();
 
-            for (int i = 0; i < memberSegements.Count; i++)
+            for (int i = 0; i < outlineBreps.Count; i++)
             {
-                var segment = memberSegements[i];
+                var segment = perSegment ? memberSegements[i] : new Line(memberSegements.First().Start, memberSegements.Last().End);
                 var brp = outlineBreps[i];
 
                 var h = -memberType.MaterialThickness;
