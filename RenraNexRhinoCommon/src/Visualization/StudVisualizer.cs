@@ -132,6 +132,10 @@ namespace RenraNexRhinoCommon.Visualization
             foreach (var brep in breps)
             {
                 var cutBreps = brep.Split(rhinoBoxBreps, tol);
+                if (cutBreps.Length == 0)
+                {
+                    cutBreps = new[] { brep };
+                }
                 splitBreps.AddRange(cutBreps);
             }
 
