@@ -53,6 +53,7 @@ public abstract class RhinoDrawingElement<T> : IRhinoDrawingElement where T : Ge
                 {
                     var dimStyle = Attributes.GetDimensionStyle();
                     annotation.DimensionStyleId = dimStyle.Id;
+                    rhinoObj.CommitChanges();
                 }
             }
         }
