@@ -10,22 +10,24 @@ using STUDIO.RhinoCommon.Drawings.Writers;
 namespace STUDIO.RhinoCommon.Drawings
 {
     /// <summary>
-    /// Holds a single shared renderer built on first use; later calls ignore their drawing's view
-    /// settings because the context is captured only once.
+    /// Holds a single shared renderer built on first use; it is rebuilt when a drawing's view
+    /// settings differ from those the context was built with.
     /// </summary>
     public class RhinoDrawingRenderer
     {
         static Renderer<RhinoDrawing, RhinoDrawingAttributes> _renderer;
+        static object _rendererViewSettings;
 
         static void EnsureRenderer(Drawing drawing)
         {
-            if (_renderer is not null)
+            if (_renderer is not null && Equals(_rendererViewSettings, drawing.ViewSettings))
             {
                 return;
             }
+            _rendererViewSettings = drawing.ViewSettings;
 
             var resolver = new DefaultStyleResolver();
-            // The context takes the first drawing's view settings, null as its second argument and
+            // The context takes the drawing's view settings, null as its second argument and
             // identity unit conversion.
             var ctx = new RenderContext<RhinoDrawing>(drawing.ViewSettings, null,  new RhinoCapabilities(), new RhinoUnits());
 
