@@ -272,7 +272,7 @@ namespace STUDIO.RhinoCommon.Extensions
                 if (innerPolylines.Any())
                 {
                     Rhino.Geometry.Brep[] holeBreps = Rhino.Geometry.Brep.CreatePlanarBreps(innerPolylines.Select(p => p?.ToPolylineCurve()), Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance);
-                    if (holeBreps.Any())
+                    if (breps != null && holeBreps != null && holeBreps.Any())
                     {
                         // The holes are subtracted from every outer Brep together; if the
                         // difference fails, the null result is caught by the check below and the
