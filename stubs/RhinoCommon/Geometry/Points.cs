@@ -93,6 +93,7 @@ namespace Rhino.Geometry
         public double X, Y, Z;
         public Vector3d(double x, double y, double z) { X = x; Y = y; Z = z; }
         public Vector3d(Point3d p) { X = p.X; Y = p.Y; Z = p.Z; }
+        public void Transform(Transform xform) => this = new Vector3d(xform.M00 * X + xform.M01 * Y + xform.M02 * Z, xform.M10 * X + xform.M11 * Y + xform.M12 * Z, xform.M20 * X + xform.M21 * Y + xform.M22 * Z);
         public static Vector3d Zero => new Vector3d(0, 0, 0);
         public static Vector3d XAxis => new Vector3d(1, 0, 0);
         public static Vector3d YAxis => new Vector3d(0, 1, 0);

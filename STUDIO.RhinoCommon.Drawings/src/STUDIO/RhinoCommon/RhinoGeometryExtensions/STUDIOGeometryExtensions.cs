@@ -36,7 +36,15 @@ namespace STUDIO.RhinoCommon.RhinoGeometryExtensions
         // Transformation method for a plane
         public static Plane Transform(this Plane plane, Rhino.Geometry.Transform transform)
         {
-            return new Plane(plane.Origin.Transform(transform), plane.X.Transform(transform), plane.Y.Transform(transform));
+            return new Plane(plane.Origin.Transform(transform), TransformVector(plane.X, transform), TransformVector(plane.Y, transform));
+        }
+
+        // Transforms a direction, ignoring any translation in the transform
+        private static Triple TransformVector(Triple triple, Rhino.Geometry.Transform transform)
+        {
+            var vector = new Rhino.Geometry.Vector3d(triple.ToPoint3d());
+            vector.Transform(transform);
+            return new Rhino.Geometry.Point3d(vector).ToTriple();
         }
     }
 }
