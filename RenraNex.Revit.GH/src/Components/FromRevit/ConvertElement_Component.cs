@@ -44,7 +44,7 @@ namespace RenraNex.Revit.GH.Components.FromRevit
 
             var cu = access.Item<GH_Converter, IConverter>("Converter").GetGoo();
 
-            var cs = cu.Value;
+            var cs = cu?.Value;
 
             // Getters record missing inputs on access instead of throwing, so stop here before
             // using a null element or converter.
