@@ -3,7 +3,9 @@
 using RenraNex.Changes.Members;
 using RenraNex.Changes.Structures;
 using RenraNex.Changes.Structures.Proxies;
+using RenraNex.Connections;
 using RenraNex.Members;
+using RenraNex.Members.Helpers;
 using RenraNex.Members.DetailGenerators.Intersectors;
 using RenraNex.Operations;
 using RenraNex.Structures;
@@ -175,6 +177,27 @@ namespace RenraNex.Tests
             // The members are given the normal (0,-1,0); the in-plane type needs normals across the wall, and the solve finds them.
             Assert.Equal(2, structure.Connections.Count);
             Assert.All(structure.Members.SelectMany(m => m.Axis.Segments), s => Assert.Equal(0, s.Normal.Y, 6));
+        }
+
+        [Fact]
+        public void AMemberGivenANormalAlongItsAxisTakesTheDefaultNormal()
+        {
+            var member = new Member(new Line(new Point3d(0, 0, 0), new Point3d(0, 0, 2400)), "A", new Vector3d(0, 0, 1));
+            Assert.Equal(1, member.Axis.NormalAt(0).Magnitude, 6);
+        }
+
+        [Fact]
+        public void MergingTwoJoinedCollinearStudsRemapsTheirJoint()
+        {
+            Fixture.NewProject();
+            var lower = Fixture.Stud(0, 0, 0, 1200, "A");
+            var upper = Fixture.Stud(0, 1200, 0, 2400, "B");
+            var joint = new Connection(lower, upper, new ConnectionMemberData(1), new ConnectionMemberData(0));
+            var merge = new MergeColinearMembers(new[] { lower, upper }, new Member[0]);
+
+            var merged = Assert.Single(merge.Execute());
+            var remapped = Assert.Single(merge.GetUpdatedConnections(new[] { joint }));
+            Assert.All(remapped.MemberIds, id => Assert.Equal(merged.Id, id));
         }
 
         [Fact]

@@ -70,4 +70,14 @@ public class ConversionTests
         q.Transform(xform.ToStudioTransform());
         Same(q, xform * new Rhino.Geometry.Point3d(7, -3, 11));
     }
+
+    [Fact]
+    public void MovingAPlaneKeepsItsAxes()
+    {
+        var plane = new S.Plane(new S.Point3d(1, 2, 3), new S.Vector3d(1, 0, 0), new S.Vector3d(0, 1, 0));
+        var moved = STUDIO.RhinoCommon.RhinoGeometryExtensions.STUDIOGeometryExtensions.Transform(plane, Rhino.Geometry.Transform.Translation(0, 0, 100));
+        Same(new S.Triple(1, 2, 103), moved.Origin);
+        Same(plane.X, moved.X);
+        Same(plane.Y, moved.Y);
+    }
 }
