@@ -61,7 +61,7 @@ namespace RenraNex.Assemblies
         Name = this.Name,
         Id = this.Id,
         Color = this.Color,
-        Plane = this.Plane.Duplicate(),
+        Plane = this.Plane?.Duplicate(),
         MemberIds = this.MemberIds.ToList(),
         Parent = this.Parent,
         Attributes = this.Attributes.Duplicate()
