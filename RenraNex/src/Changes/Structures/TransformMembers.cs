@@ -24,9 +24,9 @@ namespace RenraNex.Changes.Structures
 
         public override void Apply(Structure structure)
         {
-            // The query is lazy and is enumerated twice: once for the transform, and once by
-            // ReplaceMembers, which copies it.
-            var filteredMembers = Condition is null ? structure.Members : structure.Members.Where(Condition.Check);
+            // The selection is taken once, before the transform, so the same members are
+            // transformed and then passed to ReplaceMembers, which copies it.
+            var filteredMembers = (Condition is null ? structure.Members : structure.Members.Where(Condition.Check)).ToList();
             foreach (var member in filteredMembers)
             {
                 member.Transform(Transform);
