@@ -37,8 +37,7 @@ public class AddValidConnectionsOfType : StructureReplacingCommandBase
 		double distanceTolerance = RenraNexProject.ActiveProject.DistanceTolerance;
 		double angularTolerance = RenraNexProject.ActiveProject.AngularTolerance;
 		new global::RenraNex.Changes.Structures.ConnectMembers(item, distanceTolerance, angularTolerance).Apply(newStructure);
-		// The Regenerate result is ignored, so this command always reports success.
-		newStructure.Regenerate();
-		return true;
+		// The Regenerate result decides whether this command reports success.
+		return newStructure.Regenerate();
 	}
 }
