@@ -143,7 +143,7 @@ namespace RenraNex.Comparers.Members
                 hash = hash * 31 + op.Name.GetHashCode();
             }
 
-            hash ^= obj.MemberType.GetHashCode();
+            hash ^= obj.MemberType?.GetHashCode() ?? 0;
 
             if (!IgnoreName)
             {
