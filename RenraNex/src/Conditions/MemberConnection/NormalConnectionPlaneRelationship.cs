@@ -43,7 +43,7 @@ namespace RenraNex.Conditions.MemberConnection
             // A relationship value not listed here never matches.
             return Relationship switch
             {
-                ConnectionPlaneRelationship.Parallel => Math.Abs(Math.Abs(dotProduct) - 1) <= angularTolerance,
+                ConnectionPlaneRelationship.Parallel => Math.Abs(dotProduct) >= Math.Cos(angularTolerance),
                 ConnectionPlaneRelationship.InPlane => Math.Abs(dotProduct) <= angularTolerance,
                 _ => false
             };
