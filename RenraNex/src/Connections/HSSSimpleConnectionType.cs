@@ -128,13 +128,14 @@ namespace RenraNex.Connections
             // When the member runs mostly along the other member's normal (|dot| > 0.5, about
             // 60°), the offset is half the height; otherwise it is half the width.
             double distanceAdjustment = Math.Abs(member.AnalyticalAxis.DirectionAtPoint(connection.IntersectionPoint).Dot(otherMember.Normal)) > 0.5 ? svtHeight / 2 : svtWidth / 2;
-            // Near-collinear axes get no offset. PlanarityTolerance is compared in radians here,
-            // but in degrees in CanConnect.
-            if (Math.Abs(angle % Math.PI) <= connection.PlanarityTolerance)
+            // Near-collinear axes get no offset. PlanarityTolerance is in degrees, as in
+            // CanConnect, and is converted to radians here.
+            double planarityToleranceRadians = connection.PlanarityTolerance * Math.PI / 180;
+            if (Math.Abs(angle % Math.PI) <= planarityToleranceRadians)
             {
                 return 0;
             }
-            else if (Math.Abs(angle - Math.PI / 2) <= connection.PlanarityTolerance)
+            else if (Math.Abs(angle - Math.PI / 2) <= planarityToleranceRadians)
             {
                 // Only near-square joints are trimmed: the higher-priority member is lengthened by
                 // the half-size and the other is shortened by the same amount.
