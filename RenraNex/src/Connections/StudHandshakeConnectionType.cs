@@ -38,6 +38,7 @@ namespace RenraNex.Connections {
 
         private bool IsCoped( Member member, Member otherMember ) {
             // Dot product greater than zero indicates coped
+            if( member.Normal == null || otherMember.Normal == null ) { return false; }
             var dot = member.Normal.Dot( otherMember.Normal );
             return dot > 0;
         }
@@ -50,9 +51,9 @@ namespace RenraNex.Connections {
             // Compute the angle between the analytical axes at the intersection
             Triple i = connection.IntersectionPoint;
             double angle = members[ 0 ].AnalyticalAxis.DirectionAtPoint( i ).AngleWith( members[ 1 ].AnalyticalAxis.DirectionAtPoint( i ), doSigned: true );
-            // With doSigned the raw angle may be negative, and then Math.Min keeps the negative
-            // value rather than folding it into 0..PI/2.
-            angle = Math.Min( angle, Math.PI - angle ); // Compute acute angle
+            // With doSigned the raw angle may be negative, so its magnitude is folded into
+            // 0..PI/2.
+            angle = Math.Min( Math.Abs( angle ), Math.PI - Math.Abs( angle ) ); // Compute acute angle
 
             if( connection.GetPlanarConnectionNormal() == null ) {
 
@@ -81,19 +82,19 @@ namespace RenraNex.Connections {
 
                     // Compute location on axis and adjust for distance from center
                     var hasWeb = m1.MemberType as StudMemberType;
-                    // This assumes every member type is a StudMemberType with a StudMachine. A
-                    // null cast or machine throws here, unlike in the planar branch.
-                    var webPunch = hasWeb.StudMachine.Operations.Where( op => op is IOffsetWebHolesPunch ).FirstOrDefault();
+                    // This assumes every member type is a StudMemberType. Without a StudMachine
+                    // no web punches are added, as in the planar branch.
+                    var webPunch = hasWeb.StudMachine?.Operations.Where( op => op is IOffsetWebHolesPunch ).FirstOrDefault();
 
                     List<IOperation> ops = new List<IOperation>();
 
                     // The parameter times the axis length turns the point into a distance along
                     // the member.
                     double o1 = ( m1.Axis.ParameterAtPoint( p1 )) * m1.Axis.Length;
-                    ops.Add( new StudOperation( webPunch, o1 ) );
+                    if( webPunch != null ) { ops.Add( new StudOperation( webPunch, o1 ) ); }
 
                     double o2 = ( m1.Axis.ParameterAtPoint( p2 )) * m1.Axis.Length;
-                    ops.Add( new StudOperation( webPunch, o2 ) );
+                    if( webPunch != null ) { ops.Add( new StudOperation( webPunch, o2 ) ); }
                     memberOperations[ m1 ] = ops;
                 }
             } else {
@@ -235,7 +236,7 @@ namespace RenraNex.Connections {
 
             double angle = member.AnalyticalAxis.DirectionAtPoint( connection.IntersectionPoint )
               .AngleWith( otherMember.AnalyticalAxis.DirectionAtPoint( connection.IntersectionPoint ), doSigned: true );
-            angle = Math.Min( angle, Math.PI - angle ); // Compute acute angle
+            angle = Math.Min( Math.Abs( angle ), Math.PI - Math.Abs( angle ) ); // Compute acute angle
 
             var width1 = memberType1.Width;
             var width2 = memberType2.Width;
