@@ -141,8 +141,7 @@ public class StudParallelStrongbackConnectionType : ConnectionType
             
             flangeMemberParams.AddRange(holes);
             // Only the first span gets extra holes at its first hole, and only the last span at
-            // its last hole. With a single span only the first-span branch runs, so its end gets
-            // none.
+            // its last hole. With a single span both branches run, so both of its ends get them.
             if (septIndex == 0)
             {
                 // Extra holes sit 0.1875 and -0.25 of the seam gap from the first hole, so one of
@@ -153,7 +152,7 @@ public class StudParallelStrongbackConnectionType : ConnectionType
                 flangeMemberParams.Add(holes.First() + additionalStart);
                 flangeMemberParams.Add(holes.First() + createAdditionalStart);
             }
-            else if (septIndex == flangeMemberSegments.Count - 1)
+            if (septIndex == flangeMemberSegments.Count - 1)
             {
                 var additionalEnd = seamLengthDistance * 0.1875;
                 var createAdditionalEnd = seamLengthDistance * -0.25;
