@@ -196,7 +196,7 @@ namespace RenraNex.Connections
 
 				// End truss punches are placed only when the members are not square to each other,
 				// and only at the end that touches the joint.
-				if (qEndTruss != null && Math.Abs(Math.PI / 2 - angle) > connection.PlanarityTolerance)
+				if (qEndTruss != null && Math.Abs(90 - angle * 180 / Math.PI) > connection.PlanarityTolerance)
 				{
 					if (member.AnalyticalAxis.Start.DistanceTo(point) < connection.IntersectionTolerance)
 					{
