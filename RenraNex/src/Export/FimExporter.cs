@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
+using System.Globalization;
 using System.Linq;
 using System.Security.Cryptography;
 using STUDIO.Core.DataStructures;
@@ -273,11 +274,11 @@ namespace RenraNex.Export
                     // Profile sizes are converted from the member type's own units, while points
                     // are converted from the project units.
                     double conversion = LengthUnitHelpers.GetConversionFactor(studMemberType.LengthUnits, ExportUnits);
-                    profileElement.SetAttribute("web", (studMemberType.Width * conversion).ToString("0.###"));
-                    profileElement.SetAttribute("l_flange", (studMemberType.Height * conversion).ToString("0.###"));
-                    profileElement.SetAttribute("r_flange", (studMemberType.Height * conversion).ToString("0.###"));
-                    profileElement.SetAttribute("l_lip", (studMemberType.LipWidth * conversion).ToString("0.###"));
-                    profileElement.SetAttribute("r_lip", (studMemberType.LipWidth * conversion).ToString("0.###"));
+                    profileElement.SetAttribute("web", (studMemberType.Width * conversion).ToString("0.###", CultureInfo.InvariantCulture));
+                    profileElement.SetAttribute("l_flange", (studMemberType.Height * conversion).ToString("0.###", CultureInfo.InvariantCulture));
+                    profileElement.SetAttribute("r_flange", (studMemberType.Height * conversion).ToString("0.###", CultureInfo.InvariantCulture));
+                    profileElement.SetAttribute("l_lip", (studMemberType.LipWidth * conversion).ToString("0.###", CultureInfo.InvariantCulture));
+                    profileElement.SetAttribute("r_lip", (studMemberType.LipWidth * conversion).ToString("0.###", CultureInfo.InvariantCulture));
                     profileElement.SetAttribute("shape", studMemberType.Section.ToString());
                     stickElement.AppendChild(profileElement);
 
@@ -359,9 +360,9 @@ namespace RenraNex.Export
 
             // The "0.###" format rounds to at most three decimals and drops trailing zeros, so
             // 12.5 becomes "12.5".
-            string x = (point.X * conversion).ToString("0.###");
-            string y = (point.Y * conversion).ToString("0.###");
-            string z = (point.Z * conversion).ToString("0.###");
+            string x = (point.X * conversion).ToString("0.###", CultureInfo.InvariantCulture);
+            string y = (point.Y * conversion).ToString("0.###", CultureInfo.InvariantCulture);
+            string z = (point.Z * conversion).ToString("0.###", CultureInfo.InvariantCulture);
 
             return string.Join(",", new[] {x, y, z});
         }
