@@ -78,13 +78,13 @@ namespace RenraNex.IO.Export.Schedules.Members.Utilities
                 first.GetPath();
                 report?.Add(first.Item, similarNodes.Count());
 
-                // Only leaves go into the new list, so any group children of this node are dropped
-                // by the replacement below.
+                // Only the kept leaves go into the new list; group children are retained by the
+                // replacement below.
                 newChildren.Add(first);
             }
 
             // Replace group’s children with the combined set
-            group.ReplaceChildren(newChildren);
+            group.ReplaceChildren(group.Children.Where(c => c is not LeafNode<Member> || newChildren.Contains(c)).ToList());
         }
     }
 }
