@@ -860,7 +860,7 @@ namespace RenraNex.Machines
                         new LipCutPunch(2.125,0.5,"LIP_CUT"),
                         new NotchPunch(2.125,6.0,"NOTCH"),
                         new ServiceHolePunch(3.0,1.5,"SERVICE_HOLE"),
-                        new SwageOperation(2.125,3.0,"SWAGE"),
+                        new SwageOperation(2.125,6.0,"SWAGE"),
 
                         new WebThreePunch(2,0.0625,0.0625,false,"WEB_HOLE"),
                         new BoltHolePunch(0.25,"BOLT_HOLE"),
