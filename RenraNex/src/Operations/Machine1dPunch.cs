@@ -82,9 +82,10 @@ namespace RenraNex.Operations
         }
         public override IOperation Duplicate()
         {
-            // The copy carries only the name and machine id, not a type set directly; with an
-            // empty machine id the copy's Type is null.
-            return new Machine1dPunch(Name, Location, this.OperationSource, this.Creator, MachineId);
+            // The copy carries the name, the machine id and any type set directly.
+            var copy = new Machine1dPunch(Name, Location, this.OperationSource, this.Creator, MachineId);
+            copy._type = _type;
+            return copy;
         }
     }
 }
