@@ -235,6 +235,7 @@ namespace RenraNex.Projects
                 return;
             if (!ProjectSource.Contains(Id))
             {
+                MatchProjectUnits(Value);
                 ProjectSource.Add(Value);
                 AssetSource = AssetSource.Project;
                 LocalSource = default;
