@@ -49,6 +49,7 @@ namespace RenraNex.Projects
         }
 
         public Dictionary<Guid, AssetClass> AssetClassMap { get; private set; } = new Dictionary<Guid, AssetClass>();
+        private readonly object _assetLock = new object();
 
         public Table<IMachine> Machines { get; set; } = new Table<IMachine>();
         public Table<IMemberType> MemberTypes { get; set; } = new Table<IMemberType>();
@@ -231,6 +232,8 @@ namespace RenraNex.Projects
                 throw new Exception("Could not locate table to add asset to");
             }
 
+            lock (_assetLock)
+            {
             bool anyAdded = false;
             foreach (T asset in assets)
             {
@@ -250,6 +253,7 @@ namespace RenraNex.Projects
                 table.Sort(Comparer<T>.Create((x, y) =>
                     StringComparer.OrdinalIgnoreCase.Compare(x?.Name ?? string.Empty, y?.Name ?? string.Empty)
                 ));
+            }
             }
         }
         /// <summary>
