@@ -69,7 +69,7 @@ public class CommandManager
 		bool succeeded = true;
 		try
 		{
-			// A command that throws leaves succeeded true, so the executed event still reports success
+			// A command that throws sets succeeded false, so the executed event reports failure
 			// and nothing is pushed to history.
 			succeeded = command.Execute();
 			if (succeeded)
@@ -89,6 +89,7 @@ public class CommandManager
 		}
 		catch (Exception ex)
 		{
+			succeeded = false;
 			OnCommandFailed?.Invoke("Command execution failed with the following error: " + ex.Message);
 		}
 		// Raised even after an exception, so listeners always see one event per call.
@@ -121,6 +122,7 @@ public class CommandManager
         }
         catch (Exception ex)
         {
+            success = false;
             OnCommandFailed?.Invoke("Command undo failed with the following error: " + ex.Message);
         }
         OnCommandExecuted?.Invoke(this, new CommandExecutedEventArgs(command, success, true, CommandExecutionType.Undo));
@@ -153,6 +155,7 @@ public class CommandManager
         }
         catch (Exception ex)
         {
+            success = false;
             OnCommandFailed?.Invoke("Command redo failed with the following error: " + ex.Message);
         }
         OnCommandExecuted?.Invoke(this, new CommandExecutedEventArgs(command, success, true, CommandExecutionType.Redo));
