@@ -69,6 +69,18 @@ namespace RenraNex.Tests
         }
 
         [Fact]
+        public void CombiningLikeMembersKeepsTheSubGroupsBesideTheLeaves()
+        {
+            Fixture.NewProject();
+            var m = Fixture.ThreeMembers();
+            Fixture.Build(m, connect: false);
+            var sub = new STUDIO.Core.DataStructures.Trees.GroupNodeBase<Member>("C", "Part", new[] { new STUDIO.Core.DataStructures.Trees.LeafNode<Member>("C", m[2]) });
+            var root = new STUDIO.Core.DataStructures.Trees.GroupNodeBase<Member>("S1", "Structure", new STUDIO.Core.DataStructures.Trees.Node<Member>[] { new STUDIO.Core.DataStructures.Trees.LeafNode<Member>("A", m[0]), sub });
+            new RenraNex.IO.Export.Schedules.Members.Utilities.CombineTerminalDuplicatesOp().Apply(root);
+            Assert.Equal(new[] { "A", "C" }, root.Children.Select(n => n.Label));
+        }
+
+        [Fact]
         public void HowickCsvFromFabricationExportReadsBackToTheSameLengths()
         {
             Fixture.NewProject();

@@ -216,5 +216,13 @@ namespace RenraNex.Tests
             Assert.Equal(2, result.Members.Count);
             Assert.All(result.Members, m => Assert.Equal(100, m.Axis.Start.Z, 6));
         }
+
+        [Fact]
+        public void ACommandThatThrowsIsReportedAsFailed()
+        {
+            Fixture.NewProject();
+            var command = new RenraNex.Commands.Structures.AddValidConnectionsOfType(Guid.NewGuid(), Fixture.InPlane.Id);
+            Assert.False(RenraNex.Commands.CommandManager.Instance.Execute(command));
+        }
     }
 }
