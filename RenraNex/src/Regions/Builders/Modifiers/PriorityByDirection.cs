@@ -30,8 +30,8 @@ namespace RenraNex.Regions.Builders.Modifiers
 
         public void Apply(PostBuildContext c)
         {
-            // With Absolute set, |dot| in 0..1 is mapped through Domain.Normal; otherwise the
-            // signed dot is mapped onto -1..1. The result is then rounded to an int priority.
+            // With Absolute set, |dot| is read as a parameter on Domain.Normal; otherwise the signed
+            // dot is read on -1..1. The parameter is mapped onto PriorityDomain and rounded to an int.
             Domain objDomain = Absolute ? Domain.Normal : new(-1, 1); // back towards standard 1 and -1
             Func<Vector3d, double> getDot = Absolute ? a => Math.Abs(a.Dot(PrimaryDirection)) : a => a.Dot(PrimaryDirection);
 
@@ -40,7 +40,7 @@ namespace RenraNex.Regions.Builders.Modifiers
             // The axis direction is converted from plane coordinates to world coordinates, so the
             // comparison with the world-space primary direction is meaningful.
             worldAxisDir.Transform(transform);
-            c.Member.Priority = (int)Math.Round(objDomain.RemapParameterToValue(getDot(worldAxisDir)));
+            c.Member.Priority = (int)Math.Round(PriorityDomain.RemapParameterToValue(objDomain.RemapValueToParameter(getDot(worldAxisDir))));
         }
     }
 }
