@@ -72,9 +72,9 @@ namespace RenraNex.Regions.DivideStrategies {
                 extents = newExtents;
             }
             // changeMap stays null if every offset failed or there were no bottom boundaries, so
-            // this line then throws; the maps are merged so an original bottom edge id can be
+            // no header strips are then found; the maps are merged so an original bottom edge id can be
             // followed to the edge that now tops its header strip.
-            var shiftedTopBoundaries = new HashSet<Guid>( bottomBoundaries.SelectMany(id => changeMap.GetForward(id)));
+            var shiftedTopBoundaries = changeMap is null ? new HashSet<Guid>() : new HashSet<Guid>( bottomBoundaries.SelectMany(id => changeMap.GetForward(id)));
             var headerRegionIds = new HashSet<Guid>();
 
             foreach (var id in shiftedTopBoundaries) {
