@@ -72,8 +72,8 @@ namespace RenraNex.Regions.DivideStrategies {
                     }
                 }
 
-                // changeMap is null when no offset succeeded, and this line then throws.
-                var shiftedTopBoundaries = new HashSet<Guid>(bottomBoundaries.SelectMany(id => changeMap.GetForward(id)));
+                // changeMap is null when no offset succeeded, and then no bottom header is marked.
+                var shiftedTopBoundaries = changeMap is null ? new HashSet<Guid>() : new HashSet<Guid>(bottomBoundaries.SelectMany(id => changeMap.GetForward(id)));
 
                 foreach (var id in shiftedTopBoundaries) {
                     var headerFace = extents.HalfEdges[id].IncidentFace;
