@@ -193,7 +193,7 @@ namespace RenraNex.Regions.DivideStrategies.Openings
         private bool ShouldCreateJamb(IHalfEdge<Point2d, Line2d> halfedge)
         {
             var angle = (halfedge.ToVector().AngleTo(new Vector2d(0,1)) + Math.PI) % Math.PI;
-            return angle <= JambThreshold;
+            return angle <= JambThreshold * Math.PI / 180;
         }
 
         private static bool ShouldCreateHeader(IHalfEdge<Point2d, Line2d> halfedge)
