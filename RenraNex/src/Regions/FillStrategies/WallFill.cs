@@ -29,7 +29,7 @@ namespace RenraNex.Regions.FillStrategies
 
         public WallFill(Double spacing, Guid memberTypeId, Triple origin) : this()
         {
-            if (Spacing <= 0)
+            if (spacing <= 0)
                 throw new ArgumentException("Spacing must be greater than zero.");
 
             Name = "WallFill";
