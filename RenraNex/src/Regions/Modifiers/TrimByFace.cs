@@ -49,14 +49,20 @@ namespace RenraNex.Regions.Modifiers
             // faces.
             foreach (var l in lines)
             {
+                List<Line2d> covered = new List<Line2d>();
+                bool anyFace = false;
                 foreach (var f in rb.PSub.Faces.Where(FaceCondition.Check))
                 {
                     Face2dLine2d.Intersect(l, f, tol, out List<Line2d> insideLines, out List<Line2d> outsideLines, out List<Line2d> concurrentLines);
+                    anyFace = true;
 
                     if (RemoveInside) cutters.AddRange(insideLines);
                     if (RemoveConcurrent) cutters.AddRange(concurrentLines);
-                    if (RemoveOutside) cutters.AddRange(outsideLines);
+                    covered.AddRange(insideLines);
+                    covered.AddRange(concurrentLines);
                 }
+                // Outside parts are those that lie in or along none of the matching faces.
+                if (RemoveOutside && anyFace) cutters.AddRange(Line2d.CreateBooleanDifference(l, Line2d.CreateBooleanUnion(covered, null)));
             }
 
             // Cutters from all axes are joined into one set. A piece cut from one axis can
