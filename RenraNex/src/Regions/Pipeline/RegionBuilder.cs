@@ -140,6 +140,11 @@ namespace RenraNex.Regions.Pipeline
             // Dropping the change map means IDs from an earlier run are never merged with the new
             // PSub's changes.
             _changeMap = null;
+            foreach (var id in HalfedgeToMemberMap.ForwardKeys.ToList())
+                HalfedgeToMemberMap.RemoveFromKey(id);
+            foreach (var id in FaceToMemberMap.ForwardKeys.ToList())
+                FaceToMemberMap.RemoveFromKey(id);
+            PSub = Region.OriginalExtents.Duplicate();
         }
 
         /// <summary>
