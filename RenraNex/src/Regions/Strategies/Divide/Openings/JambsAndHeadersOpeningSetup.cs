@@ -84,7 +84,7 @@ public class JambsAndHeadersOpeningSetup : OpeningSetup
     private bool ShouldCreateJamb(HalfEdge2d halfedge)
     {
         var vertVec = halfedge.ToVector();
-        return (vertVec.AngleTo(new Vector2d(0, 1)) + Math.PI) % Math.PI <= JambThreshold;
+        return (vertVec.AngleTo(new Vector2d(0, 1)) + Math.PI) % Math.PI <= JambThreshold * Math.PI / 180d;
     }
 
     private static bool ShouldCreateHeader(HalfEdge2d halfedge)
