@@ -32,7 +32,7 @@ namespace RenraNex.Regions.Strategies.Divide
 
             // Void-face half-edges are dropped before the condition is checked, so the condition
             // never sees the outer boundary.
-            var edgeIDs = region.Extents.HalfEdges.Where(he => !he.IncidentFace.IsVoid && Condition.Check(he)).Select(he => he.Id);
+            var edgeIDs = region.Extents.HalfEdges.Where(he => !he.IncidentFace.IsVoid && Condition.Check(he)).Select(he => he.Id).ToList();
 
             // Apply pack operations to region extents (IOperation)
             // grab halfedge map of what has changed that we want to pack and pack on those instead of the original
@@ -57,7 +57,7 @@ namespace RenraNex.Regions.Strategies.Divide
             {
                 // Original ids are mapped forward to the half-edges that now stand for them after
                 // all offsets.
-                edgeIDs = edgeIDs.SelectMany(id => changeMap.GetForward(id));
+                edgeIDs = edgeIDs.SelectMany(id => changeMap.GetForward(id)).ToList();
             }
 
             var packFaces = edgeIDs.Select(id => new PackFace(region.Extents.HalfEdges[id]));
