@@ -125,6 +125,7 @@ namespace RenraNex.Regions.Strategies.Face.Packs
         public override void Scale(double factor)
         {
             base.Scale(factor);
+            GapBetweenMembers *= factor;
         }
     }
 }
