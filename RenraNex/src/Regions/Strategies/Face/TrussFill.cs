@@ -109,15 +109,15 @@ namespace RenraNex.Regions.Strategies.Face
             {
                 var outerRing = face.OuterRing;
 
-                // A vertex counts as a corner only when its outgoing edge turns away from the next
+                // A vertex counts as a corner only when its incoming edge turns away from its outgoing
                 // edge by more than the 0.1 parallel tolerance. Vertices along a straight run add
                 // no bay line.
-                points.AddRange(outerRing.Where(he => !he.ToVector().IsParallelTo(he.Next.ToVector(), 0.1)).Select(he => he.Origin.Location));
+                points.AddRange(outerRing.Where(he => !he.ToVector().IsParallelTo(he.Next.ToVector(), 0.1)).Select(he => he.Next.Origin.Location));
             }
 
             foreach (var ring in face.InnerRings)
             {
-                points.AddRange(ring.Where(he => !he.ToVector().IsParallelTo(he.Next.ToVector(), 0.1)).Select(he => he.Origin.Location));
+                points.AddRange(ring.Where(he => !he.ToVector().IsParallelTo(he.Next.ToVector(), 0.1)).Select(he => he.Next.Origin.Location));
             }
 
             var orderByX = points.Select(v => v.X).OrderBy(x => x).ToList();
