@@ -60,7 +60,7 @@ public class WallFill : FaceStrategy
     /// <param name="origin">An optional origin head/foot from which the spacing will be measured</param>
     public WallFill(double spacing, MemberSetup memberSetup, Point3d? origin)
     {
-        if (Spacing <= 0)
+        if (spacing <= 0)
             throw new ArgumentException("Spacing must be greater than zero.");
 
         Name = "Wall Fill";
