@@ -53,9 +53,9 @@ namespace RenraNex.Regions.Strategies.PSubs
                 // Justification places the pack axis relative to its spot along the ray; the
                 // default of 0.5 suggests the middle.
                 var pf = PackFace.FromRay(Pack, rb, ray, Justification);
-                // A null face ends the whole step, so rays after the first failing one produce no
+                // A null face skips only that ray, so later rays still produce their
                 // packs.
-                if (pf == null) return;
+                if (pf == null) continue;
                 Pack.Execute(pf, rb);
             }
         }
