@@ -51,12 +51,12 @@ namespace RenraNex.Regions.Strategies.Packs
         {
             this.Name = "Box";
             this.MemberSetup = memberSetup;
-            // Throws if the member type id is not in the active project, and the cast below yields
-            // null for a type that is not a StudMemberType.
+            // Throws if the member type id is not in the active project, and a type that is not a
+            // StudMemberType adds no material thickness.
             var m = RenraNexProject.ActiveProject.MemberTypes[memberSetup.MemberTypeId];
             // Height is the width of the longest member we are inserting, which is the closing member plus twice the 
             // material thickness (which we'll subtract away during creation)
-            Height = m.Width + 2.0 * (m as StudMemberType).MaterialThickness;
+            Height = m.Width + 2.0 * ((m as StudMemberType)?.MaterialThickness ?? 0.0);
         }
 
         public override void Execute(PackFace packFace, IRegionBuilder rb)
