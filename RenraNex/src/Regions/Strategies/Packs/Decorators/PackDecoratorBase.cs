@@ -51,7 +51,9 @@ public abstract class PackDecoratorBase : Pack
 	public override void Scale(double factor)
 	{
 		// Scales this object and then the child, so the whole decorator chain is scaled.
+		double childHeight = ChildPack.Height;
 		base.Scale(factor);
+		ChildPack.Height = childHeight;
 		ChildPack.Scale(factor);
 	}
 }
