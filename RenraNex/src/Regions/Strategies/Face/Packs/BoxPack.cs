@@ -35,9 +35,9 @@ namespace RenraNex.Regions.Strategies.Face.Packs
             var vmt = RenraNexProject.ActiveProject.MemberTypes[verticalMemberBuilder.MemberTypeId];
 
             // Header height is one vertical member width plus two material thicknesses; for
-            // example a width of 3.5 and thickness 0.5 give 4.5. Requires the vertical member type
-            // to be a StudMemberType.
-            Height = vmt.Width + (2 * (vmt as StudMemberType).MaterialThickness);
+            // example a width of 3.5 and thickness 0.5 give 4.5. A vertical member type that is not
+            // a StudMemberType adds no thickness.
+            Height = vmt.Width + (2 * ((vmt as StudMemberType)?.MaterialThickness ?? 0.0));
         }
 
         public override void Execute(PackFace packFace, Region region)
@@ -68,7 +68,7 @@ namespace RenraNex.Regions.Strategies.Face.Packs
                 var faceHalfHeadderHeight = (startSideLine.Direction.GetNormal().Normalized()*(Height/-2.0)).To3d(region.Plane).ToTriple();
                 // Both vertical members are pushed out of plane by half the horizontal width less
                 // one thickness, one to each side; a width of 3.5 and thickness 0.5 give 1.25.
-                var positiveOffset = (horizontalMemberType.Width / 2.0) - (horizontalMemberType as StudMemberType).MaterialThickness;
+                var positiveOffset = (horizontalMemberType.Width / 2.0) - ((horizontalMemberType as StudMemberType)?.MaterialThickness ?? 0.0);
                 var offsetTransforms = new List<Triple>()
                 {
                     region.Plane.Z.Normalized() * positiveOffset,
