@@ -94,8 +94,10 @@ namespace RenraNex.Tests
             Assert.Equal(region.Members.Count, edge.Concat(face).Select(m => m.Id).Distinct().Count());
         }
 
-        [Fact]
-        public void TrussFillOnALongLowPanelGivesBaysNoWiderThanTheMaximum()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)] // an extra vertex in the middle of the bottom side is no corner and adds no bay
+        public void TrussFillOnALongLowPanelGivesBaysNoWiderThanTheMaximum(bool midVertex)
         {
             Fixture.NewProject();
             var setup = new RenraNex.Regions.Utility.MemberSetup { MemberTypeId = Fixture.S350.Id };
@@ -106,7 +108,9 @@ namespace RenraNex.Tests
                 new RenraNex.Regions.Strategies.Edge.MemberOnEdge(setup),
                 new RenraNex.Regions.Strategies.Face.TrussFill(1200, pattern, setup) { IncludeVerticals = true },
             }) { Name = "T" };
-            var outline = new STUDIO.Core.Geometry.Polygon(new[] { new Point2d(0, 0), new Point2d(6000, 0), new Point2d(6000, 900), new Point2d(0, 900) });
+            var corners = new List<Point2d> { new Point2d(0, 0), new Point2d(6000, 0), new Point2d(6000, 900), new Point2d(0, 900) };
+            if (midVertex) corners.Insert(1, new Point2d(3000, 0));
+            var outline = new STUDIO.Core.Geometry.Polygon(corners);
             var psub = STUDIO.Core.Geometry.Subdivision.PSub.FromPolygons(outline, new STUDIO.Core.Geometry.Polygon[0]);
             var region = new Region(new Asset<Recipe>(recipe, AssetSource.Local), psub, Plane.XY) { Name = "T1" };
 
@@ -140,6 +144,31 @@ namespace RenraNex.Tests
 
             Assert.All(region.Members, m => Assert.Equal(Math.Abs(m.Axis.Start.X - m.Axis.End.X) < 0.01 ? 10 : 0, m.Priority));
             Assert.Equal(6, region.Members.Count(m => m.Priority == 10));
+        }
+
+        [Fact]
+        public void TrimByFaceRemovingOutsideKeepsStudsThatLieInAMatchingFace()
+        {
+            Fixture.NewProject();
+            var setup = new RenraNex.Regions.Utility.MemberSetup { MemberTypeId = Fixture.S350.Id };
+            setup.Modifiers.Add(new RenraNex.Regions.Modifiers.TrimByFace(new STUDIO.Core.Conditions.Primitives.TrueCondition<STUDIO.Core.Geometry.Subdivision.Face2d>(), false, false, true));
+            var recipe = new Recipe(new List<IRegionStrategy> { new RenraNex.Regions.Strategies.Face.WallFill(600, setup, null) }) { Name = "O" };
+            var outline = new STUDIO.Core.Geometry.Polygon(new[] { new Point2d(0, 0), new Point2d(3000, 0), new Point2d(3000, 2400), new Point2d(0, 2400) });
+            var region = new Region(new Asset<Recipe>(recipe, AssetSource.Local), STUDIO.Core.Geometry.Subdivision.PSub.FromPolygons(outline, new STUDIO.Core.Geometry.Polygon[0]), Plane.XY);
+
+            region.Generate();
+
+            // Every stud lies in the region's face, so none is outside all matching faces.
+            Assert.Equal(4, region.Members.Count);
+        }
+
+        [Fact]
+        public void ScalingADecoratedPackScalesItsHeightOnce()
+        {
+            var pack = new RenraNex.Regions.Strategies.Packs.Decorators.PackAttributor(new RenraNex.Regions.Strategies.Packs.EmptyPack(100),
+                RenraNex.Regions.Strategies.Packs.Decorators.PackFaceComponentType.Face, new List<STUDIO.Core.DataStructures.Attributes.ObjectAttribute>());
+            pack.Scale(25.4);
+            Assert.Equal(2540, pack.Height, 6);
         }
 
         [Fact]
