@@ -68,6 +68,11 @@ namespace RenraNex.Serialization {
             JsonSerializerOptions options) {
             AssetTable<T> assetTable = new AssetTable<T>();
 
+            if (reader.TokenType == JsonTokenType.StartArray) {
+                assetTable.AddRange(JsonSerializer.Deserialize<System.Collections.Generic.List<T>>(ref reader, options));
+                return assetTable;
+            }
+
             while (reader.Read()) {
                 if (reader.TokenType == JsonTokenType.PropertyName) {
                     string propertyName = reader.GetString();
