@@ -3,6 +3,7 @@ using STUDIO.Core.Geometry.Subdivision;
 using RenraNex.Regions;
 using RenraNex.Structures;
 using System;
+using System.IO;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 
@@ -54,14 +55,31 @@ namespace RenraNex.Serialization
         }
 
         /// <summary>
-        /// Plane is written as a property before base.Write, which opens its own object.
+        /// Plane is added as a property to the object that base.Write produces.
         /// </summary>
         public override void Write(Utf8JsonWriter writer, Structure value, JsonSerializerOptions options)
         {
             if (value is Region region)
             {
-                writer.WritePropertyName("Plane");
-                JsonSerializer.Serialize(writer, region.Plane, options);
+                using (var buffer = new MemoryStream())
+                {
+                    using (var inner = new Utf8JsonWriter(buffer))
+                    {
+                        base.Write(inner, value, options);
+                    }
+                    using (JsonDocument baseDoc = JsonDocument.Parse(buffer.ToArray()))
+                    {
+                        writer.WriteStartObject();
+                        writer.WritePropertyName("Plane");
+                        JsonSerializer.Serialize(writer, region.Plane, options);
+                        foreach (JsonProperty property in baseDoc.RootElement.EnumerateObject())
+                        {
+                            property.WriteTo(writer);
+                        }
+                        writer.WriteEndObject();
+                    }
+                }
+                return;
             }
 
             base.Write(writer, value, options);
