@@ -185,7 +185,7 @@ namespace RenraNex.Structures.Helpers
             // left unchanged; ids are kept, so structures sharing ids give duplicate entries.
             IEnumerable<RenraNex.Members.Member> members = structures.SelectMany(s => s.Members.Select(m => m.Duplicate()));           
             IEnumerable<Connection> connections = structures.SelectMany(s => s.Connections.Select(c => c.Duplicate()));
-            IEnumerable<Assemblies.IAssembly> assemblies = structures.SelectMany(s => s.Assemblies.Select(a => a.Duplicate()));
+            IEnumerable<Assemblies.IAssembly> assemblies = structures.SelectMany(s => s.Assemblies.Select(a => a.Duplicate())).ToList();
 
             IEnumerable<Guid> memberTypeIds = structures.SelectMany(s => s.MemberTypeIds).Distinct();
             IEnumerable<Guid> connectionTypeIds = structures.SelectMany(s => s.ConnectionTypeIds).Distinct();
