@@ -19,14 +19,13 @@ public static class TransformMembers
     public static void Execute(Structure structure, Transform transform, ICondition<Member> condition)
     {
         // Get all members inside the structure and select the ones that pass the condition
-        var validMembers = structure.Members.Where(condition.Check);
+        var validMembers = structure.Members.Where(condition.Check).ToList();
 
         // Cycle through each member that passes the condition and re-align them
         foreach (Member member in validMembers)
         {
-            // validMembers is a lazy query, so ReplaceMembers below runs the condition again on
-            // the transformed members. A condition that depends on position may select a different
-            // set.
+            // validMembers is captured before transforming, so ReplaceMembers below receives the
+            // same members even when the condition depends on position.
             member.Transform(transform);
         }
 
