@@ -247,13 +247,15 @@ namespace RenraNex.Structures
 
         void IComponentContext.AddComponentType(IComponentType type)
         {
-            if (type is IMemberType memberType && !MemberTypes.Contains(memberType))
+            if (type is IMemberType memberType)
             {
-                MemberTypes.Add(memberType);
+                if (!MemberTypes.Contains(memberType))
+                    MemberTypeIds.Add(memberType.Id);
             }
-            else if (type is IConnectionType connectionType && !ConnectionTypes.Contains(connectionType))
+            else if (type is IConnectionType connectionType)
             {
-                ConnectionTypes.Add(connectionType);
+                if (!ConnectionTypes.Contains(connectionType))
+                    ConnectionTypeIds.Add(connectionType.Id);
             }
             else
             {
