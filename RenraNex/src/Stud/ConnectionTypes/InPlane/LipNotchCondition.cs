@@ -9,7 +9,7 @@ using MemberConnection = RenraNex.Conditions.MemberConnection;
 namespace RenraNex.Stud.ConnectionTypes.InPlane
 {
     /// <summary>
-    /// Notch the lip when this member runs through at the lower priority and the other member
+    /// Notch the lip when this member has the lower priority and the other member
     /// either passes through or ends into its top. U sections have no lip and never notch.
     /// </summary>
     [Serializable]
