@@ -166,8 +166,8 @@ namespace RenraNex.Stud.ConnectionTypes.Shared
         {
             if (!(member.MemberType?.Machine is IPunchMachine1d machine))
                 throw new InvalidOperationException("Alignment holes detail only valid for punch machines");
-            // Allowed types only decide whether a punch is used at all. A preferred name can then
-            // pick any operation on the machine, even one outside the allowed types.
+            // Allowed types decide whether a punch is used at all. A preferred name can then
+            // pick only among the allowed operations on the machine.
             IEnumerable<IMachine1dPunchType> source = machine.Operations.Where(op => AllowedOperationTypes.Any(allowed => allowed.IsInstanceOfType(op)));
             if (source == null || !source.Any())
                 return null;
@@ -176,7 +176,7 @@ namespace RenraNex.Stud.ConnectionTypes.Shared
             foreach (string name in preferredOffsetPunchTypeNames)
             {
                 string n = name;
-                IMachine1dPunchType type = machine.Operations.FirstOrDefault(c => c.Name == n);
+                IMachine1dPunchType type = source.FirstOrDefault(c => c.Name == n);
                 if (type != null)
                     return type;
             }
