@@ -41,7 +41,7 @@ namespace RenraNex.Stud.IO.Export.Ordering
                 created = TryCreateKit(structure, targetStacks, out var currentKit);
                 targetStacks += 1;
                 kit = currentKit;
-                if (targetStacks > structure.Members.Count)
+                if (!created && targetStacks > structure.Members.Count)
                 {
                     throw new Exception("Unable to create kit with the given conditions. Please check the conditions and try again.");
                 }
