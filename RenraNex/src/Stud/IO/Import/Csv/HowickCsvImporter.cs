@@ -46,7 +46,7 @@ public class HowickCsvImporter : StudCsvImporter
                         case "version":
                             // Parsed as a double and truncated, so "2.0" gives version 2. A
                             // version with no mapping fails later, at the mapping lookup.
-                            HowickCsvVersion = (int)double.Parse(values[1]);
+                            HowickCsvVersion = (int)double.Parse(values[1], System.Globalization.CultureInfo.InvariantCulture);
                             break;
                         case "frameset":
                             Name = values[1];
