@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using STUDIO.Core.Geometry;
 using RenraNex.Stud.MemberTypes;
@@ -44,7 +45,7 @@ public class StudCsvComponent
         Name = pm(mapping.NameIndex)    ?? "DefaultName";
         LabelDirection = pm(mapping.LabelDirectionIndex) ?? "NRM";
         Quantity = int.TryParse(pm(mapping.QuantityIndex), out int quantity) ? quantity : 1;
-        Length = double.TryParse(pm(mapping.LengthIndex), out double length) ? length : 0d;
+        Length = double.TryParse(pm(mapping.LengthIndex), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double length) ? length : 0d;
         // A numeric section is cast without a range check, so an undefined number is kept as an
         // unnamed enum value.
         if (int.TryParse(pm(mapping.SectionIndex), out int intParsedSection))
@@ -55,15 +56,15 @@ public class StudCsvComponent
         {
             Section = parsedEnum;
         }
-        Width = double.TryParse(pm(mapping.WidthIndex), out double width) ? width : 0d;
-        Height = double.TryParse(pm(mapping.HeightIndex), out double height) ? height : 0d;
-        MaterialThickness = double.TryParse(pm(mapping.MaterialThicknessIndex), out double materialThickness) ? materialThickness : 0d;
-        MaterialGrade = double.TryParse(pm(mapping.MaterialGradeIndex), out double materialGrade) ? materialGrade : 0d;
+        Width = double.TryParse(pm(mapping.WidthIndex), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double width) ? width : 0d;
+        Height = double.TryParse(pm(mapping.HeightIndex), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double height) ? height : 0d;
+        MaterialThickness = double.TryParse(pm(mapping.MaterialThicknessIndex), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double materialThickness) ? materialThickness : 0d;
+        MaterialGrade = double.TryParse(pm(mapping.MaterialGradeIndex), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double materialGrade) ? materialGrade : 0d;
         
-        double? x1 = double.TryParse(pm(mapping.StartIndices.Item1), out double _x1) ? _x1 : null;
-        double? y1 = double.TryParse(pm(mapping.StartIndices.Item2), out double _y1) ? _y1 : null;
-        double? x2 = double.TryParse(pm(mapping.EndIndices.Item1), out double _x2) ? _x2 : null;
-        double? y2 = double.TryParse(pm(mapping.EndIndices.Item2), out double _y2) ? _y2 : null;
+        double? x1 = double.TryParse(pm(mapping.StartIndices.Item1), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double _x1) ? _x1 : null;
+        double? y1 = double.TryParse(pm(mapping.StartIndices.Item2), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double _y1) ? _y1 : null;
+        double? x2 = double.TryParse(pm(mapping.EndIndices.Item1), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double _x2) ? _x2 : null;
+        double? y2 = double.TryParse(pm(mapping.EndIndices.Item2), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double _y2) ? _y2 : null;
         if (x1.HasValue && y1.HasValue && x2.HasValue && y2.HasValue)
         {
             var start = new Point2d(x1.Value, y1.Value);
@@ -88,7 +89,7 @@ public class StudCsvComponent
                 double value = 0d;
                 if (i + 1 < values.Length)
                 {
-                    if (double.TryParse(values[i + 1], out double parsed)) value = parsed;
+                    if (double.TryParse(values[i + 1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double parsed)) value = parsed;
                 }
                 Operations.Add(new OperationData(operationName, value));
             }
