@@ -110,9 +110,11 @@ public abstract class StudCsvImporter
             if (TryGetOperationType(memberType, opFabricationName, out var operationType) ||
                 operationType == null)
             {
-                // Operation locations are in CSV units. They are divided by the member length,
-                // which is in context units after the axis is scaled.
-                var operation = new Machine1dPunch(operationType, opLocation / member.Length, OperationSource.User, Guid.Empty);
+                // Operation locations are in CSV units. They are converted to context units and
+                // divided by the member length, which is in context units after the axis is scaled.
+                var operation = new Machine1dPunch(operationType,
+                    LengthUnitHelpers.ConvertLength(opLocation, csvLengthUnits, ContextUnits) / member.Length,
+                    OperationSource.User, Guid.Empty);
                 member.Operations.Add(operation);
             }
         }
