@@ -97,8 +97,8 @@ public class StudMachine : Machine, IPunchMachine1d
             this.LipWidth
         };
 
-        foreach (var op in Operations)
-            obs.Add(op);
+        // Operation hashes are summed so their order does not matter.
+        obs.Add(Operations.Aggregate(0, (h, op) => unchecked(h + op.GetHashCode())));
 
         // Each step shifts the running value left by 2 and xors in the next hash, starting from 1.
         return obs.Select(p => p.GetHashCode()).Aggregate(1, (i1, i2) => (i1 << 2) ^ i2);
