@@ -58,7 +58,6 @@ namespace RenraNex.Stud.MemberTypes
                     // the full depth, which is twice the centred value.
                     extension *= member.YJustification switch
                     {
-                        YJustification.Middle when !turnsUp => -1,
                         YJustification.Middle => 1,
                         YJustification.Top when !turnsUp => 0,
                         YJustification.Top => 2,
@@ -287,7 +286,7 @@ namespace RenraNex.Stud.MemberTypes
                     leftFlangeType = flangeHoleType;
                     rightFlangeType = flangeHoleType;
                 }
-                else if (flangeHoleType != null && webPunch.PunchOnFlange)
+                else if (webPunch != null && webPunch.PunchOnFlange)
                 {
                     leftFlangeType = webPunch;
                     rightFlangeType = webPunch;
@@ -333,15 +332,15 @@ namespace RenraNex.Stud.MemberTypes
                 Projects.RenraNexProject.ActiveProject.LengthUnits
                 );
 
-            var radius = 0.5 * conversionFactorToCurrentLengthUnit;
-            var gap = 0.125d * conversionFactorToCurrentLengthUnit;
+            var radius = 0.5 * conversionFactorToCurrentLengthUnit / member.Length;
+            var gap = 0.125d * conversionFactorToCurrentLengthUnit / member.Length;
 
             var lipCutOpType = memberType.StudMachine.GetOperation("LipCut") as RenraNex.Stud.Operations.Types.LipCutPunch;
-            var length = lipCutOpType.Length;
+            var length = lipCutOpType.Length / member.Length;
 
             // The lip cut range extends 2 in past the tangent point on each side of the joint; the
-            // values are in length units, not parameter fractions.
-            var distToTangent = memberType.Width / 2 * Math.Tan(jointAngle / 2) + (2 * conversionFactorToCurrentLengthUnit);
+            // values are converted to parameter fractions.
+            var distToTangent = (memberType.Width / 2 * Math.Tan(jointAngle / 2) + (2 * conversionFactorToCurrentLengthUnit)) / member.Length;
             var minLocation = jointLocation - distToTangent;
             var maxLocation = jointLocation + distToTangent;
 
