@@ -102,14 +102,14 @@ namespace RenraNex.Stud.MemberTypes
             if (section == StudSection.U)
                 sect = "T";
 
-            return ConvertNumberForStudName(width) + sect + ConvertNumberForStudName(height) + "-" + (materialThickness * 1000).ToString();
+            return ConvertNumberForStudName(width) + sect + ConvertNumberForStudName(height) + "-" + (materialThickness * 1000).ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
 
         private static string ConvertNumberForStudName(double number)
         {
             // The first three digits of the 3-decimal text with the point dropped: 3.625 gives
             // "362", 1.625 gives "162".
-            var conv = number.ToString("N3").Where(c => !c.Equals('.')).Take(3);
+            var conv = number.ToString("N3", System.Globalization.CultureInfo.InvariantCulture).Where(c => !c.Equals('.')).Take(3);
             return string.Join("", conv);
         }
 
