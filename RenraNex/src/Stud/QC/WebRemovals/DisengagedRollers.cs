@@ -152,7 +152,10 @@ public class DisengagedRollers : AssemblyCheck, IMemberListCheck
             transitions.AddRange(zone.WebRemovals.Select(w => w.SeriesDomain.End - zone.Offset));
         }
 
-        foreach (var location in transitions)
+        var sortedTransitions = transitions.Distinct().OrderBy(t => t).ToList();
+        var samples = sortedTransitions.Zip(sortedTransitions.Skip(1), (a, b) => (a + b) / 2);
+
+        foreach (var location in samples)
         {
             var engagedRollers = new Dictionary<RollerZone, WebRemoval>();
 
