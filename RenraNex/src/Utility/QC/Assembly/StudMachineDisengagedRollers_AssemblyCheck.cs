@@ -33,7 +33,7 @@ namespace RenraNex.Utility.QC.Assembly
         {
             // Overlapping removal zones are merged first, so each group's members are reported
             // together in one line.
-            List<Tuple<Domain, List<Member>>> overlaps = UnionDomains(GetWebRemovalDomains(assembly));
+            List<Tuple<Domain, List<Member>>> overlaps = UnionDomains(GetWebRemovalDomains(assembly)).Select(t => Tuple.Create(t.Item1, t.Item2)).ToList();
 
             return CreateResult(overlaps.ToList());
             
