@@ -81,30 +81,32 @@ namespace RenraNex.Utility.QC.Assembly
         /// <returns></returns>
         protected List<(Domain, List<Member>)> UnionDomains(List<(Domain, List<Member>)> domains)
         {
-            // Single pass: each incoming span merges with at most one existing group, so a span
-            // bridging two groups does not join them together.
+            // Each incoming span keeps absorbing existing groups it intersects until none remain,
+            // so a span bridging two groups joins them together.
             var unionedDomains = new List<(Domain, List<Member>)>();
             foreach (var domain in domains)
             {
-                var foundIntersection = false;
-                foreach (var unionedDomain in unionedDomains)
+                // Member list is copied so later merges do not change the caller's lists.
+                (Domain, List<Member>) merged = (domain.Item1, new List<Member>(domain.Item2));
+                bool foundIntersection;
+                do
                 {
-                    if (unionedDomain.Item1.DoesIntersect(domain.Item1))
+                    foundIntersection = false;
+                    foreach (var unionedDomain in unionedDomains)
                     {
-                        // Removing inside the foreach is allowed only because the loop breaks
-                        // right after; continuing would throw on the modified list.
-                        unionedDomains.Remove(unionedDomain);
-                        unionedDomains.Add((Domain.CreateUnion(new Domain[] { unionedDomain.Item1, domain.Item1 }).First(),
-                            domain.Item2.Concat(unionedDomain.Item2).ToList()));
-                        foundIntersection = true;
-                        break;
+                        if (unionedDomain.Item1.DoesIntersect(merged.Item1))
+                        {
+                            // Removing inside the foreach is allowed only because the loop breaks
+                            // right after; continuing would throw on the modified list.
+                            unionedDomains.Remove(unionedDomain);
+                            merged = (Domain.CreateUnion(new Domain[] { unionedDomain.Item1, merged.Item1 }).First(),
+                                merged.Item2.Concat(unionedDomain.Item2).ToList());
+                            foundIntersection = true;
+                            break;
+                        }
                     }
-                }
-                if (!foundIntersection)
-                {
-                    // Member list is copied so later merges do not change the caller's lists.
-                    unionedDomains.Add((domain.Item1, new List<Member>(domain.Item2)));
-                }
+                } while (foundIntersection);
+                unionedDomains.Add(merged);
             }
             return unionedDomains;
         }
