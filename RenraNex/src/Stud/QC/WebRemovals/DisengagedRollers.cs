@@ -333,12 +333,17 @@ public class WebRemovalFactory
         {
             var current = queue.Dequeue();
 
-            // A removal is merged into the first group it overlaps. A later operation that bridges
-            // two existing groups joins just one, so they remain separate.
+            // A removal is merged into the first group it overlaps, and that group then takes in
+            // the other groups it now overlaps, so an operation bridging two groups joins them.
             var existing = webRemovals.FirstOrDefault(w => w.Intersects(current.Domain));
             if (existing != null)
             {
                 existing.Add(current);
+                foreach (var other in webRemovals.Where(w => w != existing && w.Intersects(existing.SeriesDomain)).ToList())
+                {
+                    webRemovals.Remove(other);
+                    other.Operations.ForEach(o => existing.Add((o, other.SeriesDomain)));
+                }
             }
             else
             {
