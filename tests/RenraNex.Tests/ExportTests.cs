@@ -143,6 +143,35 @@ namespace RenraNex.Tests
         }
 
         [Fact]
+        public void HowickCsvInInchesPutsTheOperationsBackWhereTheyWere()
+        {
+            Fixture.NewProject();
+            var structure = Fixture.Build(Fixture.ThreeMembers(), connect: true);
+            Howick().ExportUnits = LengthUnits.Inches;
+
+            var imported = new HowickCsvImporter(WorldXZ, new[] { Fixture.S350 }, LengthUnits.Millimeters).ImportFromString(ExportOne(structure));
+
+            List<double> DimplesAlong(RenraNex.Structures.Structure s) => s.Members.SelectMany(m => m.Operations.Where(o => o.Name == "Dimple").Select(o => o.Location * m.Length)).OrderBy(d => d).ToList();
+            var expected = DimplesAlong(structure);
+            Assert.NotEmpty(expected);
+            Assert.Equal(expected.Count, DimplesAlong(imported).Count);
+            Assert.All(expected.Zip(DimplesAlong(imported), (a, b) => a - b), d => Assert.True(Math.Abs(d) < 0.1));
+        }
+
+        [Fact]
+        public void KitSorterKeepsAKitMadeWithOneStackPerMember()
+        {
+            Fixture.NewProject();
+            var structure = Fixture.Build(new List<Member> { Fixture.Stud(0, 0, 0, 2400, "A") }, connect: false);
+            var sorter = new RenraNex.Stud.IO.Export.Ordering.KitSorter(new RenraNex.Stud.QC.WebRemovals.DisengagedRollers(6, 300, 4, 3))
+            {
+                ForceToTop = new STUDIO.Core.Conditions.Primitives.FalseCondition<Member>(),
+                Exclude = new STUDIO.Core.Conditions.Primitives.FalseCondition<Member>(),
+            };
+            Assert.NotNull(sorter.Execute(structure));
+        }
+
+        [Fact]
         public void HowickCsvVersion2CarriesTheSectionAndReadsBack()
         {
             Fixture.NewProject();

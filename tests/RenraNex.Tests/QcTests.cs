@@ -1,4 +1,4 @@
-// Health checks: Dangling Ends run on a structure as Run Health Check does.
+// Health checks: Dangling Ends run on a structure as Run Health Check does; Disengaged Rollers on a member list.
 using RenraNex.Utility.QC.Assembly;
 using STUDIO.Core.Geometry;
 using Xunit;
@@ -45,6 +45,18 @@ namespace RenraNex.Tests
             // A free span inside the concern domain is not a failure; outside it, it is.
             Assert.True(new DanglingEnds { ConcernLengths = new List<Domain> { new Domain(0, 5000) } }.Check(structure).Passed);
             Assert.False(new DanglingEnds { ConcernLengths = new List<Domain> { new Domain(0, 100) } }.Check(structure).Passed);
+        }
+
+        [Fact]
+        public void DisengagedRollersFindsCutOutsSpacedAtTheRollerSpacing()
+        {
+            Fixture.NewProject();
+            var member = Fixture.Stud(0, 0, 0, 2048, "A");
+            var notch = ((RenraNex.Stud.Machines.StudMachine)Fixture.S350.Machine).GetOperation("Notch");
+            foreach (var at in new[] { 0.25, 0.375, 0.5 })
+                member.Operations.Add(new RenraNex.Operations.Machine1dPunch(notch, at, RenraNex.Operations.OperationSource.User, Guid.Empty));
+            // Notches 256 apart lie under three of six rollers 256 apart at once, leaving fewer than four engaged.
+            Assert.False(new RenraNex.Stud.QC.WebRemovals.DisengagedRollers(6, 256, 4, 0).Check(new[] { member }).Passed);
         }
     }
 }
