@@ -30,8 +30,8 @@ public class AssemblyCell : CustomCell
     }
 
     /// <summary>
-    /// The panel's content is replaced only when the column holds an IAssembly; otherwise a reused
-    /// panel keeps what it showed before.
+    /// The panel's content is replaced when the column holds an IAssembly; otherwise the
+    /// panel is cleared.
     /// </summary>
     protected override void OnConfigureCell(CellEventArgs args, Control control)
     {
@@ -44,6 +44,10 @@ public class AssemblyCell : CustomCell
                 renraNexObject = assembly;
                 label = new Label() { Text = renraNexObject.Name };
                 panel.Content = label;
+            }
+            else
+            {
+                panel.Content = null;
             }
         }
 
