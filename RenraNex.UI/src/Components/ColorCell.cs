@@ -43,10 +43,10 @@ namespace RenraNex.UI.Components
             if (control is Panel colorPanel
                 && args.Item is TreeGridItem treeGridItem)
             {
-                // Holds the object of the most recently configured row; the click handler reads
-                // this field, so it refers to whatever row was configured last, not necessarily
-                // the clicked one.
+                // Each panel keeps the object of its own row in its Tag; the click handler reads
+                // it from the clicked panel.
                 _renraNexObject = treeGridItem.GetValue(_columnNumber) as RenraNexObject;
+                colorPanel.Tag = _renraNexObject;
                 // Rows whose column value is not a RenraNexObject show a transparent panel.
                 Color backgroundColor = _renraNexObject != null ? DrawingToEtoColor(_renraNexObject.Color) : Colors.Transparent;
                 colorPanel.BackgroundColor = backgroundColor;
@@ -59,6 +59,7 @@ namespace RenraNex.UI.Components
         {
             if (e.Buttons == MouseButtons.Primary)
             {
+                _renraNexObject = (sender as Control)?.Tag as RenraNexObject;
                 if (_renraNexObject != null)
                 {
                     // A new dialog per click, seeded with the object's current color converted to
