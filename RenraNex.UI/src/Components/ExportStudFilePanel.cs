@@ -73,19 +73,33 @@ namespace RenraNex.UI.Components
                 if (exportFileDialog.ShowDialog(ParentWindow) == DialogResult.Ok)
                 {
                     // Saving runs in the background, so Loading is cleared as soon as the task
-                    // starts, not when the save ends, and save errors are not caught by this
-                    // handler.
+                    // starts, not when the save ends, and save errors are reported from the
+                    // task itself.
                     Task.Run(() =>
                     {
-                        RenraNexIO.SaveProject(RenraNexProject.ActiveProject, exportFileDialog.Directory);
-                        // The message box must run on the UI thread, hence the Invoke from the
-                        // worker.
-                        Application.Instance.Invoke(() =>
+                        try
                         {
-                            // The shown path is the folder joined with the project name plus
-                            // .stud, e.g. a project named Wall1 gives Folder\Wall1.stud.
-                            MessageBox.Show($"Project saved to: {Path.Combine(exportFileDialog.Directory, $"{viewModel.ActiveProject.Name}.stud")}", "Save Successful", MessageBoxType.Information);
-                        });
+                            RenraNexIO.SaveProject(RenraNexProject.ActiveProject, exportFileDialog.Directory);
+                            // The message box must run on the UI thread, hence the Invoke from the
+                            // worker.
+                            Application.Instance.Invoke(() =>
+                            {
+                                // The shown path is the folder joined with the project name plus
+                                // .stud, e.g. a project named Wall1 gives Folder\Wall1.stud.
+                                MessageBox.Show($"Project saved to: {Path.Combine(exportFileDialog.Directory, $"{viewModel.ActiveProject.Name}.stud")}", "Save Successful", MessageBoxType.Information);
+                            });
+                        }
+                        catch (Exception ex)
+                        {
+                            Application.Instance.Invoke(() =>
+                            {
+                                Log.Error(viewModel.ActiveProject,
+                                    "D7251DA5-83EC-48B5-BD76-C713BE1D110C",
+                                    ex.Message);
+
+                                MessageBox.Show(ex.Message, "RenraNex Error - D7251DA5-83EC-48B5-BD76-C713BE1D110C", MessageBoxType.Error);
+                            });
+                        }
 
                     });
 
