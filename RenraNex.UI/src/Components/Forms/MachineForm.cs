@@ -79,13 +79,20 @@ namespace RenraNex.UI.Components.Forms
             // The form's DataContext is the StudMachine being edited
             StudMachine modifiedMachine = DataContext as StudMachine;
 
+            // The numbers are read before anything is written, so a box that does not hold a
+            // number throws with the machine still unchanged.
+            double width = Convert.ToDouble(WidthTextBox.Text);
+            double height = Convert.ToDouble(HeightTextBox.Text);
+            double ribbedHeight = Convert.ToDouble(RibbedHeightTextBox.Text);
+            double lipWidth = Convert.ToDouble(LipWidthTextBox.Text);
+
             // Update the StudMachine instance with values from the input fields
             modifiedMachine.Name = NameTextBox.Text;
             modifiedMachine.Color = ColorPicker.Value.ToSD();
-            modifiedMachine.Width = Convert.ToDouble(WidthTextBox.Text);
-            modifiedMachine.Height = Convert.ToDouble(HeightTextBox.Text);
-            modifiedMachine.RibbedHeight = Convert.ToDouble(RibbedHeightTextBox.Text);
-            modifiedMachine.LipWidth = Convert.ToDouble(LipWidthTextBox.Text);
+            modifiedMachine.Width = width;
+            modifiedMachine.Height = height;
+            modifiedMachine.RibbedHeight = ribbedHeight;
+            modifiedMachine.LipWidth = lipWidth;
             // Checked is nullable, and an indeterminate (null) state is stored as false.
             modifiedMachine.SupportsRibbedStuds = SupportsRibbedStudsCheckBox.Checked ?? false;
             Array values = Enum.GetValues(typeof(LengthUnits));
