@@ -108,7 +108,8 @@ namespace RenraNex.UI.Components.Forms
       dup.Color = ColorPicker.Value.ToSD();
       // The recipe is found again by index, which assumes the project's recipe list keeps the
       // order it had when the drop-down was filled.
-      dup.Recipe = (RenraNex.Projects.Asset<Recipe>)RenraNexProject.ActiveProject.Recipes.ToList()[RecipeDropDown.SelectedIndex];
+      if (RecipeDropDown.SelectedIndex >= 0)
+        dup.Recipe = (RenraNex.Projects.Asset<Recipe>)RenraNexProject.ActiveProject.Recipes.ToList()[RecipeDropDown.SelectedIndex];
       dup.Plane = PlaneForm.GetModifiedObject();
 
       return dup;
