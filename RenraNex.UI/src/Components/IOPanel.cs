@@ -92,7 +92,7 @@ namespace RenraNex.UI.Components
             }
             // A command is issued only when the name really changed, so entering and leaving the
             // box without editing does nothing.
-            if (viewModel.ActiveProject.Name != activeProjectName.Text)
+            if (viewModel.ActiveProject != null && viewModel.ActiveProject.Name != activeProjectName.Text)
             {
                 var modifyNameCommand = new ModifyName(activeProjectName.Text);
                 CommandManager.Instance.Execute(modifyNameCommand, true);
