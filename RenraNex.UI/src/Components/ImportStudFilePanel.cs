@@ -62,6 +62,7 @@ namespace RenraNex.UI.Components
 
         private void ImportFileButton_Click(object sender, EventArgs e)
         {
+            bool importStarted = false;
             viewModel.Loading = true;
             try
             {
@@ -73,20 +74,38 @@ namespace RenraNex.UI.Components
                 // the task goes back through Application.Instance.Invoke.
                 Task.Run(() =>
                 {
-                    // Files are imported one at a time, in the order the dialog returns them.
-                    foreach (var filename in importFileDialog.Filenames)
+                    try
                     {
-                        var importProjectCommand = new ImportProject(RenraNexIO.LoadProject(filename));
-                        CommandManager.Instance.Execute(importProjectCommand, true);
-                        // After each file, clear the busy flag and switch to tab 1.
+                        // Files are imported one at a time, in the order the dialog returns them.
+                        foreach (var filename in importFileDialog.Filenames)
+                        {
+                            var importProjectCommand = new ImportProject(RenraNexIO.LoadProject(filename));
+                            CommandManager.Instance.Execute(importProjectCommand, true);
+                            // After each file, switch to tab 1.
+                            Application.Instance.Invoke(() =>
+                            {
+                                viewModel.ActiveTab = 1;
+                            });
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        Application.Instance.Invoke(() =>
+                        {
+                            Log.Error(viewModel.ActiveProject, "B220E099-771E-4342-88D4-E349E461A293", ex.Message);
+                            MessageBox.Show(ex.Message, "RenraNex Error - B220E099-771E-4342-88D4-E349E461A293", MessageBoxType.Error);
+                        });
+                    }
+                    finally
+                    {
                         Application.Instance.Invoke(() =>
                         {
                             viewModel.Loading = false;
-                            viewModel.ActiveTab = 1;
                         });
                     }
 
                 });
+                importStarted = true;
 
             }
             catch (Exception ex)
@@ -98,7 +117,10 @@ namespace RenraNex.UI.Components
             }
             finally
             {
-                viewModel.Loading = false;
+                if (!importStarted)
+                {
+                    viewModel.Loading = false;
+                }
             }
 
         }

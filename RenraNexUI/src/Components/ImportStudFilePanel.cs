@@ -61,8 +61,8 @@ public class ImportStudFilePanel : Panel
             if (result != DialogResult.Ok)
                 return;
 
-            // finally clears Loading as soon as the task starts. Exceptions inside the task are
-            // not caught by this handler.
+            // finally clears Loading as soon as the task starts. A file that fails inside the task
+            // is reported from the task itself.
             Task.Run(() =>
             {
                 foreach (string file in importFileDialog.Filenames)
