@@ -29,8 +29,7 @@ namespace RenraNex.UI.Components.Panels
             Shown += Panel_Shown;
             UnLoad += Assets_UnLoad;
             // Subscribes to the collections of the project active at construction; handlers are
-            // not moved when the active project changes, so later add and remove events on a new
-            // project do not reach this panel.
+            // moved to the new project when the active project changes.
             RenraNexProject.OnActiveProjectChanged += RenraNexProject_OnActiveProjectChanged;
             RenraNexProject.ActiveProject.MemberTypes.OnAddItem += AssetTypes_Changed;
             RenraNexProject.ActiveProject.MemberTypes.OnRemoveItem += AssetTypes_Changed;
@@ -113,6 +112,21 @@ namespace RenraNex.UI.Components.Panels
 
         private void RenraNexProject_OnActiveProjectChanged(object sender, RenraNexProject oldProject)
         {
+            if (oldProject != null)
+            {
+                oldProject.MemberTypes.OnAddItem -= AssetTypes_Changed;
+                oldProject.MemberTypes.OnRemoveItem -= AssetTypes_Changed;
+                oldProject.ConnectionTypes.OnAddItem -= AssetTypes_Changed;
+                oldProject.ConnectionTypes.OnRemoveItem -= AssetTypes_Changed;
+                oldProject.Recipes.OnAddItem -= AssetTypes_Changed;
+                oldProject.Recipes.OnRemoveItem -= AssetTypes_Changed;
+            }
+            RenraNexProject.ActiveProject.MemberTypes.OnAddItem += AssetTypes_Changed;
+            RenraNexProject.ActiveProject.MemberTypes.OnRemoveItem += AssetTypes_Changed;
+            RenraNexProject.ActiveProject.ConnectionTypes.OnAddItem += AssetTypes_Changed;
+            RenraNexProject.ActiveProject.ConnectionTypes.OnRemoveItem += AssetTypes_Changed;
+            RenraNexProject.ActiveProject.Recipes.OnAddItem += AssetTypes_Changed;
+            RenraNexProject.ActiveProject.Recipes.OnRemoveItem += AssetTypes_Changed;
             // Project and collection events may be raised off the UI thread, so the refresh is
             // marshalled through Invoke before touching controls.
             Application.Instance.Invoke(() =>
@@ -138,8 +152,8 @@ namespace RenraNex.UI.Components.Panels
         }
 
         /// <summary>
-        /// Unsubscribes from the project that is active at unload time, which matches the
-        /// constructor only if the project has not changed in between.
+        /// Unsubscribes from the project that is active at unload time, which holds the
+        /// current subscriptions.
         /// </summary>
         private void Assets_UnLoad(object sender, EventArgs e)
         {
