@@ -48,9 +48,8 @@ namespace RenraNex.UI.Components
                         Text = renraNexObject.Name
                     };
                 }
-                // For a row without an object this reuses the label kept from the previously
-                // configured row, so it may show that row's name (or null before any was built).
-                sfNamePanel.Content = textBox;
+                // A row without an object shows an empty cell.
+                sfNamePanel.Content = value != null ? textBox : null;
 
             }
             base.OnConfigureCell(args, control);
