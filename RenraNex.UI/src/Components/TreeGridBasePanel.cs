@@ -59,6 +59,17 @@ public abstract class TreeGridBasePanel : Panel
         BuildTreeGridView();
 
         UnLoad += TreeGridBasePanel_UnLoad;
+        Load += TreeGridBasePanel_Load;
+    }
+
+    /// <summary>
+    /// Hooks the project's structure events again when the panel is loaded after an unload.
+    /// </summary>
+    private void TreeGridBasePanel_Load(object? sender, EventArgs e)
+    {
+        SetActiveProject(_activeProject!);
+        UnLoad -= TreeGridBasePanel_UnLoad;
+        UnLoad += TreeGridBasePanel_UnLoad;
     }
 
     /// <summary>
@@ -68,6 +79,10 @@ public abstract class TreeGridBasePanel : Panel
     private void TreeGridBasePanel_UnLoad(object? sender, EventArgs e)
     {
         viewModel.PropertyChanged -= ViewModel_PropertyChanged;
+        if (_activeProject != null)
+        {
+            UnhookProjectEvents(_activeProject);
+        }
         UnLoad -= TreeGridBasePanel_UnLoad;
     }
 
