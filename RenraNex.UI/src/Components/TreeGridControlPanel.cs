@@ -55,6 +55,11 @@ namespace RenraNex.UI.Components
         private CancellationTokenSource searchCancellationTokenSource = new CancellationTokenSource();
 
         /// <summary>
+        /// Holds the pending search timer so it stays reachable until it fires.
+        /// </summary>
+        private Timer searchTimer;
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="TreeGridControlPanel"/> class.
         /// </summary>
         /// <param name="viewModel">The view model that contains the input's data.</param>
@@ -105,8 +110,8 @@ namespace RenraNex.UI.Components
             ViewModel.Loading = true;
 
             // A one-shot System.Threading.Timer: it fires once after 500 ms and never repeats. The
-            // panel keeps no reference to it.
-            _ = new Timer(SearchFunction, searchCancellationTokenSource.Token, 500, Timeout.Infinite);
+            // panel keeps a reference to it.
+            searchTimer = new Timer(SearchFunction, searchCancellationTokenSource.Token, 500, Timeout.Infinite);
         }
 
         /// <summary>
@@ -128,10 +133,10 @@ namespace RenraNex.UI.Components
 
             Application.Instance.Invoke(() =>
             {
-                // An empty filter adds every structure back to the tree without clearing rootItems
-                // first.
+                // An empty filter clears rootItems and adds every structure back to the tree.
                 if (TreeFilter.Text.Length == 0)
                 {
+                    TreeGridBasePanel.rootItems.Clear();
                     foreach (Structure structure in RenraNexProject.ActiveProject.Structures)
                     {
                         TreeGridBasePanel.AddStructureToTree(structure);
