@@ -5,6 +5,7 @@ using RenraNex.UI.Recipes.Core.ViewModels;
 using RenraNex.UI.Recipes.Eto.Views;
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 
 namespace RenraNex.UI.RecipeEditor.Eto
@@ -18,6 +19,9 @@ namespace RenraNex.UI.RecipeEditor.Eto
         /// </summary>
         private readonly Dictionary<StepViewModel<TOp>, StepCard> _cards =
             new Dictionary<StepViewModel<TOp>, StepCard>();
+
+        private readonly Dictionary<StepViewModel<TOp>, PropertyChangedEventHandler> _tabHandlers =
+            new Dictionary<StepViewModel<TOp>, PropertyChangedEventHandler>();
 
         protected override void Add(StepViewModel<TOp> vm, int index = -1)
         {
@@ -77,7 +81,10 @@ namespace RenraNex.UI.RecipeEditor.Eto
             RefreshTabs();
 
             // If tabs depend on ViewModel state (e.g., material count, paddingEnabled), re-evaluate on changes.
-            vm.PropertyChanged += (_, __) => RefreshTabs();
+            if (_tabHandlers.TryGetValue(vm, out var oldHandler)) vm.PropertyChanged -= oldHandler;
+            PropertyChangedEventHandler tabHandler = (_, __) => RefreshTabs();
+            _tabHandlers[vm] = tabHandler;
+            vm.PropertyChanged += tabHandler;
         }
 
 
@@ -237,6 +244,11 @@ namespace RenraNex.UI.RecipeEditor.Eto
                 int idx = Stack.Items.FindIndex(i => ReferenceEquals(i.Control, card));
                 if (idx >= 0) Stack.Items.RemoveAt(idx);
                 _cards.Remove(vm);
+            }
+            if (_tabHandlers.TryGetValue(vm, out var tabHandler))
+            {
+                vm.PropertyChanged -= tabHandler;
+                _tabHandlers.Remove(vm);
             }
         }
 
