@@ -72,18 +72,16 @@ namespace RenraNex.UI.Recipes.Core.Params
 
         protected void ReplaceChildren(IEnumerable<IParam> newChildren)
         {
+            var items = newChildren.ToList();
             // Handlers come off the old children before the list is cleared; otherwise a dropped
             // child would keep pushing value changes into this composite.
             foreach (var child in _children)
                 child.ValueChanged -= ChildValueChanged;
 
             _children.Clear();
-            // newChildren may be a lazy query over _children itself (AddChild, RemoveChild), which
-            // is safe only because Clear runs after this enumeration starts; Concat and Where read
-            // _children during the loop, so AddChild and RemoveChild depend on LINQ's deferred
-            // iteration seeing the cleared list. Passing an already materialised sequence avoids
-            // that.
-            foreach (var child in newChildren)
+            // newChildren may be a lazy query over _children itself (AddChild, RemoveChild), so it
+            // is materialised before the list is cleared.
+            foreach (var child in items)
             {
                 _children.Add(child);
                 child.ValueChanged += ChildValueChanged;
