@@ -20,7 +20,7 @@ internal class ChoiceRenderer : IParamRenderer<Control, IChoiceParam>
             dd.Items.Add(opt.Label);
 
         // set current by label
-        dd.SelectedKey = param.SelectedOption.Label;
+        dd.SelectedKey = param.SelectedOption?.Label;
             
         // push user choice back into the param
         dd.SelectedIndexChanged += (_, __) =>
