@@ -453,7 +453,8 @@ namespace RenraNex.UI.ViewModels
                 else
                 {
                     RenraNex.Logging.Log.Error(ActiveProject, "211A6220-0CC5-4AEB-BF24-9E531488BC36", "Modified structure not contained in project or model", default(Guid));
-                    throw new Exception("Modified structure not contained in project or model");
+                    // Added and removed again since the last sync: nothing to show or drop.
+                    continue;
                 }
             }
 
