@@ -39,24 +39,32 @@ namespace RenraNex.UI.ViewModels.Services.ControlModes.ChangeHandling
                 return null;
             }
 
-            var resolvedChanges = _changeTracker.Resolve();
-
-            // Order is delete, modify, add; a subclass may return null for any list, and OfType
-            // drops those nulls.
-            var commands = new List<ICommand>
+            try
             {
-                CreateDeleteCommand(resolvedChanges.Delete, project, doc),
-                CreateModifyCommand(resolvedChanges.Modify, project, doc),
-                CreateAddCommand(resolvedChanges.Add, project, doc, out updatedBindings),
+                var resolvedChanges = _changeTracker.Resolve();
+
+                // Order is delete, modify, add; a subclass may return null for any list, and OfType
+                // drops those nulls.
+                var commands = new List<ICommand>
+                {
+                    CreateDeleteCommand(resolvedChanges.Delete, project, doc),
+                    CreateModifyCommand(resolvedChanges.Modify, project, doc),
+                    CreateAddCommand(resolvedChanges.Add, project, doc, out updatedBindings),
+                }
+                .OfType<ICommand>();
+
+                // The tracker is cleared before the lazy query is enumerated, but the resolved lists
+                // are already held, so the commands are unaffected.
+                _changeTracker.Reset();
+
+                if (!commands.Any()) { return null; };
+                return new CompositeCommand(commands.ToList());
             }
-            .OfType<ICommand>();
-
-            // The tracker is cleared before the lazy query is enumerated, but the resolved lists
-            // are already held, so the commands are unaffected.
-            _changeTracker.Reset();
-
-            if (!commands.Any()) { return null; };
-            return new CompositeCommand(commands.ToList());
+            catch
+            {
+                _changeTracker.Reset();
+                throw;
+            }
         }
 
         protected abstract ICommand CreateAddCommand(
