@@ -57,8 +57,7 @@ namespace RenraNex.UI.ViewModels.Services.ControlModes.ChangeHandling
 
             foreach(var kvp in _actionQueue)
             {
-                // A sequence no pattern matches, such as two deletes with no add, throws and
-                // aborts the whole resolve.
+                // A sequence no pattern matches throws and aborts the whole resolve.
                 var pattern = _patterns.FirstOrDefault(p => p.Matches(kvp.Value));
 
                 if(pattern == null)

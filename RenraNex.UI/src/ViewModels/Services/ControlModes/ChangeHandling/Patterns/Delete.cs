@@ -5,14 +5,14 @@ using System.Collections.Generic;
 namespace RenraNex.UI.ViewModels.Services.ControlModes.ChangeHandling.Patterns
 {
     /// <summary>
-    /// Exactly one delete and nothing else becomes a delete.
+    /// One or more deletes and nothing else become a delete.
     /// </summary>
     public class Delete<TSFObject, TControlObject, TControlIdentifier>
       : ChangePattern<TSFObject, TControlObject, TControlIdentifier> where TSFObject : IRenraNexObject
     {
         public override bool Matches(List<ControlChange<TSFObject, TControlObject, TControlIdentifier>> changes)
         {
-            return changes.Count == 1 && changes[0].Type == ControlChangeType.Delete;
+            return changes.Count > 0 && changes.TrueForAll(c => c.Type == ControlChangeType.Delete);
         }
 
         public override ChangeResolution<TSFObject, TControlObject, TControlIdentifier> Resolve(
