@@ -14,7 +14,7 @@ namespace RenraNexUI.Components
     /// <summary>
     /// A grid cell that shows an object's colour as a small button and opens a colour dialog to
     /// change it through the command manager. One dialog and one current object are held per cell
-    /// instance, so the last configured row is the one edited.
+    /// instance, so the row whose button last took focus is the one edited.
     /// </summary>
     public class ColorCell : CustomCell
     {
@@ -94,6 +94,16 @@ namespace RenraNexUI.Components
                 };
 
                 
+                var rowButton = colorButton;
+                var rowObject = model as RenraNex.Projects.RenraNexObject;
+                var rowColor = color;
+                colorButton.GotFocus += (s, e) =>
+                {
+                    colorButton = rowButton;
+                    renraNexObject = rowObject;
+                    color = rowColor;
+                    colorDialog.Color = rowColor;
+                };
                 colorButton.GotFocus += ColorButton_GotFocus;
                 colorButton.LostFocus += ColorButton_LostFocus;
 
@@ -148,7 +158,7 @@ namespace RenraNexUI.Components
                 ICommand command = null;
                 // Matches on the runtime type's short name, so subclasses with other names fall to
                 // default and no command runs.
-                switch (renraNexObject.GetType().Name)
+                switch (renraNexObject?.GetType().Name)
                 {
                     case nameof(RenraNex.Structures.Structure):
                         command = new RenraNex.Commands.Structures.ModifyColor(renraNexObject.Id, colorDialog.Color.ToSD());
