@@ -223,8 +223,7 @@ namespace RenraNexUI.Components
             StudMachine[] updatedMachineTypes = UpdateTypeFromUIValues(machineTypes, formData) as StudMachine[];
             putAssetPayload = JsonSerializer.Serialize(new { type = typeCategory.ToString(), value = updatedMachineTypes });
 
-            // A false write result is not checked, so the dialog still closes and true is
-            // returned.
+            // A false write result is checked after the switch and keeps the dialog open.
             writeResult = await Api.Post<bool>(Api.ApiType.Auth, "PutUserAssets", putAssetPayload);
             break;
 
@@ -247,6 +246,11 @@ namespace RenraNexUI.Components
           default:
             Log.Error(viewModel.ActiveProject, "5ACD556E-894C-42A1-9BFE-F6D8B7D90C00", "Unknown asset type category.");
             throw new Exception("Unknown asset type category.");
+        }
+
+        if (!writeResult)
+        {
+          throw new Exception("The server did not accept the asset update.");
         }
 
         // The local type library is refreshed so list boxes reflect the server state before the
