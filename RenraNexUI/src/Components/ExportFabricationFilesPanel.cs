@@ -49,7 +49,16 @@ namespace RenraNexUI.Components
             Content = tableLayout;
             // Handlers are removed on unload so the command does not keep this panel reachable.
             UnLoad += ExportFabricationFilesPanel_UnLoad;
+            Load += ExportFabricationFilesPanel_Load;
             
+        }
+
+        private void ExportFabricationFilesPanel_Load(object? sender, EventArgs e)
+        {
+            exportFabricationFilesCommand.Executed -= ExportFabricationFilesButton_Click;
+            exportFabricationFilesCommand.Executed += ExportFabricationFilesButton_Click;
+            UnLoad -= ExportFabricationFilesPanel_UnLoad;
+            UnLoad += ExportFabricationFilesPanel_UnLoad;
         }
 
         private void ExportFabricationFilesPanel_UnLoad(object? sender, EventArgs e)
