@@ -65,19 +65,30 @@ public class ExportStudFilePanel : Panel
                 return;
             }
 
-            // The save runs off the UI thread, so the try/catch here does not catch its
-            // exceptions, and finally clears Loading before the save finishes.
+            // The save runs off the UI thread, so its exceptions are reported from the task
+            // itself, and finally clears Loading before the save finishes.
             Task.Run(() =>
             {
-                RenraNex.Serialization.RenraNexIO.SaveProject(RenraNex.Projects.RenraNexProject.ActiveProject, exportFileDialog.Directory);
+                try
+                {
+                    RenraNex.Serialization.RenraNexIO.SaveProject(RenraNex.Projects.RenraNexProject.ActiveProject, exportFileDialog.Directory);
 
-                // Message boxes must be shown on the UI thread. The path shown is built from the
-                // project name here and is not returned by SaveProject.
-                Application.Instance.Invoke(() =>
-                    MessageBox.Show(
-                        $"Project saved to: {Path.Combine(exportFileDialog.Directory, $"{viewModel.ActiveProject.Name}.stud")}",
-                        "Save Successful",
-                        MessageBoxType.Information));
+                    // Message boxes must be shown on the UI thread. The path shown is built from the
+                    // project name here and is not returned by SaveProject.
+                    Application.Instance.Invoke(() =>
+                        MessageBox.Show(
+                            $"Project saved to: {Path.Combine(exportFileDialog.Directory, $"{viewModel.ActiveProject.Name}.stud")}",
+                            "Save Successful",
+                            MessageBoxType.Information));
+                }
+                catch (Exception ex)
+                {
+                    Application.Instance.Invoke(() =>
+                    {
+                        RenraNex.Logging.Log.Error(viewModel.ActiveProject, "D7251DA5-83EC-48B5-BD76-C713BE1D110C", ex.Message);
+                        MessageBox.Show(ex.Message, "RenraNex Error - D7251DA5-83EC-48B5-BD76-C713BE1D110C", MessageBoxType.Error);
+                    });
+                }
             });
         }
         catch (Exception ex)
