@@ -85,32 +85,39 @@ namespace RenraNexUI.Components.Forms
 
         public override Plane GetModifiedObject()
         {
+            Plane original = DataContext as Plane ?? new Plane();
+
             Triple origin = new Triple(
-                Convert.ToDouble(OriginX.Text),
-                Convert.ToDouble(OriginY.Text),
-                Convert.ToDouble(OriginZ.Text)
+                ParseOr(OriginX.Text, original.Origin.X),
+                ParseOr(OriginY.Text, original.Origin.Y),
+                ParseOr(OriginZ.Text, original.Origin.Z)
             );
 
             Triple X = new Triple(
-                Convert.ToDouble(XX.Text),
-                Convert.ToDouble(XY.Text),
-                Convert.ToDouble(XZ.Text)
+                ParseOr(XX.Text, original.X.X),
+                ParseOr(XY.Text, original.X.Y),
+                ParseOr(XZ.Text, original.X.Z)
             );
 
             Triple Y = new Triple(
-                Convert.ToDouble(YX.Text),
-                Convert.ToDouble(YY.Text),
-                Convert.ToDouble(YZ.Text)
+                ParseOr(YX.Text, original.Y.X),
+                ParseOr(YY.Text, original.Y.Y),
+                ParseOr(YZ.Text, original.Y.Z)
             );
 
             Triple Z = new Triple(
-                Convert.ToDouble(ZX.Text),
-                Convert.ToDouble(ZY.Text),
-                Convert.ToDouble(ZZ.Text)
+                ParseOr(ZX.Text, original.Z.X),
+                ParseOr(ZY.Text, original.Z.Y),
+                ParseOr(ZZ.Text, original.Z.Z)
             );
 
             // The new plane is built from the origin and the X and Y rows.
             return new Plane(origin, X, Y);
+        }
+
+        private static double ParseOr(string text, double fallback)
+        {
+            return double.TryParse(text, out double value) ? value : fallback;
         }
     }
 }
