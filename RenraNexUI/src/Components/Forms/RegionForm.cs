@@ -19,17 +19,17 @@ namespace RenraNexUI.Components.Forms
     /// </summary>
     public class RegionForm : SFObjectForm
     {
-        private readonly TextBox NameTextBox;
-        private readonly ColorPicker ColorPicker;
-        private readonly ListBox AssembliesListBox;
-        private readonly ListBox MembersListBox;
-        private readonly TextBox IdTextBox;
-        private readonly Button ParentRegionButton;
-        private readonly ListBox ChildRegionsListBox;
-        private readonly DropDown RecipeDropDown;
+        private readonly TextBox NameTextBox = new TextBox();
+        private readonly ColorPicker ColorPicker = new ColorPicker();
+        private readonly ListBox AssembliesListBox = new ListBox();
+        private readonly ListBox MembersListBox = new ListBox();
+        private readonly TextBox IdTextBox = new TextBox();
+        private readonly Button ParentRegionButton = new Button();
+        private readonly ListBox ChildRegionsListBox = new ListBox();
+        private readonly DropDown RecipeDropDown = new DropDown();
         private readonly PlaneForm PlaneForm;
-        private readonly TextBox ExtentsTextBox;
-        private readonly CheckBox IsIndepentCheckBox;
+        private readonly TextBox ExtentsTextBox = new TextBox();
+        private readonly CheckBox IsIndepentCheckBox = new CheckBox();
         public TableLayout Layout { get; set; }
 
         /// <summary>
@@ -126,7 +126,8 @@ namespace RenraNexUI.Components.Forms
             nr.Color = this.ColorPicker.Value.ToSD();
             // SelectedIndex indexes the visible recipes, so it depends on the filter in the
             // constructor.
-            nr.Recipe = TypeLibrary.Instance.Recipes.Where(r => r.IsVisible).ToList()[this.RecipeDropDown.SelectedIndex];
+            if (this.RecipeDropDown.SelectedIndex >= 0)
+                nr.Recipe = TypeLibrary.Instance.Recipes.Where(r => r.IsVisible).ToList()[this.RecipeDropDown.SelectedIndex];
             nr.Plane = this.PlaneForm.GetModifiedObject();
             return nr;
         }
