@@ -97,7 +97,7 @@ namespace RenraNexUI.Components
             }
 
             // A command runs only on a real change, so focus changes alone add no command.
-            if(viewModel.ActiveProject.Name != activeProjectName.Text)
+            if(viewModel.ActiveProject != null && viewModel.ActiveProject.Name != activeProjectName.Text)
             {
                 var command = new RenraNex.Commands.Project.ModifyName(activeProjectName.Text);
                 CommandManager.Instance.Execute(command);
