@@ -67,6 +67,8 @@ public class ImportStudFilePanel : Panel
             {
                 foreach (string file in importFileDialog.Filenames)
                 {
+                    try
+                    {
                     RenraNex.Projects.RenraNexProject project = RenraNex.Serialization.RenraNexIO.LoadProject(file);
 
                     RenraNex.Commands.Project.ImportProject command = new(project);
@@ -80,6 +82,15 @@ public class ImportStudFilePanel : Panel
                         viewModel.Loading = false;
                         viewModel.ActiveTab = 1;
                     });
+                    }
+                    catch (Exception ex)
+                    {
+                        Application.Instance.Invoke(() =>
+                        {
+                            RenraNex.Logging.Log.Error(viewModel.ActiveProject, "B220E099-771E-4342-88D4-E349E461A293", ex.Message);
+                            MessageBox.Show(ex.Message, "RenraNex Error - B220E099-771E-4342-88D4-E349E461A293", MessageBoxType.Error);
+                        });
+                    }
                 }
             });
         }
