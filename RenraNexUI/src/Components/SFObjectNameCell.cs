@@ -34,10 +34,13 @@ public class SFObjectNameCell : CustomCell
             {
                 this.renraNexObject = renraNexObject;
                 textBox = new Label { Text = renraNexObject.Name };
+                panel.Content = textBox;
             }
-            // If the column value is not a RenraNexObject, the Label from the previously
-            // configured row stays in the cell.
-            panel.Content = textBox;
+            else
+            {
+                // If the column value is not a RenraNexObject, the cell is left empty.
+                panel.Content = null;
+            }
         }
 
         base.OnConfigureCell(args, control);
