@@ -24,6 +24,7 @@ namespace RenraNexUI.Components
         /// so only the last key within the delay runs a search.
         /// </summary>
         private CancellationTokenSource searchCancellationTokenSource = new CancellationTokenSource();
+        private Timer searchTimer;
         private Command expandAllCommand = new Command();
         private Command collaspeAllCommand = new Command();
 
@@ -73,8 +74,9 @@ namespace RenraNexUI.Components
             ViewModel.Loading = true;
 
             // Debounces the filter: the search runs 500 ms after the last key, once. The timer is
-            // not kept in a field.
-            Timer timer = new Timer(SearchFunction, searchCancellationTokenSource.Token, 500, Timeout.Infinite);
+            // kept in a field.
+            searchTimer?.Dispose();
+            searchTimer = new Timer(SearchFunction, searchCancellationTokenSource.Token, 500, Timeout.Infinite);
         }
 
         /// <summary>
