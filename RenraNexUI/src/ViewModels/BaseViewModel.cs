@@ -410,9 +410,9 @@ namespace RenraNexUI.ViewModels
                 else
                 {
                     Log.Error(ActiveProject, "211A6220-0CC5-4AEB-BF24-9E531488BC36", "Modified structure not contained in project or model");
-                    // An id found in neither the project nor the view throws, and
-                    // ModifiedStructures is left uncleared.
-                    throw new Exception("Modified structure not contained in project or model");
+                    // An id found in neither the project nor the view needs no view change and
+                    // is skipped.
+                    continue;
                 }
             }
 
