@@ -130,7 +130,7 @@ namespace RenraNexUI.Components
     }
 
     /// <summary>
-    /// Cell that shows an assembly's name as a label; other values leave the panel as it was.
+    /// Cell that shows an assembly's name as a label; other values clear the panel.
     /// </summary>
     public class AssemblyCell : CustomCell
     {
@@ -163,6 +163,10 @@ namespace RenraNexUI.Components
                     };
 
                     panel.Content = label;
+                }
+                else
+                {
+                    panel.Content = null;
                 }
             }
 
