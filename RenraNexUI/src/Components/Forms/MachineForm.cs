@@ -81,15 +81,20 @@ namespace RenraNexUI.Components.Forms
 			// This is the same object passed to the constructor, mutated and returned rather than
 			// copied.
 			var machine = DataContext as StudMachine;
+
+			// Empty or non-numeric text throws FormatException before anything is written, so the
+			// machine stays unchanged.
+			double width = Convert.ToDouble(WidthTextBox.Text);
+			double height = Convert.ToDouble(HeightTextBox.Text);
+			double ribbedHeight = Convert.ToDouble(RibbedHeightTextBox.Text);
+			double lipWidth = Convert.ToDouble(LipWidthTextBox.Text);
+
 			machine.Name = NameTextBox.Text;
 			machine.Color = ColorPicker.Value.ToSD();
-
-			// Empty or non-numeric text throws FormatException, and any fields assigned above stay
-			// changed.
-			machine.Width = Convert.ToDouble(WidthTextBox.Text);
-			machine.Height = Convert.ToDouble(HeightTextBox.Text);
-			machine.RibbedHeight = Convert.ToDouble(RibbedHeightTextBox.Text);
-			machine.LipWidth = Convert.ToDouble(LipWidthTextBox.Text);
+			machine.Width = width;
+			machine.Height = height;
+			machine.RibbedHeight = ribbedHeight;
+			machine.LipWidth = lipWidth;
 			// An indeterminate (null) check state counts as false.
 			machine.SupportsRibbedStuds = SupportsRibbedStudsCheckBox.Checked.GetValueOrDefault();
 
