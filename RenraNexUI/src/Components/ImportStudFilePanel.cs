@@ -52,6 +52,7 @@ public class ImportStudFilePanel : Panel
 
     private void ImportFileButton_Click(object sender, EventArgs e)
     {
+        bool importStarted = false;
         viewModel.Loading = true;
 
         try
@@ -61,7 +62,7 @@ public class ImportStudFilePanel : Panel
             if (result != DialogResult.Ok)
                 return;
 
-            // finally clears Loading as soon as the task starts. A file that fails inside the task
+            // The task clears Loading once every file is done. A file that fails inside the task
             // is reported from the task itself.
             Task.Run(() =>
             {
@@ -79,7 +80,6 @@ public class ImportStudFilePanel : Panel
                     // content.
                     Application.Instance.Invoke(() =>
                     {
-                        viewModel.Loading = false;
                         viewModel.ActiveTab = 1;
                     });
                     }
@@ -92,7 +92,9 @@ public class ImportStudFilePanel : Panel
                         });
                     }
                 }
+                Application.Instance.Invoke(() => viewModel.Loading = false);
             });
+            importStarted = true;
         }
         catch (Exception ex)
         {
@@ -101,7 +103,8 @@ public class ImportStudFilePanel : Panel
         }
         finally
         {
-            viewModel.Loading = false;
+            if (!importStarted)
+                viewModel.Loading = false;
         }
     }
 }
