@@ -247,6 +247,7 @@ namespace RenraNex.UI.Components
                 string dataArg = "";
 
                 RenraNexObject[] assetArray;
+                bool writeResult = false;
 
                 switch (typeCategory)
                 {
@@ -261,7 +262,7 @@ namespace RenraNex.UI.Components
                         // item.
                         StudMachine[] tempMachineArray = UpdateTypeFromUIValues(assetArray, formData) as StudMachine[];
                         dataArg = System.Text.Json.JsonSerializer.Serialize<dynamic>(new { type = typeCategory.ToString(), objects = tempMachineArray });
-                        await Api.Post<bool>(Api.ApiType.TypeScriptApi, "PutUserAssets", dataArg);
+                        writeResult = await Api.Post<bool>(Api.ApiType.TypeScriptApi, "PutUserAssets", dataArg);
 
                         break;
                     case CategoryType.MemberTypes:
@@ -269,18 +270,23 @@ namespace RenraNex.UI.Components
                         assetArray = updatedMemberTypes;
                         MemberType[] tempMemberArray = UpdateTypeFromUIValues(assetArray, formData) as MemberType[];
                         dataArg = System.Text.Json.JsonSerializer.Serialize<dynamic>(new { type = typeCategory.ToString(), objects = tempMemberArray });
-                        await Api.Post<bool>(Api.ApiType.TypeScriptApi, "PutUserAssets", dataArg);
+                        writeResult = await Api.Post<bool>(Api.ApiType.TypeScriptApi, "PutUserAssets", dataArg);
                         break;
                     case CategoryType.ConnectionTypes:
                         ConnectionType[] updatedConnectionTypes = await Api.Post<ConnectionType[]>(Api.ApiType.TypeScriptApi, "GetUserAssets", categoryArg);
                         assetArray = updatedConnectionTypes;
                         ConnectionType[] tempConnectionArray = UpdateTypeFromUIValues(assetArray, formData) as ConnectionType[];
                         dataArg = System.Text.Json.JsonSerializer.Serialize<dynamic>(new { type = typeCategory.ToString(), objects = tempConnectionArray });
-                        await Api.Post<bool>(Api.ApiType.TypeScriptApi, "PutUserAssets", dataArg);
+                        writeResult = await Api.Post<bool>(Api.ApiType.TypeScriptApi, "PutUserAssets", dataArg);
                         break;
                     default:
                         Log.Error(viewModel.ActiveProject, "5ACD556E-894C-42A1-9BFE-F6D8B7D90C00", ("Unknown asset type category."));
                         throw new Exception("Unknown asset type category.");
+                }
+
+                if (!writeResult)
+                {
+                    throw new Exception("The server did not accept the asset update.");
                 }
 
                 // The library is reloaded after the write so the list shows the server's state
