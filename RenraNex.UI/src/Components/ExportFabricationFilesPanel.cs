@@ -32,6 +32,15 @@ namespace RenraNex.UI.Components
             Content = exportFabricationFilesTable;
 
             UnLoad += ExportFabricationFilesPanel_UnLoad;
+            Load += ExportFabricationFilesPanel_Load;
+        }
+
+        private void ExportFabricationFilesPanel_Load(object sender, EventArgs e)
+        {
+            exportFabricationFilesCommand.Executed -= ExportFabricationFilesButton_Click;
+            exportFabricationFilesCommand.Executed += ExportFabricationFilesButton_Click;
+            UnLoad -= ExportFabricationFilesPanel_UnLoad;
+            UnLoad += ExportFabricationFilesPanel_UnLoad;
         }
 
         private void ExportFabricationFilesPanel_UnLoad(object sender, EventArgs e)
