@@ -82,14 +82,21 @@ namespace RenraNex.UI.Components.Forms
 
     public override Plane GetModifiedObject()
     {
-      Point3d origin = new Point3d(Convert.ToDouble(OriginX.Text), Convert.ToDouble(OriginY.Text), Convert.ToDouble(OriginZ.Text));
-      var x = new Vector3d(Convert.ToDouble(XX.Text), Convert.ToDouble(XY.Text), Convert.ToDouble(XZ.Text));
-      var y = new Vector3d(Convert.ToDouble(YX.Text), Convert.ToDouble(YY.Text), Convert.ToDouble(YZ.Text));
-      // The Z vector is parsed, so a bad Z entry still throws, but it is not passed to the new
-      // plane; the plane is built from the origin and X and Y only.
-      var z = new Vector3d(Convert.ToDouble(ZX.Text), Convert.ToDouble(ZY.Text), Convert.ToDouble(ZZ.Text));
+      // A box that does not hold a number keeps the passed plane's value.
+      Plane original = DataContext as Plane ?? new Plane();
+      Point3d origin = new Point3d(ParseOr(OriginX.Text, original.Origin.X), ParseOr(OriginY.Text, original.Origin.Y), ParseOr(OriginZ.Text, original.Origin.Z));
+      var x = new Vector3d(ParseOr(XX.Text, original.X.X), ParseOr(XY.Text, original.X.Y), ParseOr(XZ.Text, original.X.Z));
+      var y = new Vector3d(ParseOr(YX.Text, original.Y.X), ParseOr(YY.Text, original.Y.Y), ParseOr(YZ.Text, original.Y.Z));
+      // The Z vector is parsed but not passed to the new plane; the plane is built from the
+      // origin and X and Y only.
+      var z = new Vector3d(ParseOr(ZX.Text, original.Z.X), ParseOr(ZY.Text, original.Z.Y), ParseOr(ZZ.Text, original.Z.Z));
 
       return new Plane(origin, x, y);
+    }
+
+    private static double ParseOr(string text, double fallback)
+    {
+      return double.TryParse(text, out double value) ? value : fallback;
     }
   }
 }
