@@ -63,6 +63,13 @@ namespace RenraNex.UI.Tests
             var vm = new TestViewModel { ActiveProject = project };
             PickedFolder.Next = folder;
 
+            ClickExportAndWaitForTheMessage(vm);
+            Assert.StartsWith("Save Successful", Messages.Shown.Single());
+            Assert.Equal("S1", Assert.Single(RenraNex.Serialization.RenraNexIO.LoadProject(Path.Combine(folder, "Wall_A.stud")).Structures).Name);
+        }
+
+        private static void ClickExportAndWaitForTheMessage(TestViewModel vm)
+        {
             Form window = Ui.Run(() =>
             {
                 var panel = new ExportStudFilePanel(vm);
@@ -73,8 +80,6 @@ namespace RenraNex.UI.Tests
 
             Assert.True(Ui.WaitFor(() => Messages.Shown.Any()), "no message after the export");
             Ui.Run(window.Close);
-            Assert.StartsWith("Save Successful", Messages.Shown.Single());
-            Assert.Equal("S1", Assert.Single(RenraNex.Serialization.RenraNexIO.LoadProject(Path.Combine(folder, "Wall_A.stud")).Structures).Name);
         }
 
         [Fact]
@@ -93,6 +98,17 @@ namespace RenraNex.UI.Tests
             Assert.StartsWith("RenraNex Error", Messages.Shown.Single());
             Assert.Empty(Directory.EnumerateFiles(folder));
             Assert.False(vm.Loading);
+        }
+
+        [Fact]
+        public void ExportPanelReportsAnErrorWhenTheSaveFails()
+        {
+            var vm = new TestViewModel { ActiveProject = Model.NewProject("Wall_A") };
+            Directory.CreateDirectory(Path.Combine(folder, "Wall_A.stud"));
+            PickedFolder.Next = folder;
+
+            ClickExportAndWaitForTheMessage(vm);
+            Assert.StartsWith("RenraNex Error", Messages.Shown.Single());
         }
 
         [Fact]

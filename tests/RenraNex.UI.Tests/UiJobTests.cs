@@ -14,6 +14,8 @@ using RenraNex.UI.Components.Forms;
 using RenraNex.UI.Recipes.Core.Kits.MemberTrees;
 using RenraNex.UI.Recipes.Eto.Kits;
 using RenraNex.UI.Recipes.Eto.Views;
+using RenraNex.UI.ViewModels.Services.ControlModes;
+using RenraNex.UI.ViewModels.Services.ControlModes.ChangeHandling;
 using STUDIO.Auth.Cognito;
 using STUDIO.Core.DataStructures.Trees.Ops;
 using Xunit;
@@ -194,6 +196,17 @@ namespace RenraNex.UI.Tests
             Assert.Equal("Stud-A", NameNow());
             Assert.True(CommandManager.Instance.Undo());
             Assert.Equal("A", NameNow());
+        }
+
+        [Fact]
+        public void DeletingBothControlsOfAMemberResolvesToOneDelete()
+        {
+            var member = Model.AddWall(Model.NewProject()).Members.First();
+            var tracker = new ControlChangeTracker<Member, object, Guid>();
+            foreach (var control in new[] { Guid.NewGuid(), Guid.NewGuid() })
+                tracker.Add(new ControlChange<Member, object, Guid>(new RichControlBinding<Member, object, Guid>(null, control, member, member.StructureId), ControlChangeType.Delete));
+
+            Assert.Same(member, Assert.Single(tracker.Resolve().Delete).RenraNexObject);
         }
 
         /// <summary>Selects the step with this label in the step library, as a click on it does.</summary>
