@@ -151,7 +151,7 @@ namespace RenraNex.GH.Core.Params
                 return true;
             }
 
-            return base.CastTo(out target);
+            return base.CastTo(ref target);
         }
 
         public void DrawViewportMeshes(GH_PreviewMeshArgs args)
