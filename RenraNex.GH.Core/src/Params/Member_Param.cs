@@ -36,7 +36,7 @@ namespace RenraNex.GH.Core.Params
         public bool IsBakeCapable => true;
 
         /// <inheritdoc/>
-        public BoundingBox ClippingBox { get; }
+        public BoundingBox ClippingBox => Preview_ComputeClippingBox();
 
         /// <inheritdoc/>
         public void DrawViewportMeshes(IGH_PreviewArgs args)
