@@ -42,7 +42,7 @@ namespace RenraNex.GH.Core.Params
         public bool Hidden { get; set; }
 
         /// <inheritdoc/>
-        public BoundingBox ClippingBox { get; }
+        public BoundingBox ClippingBox => Preview_ComputeClippingBox();
 
         /// <inheritdoc/>
         public void DrawViewportMeshes(IGH_PreviewArgs args)
