@@ -70,9 +70,8 @@ namespace RenraNexGH.Drawing
             var geometry = new List<List<GeometryBase>>();
             foreach (var p in geo.Paths)
             {
-                // Every item is cast to GH_Rectangle, so any other geometry type throws an invalid
-                // cast.
-                var innerGeo = geo.get_DataList(p).Select(i => (GeometryBase)((GH_Rectangle)i).Value.ToNurbsCurve()).ToList();
+                // Rectangles become NURBS curves; any other geometry is converted to its GeometryBase.
+                var innerGeo = geo.get_DataList(p).Select(i => i is GH_Rectangle rect ? (GeometryBase)rect.Value.ToNurbsCurve() : GH_Convert.ToGeometryBase(i)).ToList();
                 geometry.Add(innerGeo);
             }
 
