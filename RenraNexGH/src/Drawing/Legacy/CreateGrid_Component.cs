@@ -80,9 +80,8 @@ namespace RenraNexGH.Drawing.Legacy
 
             foreach (GH_Path path in geometryGooTree.Paths)
             {
-                // Every item is cast to GH_Rectangle, so any other geometry in the tree throws an
-                // invalid cast.
-                var geometryList = geometryGooTree.get_DataList(path).Select(i => (GeometryBase)((GH_Rectangle)i).Value.ToNurbsCurve()). ToList();
+                // Rectangles become NURBS curves; any other geometry is converted to its geometry base.
+                var geometryList = geometryGooTree.get_DataList(path).Select(i => i is GH_Rectangle rect ? (GeometryBase)rect.Value.ToNurbsCurve() : GH_Convert.ToGeometryBase(i)). ToList();
                 nestedLists.Add(geometryList);
             }
 
