@@ -79,8 +79,8 @@ namespace RenraNexGH.Drawing.Members
 
             // An empty Y list defaults to the bottom and top, which spans the full member height.
             if (finalYCoverage.Count == 0) { finalYCoverage = new List<RenraNex.Members.YJustification>(2) { RenraNex.Members.YJustification.Bottom, RenraNex.Members.YJustification.Top }; }
-            // An empty X list defaults to two Left entries.
-            if (finalXCoverage.Count == 0) { finalXCoverage = new List<RenraNex.Members.XJustification>(2) { RenraNex.Members.XJustification.Left, RenraNex.Members.XJustification.Left }; }
+            // An empty X list defaults to the left and right, which spans the full member width.
+            if (finalXCoverage.Count == 0) { finalXCoverage = new List<RenraNex.Members.XJustification>(2) { RenraNex.Members.XJustification.Left, RenraNex.Members.XJustification.Right }; }
 
             return new OperationRectangle()
             {
