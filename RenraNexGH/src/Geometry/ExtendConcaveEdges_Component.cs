@@ -66,13 +66,13 @@ namespace RenraNexGH.Geometry
             if (direction != Vector3d.Unset)
             {
                 var dir = direction.ToTriple();
-                // The direction is projected onto the subdivision's plane and only X and Y are
-                // kept, so any component along the plane normal is discarded.
+                // The direction is projected onto the subdivision's plane and expressed along the
+                // plane's X and Y axes, so any component along the plane normal is discarded.
                 var matrix = STUDIO.Core.Geometry.Transform.CreateNormalProjection(gh_psub.Plane3d.Normal.ToTriple());
 
                 dir.Transform(matrix);
 
-                operation.PreferredExtensionDirection = new STUDIO.Core.Geometry.Vector2d(dir.X, dir.Y);
+                operation.PreferredExtensionDirection = new STUDIO.Core.Geometry.Vector2d(direction * gh_psub.Plane3d.XAxis, direction * gh_psub.Plane3d.YAxis);
             }
 
             var output = operation.Execute();
