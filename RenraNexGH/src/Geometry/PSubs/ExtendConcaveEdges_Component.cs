@@ -63,9 +63,9 @@ namespace RenraNexGH.Geometry.PSubs
 
                 in3d.Transform(transform);
 
-                // X and Y are taken straight from the projected vector, which matches the PSub's
-                // 2D frame only when that frame lines up with these axes.
-                extendConcaveEdges_SOp.PreferredExtensionDirection = new STUDIO.Core.Geometry.Vector2d(in3d.X, in3d.Y);
+                // X and Y are measured along the plane's own axes, so they match the PSub's 2D frame.
+                Plane psubPlane = planarSubdivision_GH.Plane3d;
+                extendConcaveEdges_SOp.PreferredExtensionDirection = new STUDIO.Core.Geometry.Vector2d(preferreDirection * psubPlane.XAxis, preferreDirection * psubPlane.YAxis);
             }
 
             var newPSub = extendConcaveEdges_SOp.Execute();
