@@ -160,9 +160,9 @@ namespace RenraNexGH.Params
                 // up to 0.3 inflate it by 0.3 on every side.
                 var bbox = new BoundingBox(members.SelectMany(m => new List<Point3d> { m.Axis.Start.ToPoint3d(), m.Axis.End.ToPoint3d() }));
 
-                // Max throws when an assembly has no members.
-                var maxWidth = members.Select(m => m.MemberType.Width).Max();
-                var maxHeight = members.Select(m => m.MemberType.Height).Max();
+                // When an assembly has no members, width and height fall back to their default.
+                var maxWidth = members.Select(m => m.MemberType.Width).DefaultIfEmpty().Max();
+                var maxHeight = members.Select(m => m.MemberType.Height).DefaultIfEmpty().Max();
                 var displacement = Math.Max(maxWidth, maxHeight);
 
                 bbox.Inflate(displacement);
