@@ -64,7 +64,7 @@ namespace RenraNexGH.Regions.Packs
                 pack = new SideBTwinMember(pack, d);
             if (TryGetParamItem<GH_EdgeStrategy, IEdgeStrategy>(DA, 4, out IEdgeStrategy e))
                 pack = new EndsMember(pack, e);
-            if (TryGetParamList<GH_FaceStrategy, IFaceStrategy>(DA, 6, out List<IFaceStrategy> fac))
+            if (TryGetParamList<GH_FaceStrategy, IFaceStrategy>(DA, 5, out List<IFaceStrategy> fac))
                 pack = new FaceDecorator(pack, fac);
             return pack;
         }
