@@ -37,9 +37,9 @@ namespace RenraNexGH.Structures
             // The count is optional; when no value arrives, MergeCharacterCount keeps its default
             // of 0.
             DA.GetData(1, ref MergeCharacterCount);
-            // The input structure is passed on directly rather than duplicated, so the merge works
-            // on that same instance.
-            Structure Structure = WrappedStructure.Value;
+            // The input structure is duplicated before merging, so the merge does not alter the
+            // upstream instance.
+            Structure Structure = ((GH_Structure)WrappedStructure.Duplicate()).Value;
             // A count of zero or less sets the second argument to true, so 0 and -3 both select
             // that mode; a positive count such as 4 passes false along with 4.
             StructurePostProcessor.MergeNamesOfLikeMembers(Structure, MergeCharacterCount <= 0, MergeCharacterCount);
