@@ -46,7 +46,7 @@ namespace RenraNexGH.Utility
             Type params_type = obj.GetType();
 
             // A null options argument means the System.Text.Json defaults are used.
-            var json_strings = JsonSerializer.Serialize(obj, params_type, null);
+            var json_strings = JsonSerializer.Serialize(obj, params_type, (JsonSerializerOptions)null);
 
             DA.SetData(0, json_strings);
         }
