@@ -80,9 +80,8 @@ namespace RenraNex.GH.Drawing.Legacy
             var geometry = new List<List<GeometryBase>>();
             foreach (var path in geometry_gh.Paths)
             {
-                // Every item is cast to a rectangle, so any other geometry type throws an invalid
-                // cast.
-                var list = geometry_gh.get_DataList(path).Select(i => (GeometryBase)((GH_Rectangle)i).Value.ToNurbsCurve()).ToList();
+                // Rectangles are converted to curves; any other geometry is converted directly.
+                var list = geometry_gh.get_DataList(path).Select(i => i is GH_Rectangle rect ? (GeometryBase)rect.Value.ToNurbsCurve() : GH_Convert.ToGeometryBase(i)).ToList();
                 geometry.Add(list);
             }
 

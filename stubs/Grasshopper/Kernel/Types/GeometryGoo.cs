@@ -1,4 +1,4 @@
-// Stand-in for Grasshopper (Grasshopper is not available here): goo for Rhino geometry types and their casts.
+// Stand-in for Grasshopper (Grasshopper is not available here): goo for Rhino geometry types and their casts, and GH_Convert to geometry.
 using Rhino.Geometry;
 
 namespace Grasshopper.Kernel.Types
@@ -377,5 +377,23 @@ namespace Grasshopper.Kernel.Types
             if (GooConvert.Unwrap(source) is Transform x) { m_value = x; return true; }
             return false;
         }
+    }
+}
+
+namespace Grasshopper.Kernel
+{
+    public static class GH_Convert
+    {
+        /// <summary>The Rhino geometry that goo or a value holds, or null when it holds none.</summary>
+        public static GeometryBase ToGeometryBase(object data) => Types.GooConvert.Unwrap(data) switch
+        {
+            GeometryBase g => g,
+            Point3d p => new Point(p),
+            Line l => new LineCurve(l),
+            Polyline pl => new PolylineCurve(pl),
+            Rectangle3d r => r.ToNurbsCurve(),
+            Box b => b.ToBrep(),
+            _ => null,
+        };
     }
 }
