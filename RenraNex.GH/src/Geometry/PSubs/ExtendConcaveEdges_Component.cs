@@ -59,11 +59,11 @@ namespace RenraNex.GH.Geometry.PSubs
       if (dir != Vector3d.Unset)
       {
         var v = dir.ToStudioVector3d();
-        // The 3D vector is projected along the plane normal, and its X and Y are taken as the 2D
-        // direction. This assumes the projected vector's X and Y lie in the PSub's 2D frame.
+        // The 3D vector is projected along the plane normal, and its components along the plane's
+        // X and Y axes are taken as the 2D direction in the PSub's frame.
         var mat = Transform.CreateNormalProjection(psub.Plane3d.Normal.ToStudioVector3d());
         v.Transform(mat);
-        op.PreferredExtensionDirection = new Vector2d(v.X, v.Y);
+        op.PreferredExtensionDirection = new Vector2d(dir * psub.Plane3d.XAxis, dir * psub.Plane3d.YAxis);
       }
       var psub_new = op.Execute();
 
