@@ -33,7 +33,10 @@ namespace GH_IO.Serialization
         double GetDouble(string itemName);
         string GetString(string itemName);
         GH_Version GetVersion(string itemName);
+        void AddMessage(string m, GH_Message_Type t);
     }
+
+    public enum GH_Message_Type { info, warning, error }
 
     /// <summary>One node of the chunk tree: named items plus named (and indexed) child chunks.</summary>
     public class GH_Chunk : GH_IWriter, GH_IReader
@@ -69,6 +72,9 @@ namespace GH_IO.Serialization
         public double GetDouble(string itemName) => Get<double>(itemName);
         public string GetString(string itemName) => Get<string>(itemName);
         public GH_Version GetVersion(string itemName) => Get<GH_Version>(itemName);
+
+        /// <summary>Grasshopper adds this to the archive's message log; the stand-in keeps none.</summary>
+        public void AddMessage(string m, GH_Message_Type t) { }
 
         private T Get<T>(string itemName)
         {

@@ -135,8 +135,8 @@ namespace RenraNex.GH.IO.Trees
             }
 
             // A missing chunk leaves json null and deserialization throws; the catch resets to an
-            // empty recipe and still reports success, so documents saved without a recipe still
-            // load.
+            // empty recipe and still reports success when the chunk is absent, so documents saved
+            // without a recipe still load. A recipe that is present but unreadable is reported.
             try
             {
                 string json = reader.FindChunk("MemberTreeRecipe", 1)?.GetString("Json");
@@ -144,10 +144,15 @@ namespace RenraNex.GH.IO.Trees
                          ?? new List<ITreeOp<Member>>();
                 return true;
             }
-            catch
+            catch (Exception ex)
             {
                 _ops = new List<ITreeOp<Member>>();
-                return true;
+                if (reader.FindChunk("MemberTreeRecipe", 1) == null)
+                {
+                    return true;
+                }
+                reader.AddMessage("Member tree recipe could not be read: " + ex.Message, GH_IO.Serialization.GH_Message_Type.error);
+                return false;
             }
         }
 
