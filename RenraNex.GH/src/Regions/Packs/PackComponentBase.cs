@@ -78,7 +78,7 @@ namespace RenraNex.GH.Regions.Packs
             if (TryGetParamItem<GH_EdgeStrategy, IEdgeStrategy>(DA, 2, out var sideAT)) workingPack = new SideATwinMember(workingPack, sideAT);
             if (TryGetParamItem<GH_EdgeStrategy, IEdgeStrategy>(DA, 3, out var sideBT)) workingPack = new SideBTwinMember(workingPack, sideBT);
             if (TryGetParamItem<GH_EdgeStrategy, IEdgeStrategy>(DA, 4, out var ends)) workingPack = new EndsMember(workingPack, ends);
-            if (TryGetParamList<GH_FaceStrategy, IFaceStrategy>(DA, 6, out var faces)) workingPack = new FaceDecorator(workingPack, faces);
+            if (TryGetParamList<GH_FaceStrategy, IFaceStrategy>(DA, 5, out var faces)) workingPack = new FaceDecorator(workingPack, faces);
 
             return workingPack;
         }
