@@ -168,8 +168,8 @@ namespace RenraNexGH.IO.Trees
             if (!base.Read(reader))
                 return false;
 
-            // Files without a recipe chunk, or with JSON that fails to deserialize, load with an
-            // empty recipe, and the component still reads as a success.
+            // Files without a recipe chunk load with an empty recipe, and the component still
+            // reads as a success. A recipe that is present but unreadable is reported.
             try
             {
                 var chunk = reader.FindChunk("MemberTreeRecipe", 1);
@@ -181,10 +181,13 @@ namespace RenraNexGH.IO.Trees
 
                 return true;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 _ops = new List<ITreeOp<Member>>();
-                return true;
+                if (reader.FindChunk("MemberTreeRecipe", 1) == null)
+                    return true;
+                reader.AddMessage("Member tree recipe could not be read: " + ex.Message, GH_Message_Type.error);
+                return false;
             }
         }
 
