@@ -1,4 +1,6 @@
-// Components whose solve lost an input: optional defaults that never applied, a tolerance never handed on.
+// Components whose solve lost an input: optional defaults that never applied, a tolerance never handed on,
+// face strategies read from a slot past the pack's last input.
+using Grasshopper.Kernel;
 using Grasshopper.Kernel.Types;
 using RenraNex.GH.Core.Params;
 using RenraNex.GH.Drawing.Draw;
@@ -54,6 +56,19 @@ namespace RenraNex.GH.Tests
             var members = add.Out<Structure>(0).Single().Members.ToList();
             Assert.Equal(new[] { 1, 1, 0 }, members.Select(m => m.Operations.Count));
             Assert.Equal(1200, members[0].Axis.PointAtParameter(members[0].Operations.Single().Location).Z, 6);
+        }
+
+        [Fact]
+        public void PackFaceStrategiesWrapThePack()
+        {
+            var pack = new RenraNex.GH.Regions.Packs.EmptyPack();
+            for (int i = 1; i <= 6; i++) pack.Params.RegisterInputParam(pack.CreateParameter(GH_ParameterSide.Input, i), i);
+            var strategy = new RenraNex.Regions.Strategies.Face.ParallelMembers();
+            pack.Set(6, new GH_FaceStrategy(strategy));
+            pack.SolveBehindSignIn();
+
+            var face = Assert.IsType<RenraNex.Regions.Strategies.Packs.Decorators.FaceDecorator>(pack.Out(0).Single().ScriptVariable());
+            Assert.Same(strategy, face.Strategies.Single());
         }
     }
 }

@@ -97,6 +97,26 @@ namespace RenraNex.GH.Tests
             Assert.NotEmpty(deconstruct.Out(4));
         }
 
+        [Fact]
+        public void ConcaveCornerOfAPSubOnTheYZPlaneExtendsAlongTheGivenDirection()
+        {
+            // An L on the YZ plane, whose X axis is world Y: its inner corner at y = z = 1000.
+            var corners = new[] { (0, 0), (2000, 0), (2000, 1000), (1000, 1000), (1000, 2000), (0, 2000) }.Select(p => new Point3d(0, p.Item1, p.Item2)).ToList();
+            var create = new CreatePSub_Component();
+            create.Set(0, corners.Select((p, i) => (object)new LineCurve(p, corners[(i + 1) % corners.Count])).ToArray());
+            create.Set(1, new Plane(Point3d.Origin, Vector3d.YAxis, Vector3d.ZAxis));
+            create.SolveBehindSignIn();
+
+            var extend = new ExtendConcaveEdges_Component();
+            extend.Set(0, create.Out(0).Single());
+            extend.Set(2, Vector3d.YAxis);
+            extend.SolveBehindSignIn();
+
+            // Along world Y, the corner's edge at z = 1000 is extended to the edge at y = 0.
+            var edges = ((GH_PSub)extend.Out(0).Single()).Edges;
+            Assert.Contains(edges, l => Math.Round(l.From.Z) == 1000 && Math.Round(l.To.Z) == 1000 && Math.Round(l.From.Y + l.To.Y) == 1000);
+        }
+
         internal static IGH_Goo WallPSub(double width, double height)
         {
             var create = new CreatePSub_Component();
