@@ -161,9 +161,9 @@ namespace RenraNex.Members
             if (section == StudSection.U)
                 sectionString = "T";
 			// For example width 3.625, height 1.625 and thickness 0.001 give "362S162-1". U
-			// sections use "T". Thickness is scaled by 1000 and formatted with the current
+			// sections use "T". Thickness is scaled by 1000 and formatted with the invariant
 			// culture.
-			return ConvertNumberForStudName(width) + sectionString + ConvertNumberForStudName(height) + "-" + (materialThickness * 1000).ToString();
+			return ConvertNumberForStudName(width) + sectionString + ConvertNumberForStudName(height) + "-" + (materialThickness * 1000).ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
 
 		private static string ConvertNumberForStudName( double number)
