@@ -73,7 +73,7 @@ namespace RenraNex.Members
                 // members equal within tolerance still hash alike.
                 hash = (hash * 31) + op.Name.GetHashCode();
             }
-            hash = hash ^ obj.MemberType.GetHashCode();
+            hash = hash ^ (obj.MemberType?.GetHashCode() ?? 0);
             if (!this.IgnoreName)
             {
                 if (this.NumOfNameCharsToConsider > 0)
