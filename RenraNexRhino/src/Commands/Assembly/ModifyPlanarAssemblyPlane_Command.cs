@@ -37,6 +37,7 @@ namespace RenraNexRhino.Commands.Assembly
 			using (var get = new GetOption())
 			{
 				get.SetCommandPrompt("Options");
+				get.AcceptNothing(true);
 
 				var flipXToggle = new OptionToggle(true, "false", "true");
 				get.AddOptionToggle("FlipX", ref flipXToggle);
@@ -47,7 +48,10 @@ namespace RenraNexRhino.Commands.Assembly
 				var alignToWorldToggle = new OptionToggle(false, "false", "true");
 				get.AddOptionToggle("AlignToWorld", ref alignToWorldToggle);
 
-				while (get.Get() == GetResult.Option) ;
+				GetResult getResult;
+				while ((getResult = get.Get()) == GetResult.Option) ;
+				if (getResult == GetResult.Cancel)
+					return Result.Cancel;
 
 				flipX = flipXToggle.CurrentValue;
 				flipY = flipYToggle.CurrentValue;
