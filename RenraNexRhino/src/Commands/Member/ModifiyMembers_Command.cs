@@ -87,8 +87,8 @@ namespace RenraNexRhino.Commands.Member
 							{
 								var stringResult = getString.StringResult();
 								// Just for validation
-								int.Parse(stringResult);
-								currentPriority = stringResult;
+								if (int.TryParse(stringResult, out _))
+									currentPriority = stringResult;
 							}
 							else
 								return Result.Failure;
