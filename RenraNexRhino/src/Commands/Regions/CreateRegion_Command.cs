@@ -73,9 +73,9 @@ namespace RenraNexRhino.Commands.Regions
 
             if (_defaultRecipe != null)
             {
-                activeRecipe = _defaultRecipe;
-                // A remembered recipe that was removed from the project gives an index of -1.
-                activeIndex = recipes.IndexOf(activeRecipe);
+                // A remembered recipe that was removed from the project falls back to the first.
+                activeIndex = System.Math.Max(0, recipes.IndexOf(_defaultRecipe));
+                activeRecipe = recipes.ElementAtOrDefault(activeIndex);
             }
 
             string name = "R";
@@ -91,8 +91,8 @@ namespace RenraNexRhino.Commands.Regions
 
             if(_defaultMemberType != null)
             {
-                activeMemberType = _defaultMemberType;
-                activeMemberTypeIndex = memberTypes.IndexOf(activeMemberType);
+                activeMemberTypeIndex = System.Math.Max(0, memberTypes.IndexOf(_defaultMemberType));
+                activeMemberType = memberTypes[activeMemberTypeIndex];
             }
 
             using (var gp = new GetOption())
