@@ -88,11 +88,11 @@ namespace RenraNexRhino.Commands.Regions
             var activeRecipe = recipes.FirstOrDefault();
             var activeIndex = 0;
 
-            if (_defaultRecipe != null)
+            if (_defaultRecipe != null && recipes.Contains(_defaultRecipe))
             {
                 activeRecipe = _defaultRecipe;
-                // If the remembered recipe is no longer in the project, IndexOf gives -1 as the
-                // initial list index.
+                // The remembered recipe is only used while it is still in the project, so IndexOf
+                // gives a valid initial list index.
                 activeIndex = recipes.IndexOf(activeRecipe);
             }
 
