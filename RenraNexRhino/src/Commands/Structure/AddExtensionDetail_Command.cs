@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Rhino;
 using Rhino.Commands;
@@ -280,9 +281,9 @@ namespace RenraNexRhino.Commands.Structure
             switch (_axisAdjuster)
             {
                 case SetLength setLength:
-                    return $"SetLength{setLength.Length}";
+                    return $"SetLength{setLength.Length}".Replace(CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator, "_");
                 case SetOverlap setOverlap:
-                    return $"SetOverlap{setOverlap.Overlap}";
+                    return $"SetOverlap{setOverlap.Overlap}".Replace(CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator, "_");
                 default:
                     return "None";
             }
