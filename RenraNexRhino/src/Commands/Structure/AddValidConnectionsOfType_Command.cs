@@ -79,6 +79,8 @@ namespace RenraNexRhino.Commands.Structure
                 }
             }
 
+            if (type == null) return Result.Failure;
+
             // Distinct structures, so one command is created per structure however many of its
             // members were picked.
             var structures = bindings.Select(m => m.RenraNexObject.Structure).Distinct().Select(s => s.Id).ToList();
