@@ -46,9 +46,11 @@ namespace RenraNexRhino.Commands.Structure {
             using (var getOption = new GetOption()) {
                 getOption.AcceptNothing(true);
                 var connectionTypes = RenraNexProject.ActiveProject.ConnectionTypes;
-                // Null when the project has no connection types; the Id lookup below would then
-                // throw.
+                // Null when the project has no connection types; the command then stops here,
+                // as there is no type to connect with.
                 connectionType = connectionTypes.FirstOrDefault();
+                if (connectionType == null)
+                    return Result.Failure;
                 // The list starts at position 0, matching the default taken from FirstOrDefault
                 // above, so pressing Enter straight away keeps the first connection type.
                 int index = getOption.AddOptionList("Type", connectionTypes.Select(r => RemoveSpecialCharacters(r.Name)), 0);
