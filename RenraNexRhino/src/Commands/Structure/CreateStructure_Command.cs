@@ -55,9 +55,9 @@ namespace RenraNexRhino.Commands.Structure {
             var memberTypes = RenraNexProject.ActiveProject.MemberTypes.ToList();
             var selectedMemberType = memberTypes.FirstOrDefault();
             int selectedIndex = 0;
-            if (_defaultMemberType != null) {
+            if (_defaultMemberType != null && memberTypes.Contains(_defaultMemberType)) {
                 selectedMemberType = _defaultMemberType;
-                // Gives -1 if the remembered type is no longer in the project's list.
+                // The remembered type is used only while it is still in the project's list.
                 selectedIndex = memberTypes.IndexOf(selectedMemberType);
             }
             int memberTypeOptionIndex = go.AddOptionList("MemberType", memberTypes.Select(r => RemoveSpecialCharacters(r.Name)), selectedIndex);
