@@ -67,6 +67,8 @@ namespace RenraNexRhino.Members.Commands
                 };
                 var mb = member.Member;
                 var mbType = mb.MemberType as StudMemberType;
+                if (mbType == null)
+                    continue;
                 var line = (mb.Axis.Analytical as STUDIO.Core.Geometry.Line).ToRhinoLine();
                 // Cross product of the axis direction and the member normal gives the
                 // across-section direction; normalized so Width scales it directly.
