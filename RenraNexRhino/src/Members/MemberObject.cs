@@ -138,6 +138,7 @@ namespace RenraNexRhino.Members
             if (memberSource != null)
             {
                 this.Color = memberSource.Color;
+                this.BoundingBox = memberSource.BoundingBox;
                 // Geometry is deep-copied so moving the duplicate does not move the source's
                 // display.
                 this.MemberMesh = memberSource.MemberMesh?.DuplicateMesh();
