@@ -98,8 +98,11 @@ namespace RenraNexRhino.Members
                     CommandManager.Instance.Execute(cmd, true);
                 }
             }
-            // Cleared so later draws skip the update until a grip moves again.
-            NewLocation = false;
+            // Cleared on commit so later draws skip the update until a grip moves again.
+            if (finalize)
+            {
+                NewLocation = false;
+            }
         }
 
         protected override void OnReset()
