@@ -35,6 +35,16 @@ namespace RenraNex.UI.Views
             viewModel.PropertyChanged += ViewModel_PropertyChanged;
             this.SetPanel(viewModel);
             this.UnLoad += RenraNexRhinoView_UnLoad;
+            this.Load += RenraNexRhinoView_Load;
+        }
+
+        private void RenraNexRhinoView_Load(object? sender, EventArgs e)
+        {
+            var viewModel = global::RenraNexRhino.RenraNexRhinoPlugIn.RhinoViewModel;
+            viewModel.PropertyChanged -= ViewModel_PropertyChanged;
+            viewModel.PropertyChanged += ViewModel_PropertyChanged;
+            this.UnLoad -= RenraNexRhinoView_UnLoad;
+            this.UnLoad += RenraNexRhinoView_UnLoad;
         }
 
         /// <summary>
