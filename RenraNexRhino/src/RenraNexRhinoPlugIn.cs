@@ -147,7 +147,7 @@ namespace RenraNexRhino
 
             foreach (var structure in original.Structures)
             {
-                if (RhinoViewModel.ControlModeService.TryGetSFObjectState(structure, out RenraNex.UI.ViewModels.Services.ControlModes.ControlState state) && state != null)
+                if (RhinoViewModel.ControlModeService.TryGetSFObjectState(structure, out RenraNex.UI.ViewModels.Services.ControlModes.ControlState state) && state != null && state.Selected)
                 {
                     if (state.Selected)
                     {
