@@ -34,13 +34,22 @@ namespace RenraNexUI.Views
             vm.PropertyChanged += ViewModel_PropertyChanged;
             this.SetPanel(vm);
 
+            this.Load += RenraNexRhinoView_Load;
             this.UnLoad += RenraNexRhinoView_UnLoad;
+        }
+
+        private void RenraNexRhinoView_Load(object sender, EventArgs e)
+        {
+            var vm = RenraNexRhinoPlugIn.RhinoViewModel;
+            vm.PropertyChanged -= ViewModel_PropertyChanged;
+            vm.PropertyChanged += ViewModel_PropertyChanged;
+            if (vm.Authenticated != (Content is AuthenticatedView))
+                SetPanel(vm);
         }
 
         private void RenraNexRhinoView_UnLoad(object sender, EventArgs e)
         {
             RenraNexRhinoPlugIn.RhinoViewModel.PropertyChanged -= ViewModel_PropertyChanged;
-            this.UnLoad -= RenraNexRhinoView_UnLoad;
         }
 
         private void ViewModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
