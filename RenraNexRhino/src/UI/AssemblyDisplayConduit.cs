@@ -67,6 +67,7 @@ namespace RenraNexRhino.UI
                     .Select(m => m.MemberType)
                     .Where(mt => mt != null)
                     .Select(mt => mt.Width)
+                    .DefaultIfEmpty()
                     .Max();
                 // Half the widest member type plus a little, e.g. a width of 140 lifts the label
                 // 71.4 along the plane normal.
