@@ -73,7 +73,9 @@ namespace RenraNexRhino.UI
         private void OnModifyObjectAttributes(object sender, RhinoModifyObjectAttributesEventArgs e)
         {
             MemberObject memberObject = e.RhinoObject as MemberObject;
-            if (memberObject != null && e.OldAttributes.Visible != e.NewAttributes.Visible)
+            if (memberObject != null && (e.OldAttributes.Visible != e.NewAttributes.Visible
+                || e.OldAttributes.Mode != e.NewAttributes.Mode
+                || e.OldAttributes.LayerIndex != e.NewAttributes.LayerIndex))
             {
                 UpdateState(memberObject);
             }
