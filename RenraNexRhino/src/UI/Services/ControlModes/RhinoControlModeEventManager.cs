@@ -198,11 +198,9 @@ public class RhinoControlModeEventManager :
 			NormalObjects = true
 		};
 
-		// The enumerator settings apply only to this call; the loop below walks the default object
-		// enumeration.
-		RhinoDoc.ActiveDoc.Objects.GetObjectList(settings);
-
-		foreach (var component in RhinoDoc.ActiveDoc.Objects)
+		// The enumerator settings decide which objects the loop below walks, including hidden and
+		// locked ones.
+		foreach (var component in RhinoDoc.ActiveDoc.Objects.GetObjectList(settings))
 		{
 			var dataList = component.Attributes.UserData.OfType<Data.IRenraNexUserData >();
 
