@@ -98,11 +98,11 @@ namespace RenraNex.Rhino.Commands.Member
                             {
                                 var priorityString = priority.StringResult();
 
-                                // Throws on non-integer input, ending the command instead of
-                                // re-prompting; the parsed value is discarded and parsed again
+                                // Non-integer input is ignored and the option prompt is shown
+                                // again; the parsed value is discarded and parsed again
                                 // when applied.
-                                Int32.Parse(priorityString); // Make sure it is an integer
-                                selectedPriority = priorityString;
+                                if (Int32.TryParse(priorityString, out int parsedPriority)) // Make sure it is an integer
+                                    selectedPriority = priorityString;
                             }
                             else
                             {
