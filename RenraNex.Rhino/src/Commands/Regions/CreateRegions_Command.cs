@@ -72,11 +72,11 @@ namespace RenraNex.Rhino.Commands.Regions
             // With no recipes in the project this is null and the recipe option list is empty.
             var defaultRecipe = recipes.FirstOrDefault();
             var defaultIndex = 0;
-            if (_defaultRecipe != null)
+            if (_defaultRecipe != null && recipes.IndexOf(_defaultRecipe) >= 0)
             {
                 defaultRecipe = _defaultRecipe;
-                // The remembered recipe from the previous run is preselected. If it is no longer
-                // in the project, IndexOf returns -1.
+                // The remembered recipe from the previous run is preselected while it is still in
+                // the project.
                 defaultIndex = recipes.IndexOf(defaultRecipe);
             }
 
@@ -91,7 +91,7 @@ namespace RenraNex.Rhino.Commands.Regions
             memberTypes.Insert(0, null);
             var defaultMemberType = memberTypes.FirstOrDefault();
             var defaultTypeIndex = 0;
-            if (_defaultMemberType != null)
+            if (_defaultMemberType != null && memberTypes.IndexOf(_defaultMemberType) >= 0)
             {
                 defaultMemberType = _defaultMemberType;
                 defaultTypeIndex = memberTypes.IndexOf(defaultMemberType);
@@ -230,7 +230,7 @@ namespace RenraNex.Rhino.Commands.Regions
             var recipes = RenraNexProject.ActiveProject.Recipes.ToList();
             var defaultRecipe = recipes.FirstOrDefault();
             var defaultIndex = 0;
-            if (_defaultRecipe != null)
+            if (_defaultRecipe != null && recipes.IndexOf(_defaultRecipe) >= 0)
             {
                 defaultRecipe = _defaultRecipe;
                 defaultIndex = recipes.IndexOf(defaultRecipe);
@@ -245,7 +245,7 @@ namespace RenraNex.Rhino.Commands.Regions
             memberTypes.Insert(0, null);
             var defaultMemberType = memberTypes.FirstOrDefault();
             var defaultTypeIndex = 0;
-            if (_defaultMemberType != null)
+            if (_defaultMemberType != null && memberTypes.IndexOf(_defaultMemberType) >= 0)
             {
                 defaultMemberType = _defaultMemberType;
                 defaultTypeIndex = memberTypes.IndexOf(defaultMemberType);
