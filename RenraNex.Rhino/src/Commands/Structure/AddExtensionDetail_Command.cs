@@ -177,7 +177,7 @@ namespace RenraNex.Rhino.Commands.Structure
             
             state.ConnectionTypes = connectionTypes;
 
-            if ( _connectionType == null )
+            if ( _connectionType == null || !connectionTypes.Contains( _connectionType ) )
             {
                 _connectionType = connectionTypes.FirstOrDefault();
             }
@@ -188,7 +188,7 @@ namespace RenraNex.Rhino.Commands.Structure
 
             // The adjuster is shown as a plain option whose label carries the current value, for
             // example "AxisAdjuster_SetLength48", since it needs its own sub-prompt.
-            state.AxisAdjusterIndex = go.AddOption( $"AxisAdjuster_{GetAxisAdjusterName()}" );
+            state.AxisAdjusterIndex = go.AddOption( $"AxisAdjuster_{new string( GetAxisAdjusterName().Select( c => char.IsLetterOrDigit( c ) ? c : '_' ).ToArray() )}" );
             
             state.ReverseToggle = new OptionToggle( _reverse,"False", "True" );
             state.ReverseOptionIndex = go.AddOptionToggle( "Reverse", ref state.ReverseToggle );
