@@ -41,7 +41,7 @@ namespace RenraNex.Rhino.Commands.Structure
             }
             
             // Defaults to the first project connection type; if the project has none, type stays
-            // null and building the commands fails.
+            // null and the command returns a failure.
             IConnectionType type = null;
             
             using ( GetOption go = new () )
@@ -95,6 +95,11 @@ namespace RenraNex.Rhino.Commands.Structure
                                       .Select( s => s.Id );
 
             var commands = new List<ICommand>();
+            
+            if ( type == null )
+            {
+                return Result.Failure;
+            }
             
             foreach(var structureId in structureIds)
             {
