@@ -89,6 +89,9 @@ namespace RenraNex.Rhino.Commands.Structure
             }
 
 
+            if (connectionType == null)
+                return Result.Failure;
+
             // Members are grouped by structure because each ConnectMembers call works inside one
             // structure.
             var groupedMembers = objects.Select(mo => mo.RenraNexObject)
