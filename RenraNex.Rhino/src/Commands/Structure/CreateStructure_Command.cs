@@ -71,10 +71,13 @@ namespace RenraNex.Rhino.Commands.Structure
 
             if (this._defaultMemberType != null)
             {
-                defaultMemberType = this._defaultMemberType;
-                // If the remembered type is no longer in the project, IndexOf returns -1 for the
-                // initial list index.
-                initialIndex = memberTypes.IndexOf(defaultMemberType);
+                // If the remembered type is no longer in the project, the first entry is used
+                // instead.
+                initialIndex = memberTypes.IndexOf(this._defaultMemberType);
+                if (initialIndex >= 0)
+                    defaultMemberType = this._defaultMemberType;
+                else
+                    initialIndex = 0;
             }
 
             var memberIndex = go.AddOptionList("MemberType", memberTypes.Select(r => RemoveSpecialCharacters(r.Name)), initialIndex );
