@@ -107,6 +107,7 @@ namespace RenraNex.Rhino
             {
                 string serializedProject = string.Empty;
                 string serializedState = string.Empty;
+                ulong startPosition = archive.CurrentPosition;
                 try
                 {
                     archive.Read3dmChunkVersion(out _, out _);
@@ -119,7 +120,7 @@ namespace RenraNex.Rhino
                     // If the version chunk or dictionary can't be read, rewind and clear the error
                     // flag so the archive can be read again as one plain project string. The panel
                     // state then stays empty and is not restored.
-                    archive.SeekFromStart(0);
+                    archive.SeekFromStart(startPosition);
                     archive.ReadErrorOccured = false;
 
                     serializedProject = archive.ReadString();

@@ -58,6 +58,7 @@ namespace Rhino.FileIO
         readonly BinaryReader _r;
         internal BinaryArchiveReader(byte[] data) { _stream = new MemoryStream(data ?? Array.Empty<byte>()); _r = new BinaryReader(_stream, System.Text.Encoding.UTF8); }
         public bool ReadErrorOccured { get; set; }
+        public ulong CurrentPosition => (ulong)_stream.Position;
         public bool SeekFromStart(ulong bytes) { _stream.Position = (long)bytes; return true; }
         public bool SeekFromStart(int bytes) => SeekFromStart((ulong)bytes);
 
