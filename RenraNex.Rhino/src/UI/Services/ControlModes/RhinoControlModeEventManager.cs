@@ -173,6 +173,8 @@ namespace RenraNex.Rhino.UI.Services.ControlModes
         private void OnIdle(object sender, EventArgs e)
         {
             var doc = RhinoDoc.ActiveDoc;
+            if (doc == null)
+                return;
 
             // need to refresh the appearance of the RenraNex objects when the mode changes etc
             ControlModeService.RefreshDisplay(doc, false);
@@ -346,12 +348,11 @@ namespace RenraNex.Rhino.UI.Services.ControlModes
 
             var doc = ViewModel.PlatformContext;
             var modifiedLayer = doc.Layers[e.LayerIndex];
-            // Every object on the layer and its sub-layers takes the modified layer's own
-            // visibility value.
-            var isVisible = modifiedLayer.IsVisible;
-
+            // Every object on the layer and its sub-layers takes the visibility value of the layer
+            // it sits on.
             foreach (var layer in GetAllSubLayers(modifiedLayer, doc.Layers))
             {
+                var isVisible = layer.IsVisible;
                 foreach (var studioObject in doc.Objects.FindByLayer(layer))
                 {
                     ControlModeService!.ProcessStateChange(
