@@ -99,6 +99,7 @@ namespace RenraNexRhino
             {
                 string sfProjectJson = string.Empty;
                 string modeServiceState = string.Empty;
+                ulong startPosition = archive.CurrentPosition;
                 try
                 {
                     archive.Read3dmChunkVersion(out var major, out var minor);
@@ -109,7 +110,7 @@ namespace RenraNexRhino
                 }
                 catch
                 {
-                    archive.SeekFromStart(0);
+                    archive.SeekFromStart(startPosition);
                     archive.ReadErrorOccured = false;
 
                     sfProjectJson = archive.ReadString();
