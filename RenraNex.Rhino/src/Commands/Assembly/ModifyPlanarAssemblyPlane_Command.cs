@@ -41,6 +41,7 @@ namespace RenraNex.Rhino.Commands.Assembly
             using (var getOpt = new GetOption())
             {
                 getOpt.SetCommandPrompt("Options");
+                getOpt.AcceptNothing(true);
                 // Defaults mirror the locals above: FlipX on, FlipY and AlignToWorld off.
                 var flipXOptionToggle = new OptionToggle(true, "false", "true");
                 var flipYOptionToggle = new OptionToggle(false, "false", "true");
@@ -52,8 +53,9 @@ namespace RenraNex.Rhino.Commands.Assembly
                 while (true)
                 {
                     GetResult get_rc = getOpt.Get();
-                    // Loop while the user toggles options; Enter, cancel or any non-option result
-                    // ends input and keeps the current toggle values.
+                    // Loop while the user toggles options; cancel stops the command, and Enter or
+                    // any other non-option result ends input and keeps the current toggle values.
+                    if (get_rc == GetResult.Cancel) return Result.Cancel;
                     if (get_rc == GetResult.Nothing || get_rc != GetResult.Option) break;
                 }
 
