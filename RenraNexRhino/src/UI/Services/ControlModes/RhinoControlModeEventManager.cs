@@ -126,6 +126,8 @@ public class RhinoControlModeEventManager :
 	private void OnIdle(object sender, EventArgs e)
 	{
 		var doc = RhinoDoc.ActiveDoc;
+		if (doc == null)
+			return;
 		ControlModeService.RefreshDisplay(doc, false);
 		doc.Views.Redraw();
 	}
@@ -293,11 +295,11 @@ public class RhinoControlModeEventManager :
 
 		var layer = doc.Layers[e.LayerIndex];
 
-		// The parent's visibility is pushed to every object on it and on all nested sublayers.
-		bool visible = layer.IsVisible;
-
+		// Every object on the layer and its nested sublayers takes the visibility of the layer it
+		// sits on.
 		foreach (var sublayer in GetAllSubLayers(layer, doc.Layers))
 		{
+			bool visible = sublayer.IsVisible;
 			foreach (var rhinoObj in doc.Objects.FindByLayer(sublayer))
 			{
 				ControlModeService.ProcessStateChange(rhinoObj, s => { s.Visible = visible; });
