@@ -56,6 +56,7 @@ namespace RenraNex.Rhino.UI
             }
 
             this.UnLoad += RenraNexRhinoView_UnLoad;
+            this.Load += RenraNexRhinoView_Load;
             // Subscribed after the initial state is set, so the first panel choice is made
             // directly by SetPanel below.
             vm.PropertyChanged += ViewModel_PropertyChanged;
@@ -63,12 +64,18 @@ namespace RenraNex.Rhino.UI
             SetPanel(vm.Authenticated);
         }
 
+        private void RenraNexRhinoView_Load(object sender, EventArgs e)
+        {
+            vm.PropertyChanged -= ViewModel_PropertyChanged;
+            vm.PropertyChanged += ViewModel_PropertyChanged;
+            if (vm.Authenticated != (Content is AuthenticatedView))
+                SetPanel(vm.Authenticated);
+        }
+
         private void RenraNexRhinoView_UnLoad(object sender, EventArgs e)
         {
             // vm can still be null if unload happens before the awaited authentication completes.
             if (vm != null) vm.PropertyChanged -= ViewModel_PropertyChanged;
-
-            this.UnLoad -= RenraNexRhinoView_UnLoad;
         }
 
         private void ViewModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
