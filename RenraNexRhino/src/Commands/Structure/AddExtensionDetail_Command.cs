@@ -113,9 +113,9 @@ namespace RenraNexRhino.Commands.Structure
                 .Where(mt => mt.Section == StudSection.Extension)
                 .ToList();
             state.MemberTypes = memberTypes;
-            // Defaults only while nothing is chosen yet. If the project has no extension member
-            // types this stays null, and IndexOf then gives -1 as the list's current index.
-            _memberType ??= memberTypes.FirstOrDefault();
+            // Defaults while no type of this project is chosen yet. If the project has no extension
+            // member types this is null, and IndexOf then gives -1 as the list's current index.
+            if (!memberTypes.Contains(_memberType)) _memberType = memberTypes.FirstOrDefault();
             // Option names are stripped to letters and digits because the command line does not
             // accept other characters in option values.
             state.MemberTypeIndex = go.AddOptionList("ExtensionMemberType", memberTypes.Select(t => RemoveSpecialCharacters(t.Name)), memberTypes.IndexOf(_memberType));
@@ -124,7 +124,7 @@ namespace RenraNexRhino.Commands.Structure
                 .OfType<StudExtendableConnectionType>()
                 .ToList();
             state.ConnectionTypes = studExtendableConnectionTypes;
-            _connectionType ??= studExtendableConnectionTypes.FirstOrDefault();
+            if (!studExtendableConnectionTypes.Contains(_connectionType)) _connectionType = studExtendableConnectionTypes.FirstOrDefault();
             state.ConnectionTypeIndex = go.AddOptionList("ExtensionConnectionType", studExtendableConnectionTypes.Select(t => RemoveSpecialCharacters(t.Name)), studExtendableConnectionTypes.IndexOf(_connectionType));
 
             // The adjuster label is baked into the option name, for example
