@@ -159,7 +159,7 @@ namespace RenraNex.Rhino.Commands.Structure
             
             // If the project has no rib member types, the default remains null and IndexOf returns
             // -1 as the list's current index.
-            if (_memberType == null)
+            if (_memberType == null || !memberTypes.Contains(_memberType))
             {
                 _memberType = memberTypes.FirstOrDefault();
             }
