@@ -106,7 +106,7 @@ namespace RenraNexRhino.Commands.Regions
             var activeMemberType = memberTypes.FirstOrDefault();
             var activeMemberTypeIndex = 0;
 
-            if (_defaultMemberType != null)
+            if (_defaultMemberType != null && memberTypes.Contains(_defaultMemberType))
             {
                 activeMemberType = _defaultMemberType;
                 activeMemberTypeIndex = memberTypes.IndexOf(activeMemberType);
