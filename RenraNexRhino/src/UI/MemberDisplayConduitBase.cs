@@ -163,7 +163,7 @@ namespace RenraNexRhino.UI
         /// </summary>
         private void OnIdle(object sender, EventArgs e)
         {
-            if (ShouldRefresh)
+            if (ShouldRefresh && RhinoDoc.ActiveDoc != null)
             {
                 RhinoDoc.ActiveDoc.Views.Redraw();
             }
