@@ -48,7 +48,8 @@ namespace RenraNex.Rhino.Tests
             Assert.Equal(Result.Success, RhinoSession.Run("SFEditOperations", memberObject.Id.ToString()).Result);
 
             // One grip a user operation, on the axis where the operation lies (Location is the axis parameter); dragged
-            // 300 further along and off the axis, it takes the operation with it.
+            // 300 further along and off the axis, it takes the operation with it. Rhino draws the grips while they
+            // are dragged (the stand-in draws none: the draw is called here) before the drag ends.
             var grip = Assert.Single(memberObject.GetGrips());
             var axis = member.Axis;
             var from = member.Operations.Single(o => o.Name == "SERVICE").Location;
@@ -57,6 +58,9 @@ namespace RenraNex.Rhino.Tests
             RhinoSession.Ui(() =>
             {
                 grip.CurrentLocation = axis.PointAtParameter(to).ToRhinoPoint3d() + new Vector3d(0, 50, 0);
+                var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                var grips = typeof(RhinoObject).GetField("Grips", flags).GetValue(memberObject);
+                grips.GetType().GetMethod("OnDraw", flags).Invoke(grips, new object[] { null });
                 RhinoSession.Doc.Objects.GripUpdate(memberObject, true);
             });
 
