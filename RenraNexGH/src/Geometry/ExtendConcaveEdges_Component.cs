@@ -65,13 +65,8 @@ namespace RenraNexGH.Geometry
             // default it has.
             if (direction != Vector3d.Unset)
             {
-                var dir = direction.ToTriple();
-                // The direction is projected onto the subdivision's plane and expressed along the
-                // plane's X and Y axes, so any component along the plane normal is discarded.
-                var matrix = STUDIO.Core.Geometry.Transform.CreateNormalProjection(gh_psub.Plane3d.Normal.ToTriple());
-
-                dir.Transform(matrix);
-
+                // The direction is expressed along the plane's X and Y axes, so any component along
+                // the plane normal is discarded.
                 operation.PreferredExtensionDirection = new STUDIO.Core.Geometry.Vector2d(direction * gh_psub.Plane3d.XAxis, direction * gh_psub.Plane3d.YAxis);
             }
 

@@ -8,7 +8,6 @@ using STUDIO.Core.Geometry.Subdivision.Operations;
 using Rhino.Geometry;
 using STUDIO.Core.Geometry.Subdivision;
 using System;
-using Transform = STUDIO.Core.Geometry.Transform;
 using Vector2d = STUDIO.Core.Geometry.Vector2d;
 using Vector3d = Rhino.Geometry.Vector3d;
 
@@ -58,11 +57,8 @@ namespace RenraNex.GH.Geometry.PSubs
       // direction.
       if (dir != Vector3d.Unset)
       {
-        var v = dir.ToStudioVector3d();
-        // The 3D vector is projected along the plane normal, and its components along the plane's
-        // X and Y axes are taken as the 2D direction in the PSub's frame.
-        var mat = Transform.CreateNormalProjection(psub.Plane3d.Normal.ToStudioVector3d());
-        v.Transform(mat);
+        // The 3D vector's components along the plane's X and Y axes are taken as the 2D direction
+        // in the PSub's frame.
         op.PreferredExtensionDirection = new Vector2d(dir * psub.Plane3d.XAxis, dir * psub.Plane3d.YAxis);
       }
       var psub_new = op.Execute();

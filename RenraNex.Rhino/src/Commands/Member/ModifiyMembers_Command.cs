@@ -101,7 +101,7 @@ namespace RenraNex.Rhino.Commands.Member
                                 // Non-integer input is ignored and the option prompt is shown
                                 // again; the parsed value is discarded and parsed again
                                 // when applied.
-                                if (Int32.TryParse(priorityString, out int parsedPriority)) // Make sure it is an integer
+                                if (Int32.TryParse(priorityString, out _)) // Make sure it is an integer
                                     selectedPriority = priorityString;
                             }
                             else

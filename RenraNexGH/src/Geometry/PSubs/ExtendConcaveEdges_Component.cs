@@ -56,13 +56,6 @@ namespace RenraNexGH.Geometry.PSubs
             // default direction.
             if (preferreDirection != Vector3d.Unset)
             {
-                var in3d = preferreDirection.ToStudioVector3d();
-                // The direction is projected by the plane normal so that only the in-plane part is
-                // kept before X and Y become the 2D direction.
-                var transform = STUDIO.Core.Geometry.Transform.CreateNormalProjection(planarSubdivision_GH.Plane3d.Normal.ToStudioVector3d());
-
-                in3d.Transform(transform);
-
                 // X and Y are measured along the plane's own axes, so they match the PSub's 2D frame.
                 Plane psubPlane = planarSubdivision_GH.Plane3d;
                 extendConcaveEdges_SOp.PreferredExtensionDirection = new STUDIO.Core.Geometry.Vector2d(preferreDirection * psubPlane.XAxis, preferreDirection * psubPlane.YAxis);
