@@ -26,14 +26,14 @@ public class AddMembers : StructureReplacingCommandBase
 	{
 		// Duplicated so each run inserts fresh member objects and the stored list stays untouched
 		// for redo.
-		List<Member> list = Members.Select((Member m) => m.Duplicate()).ToList();
-		global::RenraNex.Changes.Structures.AddMembers.Execute(newStructure, list, true);
+		List<Member> memberCopies = Members.Select((Member m) => m.Duplicate()).ToList();
+		global::RenraNex.Changes.Structures.AddMembers.Execute(newStructure, memberCopies, true);
 		if (!newStructure.Regenerate())
 		{
 			return false;
 		}
 		// Assembly membership is only set after a successful regenerate.
-		AddMembersToAssemblies.Execute(newStructure, list);
+		AddMembersToAssemblies.Execute(newStructure, memberCopies);
 		return true;
 	}
 }

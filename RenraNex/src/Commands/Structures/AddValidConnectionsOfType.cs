@@ -25,18 +25,18 @@ public class AddValidConnectionsOfType : StructureReplacingCommandBase
 	{
 		// A type missing from the project is copied in from the type library first; this asset
 		// addition is not reversed by Undo.
-		if (!RenraNexProject.ActiveProject.ConnectionTypes.TryGet(ConnectionTypeId, out var item))
+		if (!RenraNexProject.ActiveProject.ConnectionTypes.TryGet(ConnectionTypeId, out var connectionType))
 		{
-			item = TypeLibrary.Instance.ConnectionTypes.Get(ConnectionTypeId);
-			if (item == null)
+			connectionType = TypeLibrary.Instance.ConnectionTypes.Get(ConnectionTypeId);
+			if (connectionType == null)
 			{
 				throw new InvalidOperationException("Could not find connection type.");
 			}
-			RenraNexProject.ActiveProject.AddAsset<IConnectionType>(item);
+			RenraNexProject.ActiveProject.AddAsset<IConnectionType>(connectionType);
 		}
 		double distanceTolerance = RenraNexProject.ActiveProject.DistanceTolerance;
 		double angularTolerance = RenraNexProject.ActiveProject.AngularTolerance;
-		new global::RenraNex.Changes.Structures.ConnectMembers(item, distanceTolerance, angularTolerance).Apply(newStructure);
+		new global::RenraNex.Changes.Structures.ConnectMembers(connectionType, distanceTolerance, angularTolerance).Apply(newStructure);
 		// The Regenerate result decides whether this command reports success.
 		return newStructure.Regenerate();
 	}

@@ -35,11 +35,11 @@ public class CombineStructures : ICommand
 		_originalStructures = new List<Structure>();
 		foreach (Guid structureId in StructureIds)
 		{
-			if (!RenraNexProject.ActiveProject.Structures.TryGet(structureId, out var item))
+			if (!RenraNexProject.ActiveProject.Structures.TryGet(structureId, out var existingStructure))
 			{
 				throw new InvalidOperationException("Structure does not exist in project.");
 			}
-			_originalStructures.Add(item);
+			_originalStructures.Add(existingStructure);
 		}
 		// The combined structure's id is kept so Undo can remove it.
 		Structure structure = StructureHelpers.CombineStructures(_originalStructures, CombinedStructureName);

@@ -27,14 +27,14 @@ public class ConnectMembers : StructureReplacingCommandBase
 	protected override bool ModifyStructure(Structure newStructure)
 	{
 		// A type missing from the project is added from the type library; Undo does not remove it.
-		if (!RenraNexProject.ActiveProject.ConnectionTypes.TryGet(ConnectionTypeId, out var item))
+		if (!RenraNexProject.ActiveProject.ConnectionTypes.TryGet(ConnectionTypeId, out var connectionType))
 		{
-			item = TypeLibrary.Instance.ConnectionTypes.Get(ConnectionTypeId);
-			if (item == null)
+			connectionType = TypeLibrary.Instance.ConnectionTypes.Get(ConnectionTypeId);
+			if (connectionType == null)
 			{
 				throw new InvalidOperationException("Could not find connection type.");
 			}
-			RenraNexProject.ActiveProject.AddAsset<IConnectionType>(item);
+			RenraNexProject.ActiveProject.AddAsset<IConnectionType>(connectionType);
 		}
 		// Registers the type on the structure only once, so a duplicate entry is never added.
 		if (!newStructure.ConnectionTypeIds.Contains(ConnectionTypeId))
@@ -45,7 +45,7 @@ public class ConnectMembers : StructureReplacingCommandBase
 		double angularTolerance = RenraNexProject.ActiveProject.AngularTolerance;
 		// The connection step receives the whole structure and the project tolerances; MemberIds
 		// is not passed to it.
-		new global::RenraNex.Changes.Structures.ConnectMembers(item, distanceTolerance, angularTolerance).Apply(newStructure);
+		new global::RenraNex.Changes.Structures.ConnectMembers(connectionType, distanceTolerance, angularTolerance).Apply(newStructure);
 		return true;
 	}
 }

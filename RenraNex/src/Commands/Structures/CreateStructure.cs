@@ -113,9 +113,9 @@ public class CreateStructure : ICommand
 	/// </summary>
 	public bool Undo()
 	{
-		if (RenraNexProject.ActiveProject.Structures.TryGet(_createdStructureId, out var item))
+		if (RenraNexProject.ActiveProject.Structures.TryGet(_createdStructureId, out var createdStructure))
 		{
-			_createdStructure = item;
+			_createdStructure = createdStructure;
 			RenraNexProject.ActiveProject.Structures.Remove(_createdStructureId);
 			return true;
 		}

@@ -25,19 +25,19 @@ public class DisconnectMembers : StructureReplacingCommandBase
 
 	protected override bool ModifyStructure(Structure newStructure)
 	{
-		List<Member> list = new List<Member>();
+		List<Member> members = new List<Member>();
 		foreach (Guid memberId in MemberIds)
 		{
 			// Every id must belong to the structure, otherwise the command throws.
-			if (!newStructure.Members.TryGet(memberId, out var item))
+			if (!newStructure.Members.TryGet(memberId, out var member))
 			{
 				throw new InvalidOperationException("Member does not exist in structure.");
 			}
-			list.Add(item);
+			members.Add(member);
 		}
 		HashSet<Guid> memberIdSet = new HashSet<Guid>(MemberIds);
 		// Distinct keeps a connection shared by two selected members from being removed twice.
-		IEnumerable<Connection> oldConnections = from c in list.SelectMany((Member m) => m.Connections).Distinct()
+		IEnumerable<Connection> oldConnections = from c in members.SelectMany((Member m) => m.Connections).Distinct()
 			where c.MemberIds.All((Guid id) => memberIdSet.Contains(id))
 			select c;
 		RenraNex.Changes.Structures.RemoveConnections.Execute(newStructure, oldConnections);

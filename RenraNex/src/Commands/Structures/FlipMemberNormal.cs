@@ -20,12 +20,12 @@ public class FlipMemberNormal : StructureReplacingCommandBase
 
 	protected override bool ModifyStructure(Structure newStructure)
 	{
-		if (!newStructure.Members.TryGet(MemberId, out var item))
+		if (!newStructure.Members.TryGet(MemberId, out var member))
 		{
 			throw new InvalidOperationException("Could not find member with the given ID in the structure.");
 		}
 		// Negating the normal of every segment reverses the member's facing.
-		foreach (RenraNex.Members.MemberSegment segment in item.Axis.Segments)
+		foreach (RenraNex.Members.MemberSegment segment in member.Axis.Segments)
 		{
 			segment.Normal *= -1.0;
 		}

@@ -21,18 +21,18 @@ public class GenerateAssemblies : StructureReplacingCommandBase
 	{
 		// Existing assemblies are replaced wholesale by a fresh generation from the current
 		// members.
-		IEnumerable<IAssembly> enumerable = new NormalInPlane_FrameGenerator().GenerateAssemblies(newStructure.Members);
+		IEnumerable<IAssembly> assemblies = new NormalInPlane_FrameGenerator().GenerateAssemblies(newStructure.Members);
 		newStructure.Assemblies.Clear();
-		foreach (IAssembly item in enumerable)
+		foreach (IAssembly assembly in assemblies)
 		{
-			foreach (Guid memberId in item.MemberIds)
+			foreach (Guid memberId in assembly.MemberIds)
 			{
 				// Each member records the assembly it belongs to; an id missing from the structure
 				// fails the indexer lookup.
-				newStructure.Members[memberId].AssemblyId = item.Id;
+				newStructure.Members[memberId].AssemblyId = assembly.Id;
 			}
-			newStructure.Assemblies.Add(item);
-			item.Parent = newStructure;
+			newStructure.Assemblies.Add(assembly);
+			assembly.Parent = newStructure;
 		}
 		return true;
 	}

@@ -25,7 +25,7 @@ public abstract class StructureReplacingCommandBase : ICommand
 
 	public bool Execute()
 	{
-		if (!RenraNexProject.ActiveProject.Structures.TryGet(StructureId, out var item))
+		if (!RenraNexProject.ActiveProject.Structures.TryGet(StructureId, out var currentStructure))
 		{
 			throw new InvalidOperationException("Structure does not exist in project.");
 		}
@@ -36,8 +36,8 @@ public abstract class StructureReplacingCommandBase : ICommand
 			RenraNexProject.ActiveProject.Structures.Replace(_executedStructure.Duplicate());
 			return true;
 		}
-		_originalStructure = item;
-		Structure structure = item.Duplicate();
+		_originalStructure = currentStructure;
+		Structure structure = currentStructure.Duplicate();
 		if (!ModifyStructure(structure))
 		{
 			// Cleared so Undo returns false for a command that changed nothing.
@@ -60,12 +60,12 @@ public abstract class StructureReplacingCommandBase : ICommand
 	{
 		if (_originalStructure != null)
 		{
-			if (!RenraNexProject.ActiveProject.Structures.TryGet(StructureId, out var item))
+			if (!RenraNexProject.ActiveProject.Structures.TryGet(StructureId, out var currentStructure))
 			{
 				throw new InvalidOperationException("Structure does not exist in project.");
 			}
 			// Captures the current state so a later redo can restore it.
-			_executedStructure = item;
+			_executedStructure = currentStructure;
 			RenraNexProject.ActiveProject.Structures.Replace(_originalStructure);
 			return true;
 		}
