@@ -170,28 +170,28 @@ namespace RenraNex.Changes.Members
             double opOverlap = OpOverlap / member.Length;
             // For example, a span of 0.3, an operation of 0.1 and an overlap of 0.02 give
             // ceil(0.28 / 0.08) = 4 punches.
-            int num = (int)Math.Ceiling((end - start - opOverlap) / (normalizedOperationLength - opOverlap));
+            int punchCount = (int)Math.Ceiling((end - start - opOverlap) / (normalizedOperationLength - opOverlap));
 
             // Tolerance is needed to prevent over-issue of ops from machine nuances.
             double tolerance = RenraNex.Projects.RenraNexProject.ActiveProject.DistanceTolerance / member.Length;
             if (domain.Size <= normalizedOperationLength + tolerance)
             {
-                num = 1;
+                punchCount = 1;
             }
 
             double endDist = normalizedOperationLength / 2;
             // The first and last centres sit half an operation in from the ends, so each punch
             // stays inside the domain.
             double first = start + endDist;
-            if (num < 2)
+            if (punchCount < 2)
             {
                 // If there's only one op, it goes in the middle
                 return [(start + end) / 2];
             }
 
-            double spacing = (end - endDist - first) / (num - 1);
+            double spacing = (end - endDist - first) / (punchCount - 1);
             List<double> output = new List<double>();
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < punchCount; i++)
             {
                 output.Add(first + i * spacing);
             }

@@ -15,15 +15,15 @@ namespace RenraNex.Regions.Partition
             double realDist = end - start;
             // The count rounds up, so gaps never exceed Spacing. Example: length 10 with Spacing 3
             // gives 4 gaps of 2.5.
-            int num = (int)Math.Ceiling(realDist / Spacing);
-            double segmentDist = realDist / num;
+            int segmentCount = (int)Math.Ceiling(realDist / Spacing);
+            double segmentDist = realDist / segmentCount;
             List<double> partition = new List<double>();
             if (!RemoveFirst)
                 partition.Add(start);
 
             // Only interior points are made here; start and end are added depending on RemoveFirst
             // and RemoveLast.
-            for (int i = 1; i < num; i++)
+            for (int i = 1; i < segmentCount; i++)
             {
                 partition.Add(start + i * segmentDist);
             }

@@ -14,12 +14,12 @@ namespace RenraNex.Regions.Partition
         {
             // Points sit exactly Spacing apart from start, so the last gap is shorter. Example: 0
             // to 10 with Spacing 3 gives 0, 3, 6, 9, 10.
-            int num = (int)Math.Ceiling((end - start) / Spacing);
+            int segmentCount = (int)Math.Ceiling((end - start) / Spacing);
             List<double> partition = new List<double>();
             if (!RemoveFirst)
                 partition.Add(start);
 
-            for (int i = 1; i < num; i++)
+            for (int i = 1; i < segmentCount; i++)
             {
                 partition.Add(start + i * Spacing);
             }
