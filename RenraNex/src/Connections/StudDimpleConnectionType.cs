@@ -346,9 +346,9 @@ namespace RenraNex.Connections
                     // notch
                     if (!memberIsHigherPriority && (!memberIsTerminal || memberConnectsOnHardSide))
                     {
-                        var notchLengthleng = notch.Length;
+                        var notchOpLength = notch.Length;
                         var notchSlop = NotchSlop;
-                        var locations = Utility.Utility.GetOperationLocationsForRange(dimpleParam2, notchParam, notchSlop, notchLengthleng, notchLengthleng * 0.1);
+                        var locations = Utility.Utility.GetOperationLocationsForRange(dimpleParam2, notchParam, notchSlop, notchOpLength, notchOpLength * 0.1);
                         locations = locations.Where(l => l >= 0 && l <= member.Axis.Length).ToArray();
 
                         // if the operation will fit without staggering it
@@ -360,14 +360,14 @@ namespace RenraNex.Connections
                             if (closest <= 0)
                             {
                                 // place the operation starting at the 0 point
-                                var loc = Math.Max(0, furthest - notchLengthleng / 2);
+                                var loc = Math.Max(0, furthest - notchOpLength / 2);
                                 StudOperation mop = new StudOperation(notch, loc);
                                 machineOps.Add(mop);
                             }
                             else if (furthest >= member.Axis.Length)
                             {
                                 // place the operation ending at the length of the stud
-                                var loc = Math.Min(member.Axis.Length, closest + notchLengthleng / 2);
+                                var loc = Math.Min(member.Axis.Length, closest + notchOpLength / 2);
                                 StudOperation mop = new StudOperation(notch, loc);
                                 machineOps.Add(mop);
                             }

@@ -54,7 +54,7 @@ namespace RenraNex.Connections
             // Overlap of the two faces; punches must fall inside it.
             var sharedOverlap = Line.CreateBooleanIntersection(new List<Line> { cParallelSegment, rParallelSegment });
 
-            var cStudTypeCurrentItem = cStud.MemberType as StudMemberType;
+            var cStudType = cStud.MemberType as StudMemberType;
 
             List<Triple> operationPoints = new List<Triple> { sharedOverlap.Start, sharedOverlap.End };
             List<Triple> cSegmentEndPoints = new List<Triple> { cParallelSegment.Start, cParallelSegment.End };
@@ -65,12 +65,12 @@ namespace RenraNex.Connections
             operationPoints = operationPoints.OrderBy(p => cSegmentEndPoints.Select(cp => cp.DistanceTo(p)).Min()).ToList();
             var directionalOverlap = new Line(operationPoints[0], operationPoints[1]);
 
-            var webOpType = cStudTypeCurrentItem.StudMachine.GetOperation("Web") as WebThreePunch;
+            var webOpType = cStudType.StudMachine.GetOperation("Web") as WebThreePunch;
             // Each offset becomes a point on the overlap, then a distance along the C stud's axis
             // (parameter times length), where a web punch is placed.
             var webOps = this.WebHoleOffsets.Select(l => directionalOverlap.PointAtParameter(l / directionalOverlap.Length)).Select(p => cStud.Axis.ParameterAtPoint(p) * cStud.Length).Select(l => new StudOperation(webOpType, l));
 
-            var lipOpType = cStudTypeCurrentItem.StudMachine.GetOperation("LipCut") as LipCutPunch;
+            var lipOpType = cStudType.StudMachine.GetOperation("LipCut") as LipCutPunch;
             // One lip cut placed at 40% of the lip tool's length from the overlap start; a 5-long
             // tool puts it at 2.
             var lipOps = new List<double> { lipOpType.Length * 0.4 }.Select(l => directionalOverlap.PointAtParameter(l / directionalOverlap.Length)).Select(p => cStud.Axis.ParameterAtPoint(p) * cStud.Length).Select(l => new StudOperation(lipOpType, l));

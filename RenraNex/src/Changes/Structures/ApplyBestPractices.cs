@@ -22,10 +22,10 @@ public class ApplyBestPractices : Change<Structure>
     {
         // The same instance is used for every assembly, and the prefix setting applies to all of
         // them.
-        var be = new MemberBestPracticizer(IncludeAssemblyPrefix);
+        var practicizer = new MemberBestPracticizer(IncludeAssemblyPrefix);
         foreach (var assembly in value.Assemblies.OfType<IPlanarAssembly>())
         {
-            be.Apply(assembly);
+            practicizer.Apply(assembly);
         }
     }
 }

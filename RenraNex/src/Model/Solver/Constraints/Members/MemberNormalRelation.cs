@@ -30,7 +30,7 @@ namespace RenraNex.Model.Solver.Constraints.Members
             if (member.Axis.Segments.Count < 2)
                 return new List<IConstraint>();
 
-            var list = new List<IConstraint>();
+            var constraints = new List<IConstraint>();
 
             for (int i = 0; i < member.Axis.Segments.Count - 1; i++)
             {
@@ -45,17 +45,17 @@ namespace RenraNex.Model.Solver.Constraints.Members
                 // index; a missing key throws KeyNotFoundException.
                 var normalVariableA = csp.NormalVariables[(member.Id, i)];
                 var normalConstraintA = new NormalConstraint(normalVariableA, cross, NormalRelation, Tolerance);
-                list.Add(normalConstraintA);
+                constraints.Add(normalConstraintA);
 
                 var normalVariableB = csp.NormalVariables[(member.Id, i + 1)];
                 var normalConstraintB = new NormalConstraint(normalVariableB, cross, NormalRelation, Tolerance);
-                list.Add(normalConstraintB);
+                constraints.Add(normalConstraintB);
 
                 var adjacentSegmentConstraint = new AdjacentSegmentNormalsConstraint(normalVariableB, normalVariableA, Tolerance);
-                list.Add(adjacentSegmentConstraint);
+                constraints.Add(adjacentSegmentConstraint);
             }
 
-            return list;
+            return constraints;
         }
 
         public override void Scale(double factor)
