@@ -91,11 +91,11 @@ namespace RenraNex.Changes.Structures
 
                 // Generate the new connection with the new member as the reference point (preceding)
                 // and all other members not yet visited as reference candidates (proceeding)
-                var missingAssemblies = retainedMembers.Concat(newMembers).Where(m => m.Id != newMember.Id && !visitedMemberIds.Contains(m.Id));
+                var candidateMembers = retainedMembers.Concat(newMembers).Where(m => m.Id != newMember.Id && !visitedMemberIds.Contains(m.Id));
 
                 // Generated against the retained and new members before any replacement, so the
                 // geometry comes from the new members.
-                var newConnectionList = generator.GenerateConnections(newMember, missingAssemblies);
+                var newConnectionList = generator.GenerateConnections(newMember, candidateMembers);
 
                 // Copy connection properties from original connections
                 foreach (var combinedConnection in newConnectionList)

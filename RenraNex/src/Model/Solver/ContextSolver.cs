@@ -117,14 +117,14 @@ namespace RenraNex.Model.Solver
             foreach (Member member in context.Members)
                 member.Reset();
 
-            foreach (Connection connections in context.Connections)
-                connections.ConnectionType?.RegenerateDetails(connections);
+            foreach (Connection connection in context.Connections)
+                connection.ConnectionType?.RegenerateDetails(connection);
 
             foreach (Member member in context.Members)
                 member.MemberType?.RegenerateDetails(member);
 
-            foreach (Connection connections in context.Connections)
-                connections.ConnectionType?.FinalizeDetails(connections);
+            foreach (Connection connection in context.Connections)
+                connection.ConnectionType?.FinalizeDetails(connection);
 
             foreach (Member member in context.Members)
                 member.MemberType?.FinalizeDetails(member);

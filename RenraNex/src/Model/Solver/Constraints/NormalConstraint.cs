@@ -54,25 +54,25 @@ namespace RenraNex.Model.Solver.Constraints
         {
             // Direction is unit and the vector is normalized here, so this is the cosine of the
             // angle between them; Tolerance bounds the gap in cosine, not in angle.
-            var normalized = vector.Normalized().Dot(Direction);
+            var cosine = vector.Normalized().Dot(Direction);
             bool isValid = false; ;
             switch (NormalRelation)
             {
                 case NormalRelation.Perpendicular:
                     // Example: with Tolerance 0.01, a cosine of 0.005 passes and 0.02 fails.
-                    isValid = Math.Abs(normalized - 0) <= Tolerance;
+                    isValid = Math.Abs(cosine - 0) <= Tolerance;
                     break;
                 case NormalRelation.Parallel:
-                    isValid = Math.Abs(normalized - 1) <= Tolerance;
+                    isValid = Math.Abs(cosine - 1) <= Tolerance;
                     break;
                 case NormalRelation.Antiparallel:
-                    isValid = Math.Abs(normalized - (-1)) <= Tolerance;
+                    isValid = Math.Abs(cosine - (-1)) <= Tolerance;
                     break;
                 case NormalRelation.ParallelOrAntiparallel:
-                    isValid = Math.Abs(Math.Abs(normalized) - 1) <= Tolerance;
+                    isValid = Math.Abs(Math.Abs(cosine) - 1) <= Tolerance;
                     break;
                 case NormalRelation.ParallelAntiparallelOrPerpendicular:
-                    isValid = Math.Abs(Math.Abs(normalized) - 1) <= Tolerance || Math.Abs(normalized - 0) <= Tolerance;
+                    isValid = Math.Abs(Math.Abs(cosine) - 1) <= Tolerance || Math.Abs(cosine - 0) <= Tolerance;
                     break;
                 default:
                     // Any new NormalRelation value must be added here and in GetValidNormals.
