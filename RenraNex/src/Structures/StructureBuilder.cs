@@ -227,9 +227,9 @@ namespace RenraNex.Structures
 
         public void AddAssemblies(IEnumerable<IAssembly> assemblies)
         {
-            foreach (var item in assemblies)
+            foreach (var assembly in assemblies)
             {
-                AddAssembly(item);
+                AddAssembly(assembly);
             }
         }
 

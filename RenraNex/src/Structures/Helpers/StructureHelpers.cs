@@ -335,9 +335,8 @@ namespace RenraNex.Structures.Helpers
             HashSet<Guid> extractMemberIds = new HashSet<Guid>(extractMembers.Select(m => m.Id));
             extractConnections = new List<Connection>();
             removeConnections = new List<Connection>();
-            // The loop variable holds connection ids despite its name.
-            foreach (Guid memberId in connectionIds) {
-                Connection connection = structure.Connections[memberId];
+            foreach (Guid connectionId in connectionIds) {
+                Connection connection = structure.Connections[connectionId];
                 bool hasExternalMember = false;
                 foreach (var id in connection.MemberIds) {
                     if (!extractMemberIds.Contains(id)) {
@@ -447,17 +446,17 @@ namespace RenraNex.Structures.Helpers
             }
             // Holds member ids already claimed by an assembly; a member in two assemblies or an
             // unknown member throws before the structure is changed.
-            HashSet<Guid> unusedMembers = new HashSet<Guid>();
+            HashSet<Guid> claimedMemberIds = new HashSet<Guid>();
             foreach (var assembly in assemblies)
             {
                 foreach (Guid memberId in assembly.MemberIds) {
                     if (!structure.Members.Contains(memberId)) {
                         throw new ArgumentException("Attempted to add assembly to structure that references a member ID that does not exist in the structure");
                     }
-                    if (unusedMembers.Contains(memberId)) {
+                    if (claimedMemberIds.Contains(memberId)) {
                         throw new ArgumentException("Attempted to add multiple assemblies to structure that reference the same member ID");
                     }
-                    unusedMembers.Add(memberId);
+                    claimedMemberIds.Add(memberId);
                 }
             }
             // All old assignments are cleared, then rebuilt from the given assemblies; a null
