@@ -102,15 +102,14 @@ namespace RenraNex.Connections.Types.OutOfPlane
             // Determine which valid pair of points is farthest apart - those will be the alignment points
             var ptPairs = new List<(Point3d, Point3d)> { (min1min2, max1max2), (min1max2, max1min2) };
             var validPairs = ptPairs.Where(pair => IsValidForBothMembers(pair, member1, member2));
-            // Despite its name, closestPair holds the pair that is farthest apart. When no pair is
-            // valid it is default, with both points null.
-            var closestPair = validPairs.OrderByDescending(pair => pair.Item1.DistanceTo(pair.Item2)).FirstOrDefault();
+            // When no pair is valid, farthestPair is default, with both points null.
+            var farthestPair = validPairs.OrderByDescending(pair => pair.Item1.DistanceTo(pair.Item2)).FirstOrDefault();
 
-            var (pt1, pt2) = closestPair;
+            var (pt1, pt2) = farthestPair;
             if (pt1 is not null || pt2 is not null)
             {
                 // The result holds either zero points or two, never one.
-                return new List<Point3d> { closestPair.Item1, closestPair.Item2 };
+                return new List<Point3d> { farthestPair.Item1, farthestPair.Item2 };
             }
 
             // Otherwise, no alignment
