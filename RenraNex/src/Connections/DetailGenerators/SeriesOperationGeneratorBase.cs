@@ -144,11 +144,11 @@ namespace RenraNex.Connections.DetailGenerators
                 return new List<double> { (min + max) / 2.0 };
 
             //Otherwise, distribute
-            var length = (max - normalizedOperationLength / 2 - firstOp) / (n - 1);
+            var spacing = (max - normalizedOperationLength / 2 - firstOp) / (n - 1);
 
             var ops = new List<double>();
             for (int i = 0; i < n; i++)
-                ops.Add(firstOp + i * length);
+                ops.Add(firstOp + i * spacing);
 
             return ops;
         }

@@ -37,8 +37,8 @@ namespace RenraNex.Connections.DetailGenerators
             //Helper func
             IEnumerable<Point3d> ByIndices(IEnumerable<XXPoint> xs)
             {
-                foreach (var index in xs)
-                    yield return GetPointAt(index, member, c, tolerance);
+                foreach (var point in xs)
+                    yield return GetPointAt(point, member, c, tolerance);
             }
 
             // The first justification applies to this member and the second to the other member.

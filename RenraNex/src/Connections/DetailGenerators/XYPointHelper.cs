@@ -163,12 +163,12 @@ namespace RenraNex.Connections.DetailGenerators
 
 		public static bool IsYMember(Member member, Connection connection)
 		{
-			var axis = connection.GetLocalMemberNormal(member.Id);
-			var local = connection.GetPlanarConnectionNormal();
+			var memberNormal = connection.GetLocalMemberNormal(member.Id);
+			var connectionNormal = connection.GetPlanarConnectionNormal();
 
 			// With unit vectors the dot is the cosine of the angle between the member normal and
 			// the connection normal.
-			var dot = axis.Dot(local);
+			var dot = memberNormal.Dot(connectionNormal);
 
 			// 0 means yMember, -1 or 1 means xMember
 			return Math.Abs(dot) < 0.1;
@@ -176,10 +176,10 @@ namespace RenraNex.Connections.DetailGenerators
 
 		public static bool IsXMember(Member member, Connection connection)
 		{
-			var axis = connection.GetLocalMemberNormal(member.Id);
-			var local = connection.GetPlanarConnectionNormal();
+			var memberNormal = connection.GetLocalMemberNormal(member.Id);
+			var connectionNormal = connection.GetPlanarConnectionNormal();
 
-			var dot = axis.Dot(local);
+			var dot = memberNormal.Dot(connectionNormal);
 
 			// Above 0.9 the normals are within about 26 degrees of parallel.
 			return Math.Abs(dot) > 0.9;
