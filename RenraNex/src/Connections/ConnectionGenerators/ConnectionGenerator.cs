@@ -31,13 +31,11 @@ namespace RenraNex.Connections.ConnectionGenerators
 			dims.AddRange(_memberTypes.Select(m => m.Width));
 			dims.AddRange(_memberTypes.Select(m => m.Height));
 
-			List<double> dimsList = dims;
-
 			// With no member types the limit stays at double.MaxValue, so every pair of segments
 			// is tried.
-			if (dimsList.Any())
+			if (dims.Any())
 			{
-				MaxDistance = dimsList.Max() + DistanceTolerance;
+				MaxDistance = dims.Max() + DistanceTolerance;
 			}
 		}
 
