@@ -52,8 +52,8 @@ namespace RenraNex.Regions.Modifiers
         IMemberType GetMemberType(InitializeAxisContext c)
         {
             IMemberType actualMemberType = null;
-            if (RenraNexProject.ActiveProject.MemberTypes.TryGet(c.MemberSetup.MemberTypeId, out IMemberType id))
-                actualMemberType = id;
+            if (RenraNexProject.ActiveProject.MemberTypes.TryGet(c.MemberSetup.MemberTypeId, out IMemberType projectMemberType))
+                actualMemberType = projectMemberType;
 
             // Falls back to the builder's first member type when the setup's type id is not found
             // in the active project.

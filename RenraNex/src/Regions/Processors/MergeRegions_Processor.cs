@@ -24,12 +24,12 @@ namespace RenraNex.Regions.Processors
             sb.SetStructureName(structureName);
             // The first region's first assembly serves as a template; it throws when there are no
             // regions or that region has no assemblies.
-            var Iassembly = regions.First().Assemblies.First().Duplicate();
-            Iassembly.MemberIds.Clear();
+            var assembly = regions.First().Assemblies.First().Duplicate();
+            assembly.MemberIds.Clear();
             // The duplicate's member list is replaced so the single assembly holds exactly the
             // merged members.
-            Iassembly.MemberIds = members.Select(m => m.Id).ToList();
-            sb.AddAssemblies(new IAssembly[] { Iassembly });
+            assembly.MemberIds = members.Select(m => m.Id).ToList();
+            sb.AddAssemblies(new IAssembly[] { assembly });
             return sb.GetStructure();
         }
     }

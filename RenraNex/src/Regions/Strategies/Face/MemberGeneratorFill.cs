@@ -48,9 +48,9 @@ public class MemberGeneratorFill : FaceStrategy
 
     public override void Scale(double factor)
     {
-        foreach (var line in MemberGenerators)
+        foreach (var generator in MemberGenerators)
         {
-            line.Scale(factor);
+            generator.Scale(factor);
         }
     }
 }

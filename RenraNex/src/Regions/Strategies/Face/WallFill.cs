@@ -121,11 +121,11 @@ public class WallFill : FaceStrategy
         PSub pSub = new PSub(dcel);
         foreach (var ray in rays)
         {
-            STUDIO.Core.Geometry.Intersect.RayPSubIntersection i = new(ray, pSub);
+            STUDIO.Core.Geometry.Intersect.RayPSubIntersection intersection = new(ray, pSub);
             // Only non-void faces produce axes, so openings interrupt the members.
             foreach (Face2d face in dcel.Faces.Where(f => !f.IsVoid))
             {
-                results.AddRange(i.GetIntersectionInFace(face.Id));
+                results.AddRange(intersection.GetIntersectionInFace(face.Id));
             }
         }
 

@@ -74,18 +74,18 @@ namespace RenraNex.Regions.Strategies.Face.Packs
         /// </summary>
         protected static List<IHalfEdge<Point2d, Line2d>> GetContinuousColinearHalfedges(IHalfEdge<Point2d, Line2d> start)
         {
-            var starting = start;
-            var halfedges = new List<IHalfEdge<Point2d, Line2d>> { starting };
-            while (starting.ToVector().IsParallelTo(starting.Next.ToVector()))
+            var current = start;
+            var halfedges = new List<IHalfEdge<Point2d, Line2d>> { current };
+            while (current.ToVector().IsParallelTo(current.Next.ToVector()))
             {
-                starting = starting.Next;
-                halfedges.Add(starting);
+                current = current.Next;
+                halfedges.Add(current);
             }
-            starting = start;
-            while (starting.ToVector().IsParallelTo(starting.Prev.ToVector()))
+            current = start;
+            while (current.ToVector().IsParallelTo(current.Prev.ToVector()))
             {
-                starting = starting.Prev;
-                halfedges.Add(starting);
+                current = current.Prev;
+                halfedges.Add(current);
             }
             return halfedges;
         }
