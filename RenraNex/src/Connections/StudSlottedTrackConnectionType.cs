@@ -49,16 +49,16 @@ namespace RenraNex.Connections
 		private bool IsTerminal(Member member, Member otherMember, Connection connection)
 		{
 			var intersectionPoint = connection.IntersectionPoint;
-			var b = false;
+			var isTerminal = false;
 			if (member.AnalyticalAxis.Start.DistanceTo(intersectionPoint) < connection.IntersectionTolerance)
 			{
-				b = true;
+				isTerminal = true;
 			}
 			if (member.AnalyticalAxis.End.DistanceTo(intersectionPoint) < connection.IntersectionTolerance)
 			{
-				b = true;
+				isTerminal = true;
 			}
-			return b;
+			return isTerminal;
 		}
 
 		/// <summary>
@@ -461,12 +461,12 @@ namespace RenraNex.Connections
 
 			// Fixed extra clearance added to every oblique trim: 0.35 for C and 0.75 for U
 			// sections. It is not changed by Scale.
-			var c = 0.35;
+			var clearance = 0.35;
 			if (memberType.Section == StudSection.U)
 			{
-				c = 0.75;
+				clearance = 0.75;
 			}
-			adjustment += c;
+			adjustment += clearance;
 
 			return adjustment;
 		}
