@@ -38,8 +38,8 @@ public class OffsetWebHolesPunch : Machine1dPunchType, IOffsetWebHolesPunch
         // Offsets is enumerated on every build. An empty sequence yields no shapes.
         foreach (double offset in Offsets)
         {
-            var square = new Circle2d(Point2d.Origin, Radius);
-            StudOperationPunch punch = new(StudProfileFace.Web, offset, square);
+            var circle = new Circle2d(Point2d.Origin, Radius);
+            StudOperationPunch punch = new(StudProfileFace.Web, offset, circle);
             yield return punch;
         }
     }
