@@ -24,18 +24,18 @@ namespace RenraNex.Conditions.MemberConnection
             var other = connection.GetOtherMember(member);
 
             //check if the limits of the other Member actually extend to the axis of the checked
-            var otherProxy = other.GetPlane(YJustification.Middle, connection.GetConnectionParameter(other.Id));
-            var otherProxy2 = other.GetPlane(XJustification.Center, connection.GetConnectionParameter(other.Id));
+            var otherMiddlePlane = other.GetPlane(YJustification.Middle, connection.GetConnectionParameter(other.Id));
+            var otherCenterPlane = other.GetPlane(XJustification.Center, connection.GetConnectionParameter(other.Id));
 
 
             // Spans the parameters of all connections of the member; only a connection at the
             // lowest parameter can count as its start, and only one at the highest as its end.
             var domain = new Domain(member.Connections.Select(c => c.GetConnectionParameter(member.Id)));
 
-            if (checkStart && EndPointIsTerminal(member.Axis.Analytical.Start, otherProxy, otherProxy2, other.MemberType, connection.DistanceTolerance)
+            if (checkStart && EndPointIsTerminal(member.Axis.Analytical.Start, otherMiddlePlane, otherCenterPlane, other.MemberType, connection.DistanceTolerance)
                && connection.GetConnectionParameter(member.Id) <= domain.Min)
                 return true;
-            else if (checkEnd && EndPointIsTerminal(member.Axis.Analytical.End, otherProxy, otherProxy2, other.MemberType, connection.DistanceTolerance)
+            else if (checkEnd && EndPointIsTerminal(member.Axis.Analytical.End, otherMiddlePlane, otherCenterPlane, other.MemberType, connection.DistanceTolerance)
                 && connection.GetConnectionParameter(member.Id) >= domain.Max)
                 return true;
 
