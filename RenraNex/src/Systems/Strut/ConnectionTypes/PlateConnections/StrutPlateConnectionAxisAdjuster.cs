@@ -27,13 +27,13 @@ namespace RenraNex.Systems.Strut.ConnectionTypes.PlateConnections
             // side, and takes the smallest parameter. The member therefore stops at the nearest
             // inside face rather than running past either web.
             var tol = RenraNexProject.ActiveProject.DistanceTolerance;
-            var points = new List<Point3d>(2)
+            var leftPoints = new List<Point3d>(2)
             {
                 // extend to inside faces
                 XXPointHelper.GetPointAt(XXPoint.LeftLeft, member, connection, tol),
                 XXPointHelper.GetPointAt(XXPoint.LeftRight, member, connection, tol)
             };
-            var points2 = new List<Point3d>(2)
+            var rightPoints = new List<Point3d>(2)
             {
                 // extend to inside faces
                 XXPointHelper.GetPointAt(XXPoint.RightRight, member, connection, tol),
@@ -42,8 +42,8 @@ namespace RenraNex.Systems.Strut.ConnectionTypes.PlateConnections
             var ray = GetExtensionRay(member, connection);
             // Example: if the left points sit at 2.0 and 2.5 and the right points at 1.8 and 2.2,
             // the extension is 1.8.
-            var extension = points.Min(ray.ParameterAtPoint);
-            extension = Math.Min(extension, points2.Min(ray.ParameterAtPoint));
+            var extension = leftPoints.Min(ray.ParameterAtPoint);
+            extension = Math.Min(extension, rightPoints.Min(ray.ParameterAtPoint));
             // Only the end that meets this connection is written. The other end keeps whatever
             // value it already had.
             if (IsAtStart(member, connection))
