@@ -60,10 +60,10 @@ namespace RenraNex.Stud.IO.FrameCad.Xml.V1.Converters
                 // All five profile dimensions are required attributes of a single <profile> child.
                 var p      = e.ReqChild("profile");
                 var web    = _fmt.Length(p.ReqAttr("web"), opts);
-                var ltd    = _fmt.Length(p.ReqAttr("l_flange"), opts);
-                var rtd    = _fmt.Length(p.ReqAttr("r_flange"), opts);
-                var lltd   = _fmt.Length(p.ReqAttr("l_lip"), opts);
-                var rltd   = _fmt.Length(p.ReqAttr("r_lip"), opts);
+                var leftFlange = _fmt.Length(p.ReqAttr("l_flange"), opts);
+                var rightFlange = _fmt.Length(p.ReqAttr("r_flange"), opts);
+                var leftLip = _fmt.Length(p.ReqAttr("l_lip"), opts);
+                var rightLip = _fmt.Length(p.ReqAttr("r_lip"), opts);
                 var shape  = _fmt.Enum<StickShape>(p.ReqAttr("shape"));
 
                 return new StickSpec
@@ -74,7 +74,7 @@ namespace RenraNex.Stud.IO.FrameCad.Xml.V1.Converters
                     Start  = start,
                     End    = end,
                     Flipped= flip,
-                    Profile= new StickProfile(web, ltd, rtd, lltd, rltd, shape)
+                    Profile= new StickProfile(web, leftFlange, rightFlange, leftLip, rightLip, shape)
                 };
             }
             catch (Exception ex) when (ex is not XmlReadException)
