@@ -14,7 +14,7 @@ namespace RenraNex.Drawings.Members
     /// </summary>
     public class MemberLabel: MemberDrawingGenerator
     {
-        MemberGeometryProvider _mgm = new ();
+        MemberGeometryProvider _memberGeometryProvider = new ();
         public double XJustification { get; set; } = 0.5;
         public double YJustification { get; set; } = 0.5;
         public double Clearance { get; set; } = 0;
@@ -53,7 +53,7 @@ namespace RenraNex.Drawings.Members
             var axisDir = axis.Direction.Normalized();
             var normal = axis.Normal.Normalized();
             var normal90 = axisDir.Cross(normal).Normalized();
-            var axis3 = _mgm.GetJustifiedAxis(member, axis, RenraNex.Members.XJustification.Center, RenraNex.Members.YJustification.Middle);
+            var axis3 = _memberGeometryProvider.GetJustifiedAxis(member, axis, RenraNex.Members.XJustification.Center, RenraNex.Members.YJustification.Middle);
             // Justification 0.5 leaves the centred axis in place, and 0 or 1 moves it half the
             // width (or height) to either side.
             var t1 = STUDIO.Core.Geometry.Transform.CreateTranslation(normal90* (type.Width * (XJustification-.5)));

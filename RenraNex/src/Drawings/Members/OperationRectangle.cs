@@ -53,7 +53,7 @@ namespace RenraNex.Drawings.Members
         /// This provider supplies the profile planes at the domain ends, which bound each rectangle
         /// along the member.
         /// </summary>
-        private MemberGeometryProvider _mgm = new();
+        private MemberGeometryProvider _memberGeometryProvider = new();
         
         /// <inheritdoc />
         public override IEnumerable<IDrawingElement> Generate(Member item, ViewSettings view)
@@ -213,8 +213,8 @@ namespace RenraNex.Drawings.Members
         {
             return new List<Plane>(2)
             {
-                _mgm.GetProfilePlaneAtParameter(item, domain.Min),
-                _mgm.GetProfilePlaneAtParameter(item, domain.Max),
+                _memberGeometryProvider.GetProfilePlaneAtParameter(item, domain.Min),
+                _memberGeometryProvider.GetProfilePlaneAtParameter(item, domain.Max),
             };
         }
         
