@@ -38,13 +38,13 @@ namespace RenraNex.Stud.IO.FrameCad.Domain.ToSpec.FrameSpecStrategies
             // Starts to the right of frames already generated so the new frame does not overlap
             // them.
             var originPoint = GetArrayStart(args);
-            var trans = new Plane(originPoint, Plane.X, Plane.Y);
+            var framePlane = new Plane(originPoint, Plane.X, Plane.Y);
             foreach (var member in members)
             {
                 // Each member is laid out as a straight line of its own length along the plane's Y
                 // direction, ignoring its real geometry.
                 var justifiedAxis = new LINE(originPoint, Plane.Y, member.Length);
-                var pose = StickSpecBuilder.ComputePose(member, justifiedAxis, YJustification.Middle, trans, args.StickRef);
+                var pose = StickSpecBuilder.ComputePose(member, justifiedAxis, YJustification.Middle, framePlane, args.StickRef);
                 var spec = StickSpecBuilder.ToStickSpec(member, pose);
                 sticks.Add(spec);
 
@@ -60,7 +60,7 @@ namespace RenraNex.Stud.IO.FrameCad.Domain.ToSpec.FrameSpecStrategies
             {
                 Name = members.First().Assembly.Name,
                 Type = FrameType.Miscellaneous,
-                Envelope = FrameSpecUtils.ComputeEnvelope(sticks, trans),
+                Envelope = FrameSpecUtils.ComputeEnvelope(sticks, framePlane),
                 Sticks = sticks,
                 Tools = tools,
             };
