@@ -68,8 +68,8 @@ namespace RenraNex.Members
             //remap the union domain to the segment
             var t1 = length / totalLength;
             var domain = new Domain(t, t1);
-            var item = new MemberSegment(axis, normal.Duplicate(), 0, domain);
-            segments.Add(item);
+            var firstSegment = new MemberSegment(axis, normal.Duplicate(), 0, domain);
+            segments.Add(firstSegment);
 
             //loop over the other segments
             for (var i = 1; i < analyticalAxis.Segments.Count; i++)
