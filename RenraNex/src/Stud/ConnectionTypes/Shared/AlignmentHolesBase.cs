@@ -175,8 +175,7 @@ namespace RenraNex.Stud.ConnectionTypes.Shared
             // operation is used.
             foreach (string name in preferredOffsetPunchTypeNames)
             {
-                string n = name;
-                IMachine1dPunchType type = source.FirstOrDefault(c => c.Name == n);
+                IMachine1dPunchType type = source.FirstOrDefault(c => c.Name == name);
                 if (type != null)
                     return type;
             }
