@@ -97,8 +97,7 @@ public class LipCutPunch : Machine1dPunchType
         var x = new Domain(-LipWidth / 2, LipWidth / 2);
         var y = new Domain(-Length / 2, Length / 2);
         var r = new Rectangle2d(Point2d.Origin, Vector2d.WorldX, x, y);
-        var o = new StudOperationPunch(lip, 0, r);
-        yield return o;
+        yield return new StudOperationPunch(lip, 0, r);
     }
 
     public override void Scale(double factor)

@@ -50,8 +50,7 @@ public class WebTabPunch : Machine1dPunchType
                 new(-TabWidth / 2, 0)
             ]);
 
-            var tabPunch = new StudOperationPunch(StudProfileFace.Web, offset, tabShape);
-            yield return tabPunch;
+            yield return new StudOperationPunch(StudProfileFace.Web, offset, tabShape);
         }
     }
 
