@@ -54,9 +54,9 @@ namespace RenraNex.Export
             // Create the xml and fim data for the given Frames
             XmlDocument xmlDoc = CreateXml(frames, fileName);
 
-            MemoryStream entry_1 = CreateFIM(xmlDoc);
+            MemoryStream fimStream = CreateFIM(xmlDoc);
 
-            StreamExportableData exportable = new StreamExportableData(fileName, ".fim", entry_1);
+            StreamExportableData exportable = new StreamExportableData(fileName, ".fim", fimStream);
             // This XML object is built and then dropped; only the .fim stream reaches the returned
             // data.
             new XML(xmlDoc) { Name = fileName };
@@ -118,7 +118,7 @@ namespace RenraNex.Export
             MemoryStream stream = new MemoryStream();
             xmlDoc.Save(stream);
 
-            byte[] entry_1 = Compress_zLib(stream);
+            byte[] compressedBytes = Compress_zLib(stream);
             // The output layout is these four bytes, then the 16-byte IV, then the AES-CBC
             // ciphertext of the gzip data.
             byte[] fimFile1stBytes = { 0xFC, 0xAD, 0x01, 0x09 }; // required in fim files
@@ -133,7 +133,7 @@ namespace RenraNex.Export
                 myAes.GenerateIV();
                 byte[] iv = myAes.IV;
 
-                byte[] entry_2 = null; // the encrypted xml
+                byte[] encryptedBytes = null; // the encrypted xml
 
                 using (MemoryStream encrypted = new MemoryStream()) // user "using" to ensure that it is properly disposed and closed after running.
                 {
@@ -142,21 +142,21 @@ namespace RenraNex.Export
                         using (var binaryWriter = new BinaryWriter(cryptoStream)) // user "using" to ensure that it is properly disposed and closed after running.
                         {
                             //Encrypt Data
-                            binaryWriter.Write(entry_1, 0, entry_1.Length);
+                            binaryWriter.Write(compressedBytes, 0, compressedBytes.Length);
                         }
                     }
                     // ToArray is read only after the CryptoStream is disposed, because disposal
                     // writes the final padded block.
-                    entry_2 = encrypted.ToArray();
+                    encryptedBytes = encrypted.ToArray();
                 }
-                MemoryStream ms = new MemoryStream();
-                ms.Write(fimFile1stBytes, 0, fimFile1stBytes.Length);
-                ms.Write(iv, 0, iv.Length);
-                ms.Write(entry_2, 0, entry_2.Length);
+                MemoryStream fimStream = new MemoryStream();
+                fimStream.Write(fimFile1stBytes, 0, fimFile1stBytes.Length);
+                fimStream.Write(iv, 0, iv.Length);
+                fimStream.Write(encryptedBytes, 0, encryptedBytes.Length);
                 // The stream is rewound so the caller reads it from the first header byte.
-                ms.Position = 0;
+                fimStream.Position = 0;
 
-                return ms;
+                return fimStream;
             }
         }
 
@@ -341,15 +341,15 @@ namespace RenraNex.Export
             XmlElement toolActionElement = doc.CreateElement("tool_action");
             toolActionElement.SetAttribute("name", studOperation.Type.FabricationName);
             
-            XmlElement start1 = doc.CreateElement("start");
+            XmlElement startElement = doc.CreateElement("start");
             // Tool points use the shifted axis, because the flip translation has already been
             // applied.
-            start1.InnerText = FormatPoint(start , RenraNexProject.ActiveProject.LengthUnits);
-            toolActionElement.AppendChild(start1);
+            startElement.InnerText = FormatPoint(start , RenraNexProject.ActiveProject.LengthUnits);
+            toolActionElement.AppendChild(startElement);
 
-            XmlElement end2 = doc.CreateElement("end");
-            end2.InnerText = FormatPoint(end, RenraNexProject.ActiveProject.LengthUnits);
-            toolActionElement.AppendChild(end2);
+            XmlElement endElement = doc.CreateElement("end");
+            endElement.InnerText = FormatPoint(end, RenraNexProject.ActiveProject.LengthUnits);
+            toolActionElement.AppendChild(endElement);
             
             return toolActionElement;
         }

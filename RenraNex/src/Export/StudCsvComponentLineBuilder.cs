@@ -188,9 +188,9 @@ public class StudCsvComponentLineBuilder
         var axis = member.Axis;
         // Projects onto the middle-justified plane so that end points lie on the stud centreline;
         // start uses parameter 0 and end uses parameter 1.
-        var justifiedAxis = member.GetPlane(YJustification.Middle, 0);
+        var justifiedPlane = member.GetPlane(YJustification.Middle, 0);
 
-        return justifiedAxis.Project(axis.Start).To2d(planarAssembly.Plane);
+        return justifiedPlane.Project(axis.Start).To2d(planarAssembly.Plane);
     }
 
     private Point2d GetEndLocation(Member member)
@@ -202,9 +202,9 @@ public class StudCsvComponentLineBuilder
         }
 
         var axis = member.Axis;
-        var justifiedAxis = member.GetPlane(YJustification.Middle, 1);
+        var justifiedPlane = member.GetPlane(YJustification.Middle, 1);
 
-        return justifiedAxis.Project(axis.End).To2d(planarAssembly.Plane);
+        return justifiedPlane.Project(axis.End).To2d(planarAssembly.Plane);
     }
 
     protected virtual bool LabelIsNormal(Member member)
@@ -215,7 +215,7 @@ public class StudCsvComponentLineBuilder
             return true;
         }
 
-        var assemblyPlane = planarAssembly.Plane.Z.Normalized(); ;
+        var assemblyPlaneNormal = planarAssembly.Plane.Z.Normalized(); ;
 
         var memberAxis = member.Axis;
         var memberAxisNormal = memberAxis.NormalAt(0);
@@ -223,7 +223,7 @@ public class StudCsvComponentLineBuilder
         // Direction cross normal predicts the frame's facing; a positive dot with the frame
         // plane's Z gives the normal label, and a zero result counts as inverted.
         var predictedAssemblyDirection = memberAxisDirection.Cross(memberAxisNormal).Normalized();
-        var labelDirectionDotProduct = predictedAssemblyDirection.Dot(assemblyPlane);
+        var labelDirectionDotProduct = predictedAssemblyDirection.Dot(assemblyPlaneNormal);
 
         return labelDirectionDotProduct > 0;
     }
