@@ -49,14 +49,14 @@ namespace RenraNex.Members.Processors
         /// </summary>
         private List<Member> CleanMembers(IEnumerable<Member> members)
         {
-            var temp = members.Select(m => m.Duplicate()).ToList();
-            foreach (var m in temp)
+            var duplicates = members.Select(m => m.Duplicate()).ToList();
+            foreach (var m in duplicates)
             {
                 m.ConnectionIds.Clear();
                 m.AssemblyId = Guid.Empty;
             }
 
-            return temp;
+            return duplicates;
         }
 
         private void Reset()
