@@ -18,17 +18,17 @@ namespace RenraNex.Dev
         public StateSaveRegion(Asset<Recipe> recipe, Polygon boundary, IEnumerable<Polygon> openings, STUDIO.Core.Geometry.Plane plane) : base(recipe, boundary, openings, plane) { }
         public override void AfterStrategyExecute(IRegionStrategy strategy)
         {
-            // Copies the structure so later strategies cannot change this snapshot; s is null when
-            // CreateStructure returns null.
-            var s = this.CreateStructure()?.DuplicateStructure();
+            // Copies the structure so later strategies cannot change this snapshot; structure is
+            // null when CreateStructure returns null.
+            var structure = this.CreateStructure()?.DuplicateStructure();
             // Extents are duplicated as well, so each entry keeps the region's bounds as they were
             // after this strategy.
-            var b = (s, this.Extents.Duplicate());
+            var state = (structure, this.Extents.Duplicate());
             // A strategy run again overwrites its earlier entry, keeping one state per strategy.
             if (States.ContainsKey(strategy))
-                States[strategy] = b;
+                States[strategy] = state;
             else
-                States.Add(strategy, b);
+                States.Add(strategy, state);
         }
     }
 }
