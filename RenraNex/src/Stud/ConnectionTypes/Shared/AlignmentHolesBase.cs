@@ -105,17 +105,17 @@ namespace RenraNex.Stud.ConnectionTypes.Shared
             double connectionParameter2 = connection.GetConnectionParameter(member2.Id);
             // Min and Max offsets give the outer hole rows of each member, which bound the spread
             // of possible shared points.
-            Plane plane1 = GetOffsetPlane(member1, connection, connectionParameter1, GetOffsets(member1, connection, opType1).Min(), opType1);
-            Plane plane2 = GetOffsetPlane(member1, connection, connectionParameter1, GetOffsets(member1, connection, opType1).Max(), opType1);
-            Plane plane3 = GetOffsetPlane(member2, connection, connectionParameter2, GetOffsets(member2, connection, opType2).Min(), opType2);
-            Plane plane4 = GetOffsetPlane(member2, connection, connectionParameter2, GetOffsets(member2, connection, opType2).Max(), opType2);
+            Plane member1MinPlane = GetOffsetPlane(member1, connection, connectionParameter1, GetOffsets(member1, connection, opType1).Min(), opType1);
+            Plane member1MaxPlane = GetOffsetPlane(member1, connection, connectionParameter1, GetOffsets(member1, connection, opType1).Max(), opType1);
+            Plane member2MinPlane = GetOffsetPlane(member2, connection, connectionParameter2, GetOffsets(member2, connection, opType2).Min(), opType2);
+            Plane member2MaxPlane = GetOffsetPlane(member2, connection, connectionParameter2, GetOffsets(member2, connection, opType2).Max(), opType2);
             Plane connectionPlane = connection.GetConnectionPlane();
             // A1/A2 pair like offsets (min with min, max with max) and B1/B2 cross them, giving
             // two diagonals of the hole grid.
-            PlanePlanePlane.Intersect(plane1, plane3, connectionPlane, out Point3d pointA1);
-            PlanePlanePlane.Intersect(plane2, plane4, connectionPlane, out Point3d pointA2);
-            PlanePlanePlane.Intersect(plane1, plane4, connectionPlane, out Point3d pointB1);
-            PlanePlanePlane.Intersect(plane2, plane3, connectionPlane, out Point3d pointB2);
+            PlanePlanePlane.Intersect(member1MinPlane, member2MinPlane, connectionPlane, out Point3d pointA1);
+            PlanePlanePlane.Intersect(member1MaxPlane, member2MaxPlane, connectionPlane, out Point3d pointA2);
+            PlanePlanePlane.Intersect(member1MinPlane, member2MaxPlane, connectionPlane, out Point3d pointB1);
+            PlanePlanePlane.Intersect(member1MaxPlane, member2MinPlane, connectionPlane, out Point3d pointB2);
             (Point3d, Point3d) best = new List<(Point3d, Point3d)>(6)
             {
         (pointA1, pointA2),
