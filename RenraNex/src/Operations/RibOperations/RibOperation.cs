@@ -91,10 +91,10 @@ namespace RenraNex.Operations.RibOperations
         {
             // The plane origin is read as coordinates relative to world XY and rebuilt in the
             // target plane; the axes are turned as vectors only.
-            var t1 = OrientTripleFrom(plane.Origin, Plane.XY, to);
-            var t2 = to.OrientVector(plane.X);
-            var t3 = to.OrientVector(plane.Y);
-            return new Plane(t1, t2, t3);
+            var origin = OrientTripleFrom(plane.Origin, Plane.XY, to);
+            var xAxis = to.OrientVector(plane.X);
+            var yAxis = to.OrientVector(plane.Y);
+            return new Plane(origin, xAxis, yAxis);
         }
 
         private Triple OrientTripleFrom(Triple point, Plane from, Plane to)
