@@ -53,14 +53,14 @@ namespace RenraNex.Drawings.Members
             var axisDir = axis.Direction.Normalized();
             var normal = axis.Normal.Normalized();
             var normal90 = axisDir.Cross(normal).Normalized();
-            var axis3 = _memberGeometryProvider.GetJustifiedAxis(member, axis, RenraNex.Members.XJustification.Center, RenraNex.Members.YJustification.Middle);
+            var justifiedAxis = _memberGeometryProvider.GetJustifiedAxis(member, axis, RenraNex.Members.XJustification.Center, RenraNex.Members.YJustification.Middle);
             // Justification 0.5 leaves the centred axis in place, and 0 or 1 moves it half the
             // width (or height) to either side.
-            var t1 = STUDIO.Core.Geometry.Transform.CreateTranslation(normal90* (type.Width * (XJustification-.5)));
-            var t3 = STUDIO.Core.Geometry.Transform.CreateTranslation(normal* (type.Height * (YJustification-.5)));
-            axis3.Transform(t1*t3);
+            var xTranslation = STUDIO.Core.Geometry.Transform.CreateTranslation(normal90* (type.Width * (XJustification-.5)));
+            var yTranslation = STUDIO.Core.Geometry.Transform.CreateTranslation(normal* (type.Height * (YJustification-.5)));
+            justifiedAxis.Transform(xTranslation*yTranslation);
 
-            var axis2d = axis3.To2d(view.Plane);
+            var axis2d = justifiedAxis.To2d(view.Plane);
             var dir = axisDir.To2d(view.Plane);
             var origin = axis2d.PointA + dir*Clearance;
             if(AvoidConnections && member.Connections.Count>0)
