@@ -81,7 +81,7 @@ namespace RenraNex.GH.Drawing.Legacy
             foreach (var path in geometry_gh.Paths)
             {
                 // Rectangles are converted to curves; any other geometry is converted directly.
-                var list = geometry_gh.get_DataList(path).Select(i => i is GH_Rectangle rect ? (GeometryBase)rect.Value.ToNurbsCurve() : GH_Convert.ToGeometryBase(i)).ToList();
+                var list = geometry_gh.get_DataList(path).Select(i => i is GH_Rectangle rect ? rect.Value.ToNurbsCurve() : GH_Convert.ToGeometryBase(i)).ToList();
                 geometry.Add(list);
             }
 
