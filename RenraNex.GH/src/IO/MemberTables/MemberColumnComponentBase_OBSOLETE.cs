@@ -58,16 +58,16 @@ namespace RenraNex.GH.IO.MemberTables
 
         protected sealed override ITableColumn< Member, MemberScheduleArgs > ApplyDecorators( ITableColumn< Member, MemberScheduleArgs > baseObj, IGH_DataAccess DA )
         {
-            ITableColumn< Member, MemberScheduleArgs > item = baseObj;
+            ITableColumn< Member, MemberScheduleArgs > column = baseObj;
             // The name input is read at index 0 and a null name is ignored, so the column keeps
             // its own name.
             if ( TryGetParamItem< GH_String, string >(DA, 0, out string name) && name != null )
             {
                 // This renames the passed column itself, not a copy.
-                item.Name = name;
+                column.Name = name;
             }
 
-            return item;
+            return column;
         }
     }
 }

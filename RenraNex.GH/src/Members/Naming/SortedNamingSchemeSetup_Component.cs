@@ -65,14 +65,14 @@ namespace RenraNex.GH.Members.Naming
             DA.GetData(5, ref considerOrientation);
             // An absent condition, or a wrapper holding no value, falls back to a condition that
             // accepts every member, so the setup always applies to something.
-            object obj = memberCondition == null ? null : memberCondition.Value;
-            if (obj == null)
-                obj = new TrueCondition<Member>();
+            object condition = memberCondition == null ? null : memberCondition.Value;
+            if (condition == null)
+                condition = new TrueCondition<Member>();
             // Only X and Y are kept; any Z component of the input vectors is dropped, e.g. (1, 2,
             // 5) sorts as (1, 2).
             Vector2d primarySortDirection2d = new Vector2d(primarySortDirection.X, primarySortDirection.Y);
             Vector2d secondarySortingDirection2d = new Vector2d(secondarySortingDirection.X, secondarySortingDirection.Y);
-            SortedNamingSetup sortedNamingSetup = new SortedNamingSetup((ICondition<Member>)obj, prefix, primarySortDirection2d, secondarySortingDirection2d, combineLikeMembers);
+            SortedNamingSetup sortedNamingSetup = new SortedNamingSetup((ICondition<Member>)condition, prefix, primarySortDirection2d, secondarySortingDirection2d, combineLikeMembers);
             // Orientation is set after construction because the constructor takes no such
             // argument.
             sortedNamingSetup.ConsiderAssemblyOrientation = considerOrientation;

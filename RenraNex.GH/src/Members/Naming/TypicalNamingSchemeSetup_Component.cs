@@ -48,10 +48,10 @@ namespace RenraNex.GH.Members.Naming
                 return;
             // With no condition given, a condition that accepts every member is used, so the name
             // applies to all members.
-            object obj = ghMemberCondition == null ? null : ghMemberCondition.Value;
-            if (obj == null)
-                obj = new TrueCondition<Member>();
-            TypicalNamingSetup typicalNamingSetup = new TypicalNamingSetup(name, (ICondition<Member>)obj);
+            object condition = ghMemberCondition == null ? null : ghMemberCondition.Value;
+            if (condition == null)
+                condition = new TrueCondition<Member>();
+            TypicalNamingSetup typicalNamingSetup = new TypicalNamingSetup(name, (ICondition<Member>)condition);
             DA.SetData(0, new GH_NamingSetup(typicalNamingSetup));
         }
 

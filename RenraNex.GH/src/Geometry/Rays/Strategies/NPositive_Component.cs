@@ -49,11 +49,11 @@ namespace RenraNex.GH.Geometry.Rays.Strategies
 
         protected override void SolveInstance(IGH_DataAccess DA)
         {
-            int num = 1;
+            int numberToKeep = 1;
             bool origin = false;
             
             // Both inputs carry defaults; a failed read stops the solve and nothing is output.
-            if (!DA.GetData(0, ref num))
+            if (!DA.GetData(0, ref numberToKeep))
             {
                 return;
             }
@@ -65,7 +65,7 @@ namespace RenraNex.GH.Geometry.Rays.Strategies
 
             // The count is passed on unchecked, so zero or negative values reach XPositive as
             // entered.
-            var xPositive = new XPositive(num, origin);
+            var xPositive = new XPositive(numberToKeep, origin);
             
             DA.SetData(0, new GH_RayLineStrategy(xPositive));
         }
