@@ -97,10 +97,10 @@ namespace RenraNex.GH.IO.Trees
             // by Apply.
             List<ITreeOp<Member>> previousOps = _ops.ToList();
 
-            var ops = new MemberTreeCoreKit();
+            var coreKit = new MemberTreeCoreKit();
             var ui = new MemberTreeEtoKit();
 
-            var win = EtoRecipeEditorBuilder.Build(ops, ui);
+            var win = EtoRecipeEditorBuilder.Build(coreKit, ui);
 
             win.LoadRecipe(_ops);
 
