@@ -32,11 +32,11 @@ namespace RenraNex.GH.Conditions.Members
         {
             // Placeholder that is replaced by GetData; if no input is connected, no output is
             // produced.
-            GH_Condition<IMemberType> memberCondition = new GH_Condition<IMemberType>();
-            if (!DA.GetData(0, ref memberCondition))
+            GH_Condition<IMemberType> memberTypeCondition = new GH_Condition<IMemberType>();
+            if (!DA.GetData(0, ref memberTypeCondition))
                 return;
 
-            RenraNex.Conditions.Members.MemberTypeProxy memberTypeProxy = new RenraNex.Conditions.Members.MemberTypeProxy(memberCondition.Value);
+            RenraNex.Conditions.Members.MemberTypeProxy memberTypeProxy = new RenraNex.Conditions.Members.MemberTypeProxy(memberTypeCondition.Value);
             DA.SetData(0, new GH_Condition(memberTypeProxy));
         }
 
