@@ -73,15 +73,15 @@ namespace RenraNexGH.Members
         /// </summary>
         protected void CTHandler(object sender, EventArgs e)
         {
-            var dd = sender as System.Windows.Forms.ToolStripMenuItem;
+            var menuItem = sender as System.Windows.Forms.ToolStripMenuItem;
             // The undo event is recorded before the flag flips, so undo restores the earlier
             // filter.
-            this.RecordUndoEvent(dd.Text);
-            if (dd.Text == "ConnectionOperations")
+            this.RecordUndoEvent(menuItem.Text);
+            if (menuItem.Text == "ConnectionOperations")
             { ConnectionOperations = !ConnectionOperations; }
-            else if (dd.Text == "MemberOperations")
+            else if (menuItem.Text == "MemberOperations")
             { MemberOperations = !MemberOperations; }
-            else if (dd.Text == "UserOperations")
+            else if (menuItem.Text == "UserOperations")
             { UserOperations = !UserOperations; }
             this.ExpireSolution(true);
         }

@@ -79,8 +79,8 @@ namespace RenraNexGH.Members
         /// </summary>
         protected void CTHandler(object sender, EventArgs e)
         {
-            var dd = sender as System.Windows.Forms.ToolStripMenuItem;
-            this.RecordUndoEvent(dd.Text);
+            var menuItem = sender as System.Windows.Forms.ToolStripMenuItem;
+            this.RecordUndoEvent(menuItem.Text);
             Alphabetical = !Alphabetical;
             Numerical = !Numerical;
             this.ExpireSolution(true);

@@ -320,9 +320,9 @@ namespace RenraNexGH.Drawing.Styles
         public override void AppendAdditionalMenuItems(ToolStripDropDown menu)
         {
             base.AppendAdditionalMenuItems(menu);
-            var removeAllItem = new ToolStripMenuItem("Add All Inputs");
-            removeAllItem.Click += (s, e) => AddCategoryParameters("All");
-            menu.Items.Add(removeAllItem);
+            var addAllItem = new ToolStripMenuItem("Add All Inputs");
+            addAllItem.Click += (s, e) => AddCategoryParameters("All");
+            menu.Items.Add(addAllItem);
 
             var removeAllParamsItem = new ToolStripMenuItem("Remove All Inputs");
             removeAllParamsItem.Click += (s, e) => RemoveAllParameters();
