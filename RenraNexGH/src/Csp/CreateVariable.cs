@@ -37,15 +37,15 @@ namespace RenraNexGH.Csp
 
         protected override void SolveInstance(IGH_DataAccess DA)
         {
-            object var = null;
+            object identifier = null;
             List<double> domain = new List<double>();
 
-            if (!DA.GetData(0, ref var)) return;
+            if (!DA.GetData(0, ref identifier)) return;
             if (!DA.GetDataList(1, domain)) return;
 
-            var x = new Variable<object, double>(var, domain);
+            var variable = new Variable<object, double>(identifier, domain);
 
-            DA.SetData(0, new GH_Variable(x));
+            DA.SetData(0, new GH_Variable(variable));
         }
 
         protected override Bitmap Icon => RenraNex.GH.Core.Resources.RenraNexGHResources.RenraNex_Red;

@@ -100,8 +100,8 @@ namespace RenraNexGH.Dev
             var members = new List<Member>();
             foreach (var m_wrap in memberWrappers)
             {
-                Member gH_Member = m_wrap.Value.Duplicate();
-                members.Add(gH_Member);
+                Member member = m_wrap.Value.Duplicate();
+                members.Add(member);
             }
             structureBuilder.AddMembers(members);
 
@@ -174,16 +174,16 @@ namespace RenraNexGH.Dev
                     {
                         if (isAssigned)
                         {
-                            var mm = (IMemberType)step.Assignment.GetValue(variable);
-                            domainTree.Append(new GH_MemberType(mm), path);
+                            var memberType = (IMemberType)step.Assignment.GetValue(variable);
+                            domainTree.Append(new GH_MemberType(memberType), path);
                         }
                         else
                         {
                             foreach (var domainObject in variable.Domain)
                             {
-                                if (domainObject is IMemberType mm)
+                                if (domainObject is IMemberType memberType)
                                 {
-                                    domainTree.Append(new GH_MemberType(mm), path);
+                                    domainTree.Append(new GH_MemberType(memberType), path);
                                 }
                             }
                         }

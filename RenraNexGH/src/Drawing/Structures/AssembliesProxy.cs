@@ -38,11 +38,11 @@ namespace RenraNexGH.Drawing.Structures
 
         protected override IDrawingGenerator<Structure> CreateBase(IGH_DataAccess DA)
         {
-            var gg = new GH_DrawingGenerator<IAssembly>();
+            var assemblyGenerator = new GH_DrawingGenerator<IAssembly>();
             // With no generator input, null is returned as the base object. The base class decides
             // what a null means.
-            if (!DA.GetData(0, ref gg)) return null;
-            return new AssemblyProxy(gg.Value);
+            if (!DA.GetData(0, ref assemblyGenerator)) return null;
+            return new AssemblyProxy(assemblyGenerator.Value);
         }
     }
 }
