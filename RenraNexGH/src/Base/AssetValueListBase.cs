@@ -71,8 +71,8 @@ namespace RenraNexGH.Base
             }
 
             base.ListItems.Clear();
-            foreach (var stud in items)
-                base.ListItems.Add(new GH_ValueListItem(stud.Name, string.Format("\"{0}\"", stud.Id.ToString())));
+            foreach (var item in items)
+                base.ListItems.Add(new GH_ValueListItem(item.Name, string.Format("\"{0}\"", item.Id.ToString())));
         }
 
         public override bool Write(GH_IWriter writer)

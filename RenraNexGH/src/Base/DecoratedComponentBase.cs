@@ -92,10 +92,10 @@ namespace RenraNexGH.Base
             // falls through to false.
             if (this.Params.Input.Count - this.BaseInputCount > index)
             {
-                var temp = new TGhGoo();
-                if (DA.GetData(paramIndex, ref temp))
+                var ghVal = new TGhGoo();
+                if (DA.GetData(paramIndex, ref ghVal))
                 {
-                    val = temp.Value;
+                    val = ghVal.Value;
                     if (val != null )
                         return true;
                 }
@@ -115,10 +115,10 @@ namespace RenraNexGH.Base
             var paramIndex = this.BaseInputCount + index;
             if (this.Params.Input.Count - this.BaseInputCount > index)
             {
-                var temp = new List<TGhGoo>();
-                if (DA.GetDataList(paramIndex, temp))
+                var ghVals = new List<TGhGoo>();
+                if (DA.GetDataList(paramIndex, ghVals))
                 {
-                    values = temp.Select(x => x.Value).ToList();
+                    values = ghVals.Select(x => x.Value).ToList();
                     if (values.Any())
                         return true;
                 }

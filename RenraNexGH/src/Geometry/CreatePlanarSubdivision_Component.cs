@@ -47,8 +47,8 @@ namespace RenraNexGH.Geometry
             // component, and output 0 is set to null instead of stopping the whole solution.
             try
             {
-                GH_PlanarSubdivision subdeconstructFacevision = new GH_PlanarSubdivision(plane, lines);
-                DA.SetData(0, subdeconstructFacevision);
+                GH_PlanarSubdivision subdivision = new GH_PlanarSubdivision(plane, lines);
+                DA.SetData(0, subdivision);
             }
             catch (Exception e)
             {

@@ -136,11 +136,11 @@ namespace RenraNexGH.Params
 
             // Only Structure_GH is accepted, and its Value is taken as is. DisplayColor is not
             // updated.
-            var sPoly = source as Structure_GH;
+            var structureGoo = source as Structure_GH;
 
-            if (sPoly != null)
+            if (structureGoo != null)
             {
-                Value = sPoly.Value;
+                Value = structureGoo.Value;
                 return true;
             }
 

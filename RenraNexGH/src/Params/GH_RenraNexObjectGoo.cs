@@ -45,29 +45,29 @@ namespace RenraNexGH.Params
 
             if (typeof(Q) == typeof(GH_Structure))
             {
-                if (Value is Structure member)
+                if (Value is Structure structure)
                 {
-                    target = (Q)(object)new GH_Structure(member.DuplicateStructure());
+                    target = (Q)(object)new GH_Structure(structure.DuplicateStructure());
                     return true;
                 }
             }
 
             if (typeof(Q) == typeof(GH_Frame))
             {
-                if (Value is Frame member)
+                if (Value is Frame frame)
                 {
                     // The cast back to Frame is needed because Duplicate here returns a broader
                     // type.
-                    target = (Q)(object)new GH_Frame((Frame)member.Duplicate());
+                    target = (Q)(object)new GH_Frame((Frame)frame.Duplicate());
                     return true;
                 }
             }
 
             if (typeof(Q) == typeof(GH_Assembly))
             {
-                if (Value is Assembly member)
+                if (Value is Assembly assembly)
                 {
-                    target = (Q)(object)new GH_Assembly(member.Duplicate());
+                    target = (Q)(object)new GH_Assembly(assembly.Duplicate());
                     return true;
                 }
             }
@@ -83,9 +83,9 @@ namespace RenraNexGH.Params
 
             if (typeof(Q) == typeof(GH_Connection))
             {
-                if (Value is Connection member)
+                if (Value is Connection connection)
                 {
-                    target = (Q)(object)new GH_Connection(member.Duplicate());
+                    target = (Q)(object)new GH_Connection(connection.Duplicate());
                     return true;
                 }
             }

@@ -39,18 +39,18 @@ namespace RenraNexGH.Conditions.MemberConnection
         protected override void SolveInstance(IGH_DataAccess DA)
         {
             var too_close_distance = 5.0;
-            var operation_condition = new GH_Condition<RenraNex.Connections.Connection>();
+            var connection_condition = new GH_Condition<RenraNex.Connections.Connection>();
 
             DA.GetData(0, ref too_close_distance);
             // The result is ignored, so when the filter is unwired, execution goes on to the
             // fallback below.
-            DA.GetData(1, ref operation_condition);
+            DA.GetData(1, ref connection_condition);
 
             // A null wrapper or a null Value becomes a TrueCondition, so no connection is
             // excluded.
-            var op_conditon = operation_condition?.Value ?? new TrueCondition<RenraNex.Connections.Connection>();
+            var con_condition = connection_condition?.Value ?? new TrueCondition<RenraNex.Connections.Connection>();
 
-            var condition = new IsCloseToOtherConnection(too_close_distance, op_conditon);
+            var condition = new IsCloseToOtherConnection(too_close_distance, con_condition);
 
             DA.SetData(0, new GH_Condition(condition));
         }

@@ -51,12 +51,12 @@ namespace RenraNexGH.Structures.Transform
             // A missing wrapper or an empty wrapped structure ends the solve with no output.
             if (structure?.Value is null) { return; }
 
-            var copy = new MemberArray(structure.Value);
+            var memberArray = new MemberArray(structure.Value);
 
             // The plane must be converted to the core plane type before Execute runs, because
             // MemberArray reads it from its Plane property.
-            copy.Plane = plane.ToStudioPlane();
-            var trans = copy.Execute();
+            memberArray.Plane = plane.ToStudioPlane();
+            var trans = memberArray.Execute();
             DA.SetData(0, new GH_Structure(trans));
         }
 
