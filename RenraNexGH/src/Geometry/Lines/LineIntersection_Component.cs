@@ -45,10 +45,10 @@ namespace RenraNexGH.Geometry.Lines
                 projectionLine = lines.FirstOrDefault();
 
             // Geometry //
-            var union = STUDIO.Core.Geometry.Line.CreateBooleanIntersection(lines.Select(l => l.ToStudioLine()), projectionLine.ToStudioLine());
+            var intersectionLine = STUDIO.Core.Geometry.Line.CreateBooleanIntersection(lines.Select(l => l.ToStudioLine()), projectionLine.ToStudioLine());
 
             // Set data //
-            DA.SetData(0, union.ToRhinoLine());
+            DA.SetData(0, intersectionLine.ToRhinoLine());
         }
         protected override System.Drawing.Bitmap Icon => RenraNexGHResources.RenraNex_Red;
         public override Guid ComponentGuid => new Guid("5269255E-6F24-43AE-B83D-87F9D1B7D9C9");
