@@ -101,8 +101,8 @@ namespace RenraNex.UI.Components.Forms
         {
             // Edits are applied to a duplicate, so the selected assembly stays unchanged until the
             // caller uses the returned object.
-            var memberIds = (DataContext as IPlatformViewModel).SelectedObject as IAssembly;
-            var duplicate = memberIds.Duplicate();
+            var assembly = (DataContext as IPlatformViewModel).SelectedObject as IAssembly;
+            var duplicate = assembly.Duplicate();
             duplicate.Name = NameTextBox.Text;
             duplicate.Color = ColorPicker.Value.ToSD();
             (duplicate as Frame).Plane = PlaneForm.GetModifiedObject();

@@ -59,15 +59,15 @@ namespace RenraNex.UI.Components.Forms
         {
             // The original object is mutated and returned, so the changes apply even if the caller
             // discards the result.
-            var ict = DataContext as ConnectionType;
-            ict.Name = NameTextBox.Text;
-            ict.Color = ColorPicker.Value.ToSD();
+            var connectionType = DataContext as ConnectionType;
+            connectionType.Name = NameTextBox.Text;
+            connectionType.Color = ColorPicker.Value.ToSD();
             var units = Enum.GetValues(typeof(LengthUnits));
             // The index maps back through Enum.GetValues, which relies on GetNames and GetValues
             // listing members in the same order. A selected index of -1 (nothing chosen) throws
             // here.
-            ict.LengthUnits = (LengthUnits)units.GetValue(UnitsDropDown.SelectedIndex);
-            return ict;
+            connectionType.LengthUnits = (LengthUnits)units.GetValue(UnitsDropDown.SelectedIndex);
+            return connectionType;
         }
     }
 }

@@ -101,8 +101,8 @@ namespace RenraNex.UI.Components.Forms
     /// </summary>
     public override Projects.IRenraNexObject GetModifiedObject()
     {
-      var structure = (DataContext as IPlatformViewModel).SelectedObject as Region;
-      var dup = structure.Duplicate();
+      var region = (DataContext as IPlatformViewModel).SelectedObject as Region;
+      var dup = region.Duplicate();
 
       dup.Name = NameTextBox.Text;
       dup.Color = ColorPicker.Value.ToSD();

@@ -53,11 +53,11 @@ namespace RenraNex.UI.Components.Forms
             }
 
             //Members binding
-            foreach (Guid Member in structure.MemberIds)
+            foreach (Guid memberId in structure.MemberIds)
             {
                 // Filled only once at construction, like the assembly list, so members added later
                 // do not show here.
-                MembersListBox.Items.Add(Member.ToString());
+                MembersListBox.Items.Add(memberId.ToString());
             }
 
             //Id binding
@@ -85,11 +85,11 @@ namespace RenraNex.UI.Components.Forms
         public override IRenraNexObject GetModifiedObject()
         {
             //Get the current updated model structure
-            var newStructure = (DataContext as IPlatformViewModel).SelectedObject as Structure;
+            var selectedStructure = (DataContext as IPlatformViewModel).SelectedObject as Structure;
 
             // Working on the duplicate means the form never writes back into the live model
             // object.
-            var updatedStructure = newStructure.Duplicate();
+            var updatedStructure = selectedStructure.Duplicate();
             updatedStructure.Name = NameTextBox.Text;
             // The picker works in 0–1 channel values, so this converts back to the model's colour
             // type; the alpha of 1 set by the binding is always used.
