@@ -104,13 +104,13 @@ namespace RenraNex.UI.Components
                 {
                     // Members are looked up by the ids listed in the assembly. A member listed in
                     // two assemblies appears under both.
-                    var memberBase = structure.Members.Get(memberId);
-                    TreeGridItem member = new(new object[] { memberBase, memberBase, memberBase })
+                    var member = structure.Members.Get(memberId);
+                    TreeGridItem memberItem = new(new object[] { member, member, member })
                     {
                         // Member rows are leaves, so they are not marked expanded.
                         Tag = memberId
                     };
-                    assemblyItem.Children.Add(member);
+                    assemblyItem.Children.Add(memberItem);
                 }
             }
 
