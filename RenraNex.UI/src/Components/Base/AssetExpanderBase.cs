@@ -195,7 +195,7 @@ namespace RenraNex.UI.Components.Base
 
                 // The inner expander holds the real panel, and its state is copied to
                 // panelExpanded.
-                var button = new Expander
+                var panelExpander = new Expander
                 {
                     Header = new Label { Text = expanderHeader },
                     Expanded = panelExpanded,
@@ -212,13 +212,13 @@ namespace RenraNex.UI.Components.Base
                     }
                 };
 
-                button.ExpandedChanged += (expander, e) =>
+                panelExpander.ExpandedChanged += (expander, e) =>
                 {
                     // Kept so the expanded state is remembered apart from the expander control
                     // itself.
                     panelExpanded = (expander as Expander).Expanded;
                 };
-                Content = new TableRow(button);
+                Content = new TableRow(panelExpander);
             }
             else
             {
@@ -286,14 +286,14 @@ namespace RenraNex.UI.Components.Base
         public IEnumerable<Object> RefreshCloudLibraryDataStore()
         {
             // Get the asset table based on the type parameter T
-            Table<T> tableType = typeLibrary.GetTable<T>();
-            //if the table type is null throw exception
-            if (tableType == null)
+            Table<T> table = typeLibrary.GetTable<T>();
+            //if the table is null throw exception
+            if (table == null)
                 throw new InvalidOperationException("Could not locate asset table.");
 
             // A deferred LINQ query, so it is evaluated again against the table every time it is
             // enumerated.
-            cloudAssetDialogDataStore = (from T objectType in tableType
+            cloudAssetDialogDataStore = (from T objectType in table
                                          select new ListItem()
                                          {
                                              Key = objectType.Id.ToString(),
@@ -340,9 +340,9 @@ namespace RenraNex.UI.Components.Base
                 foreach (ListItem item in cloudAssetDialogDataStore)
                 {
                     // The Key must be a valid Guid string, otherwise the Guid constructor throws.
-                    Guid newGuid = new Guid(item.Key);
+                    Guid assetId = new Guid(item.Key);
                     //try get the asset class
-                    if (typeLibrary.AssetClassMap.TryGetValue(newGuid, out AssetClass assetClass))
+                    if (typeLibrary.AssetClassMap.TryGetValue(assetId, out AssetClass assetClass))
                     {
                         //check which classes we want to add
                         if ((assetClass == AssetClass.User && assetFilter.UserTypesVisible) ||
@@ -363,7 +363,7 @@ namespace RenraNex.UI.Components.Base
         /// Removes the selected asset from the active project by its Id; nothing happens when there
         /// is no selection or no table exists.
         /// </summary>
-        private void RemoveLibraryAsset_ButtonClicked(object saveSender, EventArgs args)
+        private void RemoveLibraryAsset_ButtonClicked(object sender, EventArgs args)
         {
             if (projectAssetListBox.SelectedKey != null)
             {
@@ -376,7 +376,7 @@ namespace RenraNex.UI.Components.Base
         /// Adds the selected library asset to the active project; it returns quietly if the library
         /// table for T is missing.
         /// </summary>
-        private void ImportLibraryAsset_ButtonClicked(object saveSender, EventArgs args)
+        private void ImportLibraryAsset_ButtonClicked(object sender, EventArgs args)
         {
             if (cloudAssetDialogListBox.SelectedValue != null)
             {
