@@ -17,7 +17,7 @@ namespace RenraNex.UI.Components
     public class SFObjectNameCell : CustomCell
     {
         private int columnNumber { get; set; }
-        private Label textBox { get; set; }
+        private Label label { get; set; }
         private RenraNexObject renraNexObject { get; set; }
         private IPlatformViewModel viewModel { get; set; }
 
@@ -43,13 +43,13 @@ namespace RenraNex.UI.Components
                 {
                     // The label is rebuilt only when the row holds a RenraNexObject.
                     renraNexObject = value;
-                    textBox = new Label
+                    label = new Label
                     {
                         Text = renraNexObject.Name
                     };
                 }
                 // A row without an object shows an empty cell.
-                sfNamePanel.Content = value != null ? textBox : null;
+                sfNamePanel.Content = value != null ? label : null;
 
             }
             base.OnConfigureCell(args, control);
