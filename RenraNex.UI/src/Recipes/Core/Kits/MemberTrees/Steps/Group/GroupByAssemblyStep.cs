@@ -32,9 +32,9 @@ public class GroupByAssemblyStep : StepBase<ITreeOp<Member>>
     /// </summary>
     public override bool TryLoadFrom(ITreeOp<Member> op)
     {
-        if (op is GroupByAssembly gs)
+        if (op is GroupByAssembly groupByAssembly)
         {
-            _level.Value = gs.LevelName;
+            _level.Value = groupByAssembly.LevelName;
             return true;
         }
 

@@ -32,9 +32,9 @@ public class GroupByMachineStep : StepBase<ITreeOp<Member>>
     /// </summary>
     public override bool TryLoadFrom(ITreeOp<Member> op)
     {
-        if (op is GroupByMachine gs)
+        if (op is GroupByMachine groupByMachine)
         {
-            _level.Value = gs.LevelName;
+            _level.Value = groupByMachine.LevelName;
             return true;
         }
 

@@ -32,9 +32,9 @@ public class GroupByMemberTyepStep : StepBase<ITreeOp<Member>>
     /// </summary>
     public override bool TryLoadFrom(ITreeOp<Member> op)
     {
-        if (op is GroupByMemberType gs)
+        if (op is GroupByMemberType groupByMemberType)
         {
-            _level.Value = gs.LevelName;
+            _level.Value = groupByMemberType.LevelName;
             return true;
         }
 
