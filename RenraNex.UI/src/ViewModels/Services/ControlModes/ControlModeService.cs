@@ -75,9 +75,9 @@ namespace RenraNex.UI.ViewModels.Services.ControlModes
         /// </summary>
         public virtual void Reset(TPlatformContext doc)
         {
-            foreach (var handler in ControlModes)
+            foreach (var mode in ControlModes)
             {
-                handler.Clear();
+                mode.Clear();
             }
             ActivationMap.Clear();
             _commandManager.Clear();
@@ -281,10 +281,10 @@ namespace RenraNex.UI.ViewModels.Services.ControlModes
         public string SerializeState()
         {
             ControlServiceState state = new();
-            foreach (var pair in ControlModes)
+            foreach (var mode in ControlModes)
             {
-                var handlerStructureMap = pair.SerializeState();
-                state.HandlerStructureMaps[pair.Name] = handlerStructureMap;
+                var handlerStructureMap = mode.SerializeState();
+                state.HandlerStructureMaps[mode.Name] = handlerStructureMap;
             }
 
             foreach (var pair in ActivationMap)
@@ -308,12 +308,12 @@ namespace RenraNex.UI.ViewModels.Services.ControlModes
             {
                 return;
             }
-            foreach (var pair in ControlModes)
+            foreach (var mode in ControlModes)
             {
                 // Modes with no saved entry keep whatever state they hold now.
-                if (state.HandlerStructureMaps.TryGetValue(pair.Name, out string? handlerStructureMap))
+                if (state.HandlerStructureMaps.TryGetValue(mode.Name, out string? handlerStructureMap))
                 {
-                    pair.DeserializeState(handlerStructureMap);
+                    mode.DeserializeState(handlerStructureMap);
                 }
             }
 
