@@ -72,8 +72,8 @@ namespace RenraNex.UI.Recipes.Eto.Editors
         private static string? TagText(IParam p)
         {
             // Параметр со свойством Value даёт "NickName:Value".
-            var val = p.GetType().GetProperty("Value")?.GetValue(p);
-            if (val is not null) return $"{p.NickName}:{val}";
+            var value = p.GetType().GetProperty("Value")?.GetValue(p);
+            if (value is not null) return $"{p.NickName}:{value}";
             return null;
         }
     }

@@ -16,8 +16,8 @@ public class IntRenderer : IParamRenderer<Control, IntParam>
         {
             // Text that does not parse, including an empty box or a value beyond the int range,
             // snaps back to the current value, so the box cannot be emptied before typing.
-            if (TryParseInt(tb.Text, out var val))
-                param.Value = val;
+            if (TryParseInt(tb.Text, out var value))
+                param.Value = value;
             else
                 tb.Text = param.Value.ToString(); // revert on bad input
         };
@@ -33,11 +33,11 @@ public class IntRenderer : IParamRenderer<Control, IntParam>
     }
 
     /// <summary>
-    /// Parses with the current culture; false leaves val at zero.
+    /// Parses with the current culture; false leaves value at zero.
     /// </summary>
-    private bool TryParseInt(string? text, out int val)
+    private bool TryParseInt(string? text, out int value)
     {
-        if (int.TryParse(text, out val))
+        if (int.TryParse(text, out value))
             return true;
 
         return false;

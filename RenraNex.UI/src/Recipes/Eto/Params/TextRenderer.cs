@@ -23,11 +23,11 @@ internal class TextRenderer : IParamRenderer<Control, TextParam>
         {
             if (updatingFromParam) return; // ignore if the change came from param
             // A null box is treated as empty, so a null param value and empty text count as equal.
-            var val = tb.Text ?? string.Empty;
-            if (val == param.Value) return; // no-op
+            var text = tb.Text ?? string.Empty;
+            if (text == param.Value) return; // no-op
             
             updatingFromControl = true;
-            param.Value = val;   // this should raise ValueChanged once
+            param.Value = text;   // this should raise ValueChanged once
             updatingFromControl = false;
         };
 
@@ -35,11 +35,11 @@ internal class TextRenderer : IParamRenderer<Control, TextParam>
         param.ValueChanged += (_, __) =>
         {
             if (updatingFromControl) return; // ignore if we caused it
-            var val = param.Value ?? string.Empty;
-            if (tb.Text == val) return; // no-op
+            var text = param.Value ?? string.Empty;
+            if (tb.Text == text) return; // no-op
             
             updatingFromParam = true;
-            tb.Text = val;       // updates UI only
+            tb.Text = text;       // updates UI only
             updatingFromParam = false;
         };
 

@@ -247,9 +247,9 @@ public abstract class ControlMode<TPlatformContext, TSFObject, TPlatformObject, 
     public void DeserializeState(string json)
     {
         // A null result, such as the JSON text "null", is turned into an exception.
-        var obj = JsonSerializer.Deserialize<ControlModeStateStore<TControlIdentifier>>(json) ?? throw new Exception("Failed to deserialize ControlModeStateStore");
+        var stateStore = JsonSerializer.Deserialize<ControlModeStateStore<TControlIdentifier>>(json) ?? throw new Exception("Failed to deserialize ControlModeStateStore");
         // Loaded state is merged into the current store, not swapped in.
-        StateStore.Append(obj);
+        StateStore.Append(stateStore);
     }
 
     public string SerializeState()
