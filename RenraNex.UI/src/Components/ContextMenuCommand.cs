@@ -260,23 +260,23 @@ namespace RenraNex.UI.Components
                         // The array is fetched from the server just before the put so the whole
                         // category is written back; the put replaces the full list, not a single
                         // item.
-                        StudMachine[] tempMachineArray = UpdateTypeFromUIValues(assetArray, formData) as StudMachine[];
-                        dataArg = System.Text.Json.JsonSerializer.Serialize<dynamic>(new { type = typeCategory.ToString(), objects = tempMachineArray });
+                        StudMachine[] editedMachines = UpdateTypeFromUIValues(assetArray, formData) as StudMachine[];
+                        dataArg = System.Text.Json.JsonSerializer.Serialize<dynamic>(new { type = typeCategory.ToString(), objects = editedMachines });
                         writeResult = await Api.Post<bool>(Api.ApiType.TypeScriptApi, "PutUserAssets", dataArg);
 
                         break;
                     case CategoryType.MemberTypes:
                         MemberType[] updatedMemberTypes = await Api.Post<MemberType[]>(Api.ApiType.TypeScriptApi, "GetUserAssets", categoryArg);
                         assetArray = updatedMemberTypes;
-                        MemberType[] tempMemberArray = UpdateTypeFromUIValues(assetArray, formData) as MemberType[];
-                        dataArg = System.Text.Json.JsonSerializer.Serialize<dynamic>(new { type = typeCategory.ToString(), objects = tempMemberArray });
+                        MemberType[] editedMemberTypes = UpdateTypeFromUIValues(assetArray, formData) as MemberType[];
+                        dataArg = System.Text.Json.JsonSerializer.Serialize<dynamic>(new { type = typeCategory.ToString(), objects = editedMemberTypes });
                         writeResult = await Api.Post<bool>(Api.ApiType.TypeScriptApi, "PutUserAssets", dataArg);
                         break;
                     case CategoryType.ConnectionTypes:
                         ConnectionType[] updatedConnectionTypes = await Api.Post<ConnectionType[]>(Api.ApiType.TypeScriptApi, "GetUserAssets", categoryArg);
                         assetArray = updatedConnectionTypes;
-                        ConnectionType[] tempConnectionArray = UpdateTypeFromUIValues(assetArray, formData) as ConnectionType[];
-                        dataArg = System.Text.Json.JsonSerializer.Serialize<dynamic>(new { type = typeCategory.ToString(), objects = tempConnectionArray });
+                        ConnectionType[] editedConnectionTypes = UpdateTypeFromUIValues(assetArray, formData) as ConnectionType[];
+                        dataArg = System.Text.Json.JsonSerializer.Serialize<dynamic>(new { type = typeCategory.ToString(), objects = editedConnectionTypes });
                         writeResult = await Api.Post<bool>(Api.ApiType.TypeScriptApi, "PutUserAssets", dataArg);
                         break;
                     default:
