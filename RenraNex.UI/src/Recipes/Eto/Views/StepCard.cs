@@ -250,7 +250,7 @@ namespace RenraNex.UI.Recipes.Eto.Views
                 foreach (var tab in tabs)
                 {
                     var item = new StackLayoutItem(new TabButton(tab), expand: false);
-                    if (tab.Row == 0)
+                    if (tab.Row == CardTabRow.HeaderLeft)
                         _headerLeftRow.Items.Add(item);
                     else
                         _headerRightRow.Items.Add(item);
