@@ -6,4 +6,4 @@ namespace RenraNex.UI.Recipes.Core.Params.Render;
 /// Untyped form of a renderer, taking any IParam with a context for the same control type.
 /// </summary>
 public delegate TCtrl RenderDelegate<TCtrl>(IParam param,
-	RenderContext<TCtrl> factory);
+	RenderContext<TCtrl> context);
