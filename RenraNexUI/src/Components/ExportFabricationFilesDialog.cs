@@ -114,28 +114,28 @@ namespace RenraNexUI.Components
                     return;
                 }
 
-                var workItem = new List<IAssembly>();
+                var assembliesToExport = new List<IAssembly>();
 
                 var rootCollection = TreeGridPanel.rootItems;
 
-                foreach (TreeGridItem st in rootCollection)
+                foreach (TreeGridItem structureNode in rootCollection)
                 {
-                    var id = (Guid)st.Tag;
+                    var id = (Guid)structureNode.Tag;
                     var structure = ViewModel.ActiveProject.Structures.Get(id);
 
                     // Column 1 holds the export flag; anything not a true bool counts as
                     // unselected.
-                    var isAsmSelected = (st.Values)[1] as bool?;
+                    var isAsmSelected = (structureNode.Values)[1] as bool?;
 
                     // A selected structure is exported whole and its assemblies are not added
                     // again, avoiding duplicates.
                     if (isAsmSelected == true)
                     {
-                        workItem.Add(structure);
+                        assembliesToExport.Add(structure);
                     }
                     else //Structure is not selected for export, check if any of its assemblies are selected
                     {
-                        foreach (TreeGridItem frame in st.Children)
+                        foreach (TreeGridItem frame in structureNode.Children)
                         {
                             isAsmSelected = (frame.Values)[1] as bool?;
                             if (isAsmSelected == true)
@@ -143,7 +143,7 @@ namespace RenraNexUI.Components
                                 var frameId = (Guid)frame.Tag;
                                 var frameObject = structure.Assemblies.Get(frameId);
 
-                                workItem.Add(frameObject);
+                                assembliesToExport.Add(frameObject);
                             }
                             
                         }
@@ -152,7 +152,7 @@ namespace RenraNexUI.Components
                 }
 
                 // With nothing selected the export still runs with an empty list.
-                var export = new AssemblyExport(workItem, ExportFileDialog.Directory);
+                var export = new AssemblyExport(assembliesToExport, ExportFileDialog.Directory);
                 export.Export();
 
                 MessageBox.Show("Selected Assemblies Exported To: " + ExportFileDialog.Directory, "Save Successful", MessageBoxType.Information);

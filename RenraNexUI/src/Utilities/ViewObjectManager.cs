@@ -36,10 +36,10 @@ namespace RenraNexUI.Utilities
 
         public void RemoveStructures(List<Guid> structureIds)
         {
-            foreach (var structureKVP in structureIds)
+            foreach (var structureId in structureIds)
             {
                 // Ids that are not present are ignored.
-                ViewObjects.Remove(structureKVP);
+                ViewObjects.Remove(structureId);
             }
         }
 

@@ -391,18 +391,18 @@ namespace RenraNexUI.ViewModels
             var modified = new List<Structure>();
             foreach (var modifiedStructureId in ModifiedStructures)
             {
-                var addedOrRemoved = ActiveProject.Structures.Contains(modifiedStructureId);
-                var alreadyExists = ObjectManager.ViewObjects.ContainsKey(modifiedStructureId);
+                var isInProject = ActiveProject.Structures.Contains(modifiedStructureId);
+                var isInModel = ObjectManager.ViewObjects.ContainsKey(modifiedStructureId);
 
-                if (addedOrRemoved && !alreadyExists)
+                if (isInProject && !isInModel)
                 {
                     added.Add(ActiveProject.Structures.Get(modifiedStructureId));
                 }
-                else if (!addedOrRemoved && alreadyExists)
+                else if (!isInProject && isInModel)
                 {
                     removedIds.Add(modifiedStructureId);
                 }
-                else if (addedOrRemoved && alreadyExists)
+                else if (isInProject && isInModel)
                 {
                     modifiedIds.Add(modifiedStructureId);
                     modified.Add(ActiveProject.Structures.Get(modifiedStructureId));

@@ -71,9 +71,9 @@ namespace RenraNexUI.Components.Forms
             }
 
             // Populate Members Listbox
-            foreach (Guid index in structure.MemberIds)
+            foreach (Guid memberId in structure.MemberIds)
             {
-                this.MembersListBox.Items.Add(index.ToString());
+                this.MembersListBox.Items.Add(memberId.ToString());
             }
 
             // The id is shown read-only.
