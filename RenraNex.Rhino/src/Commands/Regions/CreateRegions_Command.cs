@@ -267,16 +267,16 @@ namespace RenraNex.Rhino.Commands.Regions
                 go2.SetCommandPrompt("Region options");
                 while (true)
                 {
-                    var result2 = go2.Get();
+                    var getResult = go2.Get();
 
                     if (go2.CommandResult() != Result.Success)
                         return go2.CommandResult();
 
                     //proceed
-                    if (result2 == GetResult.Nothing)
+                    if (getResult == GetResult.Nothing)
                         break;
 
-                    if (result2 != GetResult.Option)
+                    if (getResult != GetResult.Option)
                         break;
 
                     var option = go2.Option();
@@ -333,12 +333,12 @@ namespace RenraNex.Rhino.Commands.Regions
 
                                     foreach (var curve in curves)
                                     {
-                                        var result3 = CheckCurve(curve);
+                                        var checkOpening = CheckCurve(curve);
 
                                         // One invalid opening fails the whole command instead of
                                         // being skipped.
-                                        if (result3 != Result.Success)
-                                            return result3;
+                                        if (checkOpening != Result.Success)
+                                            return checkOpening;
                                     }
 
                                     // Picking openings again replaces the earlier set rather than

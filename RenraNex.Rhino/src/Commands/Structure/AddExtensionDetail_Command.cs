@@ -84,16 +84,16 @@ namespace RenraNex.Rhino.Commands.Structure
                 var go = CreateGetIntersectors( out var state );
                 
                 // Get the intersectors for this detail
-                var result2 = go.GetMultiple( 1, 0 );
+                var getResult = go.GetMultiple( 1, 0 );
                 
                 // Any non-success command result, such as Escape or an undo request, ends the
                 // command with that result and leaves the command unset.
-                if ( result2 == GetResult.Cancel || go.CommandResult() != Result.Success )
+                if ( getResult == GetResult.Cancel || go.CommandResult() != Result.Success )
                 {
                     return go.CommandResult();
                 }
                 
-                if ( result2 == GetResult.Object )
+                if ( getResult == GetResult.Object )
                 {
                     if ( !TryCreateIntersectors( go, out var intersectors ) )
                     {
@@ -106,7 +106,7 @@ namespace RenraNex.Rhino.Commands.Structure
                     break;
                 }
     
-                if ( result2 == GetResult.Option )
+                if ( getResult == GetResult.Option )
                 {
                     HandleOptionChange( go, state );
                     continue;
