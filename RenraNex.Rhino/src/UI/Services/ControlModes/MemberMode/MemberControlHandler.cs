@@ -100,30 +100,30 @@ namespace RenraNex.Rhino.UI.Services.ControlModes.MemberMode
                 // A copied curve carries the source member's user data; the copy gets a new id,
                 // loses its connections and is removed from its assembly, so it does not take over
                 // the source member's links.
-                var new_ = binding.RenraNexObject.Duplicate();
-                new_.Id = Guid.NewGuid();
-                new_.ConnectionIds.Clear();
-                new_.AssemblyId = Guid.Empty;
+                var newMember = binding.RenraNexObject.Duplicate();
+                newMember.Id = Guid.NewGuid();
+                newMember.ConnectionIds.Clear();
+                newMember.AssemblyId = Guid.Empty;
 
                 var transform = memberData.Transform;
 
                 if (!transform.IsIdentity)
-                    new_.Transform(transform.ToStudioTransform());
+                    newMember.Transform(transform.ToStudioTransform());
 
                 else
-                    new_.Axis = new SegmentedMemberAxis(
+                    newMember.Axis = new SegmentedMemberAxis(
                         (ISegmentedCurve)curveObject.CurveGeometry.ToStudioCurve(),
-                    new_.Axis.NormalAt(0));
+                    newMember.Axis.NormalAt(0));
 
                 // store for golden open
-                memberData.RenraNexObject = new_;
-                memberData.RenraNexObjectId = new_.Id;
+                memberData.RenraNexObject = newMember;
+                memberData.RenraNexObjectId = newMember.Id;
 
-                newMembers.Add(new_);
+                newMembers.Add(newMember);
 
                 // The binding is pointed at the new id, so the next edit of this curve is treated
                 // as a modify.
-                updatedBindings.Add(new ControlBinding<Guid>(binding.ControlIdentifier, new_.Id, binding.StructureId));
+                updatedBindings.Add(new ControlBinding<Guid>(binding.ControlIdentifier, newMember.Id, binding.StructureId));
             }
 
             // group by structure and process
