@@ -114,14 +114,14 @@ namespace RenraNexRhino.Commands.Structure {
                 Rhino.DocObjects.RhinoObject obj = go.Object(i).Object();
                 // Specificaly only getting curve geoemtry
                 Rhino.Geometry.Curve crv = obj.Geometry as Rhino.Geometry.Curve;
-                string name1 = obj.Attributes.Name;
-                if (string.IsNullOrEmpty(name1))
-                    name1 = (c++).ToString();
+                string memberName = obj.Attributes.Name;
+                if (string.IsNullOrEmpty(memberName))
+                    memberName = (c++).ToString();
 
                 var m = new Member(crv.ToStudioCurve(),
                     connectionId: "",
                     normal: null);
-                m.Name = name1;
+                m.Name = memberName;
 
                 members.Add(m);
             }

@@ -84,10 +84,10 @@ public class MemberControlHandler : RhinoControlHandler<Member, CurveObject, Mem
 		foreach (var group in groupedMembers)
 		{
 			Guid structureId = group.Key;
-			List<Member> members2 = new();
-			members2.AddRange(group);
+			List<Member> structureMembers = new();
+			structureMembers.AddRange(group);
 
-			ModifyMembers modifyMembersCommand = new (structureId, members2);
+			ModifyMembers modifyMembersCommand = new (structureId, structureMembers);
 			compositeCommand.Add(modifyMembersCommand);
 		}
 
@@ -139,10 +139,10 @@ public class MemberControlHandler : RhinoControlHandler<Member, CurveObject, Mem
 		foreach (var group in groupedMembers)
 		{
 			Guid structureId = group.Key;
-			List<Member> members2 = new();
-			members2.AddRange(group);
+			List<Member> structureMembers = new();
+			structureMembers.AddRange(group);
 
-			AddMembers addMembersCommand = new(structureId, members2);
+			AddMembers addMembersCommand = new(structureId, structureMembers);
 			compositeCommand.Add(addMembersCommand);
 		}
 
