@@ -25,7 +25,7 @@ namespace RenraNex.Revit.Interop.Members
 
         public override FamilySymbol Execute(IActionContext context)
         {
-            if (_memberType is not CrcMemberType studType)
+            if (_memberType is not CrcMemberType crcType)
             {
                 throw new System.ArgumentException("Member type must be a StudType", nameof(_memberType));
             }
@@ -62,9 +62,9 @@ namespace RenraNex.Revit.Interop.Members
 
             // The id is written first so a later run finds this type instead of duplicating again.
             newSymbol.LookupParameter("SF_MemberType_Id").Set(_memberType.Id.ToString());
-            newSymbol.LookupParameter("SF_MaterialThickness").Set(studType.MaterialThickness);
-            newSymbol.LookupParameter("SF_Width").Set(studType.Width);
-            newSymbol.LookupParameter("SF_Height").Set(studType.Height);
+            newSymbol.LookupParameter("SF_MaterialThickness").Set(crcType.MaterialThickness);
+            newSymbol.LookupParameter("SF_Width").Set(crcType.Width);
+            newSymbol.LookupParameter("SF_Height").Set(crcType.Height);
 
             return newSymbol;
         }
