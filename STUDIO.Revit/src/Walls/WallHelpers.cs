@@ -67,17 +67,17 @@ namespace STUDIO.Revit.Walls
         /// </summary>
         public static ElementArray SortByCurveLength(ElementArray elementArray)
         {
-            List<Element> sortedList = new List<Element>();
+            List<Element> elements = new List<Element>();
             ElementArray newElementArray = new ElementArray();
 
             foreach (Element el in elementArray)
             {
-                sortedList.Add(el);
+                elements.Add(el);
             }
 
             // OrderByDescending is a stable sort, so elements of equal length keep their input
             // order.
-            List<Element> sortedByCurvelength = sortedList.Where(e => e.Location is LocationCurve).OrderByDescending(e => (e.Location as LocationCurve).Curve.Length).ToList();
+            List<Element> sortedByCurvelength = elements.Where(e => e.Location is LocationCurve).OrderByDescending(e => (e.Location as LocationCurve).Curve.Length).ToList();
 
             for (int i = 0; i < sortedByCurvelength.Count; i++)
             {
