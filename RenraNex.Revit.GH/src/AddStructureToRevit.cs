@@ -65,11 +65,11 @@ namespace RenraNex.Revit.GH
             var service = RenraNexServices.Get<IRevitFamilyService>();
 
             var createdElements = new List<Element>();
-            foreach (var elem in structure.Members)
+            foreach (var member in structure.Members)
             {
                 // A fresh command per member, so the elements read back belong to that member
                 // only.
-                var addCmd = new AddMemberInstance(service, elem);
+                var addCmd = new AddMemberInstance(service, member);
                 session.Run(addCmd);
 
                 createdElements.AddRange(addCmd.GetCreatedElements());

@@ -42,9 +42,9 @@ namespace RenraNex.Revit.GH.Components.FromRevit
         {
             var e = access.Element("Element").Get();
 
-            var cu = access.Item<GH_Converter, IConverter>("Converter").GetGoo();
+            var converterGoo = access.Item<GH_Converter, IConverter>("Converter").GetGoo();
 
-            var cs = cu?.Value;
+            var converter = converterGoo?.Value;
 
             // Getters record missing inputs on access instead of throwing, so stop here before
             // using a null element or converter.
@@ -53,7 +53,7 @@ namespace RenraNex.Revit.GH.Components.FromRevit
             // A new context per solve, so the log holds only this conversion's entries.
             var context = new ConversionContext(doc, null);
 
-            var r = cs.Convert(e, context);
+            var r = converter.Convert(e, context);
 
             // Log entries become canvas messages; any severity other than Warning or Error shows
             // as a Remark.
@@ -74,7 +74,7 @@ namespace RenraNex.Revit.GH.Components.FromRevit
             {
                 // The converter goo wraps the result, since this component does not know the
                 // converter's result type.
-                access.SetOutput("Result", cu.ToGoo(r));
+                access.SetOutput("Result", converterGoo.ToGoo(r));
             }
 
             access.SetOutputList("Log", context.Logger.Entries.Select(d => new GH_LogEntry(d)));
