@@ -71,11 +71,11 @@ namespace RenraNex.Sandbox.GH.Unistrut.Components
             // dropped.
             var stpData = geometries.Zip(dataList, (g, s) => new { Geometry = g, Data = s }).ToList();
 
-            var vals = new FromSTP().Import(stpData.Select(x => (x.Geometry, x.Data)).ToList());
+            var spec = new FromSTP().Import(stpData.Select(x => (x.Geometry, x.Data)).ToList());
 
             // The spec is serialized with default System.Text.Json options; the import component
             // reads it back with the same defaults.
-            var str = JsonSerializer.Serialize(vals);
+            var str = JsonSerializer.Serialize(spec);
 
             DA.SetData(0, str);
         }

@@ -38,7 +38,7 @@ namespace RenraNex.Sandbox.GH.Unistrut.Model.Spec
                     Rhino.Geometry.Curve crv = geom as Rhino.Geometry.Curve;
                     if (crv != null)
                     {
-                        (string memberName, string profile, var xj, var yj, var loc, var assName, string printType) = ExtractMember(dataArr);
+                        (string memberName, string profile, var xj, var yj, var profileYAxis, var assName, string printType) = ExtractMember(dataArr);
 
                         STUDIO.Core.Geometry.Line line = crv.ToStudioLine();
                         if (line == null)
@@ -53,7 +53,7 @@ namespace RenraNex.Sandbox.GH.Unistrut.Model.Spec
                             assDict[assName] = currEntry = new AssemblySpec(assName, new List<MemberSpec>(), new List<PunchSpec>());
                         }
 
-                        var member = new MemberSpec(memberName, line, profile, xj, yj, loc, printType);
+                        var member = new MemberSpec(memberName, line, profile, xj, yj, profileYAxis, printType);
                         currEntry.Members.Add(member);
                     }
                 }
@@ -107,7 +107,7 @@ namespace RenraNex.Sandbox.GH.Unistrut.Model.Spec
         /// "AXIS_&lt;name&gt;_&lt;profile&gt;_&lt;xj&gt;_&lt;yj&gt;_&lt;x,y,z&gt;_&lt;assembly&gt;[_&lt;print&gt;]";
         /// fewer than seven fields throws an index error.
         /// </summary>
-        private static (string memName, string profile, XJustification xj, YJustification yj, STUDIO.Core.Geometry.Vector3d loc, string assName, string printLoc) ExtractMember(string[] dataArr)
+        private static (string memName, string profile, XJustification xj, YJustification yj, STUDIO.Core.Geometry.Vector3d profileYAxis, string assName, string printLoc) ExtractMember(string[] dataArr)
         {
             string memName = dataArr[1];
             string profile = dataArr[2];
@@ -121,12 +121,12 @@ namespace RenraNex.Sandbox.GH.Unistrut.Model.Spec
             var rotDataArr = dataArr[5].Split(',');
             // double.Parse uses the current culture, so a comma-decimal locale would misread
             // values that already use commas as separators.
-            STUDIO.Core.Geometry.Vector3d loc = new STUDIO.Core.Geometry.Vector3d(double.Parse(rotDataArr[0]), double.Parse(rotDataArr[1]), double.Parse(rotDataArr[2]));
+            STUDIO.Core.Geometry.Vector3d profileYAxis = new STUDIO.Core.Geometry.Vector3d(double.Parse(rotDataArr[0]), double.Parse(rotDataArr[1]), double.Parse(rotDataArr[2]));
 
             // The print field is optional; a missing one gives an empty string.
             string printLoc = dataArr.Length >= 8 ? dataArr[7] : string.Empty;
 
-            return (memName, profile, xj, yj, loc, assName, printLoc);
+            return (memName, profile, xj, yj, profileYAxis, assName, printLoc);
         }
 
         #endregion
