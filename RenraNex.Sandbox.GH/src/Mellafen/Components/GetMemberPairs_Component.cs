@@ -63,25 +63,25 @@ namespace RenraNex.Sandbox.GH.Mellafen.Components
             List<string> types = new List<string>();
             foreach (MemberMemberPair pair in b2bPairs)
             {
-                Point3d st = MemberPairs.PickTagPoint(pair);
+                Point3d tagPoint = MemberPairs.PickTagPoint(pair);
                 // Pairs with no tag point are dropped, so all four output lists keep the same
                 // length and line up index by index.
-                if(st != null)
+                if(tagPoint != null)
                 {
                     m1s.Add(new GH_Member(pair.Member1));
                     m2s.Add(new GH_Member(pair.Member2));
-                    tps.Add(st.ToRhinoPoint3d());
+                    tps.Add(tagPoint.ToRhinoPoint3d());
                     types.Add("Back to Back");
                 }
             }
             foreach (MemberMemberPair pair in toeToToePairs)
             {
-                Point3d st = MemberPairs.PickTagPoint(pair);
-                if (st != null)
+                Point3d tagPoint = MemberPairs.PickTagPoint(pair);
+                if (tagPoint != null)
                 {
                     m1s.Add(new GH_Member(pair.Member1));
                     m2s.Add(new GH_Member(pair.Member2));
-                    tps.Add(st.ToRhinoPoint3d());
+                    tps.Add(tagPoint.ToRhinoPoint3d());
                     types.Add("Toe to Toe");
                 }
             }

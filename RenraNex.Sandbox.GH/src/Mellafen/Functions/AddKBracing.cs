@@ -85,8 +85,8 @@ namespace RenraNex.Sandbox.GH.Mellafen.Functions
                 var modified = up.Duplicate();
                 // The original keeps its position but flips its normal, so it now faces the new
                 // copy across the shared face.
-                foreach (var item in modified.Axis.Segments)
-                    item.Normal *= -1;
+                foreach (var segment in modified.Axis.Segments)
+                    segment.Normal *= -1;
                 modify.Add(modified);
 
                 // Order the pair by height, lower first, so the member list stays sorted from

@@ -20,11 +20,10 @@ namespace RenraNex.Sandbox.GH.Mellafen.Functions
         private readonly ICondition<Member> _memberFilter;
         private readonly IEnumerable<StaggeredNogginSetup> _setups;
 
-        public AddStaggeredNoggin(double offset, double maxBayWidth, IMemberType memberType, ICondition<Member> memberFilter, IEnumerable<StaggeredNogginSetup> setups)
+        public AddStaggeredNoggin(double offset, double minBayWidth, IMemberType memberType, ICondition<Member> memberFilter, IEnumerable<StaggeredNogginSetup> setups)
         {
             _offset = offset;
-            // The maxBayWidth argument is stored as the minimum bay width passed to the context.
-            _minBayWidth = maxBayWidth;
+            _minBayWidth = minBayWidth;
             _memberType = memberType;
             _memberFilter = memberFilter;
             _setups = setups;
@@ -38,9 +37,9 @@ namespace RenraNex.Sandbox.GH.Mellafen.Functions
             AddMembersToAssemblies.Execute(structure, members);
         }
 
-        private List<Member> GetMembers(Structure structure, StaggeredNogginSetup line)
+        private List<Member> GetMembers(Structure structure, StaggeredNogginSetup setup)
         {
-            var context = NogginContext.Create(structure, line, _minBayWidth, _memberFilter);
+            var context = NogginContext.Create(structure, setup, _minBayWidth, _memberFilter);
             var solver = new NogginSolver(context);
             // Half the member height plus half the offset, so up and down members sit apart by the
             // offset plus one member height; e.g. height 90 and offset 10 give ±50.

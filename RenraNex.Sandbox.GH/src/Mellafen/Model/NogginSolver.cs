@@ -80,8 +80,8 @@ namespace RenraNex.Sandbox.GH.Mellafen.Model
         public NogginType GetType(NogginBay bay)
         {
             // Throws if the bay did not come from the context this solver was built with.
-            var item = _variables[bay];
-            return _assignment.GetValue(item);
+            var variable = _variables[bay];
+            return _assignment.GetValue(variable);
         }
     }
 }
