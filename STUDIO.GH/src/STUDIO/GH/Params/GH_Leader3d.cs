@@ -86,9 +86,9 @@ namespace STUDIO.GH.Params
         /// </summary>
         public override IGH_GeometricGoo Transform(Transform xform)
         {
-            var _ = Value.Duplicate();
-            _.Transform(xform.ToStudioTransform());
-            return new GH_Leader3d(_);
+            var newLeader = Value.Duplicate();
+            newLeader.Transform(xform.ToStudioTransform());
+            return new GH_Leader3d(newLeader);
         }
     }
 }
