@@ -165,12 +165,10 @@ namespace STUDIO.GH.Components.Changes
             IChange change = GetChange(access) ?? new NoChange();
 
             // Get optional condition
-            var conditionAccessor = access.Condition(ConditionKey).OrNull();
+            var condition = access.Condition(ConditionKey).OrNull();
             // Without a condition, the change is applied unconditionally.
-            if (conditionAccessor != null)
+            if (condition != null)
             {
-                var condition = conditionAccessor;
-
                 // If wrapping fails, the error is logged and the unconditional change is kept and
                 // still applied.
                 try
