@@ -48,16 +48,16 @@ namespace RenraNex.GH.Core.Params
         public override bool CastFrom(object source)
         {
             // Accepts an untyped wrapper only when its value really is a comparer of T.
-            if (source is GH_Comparer w && w.Value is IComparer<T> typedComparer)
+            if (source is GH_Comparer nonGeneric && nonGeneric.Value is IComparer<T> typedComparer)
             {
                 Value = typedComparer;
                 return true;
             }
 
             // True only when T is object, so this applies just to the object-typed wrapper.
-            if (source is GH_Comparer<object> owner && typeof(T).IsAssignableFrom(typeof(object)))
+            if (source is GH_Comparer<object> objectComparer && typeof(T).IsAssignableFrom(typeof(object)))
             {
-                Value = (IComparer<T>)owner.Value;
+                Value = (IComparer<T>)objectComparer.Value;
                 return true;
             }
 

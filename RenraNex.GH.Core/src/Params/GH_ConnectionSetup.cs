@@ -15,7 +15,7 @@ namespace RenraNex.GH.Core.Params
         public override string TypeDescription => "Region Connection Setup";
 
         public GH_ConnectionSetup() { }
-        public GH_ConnectionSetup(ConnectionSetup controller) { Value = controller; }
+        public GH_ConnectionSetup(ConnectionSetup connectionSetup) { Value = connectionSetup; }
 
         public override IGH_Goo Duplicate()
         {

@@ -14,7 +14,7 @@ namespace RenraNex.GH.Core.Params
 
         public GH_EdgeSetup() { }
 
-        public GH_EdgeSetup(EdgeSetup openingSetup) => Value = openingSetup;
+        public GH_EdgeSetup(EdgeSetup edgeSetup) => Value = edgeSetup;
 
 
         /// <summary>

@@ -16,9 +16,9 @@ namespace RenraNex.GH.Core.Params
 
         #region Constructors
         public GH_MemberTransform() { }
-        public GH_MemberTransform(MemberTransform assemblyTransform)
+        public GH_MemberTransform(MemberTransform memberTransform)
         {
-            Value = assemblyTransform;
+            Value = memberTransform;
         }
         #endregion
 

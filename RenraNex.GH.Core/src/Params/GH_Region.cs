@@ -86,9 +86,9 @@ namespace RenraNex.GH.Core.Params
         /// </summary>
         public override IGH_GeometricGoo Transform(Transform xform)
         {
-            var newProject = Value.Duplicate();
-            newProject.Transform(xform.ToStudioTransform());
-            return new GH_Region(newProject);
+            var newRegion = Value.Duplicate();
+            newRegion.Transform(xform.ToStudioTransform());
+            return new GH_Region(newRegion);
         }
 
     }

@@ -24,9 +24,9 @@ namespace RenraNex.GH.Core.Params
 
         public override string TypeDescription => "Kit Data";
         public GH_KitData() { }
-        public GH_KitData(KitData csv)
+        public GH_KitData(KitData kitData)
         {
-            Value = csv;
+            Value = kitData;
         }
         public override IGH_Goo Duplicate()
         {
