@@ -53,9 +53,9 @@ namespace RenraNex.GH.Core.Params
 
             args.Pipeline.DrawText(tx, System.Drawing.Color.Black);
 
-            global::Rhino.Geometry.Curve curve2 = Value.Text.GetTextBounds().ToPolyline2d().To3d(Value.Text.Plane).ToRhinoCurve();
+            global::Rhino.Geometry.Curve textBounds = Value.Text.GetTextBounds().ToPolyline2d().To3d(Value.Text.Plane).ToRhinoCurve();
 
-            args.Pipeline.DrawCurve(curve2, System.Drawing.Color.Black);
+            args.Pipeline.DrawCurve(textBounds, System.Drawing.Color.Black);
 
         }
 

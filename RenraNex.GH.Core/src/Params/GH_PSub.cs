@@ -243,9 +243,9 @@ namespace RenraNex.GH.Core.Params
                     if (curve.TryGetPolyline(out Polyline pLine)
                         && curve.TryGetPlane(out Plane plane))
                     {
-                        var pts2d = new SPolygon(pLine.Select(pt => pt.ToStudioPoint3d().To2d(plane.ToStudioPlane())));
+                        var polygon = new SPolygon(pLine.Select(pt => pt.ToStudioPoint3d().To2d(plane.ToStudioPlane())));
                         // One outer polygon with an empty hole list.
-                        Value = PSub.FromPolygons(pts2d, new List<SPolygon>());
+                        Value = PSub.FromPolygons(polygon, new List<SPolygon>());
                         Plane3d = plane;
                         return true;
                     }

@@ -79,9 +79,9 @@ namespace RenraNex.GH.Core.Components.Changes
         {
 
             //1. Declare placeholder variables and assign initial invalid data.
-            var obj = new TGoo();
+            var inputGoo = new TGoo();
 
-            DA.GetData(0, ref obj);
+            DA.GetData(0, ref inputGoo);
             // A null change from the subclass becomes NoChange, so Apply and the change output
             // always have a value.
             var change = GetChange(DA) ?? new NoChange();
@@ -96,7 +96,7 @@ namespace RenraNex.GH.Core.Components.Changes
             }
 
             // The change is applied to a copy so the upstream object is left untouched.
-            var newObj = DuplicateObject_If_Exist(obj);
+            var newObj = DuplicateObject_If_Exist(inputGoo);
             if (newObj != null)
             {
 
@@ -104,8 +104,8 @@ namespace RenraNex.GH.Core.Components.Changes
                 change.Apply(newObj);
                 AfterApplyChange(newObj);
 
-                var gh = new TGoo() { Value = newObj };
-                DA.SetData(0, gh);
+                var outputGoo = new TGoo() { Value = newObj };
+                DA.SetData(0, outputGoo);
             }
 
             DA.SetData(1, new GH_Change(change));

@@ -61,8 +61,8 @@ namespace RenraNex.GH.Core.Components.Structures
 
         protected override void SolveInstance(IGH_DataAccess DA)
         {
-            GH_Structure gh_s = new GH_Structure();
-            DA.GetData(0, ref gh_s);
+            GH_Structure structureGoo = new GH_Structure();
+            DA.GetData(0, ref structureGoo);
 
             // A null change becomes a no-op, so the change output is always set even when nothing
             // is edited.
@@ -70,7 +70,7 @@ namespace RenraNex.GH.Core.Components.Structures
 
             // The input is duplicated so the change never edits the upstream component's
             // structure; with no input, the structure output stays empty.
-            Structure oldStructure = gh_s?.Value?.DuplicateStructure();
+            Structure oldStructure = structureGoo?.Value?.DuplicateStructure();
             if (oldStructure != null)
             {
                 change.Apply(oldStructure);

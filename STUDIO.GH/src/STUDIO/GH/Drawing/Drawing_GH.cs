@@ -136,9 +136,9 @@ namespace STUDIO.GH.Drawing
         {
             // The copy is transformed in place, so the original goo and its drawing keep their
             // geometry.
-            Drawing_GH drawing_GH = (Drawing_GH)DuplicateGeometry();
-            drawing_GH.Value.Transform(xform);
-            return drawing_GH;
+            Drawing_GH copy = (Drawing_GH)DuplicateGeometry();
+            copy.Value.Transform(xform);
+            return copy;
         }
 
         public override IGH_GeometricGoo Morph(SpaceMorph xmorph)
