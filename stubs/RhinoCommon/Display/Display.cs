@@ -152,18 +152,18 @@ namespace Rhino.Display
 
     public abstract class DisplayConduit
     {
-        static readonly List<DisplayConduit> _enabled = new List<DisplayConduit>();
-        bool _enabledFlag;
+        static readonly List<DisplayConduit> _enabledConduits = new List<DisplayConduit>();
+        bool _enabled;
         protected DisplayConduit() { }
         /// <summary>An enabled conduit is called on every redraw.</summary>
         public bool Enabled
         {
-            get => _enabledFlag;
+            get => _enabled;
             set
             {
-                if (_enabledFlag == value) return;
-                _enabledFlag = value;
-                if (value) _enabled.Add(this); else _enabled.Remove(this);
+                if (_enabled == value) return;
+                _enabled = value;
+                if (value) _enabledConduits.Add(this); else _enabledConduits.Remove(this);
                 OnEnable(value);
             }
         }
@@ -178,7 +178,7 @@ namespace Rhino.Display
 
         internal static void DrawFrame(RhinoView view)
         {
-            foreach (var c in _enabled.ToList())
+            foreach (var c in _enabledConduits.ToList())
             {
                 if (c.DocumentSerialNumberFilter != 0 && c.DocumentSerialNumberFilter != view.Document.RuntimeSerialNumber) continue;
                 if (c.SpaceFilter == ActiveSpace.PageSpace && !(view is RhinoPageView)) continue;
