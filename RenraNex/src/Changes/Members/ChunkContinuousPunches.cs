@@ -33,7 +33,7 @@ namespace RenraNex.Changes.Members
         public override void Apply(Member member)
         {
             // Check if the Member has a punch operation
-            if (!TryGetPunchDomain(member, out var opType) || opType == null) { return; }
+            if (!TryGetPunchType(member, out var opType) || opType == null) { return; }
 
             // Each punch is widened to the operation's own length domain and overlapping ones are
             // merged, so a chunk is a continuous run of punched material.
@@ -225,7 +225,7 @@ namespace RenraNex.Changes.Members
             return chunk.Size > maxChunkLenNrm;
         }
 
-        private bool TryGetPunchDomain(Member member, out IMachine1dPunchType opType)
+        private bool TryGetPunchType(Member member, out IMachine1dPunchType opType)
         {
             opType = null;
             // Only members whose type has a one-dimensional punch machine can be chunked. A null

@@ -37,7 +37,7 @@ namespace RenraNex.Stud.Functions.OpSeriesPostProcessors
 		{
 			// Members whose machine is not a StudMachine, or has no operation called OpName, are
 			// left untouched.
-			if (!this.TryGetPunchDomain(member, out IMachine1dPunchType? opType) || opType is null)
+			if (!this.TryGetPunchType(member, out IMachine1dPunchType? opType) || opType is null)
 			{
 				return;
 			}
@@ -240,7 +240,7 @@ namespace RenraNex.Stud.Functions.OpSeriesPostProcessors
 			return chunk.Size > maxLengthNrm;
 		}
 
-		private bool TryGetPunchDomain(Member member, out IMachine1dPunchType? opType)
+		private bool TryGetPunchType(Member member, out IMachine1dPunchType? opType)
 		{
 			opType = null;
 			if (member.MemberType?.Machine is not StudMachine studMachine) return false;
