@@ -132,12 +132,12 @@ namespace RenraNex.Members
 
             // Offsets are half the depth per justification step: with Height 90, YJustification
             // value 1 gives -45 along the normal and value 0 gives none.
-            double xJustificationFactor = (0 - (int)member.YJustification) * memberType.Height / 2;
+            double heightOffset = (0 - (int)member.YJustification) * memberType.Height / 2;
             // With Width 40, XJustification value 0 shifts +20, value 1 shifts none and value 2
             // shifts -20.
-            double yJustificationFactor = (1 - (int)member.XJustification) * memberType.Width / 2;
+            double widthOffset = (1 - (int)member.XJustification) * memberType.Width / 2;
 
-            Point3d adjustedCenterPoint = centerAxisPoint + (normalAtParameter * xJustificationFactor) + (yDirection * yJustificationFactor);
+            Point3d adjustedCenterPoint = centerAxisPoint + (normalAtParameter * heightOffset) + (yDirection * widthOffset);
 
             Plane targetPlane = new Plane(adjustedCenterPoint, yDirection, normalAtParameter);
             Plane sourcePlane = new Plane(profilePoint, profileFaceDirection, Vector3d.WorldZ);

@@ -24,10 +24,10 @@ namespace RenraNex.Members
 
             // Same justification offsets as the punch face plane: half height per Y step, half
             // width per X step.
-            double xJustificationFactor = (0 - (int)member.YJustification) * member.MemberType.Height / 2;
-            double yJustificationFactor = (1 - (int)member.XJustification) * member.MemberType.Width / 2;
+            double heightOffset = (0 - (int)member.YJustification) * member.MemberType.Height / 2;
+            double widthOffset = (1 - (int)member.XJustification) * member.MemberType.Width / 2;
 
-            Point3d centerAxisPoint = centerPoint + (normalAtParameter * xJustificationFactor) + (yDirection * yJustificationFactor);
+            Point3d centerAxisPoint = centerPoint + (normalAtParameter * heightOffset) + (yDirection * widthOffset);
 
             return new Plane(centerAxisPoint, yDirection, normalAtParameter);
         }
@@ -43,10 +43,10 @@ namespace RenraNex.Members
             Vector3d yDirection = segment.Direction.Normalized().Cross(normalAtParameter);
             Point3d centerPoint = segment.Axis.PointAtParameter(segmentParameter);
 
-            double xJustificationFactor = (0 - (int)member.YJustification) * member.MemberType.Height / 2;
-            double yJustificationFactor = (1 - (int)member.XJustification) * member.MemberType.Width / 2;
+            double heightOffset = (0 - (int)member.YJustification) * member.MemberType.Height / 2;
+            double widthOffset = (1 - (int)member.XJustification) * member.MemberType.Width / 2;
 
-            Point3d centerAxisPoint = centerPoint + (normalAtParameter * xJustificationFactor) + (yDirection * yJustificationFactor);
+            Point3d centerAxisPoint = centerPoint + (normalAtParameter * heightOffset) + (yDirection * widthOffset);
 
             return new Plane(centerAxisPoint, yDirection, normalAtParameter);
         }
