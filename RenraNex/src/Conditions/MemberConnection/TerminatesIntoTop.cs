@@ -25,14 +25,14 @@ namespace RenraNex.Conditions.MemberConnection
             var other = connection.GetOtherMember(member);
 
 
-            var profile = connection.GetInvolvedSegment(member.Id);
+            var segment = connection.GetInvolvedSegment(member.Id);
 
             var top = member.GetPlane(YJustification.Top, connection.GetConnectionParameter(member.Id));
             var bottom = member.GetPlane(YJustification.Bottom, connection.GetConnectionParameter(member.Id));
 
             List<Point3d> points = new();
-            points.AddRange(profile.Axis.Points.Select(top.Project));
-            points.AddRange(profile.Axis.Points.Select(bottom.Project));
+            points.AddRange(segment.Axis.Points.Select(top.Project));
+            points.AddRange(segment.Axis.Points.Select(bottom.Project));
 
 
             var plane = other.GetPlane(YJustification.Middle, connection.GetConnectionParameter(other.Id));
