@@ -35,12 +35,12 @@ namespace RenraNex.Conditions.MemberOperation
             // does not change which one is nearest.
             IOperation closestOperation = operations.OrderBy(op => Math.Abs(value.Operation.Location - op.Location)).First();
 
-            double connectionPointParameter = closestOperation.Location * value.Member.Length;
+            double closestParameter = closestOperation.Location * value.Member.Length;
             double operationParameter = value.Operation.Location * value.Member.Length;
 
             // Passes when the gap is at most CheckDistance. For example, locations 0.5 and 0.52 on
             // a 2000 member give 40.
-            return Math.Abs(connectionPointParameter - operationParameter) <= CheckDistance;
+            return Math.Abs(closestParameter - operationParameter) <= CheckDistance;
         }
     }
 }
