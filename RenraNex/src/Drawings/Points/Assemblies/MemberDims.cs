@@ -55,18 +55,18 @@ namespace RenraNex.Drawings.Points.Assemblies
         {
             List<double> locations = [];
             var normal3d = DimDirection.GetNormal().To3d(item.Plane);
-            foreach (var group in item.GetMembers())
+            foreach (var member in item.GetMembers())
             {
                 // Only segments parallel or antiparallel to the normal of DimDirection count; the
                 // test on the absolute dot within 0.001 accepts either sense.
-                foreach (var k in group.Axis.Segments.Where(s => Math.Abs(Math.Abs(s.Direction.Normalized().Dot(normal3d))-1)<0.001))
+                foreach (var segment in member.Axis.Segments.Where(s => Math.Abs(Math.Abs(s.Direction.Normalized().Dot(normal3d))-1)<0.001))
                 {
-                    var normal = k.Normal.To2d(view.Plane);
+                    var normal = segment.Normal.To2d(view.Plane);
                     // A segment normal that points along the view Z collapses to almost nothing in
                     // 2D, so that segment gives no usable side and is skipped.
                     if (normal.Length < 0.01)
                         continue;
-                    var parm = k.Domain.RemapParameterToValue(0.5);
+                    var parm = segment.Domain.RemapParameterToValue(0.5);
                     var dot = Math.Abs(DimDirection.Dot(normal.Normalized()));
                     Plane oPlane=null;
                     // A normal along DimDirection means the member depth lies across the
@@ -74,11 +74,11 @@ namespace RenraNex.Drawings.Points.Assemblies
                     // the width does, so the X justification chooses.
                     if (Math.Abs(dot - 1) < 0.1)
                     {
-                        oPlane = group.GetPlane(YDimJustification, parm);
+                        oPlane = member.GetPlane(YDimJustification, parm);
                     }
                     if(Math.Abs(dot-0)<0.1)
                     {
-                        oPlane = group.GetPlane(XDimJustification, parm);
+                        oPlane = member.GetPlane(XDimJustification, parm);
                     }
                     // A segment whose normal is neither near parallel nor near perpendicular
                     // leaves oPlane null and adds no location. A justified plane parallel to the
