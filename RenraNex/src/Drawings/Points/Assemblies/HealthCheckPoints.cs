@@ -23,11 +23,11 @@ namespace RenraNex.Drawings.Points.Assemblies
 
         public override List<Point2d> GetPoints(IAssembly item, ViewSettings view)
         {
-            IEnumerable<Point3d> is3d = Checks.SelectMany(c => c.Check(item).Locations);
+            IEnumerable<Point3d> locations3d = Checks.SelectMany(c => c.Check(item).Locations);
 
-            IEnumerable<Point2d> is2d = is3d.Select(p => p.To2d(view.Plane));
+            IEnumerable<Point2d> locations2d = locations3d.Select(p => p.To2d(view.Plane));
 
-            return is2d.ToList();
+            return locations2d.ToList();
         }
     }
 }
