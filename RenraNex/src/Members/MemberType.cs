@@ -155,10 +155,10 @@ namespace RenraNex.Members
             var length = LengthUnitHelpers.ConvertLength(type.Profile.Length, type.LengthUnits, LengthUnits.Inches);
 
             // Convert material thickness to inches
-            var width = LengthUnitHelpers.ConvertLength(type.MaterialThickness, type.LengthUnits, LengthUnits.Inches);
+            var thickness = LengthUnitHelpers.ConvertLength(type.MaterialThickness, type.LengthUnits, LengthUnits.Inches);
 
             // steel weight in pounds per inch
-            var mass = length * width * 0.284;
+            var mass = length * thickness * 0.284;
             // Example: a profile 6 in long with 0.05 in thickness gives 0.3 sq in x 0.284 = 0.0852
             // lb per inch.
             return new WeightPerLength(mass, WeightUnits.Pounds, LengthUnits.Inches);
