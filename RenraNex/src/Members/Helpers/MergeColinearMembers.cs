@@ -80,17 +80,17 @@ namespace RenraNex.Members.Helpers
             {
                 // MergedMembers is rebuilt from the map on each pass, so a member merged earlier
                 // in this loop is already a candidate here.
-                List<Member> canMerge = MergedMembers.Where(m => CanMerge(oldMember, m)).ToList();
-                if (canMerge.Count == 0)
+                List<Member> mergeable = MergedMembers.Where(m => CanMerge(oldMember, m)).ToList();
+                if (mergeable.Count == 0)
                 {
                     Member newMember = oldMember.Duplicate();
                     AddMergedMember(oldMember, newMember);
                 }
                 else
                 {
-                    canMerge.Add(oldMember);
-                    Member newMember = MergeMany(canMerge);
-                    AddMergedMember(canMerge, newMember);
+                    mergeable.Add(oldMember);
+                    Member newMember = MergeMany(mergeable);
+                    AddMergedMember(mergeable, newMember);
                 }
             }
 
@@ -100,11 +100,11 @@ namespace RenraNex.Members.Helpers
 
             foreach (Member oldMember in _membersToConsider)
             {
-                List<Member> canMerge = MergedMembers.Where(m => CanMerge(oldMember, m)).ToList();
-                List<KeyValuePair<Member, Member>> canSrcMerge =
+                List<Member> mergeable = MergedMembers.Where(m => CanMerge(oldMember, m)).ToList();
+                List<KeyValuePair<Member, Member>> mergeablePending =
                     srcMemberMapForRemoval.Where(m => CanMerge(oldMember, m.Key)).ToList();
 
-                if (canMerge.Count == 0)
+                if (mergeable.Count == 0)
                 {
                     Member newMember = oldMember.Duplicate();
                     srcMemberMapForRemoval.Add(oldMember, newMember);
@@ -113,12 +113,12 @@ namespace RenraNex.Members.Helpers
                 {
                     // Pending considered members that fit the new member are pulled into the same
                     // merge and then dropped from the pending map.
-                    canMerge.AddRange(canSrcMerge.Select(p => p.Key));
-                    canMerge.Add(oldMember);
-                    Member newMember = MergeMany(canMerge);
-                    AddMergedMember(canMerge, newMember);
+                    mergeable.AddRange(mergeablePending.Select(p => p.Key));
+                    mergeable.Add(oldMember);
+                    Member newMember = MergeMany(mergeable);
+                    AddMergedMember(mergeable, newMember);
 
-                    foreach (var pair in canSrcMerge)
+                    foreach (var pair in mergeablePending)
                     {
                         srcMemberMapForRemoval.Remove(pair.Key);
                     }
