@@ -337,13 +337,13 @@ namespace RenraNex.Members.Helpers
 
         private static Vector3d GetAverageNormal(Member member1, Member member2)
         {
-            List<Vector3d> avg = new List<Vector3d>(2) { member1.Axis.NormalAt(0), member2.Axis.NormalAt(0) };
-            avg = avg.Where(n => n != null).ToList();
+            List<Vector3d> normals = new List<Vector3d>(2) { member1.Axis.NormalAt(0), member2.Axis.NormalAt(0) };
+            normals = normals.Where(n => n != null).ToList();
 
-            if (avg.Count == 0)
+            if (normals.Count == 0)
                 return null;
 
-            return Vector3d.Average(avg);
+            return Vector3d.Average(normals);
         }
         private static IMemberType GetMemberType(Member member)
         {
