@@ -39,8 +39,8 @@ namespace RenraNex.Members.Helpers.Naming
             List<Member> after = new List<Member>();
             foreach (KeyValuePair<INamingSetup, List<Member>> group in groups)
             {
-                List<Member> _after = group.Key.ApplyNamesAndSort(group.Value);
-                after.AddRange(_after);
+                List<Member> sortedGroup = group.Key.ApplyNamesAndSort(group.Value);
+                after.AddRange(sortedGroup);
             }
             if (SortMembers)
             {
