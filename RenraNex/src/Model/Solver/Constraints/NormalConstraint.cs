@@ -97,12 +97,12 @@ namespace RenraNex.Model.Solver.Constraints
                     var p1 = Direction.Duplicate();
                     var p2 = Direction.Reverse();
                     var perpendicularCase = GetPerpendicularCase();
-                    var list = new List<Vector3d>(2 + perpendicularCase.Count)
+                    var normals = new List<Vector3d>(2 + perpendicularCase.Count)
                     {
                         p1, p2
                     };
-                    list.AddRange(perpendicularCase);
-                    return list;
+                    normals.AddRange(perpendicularCase);
+                    return normals;
                 default:
                     throw new NotImplementedException();
             }
@@ -115,10 +115,10 @@ namespace RenraNex.Model.Solver.Constraints
         /// </summary>
         private List<Vector3d> GetPerpendicularCase()
         {
-            var segment = Variable.VariableObject.Item2.Direction.Normalized();
+            var segmentDirection = Variable.VariableObject.Item2.Direction.Normalized();
             // Not normalized: the length is the sine of the angle between Direction and the
             // segment, and Predicate normalizes it later.
-            var perpendicularVector = Direction.Cross(segment);
+            var perpendicularVector = Direction.Cross(segmentDirection);
             var v1 = perpendicularVector;
             var v2 = perpendicularVector.Reverse();
             return new List<Vector3d> { v1, v2 };
