@@ -17,7 +17,7 @@ namespace RenraNex.IO.Export.Trees
     /// </summary>
     public static class MemberTreeFactory
     {
-        public static Tree<Member> FromAssembly<TKey>(TKey assembly, List<ITreeOp<Member>> ops = null) where TKey : IAssembly
+        public static Tree<Member> FromAssembly<TAssembly>(TAssembly assembly, List<ITreeOp<Member>> ops = null) where TAssembly : IAssembly
         {
             List<Member> members = assembly.GetMembers();
 
