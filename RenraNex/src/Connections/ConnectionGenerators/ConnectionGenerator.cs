@@ -117,10 +117,10 @@ namespace RenraNex.Connections.ConnectionGenerators
 					if (Point1.DistanceTo(Point2) > MaxDistance)
 						continue;
 
-					var parameter1 = new ConnectionMemberData(m1.Axis.ParameterAtPoint(Point1));
-					var parameter2 = new ConnectionMemberData(m2.Axis.ParameterAtPoint(Point2));
+					var memberData1 = new ConnectionMemberData(m1.Axis.ParameterAtPoint(Point1));
+					var memberData2 = new ConnectionMemberData(m2.Axis.ParameterAtPoint(Point2));
 
-					var connection = new Connection(m1, m2, parameter1, parameter2)
+					var connection = new Connection(m1, m2, memberData1, memberData2)
 					{
 						AngularTolerance = AngularTolerance,
 						DistanceTolerance = DistanceTolerance
