@@ -277,14 +277,14 @@ namespace RenraNex.Connections {
             }
             // Allowable normals are normal to the connection
             var connectionNormal = connection.GetPlanarConnectionNormal().Normalized();
-            var list = new List<Triple>() { connectionNormal, connectionNormal.Reverse() };
+            var validNormals = new List<Triple>() { connectionNormal, connectionNormal.Reverse() };
             // Remove the other member's normal if coping is not allowed and the other member has a valid normal
             if( !AllowCopedHandshakes && otherMember.Normal != null ) {
                 // Removing the other member's normal leaves only the opposed normal, which forbids
                 // a cope.
-                list.Remove( connection.GetOtherMember( member ).Normal ); // No cope
+                validNormals.Remove( connection.GetOtherMember( member ).Normal ); // No cope
             }
-            return list;
+            return validNormals;
         }
 
         public override bool CanConnect( IEnumerable<Member> members, double distanceTolerance, double planarityTolerance ) {

@@ -123,7 +123,7 @@ namespace RenraNex.Connections
 
 		public override Dictionary<Member, List<IOperation>> ComputeMemberOperations(Connection connection)
 		{
-			var dict = new Dictionary<Member, List<IOperation>>();
+			var memberOperations = new Dictionary<Member, List<IOperation>>();
 
 			var members = connection.Members;
 			// Only the first two members are used; a connection with fewer than two throws here.
@@ -371,10 +371,10 @@ namespace RenraNex.Connections
 					}
 				}
 
-				dict[member] = operations;
+				memberOperations[member] = operations;
 			}
 
-			return dict;
+			return memberOperations;
 		}
 
 		/// <summary>

@@ -57,9 +57,9 @@ public class ExportFileData
     public List<Member> GetMembers()
     {
         var keys = Quantities.Keys;
-        var list = new List<Member>(keys.Count);
-        list.AddRange(keys);
+        var members = new List<Member>(keys.Count);
+        members.AddRange(keys);
 
-        return list;
+        return members;
     }
 }

@@ -42,9 +42,9 @@ public abstract class StudCSVExporter : MemberExporter
 
         foreach (var member in members)
         {
-            if (memberQuatities.TryGetValue(member, out var existingMember))
+            if (memberQuatities.TryGetValue(member, out var quantity))
             {
-                memberQuatities[member] = ++existingMember;
+                memberQuatities[member] = ++quantity;
                 continue;
             }
 

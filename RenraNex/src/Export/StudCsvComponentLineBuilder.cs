@@ -56,9 +56,9 @@ public class StudCsvComponentLineBuilder
     public virtual void AddLabelDirection(string normalLabel, string inverseLabel)
     {
         bool labelingTowardsEndSide = LabelIsNormal(Member);
-        var direction = labelingTowardsEndSide ? normalLabel : inverseLabel;
+        var label = labelingTowardsEndSide ? normalLabel : inverseLabel;
 
-        CsvRow.Add(direction);
+        CsvRow.Add(label);
     }
 
     public virtual void AddName()

@@ -177,11 +177,11 @@ namespace RenraNex.Connections.Types
             // Axis-end locations in axisEnds are evaluated on the other member, not on this one.
             var axisEndPoints = axisEnds.Select(loc => GetPointAt(loc, otherMember, connection));
 
-            var retVal = new List<Point3d>();
-            retVal.AddRange(connectionPoints);
-            retVal.AddRange(axisEndPoints);
+            var overlapPoints = new List<Point3d>();
+            overlapPoints.AddRange(connectionPoints);
+            overlapPoints.AddRange(axisEndPoints);
 
-            return retVal;
+            return overlapPoints;
         }
 
         #endregion
