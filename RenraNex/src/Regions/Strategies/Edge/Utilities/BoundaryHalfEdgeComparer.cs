@@ -23,8 +23,8 @@ namespace RenraNex.Regions.Strategies.Edge.Utilities
             int a = GetParallelScore(x), b = GetParallelScore(y);
             // Sign keeps the result in -1..1; the scores are small positive counts, so the
             // subtraction cannot overflow in practice.
-            int ret2 = Math.Sign( a - b );
-            if( ret2 != 0 ) return ret2;
+            int parallelResult = Math.Sign( a - b );
+            if( parallelResult != 0 ) return parallelResult;
 
             //
             //  Same Face
@@ -33,11 +33,11 @@ namespace RenraNex.Regions.Strategies.Edge.Utilities
             //  which groups them by sets of parallel boundary HalfEdges
             //
             int c = GetSameFaceScore(x), d = GetSameFaceScore(y);
-            int ret3 = Math.Sign( c - d );
+            int sameFaceResult = Math.Sign( c - d );
             // Last tie-break projects each edge vector on (1, 1): e.g. (2, 0) gives 2 and (0, -3)
             // gives -3, so equal-length runs still order by direction.
-            return ret3 != 0 ? ret3 : Math.Sign( x.ToVector().Dot(new STUDIO.Core.Geometry.Vector2d(1, 1) ) 
-                                               - y.ToVector().Dot(new STUDIO.Core.Geometry.Vector2d(1, 1) ) );
+            return sameFaceResult != 0 ? sameFaceResult : Math.Sign( x.ToVector().Dot(new STUDIO.Core.Geometry.Vector2d(1, 1) ) 
+                                                                   - y.ToVector().Dot(new STUDIO.Core.Geometry.Vector2d(1, 1) ) );
         }
 
         /// <summary>
