@@ -127,8 +127,8 @@ public abstract class StudCsvImporter
         IEnumerable<StudCsvComponent> components,
         LengthUnits csvLengthUnits)
     {
-        var nullAxesAxes = components.Where(c => c.Axis == null).ToList();
-        if (!nullAxesAxes.Any()) return;
+        var nullAxesComponents = components.Where(c => c.Axis == null).ToList();
+        if (!nullAxesComponents.Any()) return;
 
         // Find the maximum x value
         var maximumX = 0d;
@@ -147,9 +147,9 @@ public abstract class StudCsvImporter
         }
 
         // Create straight line axes at an offset position
-        for (int i = 0; i < nullAxesAxes.Count; i++)
+        for (int i = 0; i < nullAxesComponents.Count; i++)
         {
-            var component = nullAxesAxes[i];
+            var component = nullAxesComponents[i];
             var offset = maximumX + i * offsetDistanceScaled;
             component.Axis = new Line2d(new Point2d(offset, 0), new Point2d(offset, component.Length));
         }
