@@ -26,26 +26,26 @@ namespace RenraNex.Regions.Modifiers
             if (normal == null) return Array.Empty<Line2d>();
 
             // Only the first half-edge host is used. Any other hosts are ignored.
-            HalfEdge2d memberHartingEdge = HostFinder
+            HalfEdge2d hostEdge = HostFinder
                 .FindHosts(axis, normal, c.MemberSetup.XJustification, c.MemberSetup.YJustification, c.RegionBuilder)
                 .OfType<HalfEdge2d>()
                 .FirstOrDefault();
 
-            if (memberHartingEdge == null) return Array.Empty<Line2d>();
+            if (hostEdge == null) return Array.Empty<Line2d>();
 
             List<Line2d> result = new List<Line2d>();
 
             // The corner at the start of the host edge lies between the previous edge and this
             // one, so the previous edge's reflex test decides it.
-            if (memberHartingEdge.Prev.IsReflexWithNext())
+            if (hostEdge.Prev.IsReflexWithNext())
             {
-                Ray2d reflexRay = memberHartingEdge.GetStartRay();
+                Ray2d reflexRay = hostEdge.GetStartRay();
                 result.AddRange(AxisExtenderBase.GetRayResult(c.RegionBuilder, reflexRay, new FirstPositive(true)));
             }
 
-            if (memberHartingEdge.IsReflexWithNext())
+            if (hostEdge.IsReflexWithNext())
             {
-                Ray2d reflexRay = memberHartingEdge.GetEndRay();
+                Ray2d reflexRay = hostEdge.GetEndRay();
                 result.AddRange(AxisExtenderBase.GetRayResult(c.RegionBuilder, reflexRay, new FirstPositive(true)));
             }
 
