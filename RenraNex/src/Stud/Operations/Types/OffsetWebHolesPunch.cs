@@ -39,8 +39,7 @@ public class OffsetWebHolesPunch : Machine1dPunchType, IOffsetWebHolesPunch
         foreach (double offset in Offsets)
         {
             var circle = new Circle2d(Point2d.Origin, Radius);
-            StudOperationPunch punch = new(StudProfileFace.Web, offset, circle);
-            yield return punch;
+            yield return new StudOperationPunch(StudProfileFace.Web, offset, circle);
         }
     }
 
