@@ -147,14 +147,14 @@ namespace RenraNex.Stud.IO.Export.Ordering
 
             // The paired and unpaired stacks are moved to the end of the kit, after the filled
             // stacks.
-            foreach (var m in emptyTops.ToList())
+            foreach (var stack in emptyTops.ToList())
             {
-                kit.Stacks.Remove(m);
+                kit.Stacks.Remove(stack);
             }
 
-            foreach (var m in combinedStacks)
+            foreach (var stack in combinedStacks)
             {
-                kit.Stacks.Add(m);
+                kit.Stacks.Add(stack);
             }
         }
     }
