@@ -367,8 +367,8 @@ public class WebRemovalFactory
                 // The location is a fraction of the member length; the punch is centred there.
                 // Location 0.5 on a length of 100 at strip position 200 with punch length 2 gives
                 // the span 249 to 251.
-                var op = currentLength + operation.Location * member.Length;
-                var domain = new Domain(op - (punchLength / 2), op + (punchLength / 2));
+                var punchCenter = currentLength + operation.Location * member.Length;
+                var domain = new Domain(punchCenter - (punchLength / 2), punchCenter + (punchLength / 2));
 
                 operations.Add((operation, domain));
             }
