@@ -32,9 +32,9 @@ namespace RenraNex.Systems.Strut.Machines
             set
             {
                 _operations.Clear();
-                foreach (var button in value)
+                foreach (var operationType in value)
                 {
-                    _operations.Add(button.Name, button);
+                    _operations.Add(operationType.Name, operationType);
                 }
             }
         }
