@@ -49,11 +49,11 @@ public class FlangeHolesPunch : RenraNex.Operations.Machine1dPunchType, IFlangeH
     /// </summary>
     protected override System.Collections.Generic.IEnumerable<RenraNex.Operations.IFeatureFaceShape> BuildShapesCore()
     {
-        foreach (double op in Offsets)
+        foreach (double offset in Offsets)
             foreach (RenraNex.Stud.StudProfileFace flange in FlangeSides)
                 yield return new RenraNex.Stud.Operations.StudOperationPunch(
                     flange,
-                    op,
+                    offset,
                     new STUDIO.Core.Geometry.Circle2d(STUDIO.Core.Geometry.Point2d.Origin, Radius));
     }
 
