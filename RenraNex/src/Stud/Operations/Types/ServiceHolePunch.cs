@@ -67,8 +67,8 @@ public class ServiceHolePunch : Machine1dPunchType
                 // the rounded rectangle.
                 var r = Math.Min(CornerRadius, Math.Min(Length, Width) / 2);
                 // Width goes along X and Length along Y, matching the unrounded branch.
-                PolyCurve2d blankFlange = PolyCurves.RoundedRectangle(Plane.XY, Width, Length, r).To2d();
-                yield return new StudOperationPunch(StudProfileFace.Web, 0, blankFlange);
+                PolyCurve2d roundedRectangle = PolyCurves.RoundedRectangle(Plane.XY, Width, Length, r).To2d();
+                yield return new StudOperationPunch(StudProfileFace.Web, 0, roundedRectangle);
             }
         }
         else
