@@ -236,12 +236,12 @@ namespace RenraNex.Regions.FillStrategies
                 var axis = axes.ElementAt(i).To3d(region.Plane);
                 // Names restart at 0 on every call. Diagonals and verticals share indices and
                 // differ only by prefix, as in D0 and V0.
-                var memberType = new Member(axis, prefix + i.ToString());
+                var member = new Member(axis, prefix + i.ToString());
                 // The normal lies in the region plane, perpendicular to the axis.
-                memberType.Normal = axis.Direction.Cross(region.Plane.Z);
-                memberType.MemberTypeId = MemberTypeId;
-                memberType.Priority = priority;
-                members.Add(memberType);
+                member.Normal = axis.Direction.Cross(region.Plane.Z);
+                member.MemberTypeId = MemberTypeId;
+                member.Priority = priority;
+                members.Add(member);
             }
             return members;
         }

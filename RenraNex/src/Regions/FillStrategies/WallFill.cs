@@ -174,19 +174,19 @@ namespace RenraNex.Regions.FillStrategies
             var members = new List<Member>();
             for (int i = 0; i < axes.Count(); i++)
             {
-                var memberType = new Member(axes.ElementAt(i).To3d(region.Plane), prefix + i.ToString());
+                var member = new Member(axes.ElementAt(i).To3d(region.Plane), prefix + i.ToString());
                 if (MemberNormalIsXPositive)
                 {
                     // The normal is plane +X or -X by MemberNormalIsXPositive, matching the sign
                     // of the ray offset in Execute.
-                    memberType.Normal = (new Vector2d(1.0, 0.0)).ToTriple(region.Plane);
+                    member.Normal = (new Vector2d(1.0, 0.0)).ToTriple(region.Plane);
                 } else
                 {
-                    memberType.Normal = (new Vector2d(-1.0, 0.0)).ToTriple(region.Plane);
+                    member.Normal = (new Vector2d(-1.0, 0.0)).ToTriple(region.Plane);
                 }
-                memberType.MemberTypeId = MemberTypeId;
-                memberType.Priority = priority;
-                members.Add(memberType);
+                member.MemberTypeId = MemberTypeId;
+                member.Priority = priority;
+                members.Add(member);
             }
             return members;
         }
