@@ -68,10 +68,10 @@ namespace RenraNex.Regions.FillStrategies
             // Get diagonals
             var diagonals = GetDiagonals(bayDCEL);
             // Create diagonals
-            var diagonalAxes = CreateMembers(region, diagonals, "D", 5); //D for "Diagonal", no particular reason
+            var diagonalMembers = CreateMembers(region, diagonals, "D", 5); //D for "Diagonal", no particular reason
             // Create memberType axes
             var allMembers = new List<Member>();
-            allMembers.AddRange(diagonalAxes);
+            allMembers.AddRange(diagonalMembers);
             // Create verticals
             if (IncludeVerticals)
             {
@@ -79,8 +79,8 @@ namespace RenraNex.Regions.FillStrategies
                 // subdivision an earlier step was handed, and region.Extents is never passed on
                 // directly.
                 var verticals = GetAxes(boundingBoxPSub.Duplicate(), bayRays);
-                var verticalAxes = CreateMembers(region, verticals, "V", 5); //V for "Vertical", no particular reason
-                allMembers.AddRange(verticalAxes);
+                var verticalMembers = CreateMembers(region, verticals, "V", 5); //V for "Vertical", no particular reason
+                allMembers.AddRange(verticalMembers);
             }
             region.Members.AddRange(allMembers);
         }
