@@ -114,13 +114,13 @@ namespace RenraNex.Regions.FillStrategies
             // stays cheap.
             for (var i = 0; i < axes.Count(); i++)
             {
-                Line? wl = axes.ElementAt(i).To3d(region.Plane);
+                Line? axis = axes.ElementAt(i).To3d(region.Plane);
 
                 // Names use a zero-based index after the prefix, e.g. Member0, Member1, and can
                 // repeat those of an earlier run on the same region.
-                var member = new Member(wl, MemberNamePrefix + i)
+                var member = new Member(axis, MemberNamePrefix + i)
 				{
-                    Normal = wl.Direction.Cross(region.Plane.Z),
+                    Normal = axis.Direction.Cross(region.Plane.Z),
                     MemberTypeId = MemberTypeId,
                     Priority = Priority
                 };
