@@ -77,10 +77,10 @@ namespace RenraNex.Regions.DivideStrategies
             var intersectLines = new List<Line2d>();
             foreach (var ray in rays)
             {
-                var lint = new RayPSubIntersection(ray, psub);
+                var intersection = new RayPSubIntersection(ray, psub);
                 foreach (var face in psub.Faces.Where(f => !f.IsVoid))
                 {
-                    intersectLines.AddRange(lint.GetIntersectionLinesInFace(face.Id));
+                    intersectLines.AddRange(intersection.GetIntersectionLinesInFace(face.Id));
                 }
             }
             return intersectLines;
