@@ -40,10 +40,10 @@ namespace RenraNex.Regions.DivideStrategies.Openings
             OpeningSetupResult result = new OpeningSetupResult();
             foreach (var item in region.Extents.Faces.Where(f => !f.IsVoid))
             {
-                foreach (var cvt in GetOpenings(region, item.Id))
+                foreach (var cavityOpening in GetOpenings(region, item.Id))
                 {
-                    PSubCavity cavity = cvt.Key;
-                    OpeningSetup setup = cvt.Value;
+                    PSubCavity cavity = cavityOpening.Key;
+                    OpeningSetup setup = cavityOpening.Value;
                     // A cavity that no setup's condition matched has a null setup and adds
                     // nothing.
                     if (setup is null) continue;
