@@ -49,8 +49,8 @@ public class IsMemberTypeType_Component : STUDIO.GH.Components.Keyed.KeyedCompon
     {
         // The null-forgiving operator assumes the option always resolves to one of the registered
         // types.
-        var sectionEnum = access.Option<Type>("Type").Get()!;
-        var condition = new Condition(sectionEnum);
+        var type = access.Option<Type>("Type").Get()!;
+        var condition = new Condition(type);
         access.SetOutput("Condition", new GH_Condition(condition));
     }
 
