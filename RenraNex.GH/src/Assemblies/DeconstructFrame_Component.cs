@@ -37,12 +37,12 @@ namespace RenraNex.GH.Assemblies
 
         protected override void SolveInstance(IGH_DataAccess DA)
         {
-            var gh = new GH_Frame();
-            if (!DA.GetData(0, ref gh)) return;
+            var ghFrame = new GH_Frame();
+            if (!DA.GetData(0, ref ghFrame)) return;
 
             // The null-conditional handles a parameter whose Value is null, so the outputs receive
             // null instead of throwing.
-            var frame = gh?.Value;
+            var frame = ghFrame?.Value;
 
             DA.SetData(0, frame?.Name);
             DA.SetDataList(1, frame?.MemberIds);
