@@ -83,7 +83,7 @@ namespace RenraNex.GH.Drawing.Generic
             DA.GetData(8, ref endExt);
 
             IEnumerable<IPointGenerator> UnwrapPts(IEnumerable<GH_PointGenerator> list) =>
-                list.Where(x => x?.Value != null).Select(@as => @as.Value);
+                list.Where(x => x?.Value != null).Select(x => x.Value);
 
             // The integers are cast with no range check, so a value outside the enums passes
             // through as an undefined member.
