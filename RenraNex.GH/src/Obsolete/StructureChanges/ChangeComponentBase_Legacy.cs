@@ -81,33 +81,33 @@ namespace RenraNex.GH.Obsolete.StructureChanges
 
         protected override void SolveInstance(IGH_DataAccess DA)
         {
-            TGoo obj = new TGoo();
+            TGoo inputGoo = new TGoo();
 
 
-            DA.GetData(0, ref obj);
+            DA.GetData(0, ref inputGoo);
 
             // A null change from GetChange becomes NoChange, so output 1 always carries a change.
             IChange<TObj> change = (IChange<TObj>)((object)GetChange(DA) ?? new NoChange());
             // The input is duplicated so the upstream object is never modified.
-            TObj new_obj = (obj?.Value != null) ? DuplicateObject(obj.Value) : default;
+            TObj newObj = (inputGoo?.Value != null) ? DuplicateObject(inputGoo.Value) : default;
 
             // Without an input object nothing is applied and output 0 stays empty;
             // SetChangeOutputs then receives null.
-            if (new_obj != null)
+            if (newObj != null)
             {
-                BeforeApplyChange(new_obj);
-                change.Apply(new_obj);
-                AfterApplyChange(new_obj);
+                BeforeApplyChange(newObj);
+                change.Apply(newObj);
+                AfterApplyChange(newObj);
 
                 var goo = new TGoo();
-                goo.Value = new_obj;
+                goo.Value = newObj;
 
                 DA.SetData(0, goo);
             }
 
 
             DA.SetData(1, new GH_Change(change));
-            SetChangeOutputs(DA, change, new_obj);
+            SetChangeOutputs(DA, change, newObj);
         }
     }
 }
