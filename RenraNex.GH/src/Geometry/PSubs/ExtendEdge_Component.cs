@@ -64,8 +64,8 @@ namespace RenraNex.GH.Geometry.PSubs
                 return;
             }
 
-            PSubOperation offset = new ExtendEdge(planarSubdivision_GH.Value, halfEdge!) { MaxLength = maxLength, Forward = forward };
-            var newSub = offset.Execute();
+            PSubOperation extendEdge = new ExtendEdge(planarSubdivision_GH.Value, halfEdge!) { MaxLength = maxLength, Forward = forward };
+            var newSub = extendEdge.Execute();
             // The input plane is cloned so the output component does not share the plane object
             // with its input.
             var plane = planarSubdivision_GH.Plane3d.Clone();
