@@ -50,7 +50,7 @@ namespace RenraNex.GH.Geometry.Rays.Strategies
         protected override void SolveInstance(IGH_DataAccess DA)
         {
             int numberToKeep = 1;
-            bool origin = false;
+            bool includeOrigin = false;
             
             // Both inputs carry defaults; a failed read stops the solve and nothing is output.
             if (!DA.GetData(0, ref numberToKeep))
@@ -58,14 +58,14 @@ namespace RenraNex.GH.Geometry.Rays.Strategies
                 return;
             }
             
-            if (!DA.GetData(1, ref origin))
+            if (!DA.GetData(1, ref includeOrigin))
             {
                 return;
             }
 
             // The count is passed on unchecked, so zero or negative values reach XPositive as
             // entered.
-            var xPositive = new XPositive(numberToKeep, origin);
+            var xPositive = new XPositive(numberToKeep, includeOrigin);
             
             DA.SetData(0, new GH_RayLineStrategy(xPositive));
         }
