@@ -51,7 +51,7 @@ namespace RenraNex.GH.IO
         {
             GH_MemberTree memberTree = new GH_MemberTree();
             string path = string.Empty;
-            string ghLevel = null;
+            string levelName = null;
             string itemPattern = null;
             string groupPattern = null;
             string filePathPattern = null;
@@ -60,7 +60,7 @@ namespace RenraNex.GH.IO
             if (!DA.GetData(0, ref memberTree))
                 return;
             DA.GetData(1, ref path);
-            DA.GetData(2, ref ghLevel);
+            DA.GetData(2, ref levelName);
             DA.GetData(3, ref itemPattern);
             DA.GetData(4, ref groupPattern);
             DA.GetData(5, ref filePathPattern);
@@ -76,7 +76,7 @@ namespace RenraNex.GH.IO
                 options.FilePathPattern = filePathPattern;
             // The export data is built even when Export is false, so the output can be previewed
             // before writing.
-            FabExport fabExport = FabExport.FromTree(memberTree.Value, options, ghLevel);
+            FabExport fabExport = FabExport.FromTree(memberTree.Value, options, levelName);
             if (export)
             {
                 // Writing with no path is refused with an error, and nothing is output for that
@@ -97,9 +97,9 @@ namespace RenraNex.GH.IO
             {
                 // CSV data is passed on as a CSV object that other CSV components can use; any
                 // other data is reduced to its export string.
-                if (datum is STUDIO.Core.Export.CSV CSV)
+                if (datum is STUDIO.Core.Export.CSV csv)
                 {
-                    objectList.Add(new GH_CSV(CSV));
+                    objectList.Add(new GH_CSV(csv));
                     continue;
                 }
                 objectList.Add(datum.GetExportDataString());
