@@ -110,7 +110,7 @@ namespace RenraNex.GH.IO
 
             // Connection types are gathered like member types: from connections, from structure
             // lists and from the input, with nulls and duplicates removed.
-            var connnectionTypes = structures.SelectMany(s => s.Connections.Select(c => c.ConnectionType))
+            var connectionTypesAll = structures.SelectMany(s => s.Connections.Select(c => c.ConnectionType))
                        .Concat(structures.SelectMany(p => p.ConnectionTypes))
                        .Concat(connectionTypes.Select(ct => ct.Value))
                        .OfType<RenraNex.Connections.IConnectionType>()
@@ -119,7 +119,7 @@ namespace RenraNex.GH.IO
             project.Structures.AddRange(structures);
             project.Machines.AddRange(machinesAll);
             project.MemberTypes.AddRange(memberTypesAll);
-            project.ConnectionTypes.AddRange(connnectionTypes);
+            project.ConnectionTypes.AddRange(connectionTypesAll);
             // Only null wrappers are filtered here; a wrapper whose Value is null is still passed
             // to AddAsset.
             var recipesValid = recipes.Where(x => x != null);
