@@ -55,12 +55,12 @@ namespace RenraNex.GH.IO.Trees
             // The filter changes the tree in place, so it runs on a duplicate; Grasshopper can
             // hand the same tree instance to other components downstream.
             var treeDup = tree.Value.Duplicate();
-            var conditionDup = condition.Value;
+            var memberCondition = condition.Value;
 
 
             // The predicate is given to FilterItems as is; whether a true result keeps or removes
             // a member is decided by FilterItems.
-            var opFilter = new FilterItems<Member>(m => conditionDup.Check(m));
+            var opFilter = new FilterItems<Member>(m => memberCondition.Check(m));
             // Starting from the root lets the filter reach every branch below it.
             opFilter.Apply(treeDup.Root);
 
