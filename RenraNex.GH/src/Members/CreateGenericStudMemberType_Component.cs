@@ -82,7 +82,7 @@ public class CreateGenericStudMemberType_Component : STUDIO.GH.Components.STUDIO
 		double flangeHeight = 0;
 		double lipLength = 0;
 		double thickness = 0;
-		string? _sectionType = "C";
+		string? sectionTypeString = "C";
 
 		if (!DA.GetData(0, ref name))
 			return;
@@ -99,7 +99,7 @@ public class CreateGenericStudMemberType_Component : STUDIO.GH.Components.STUDIO
 		if (!DA.GetData(4, ref thickness))
 			return;
 
-		if (!DA.GetData(5, ref _sectionType))
+		if (!DA.GetData(5, ref sectionTypeString))
 			return;
 
 		// The parsed text must match a StudSection member name exactly, case included; "C", "U"
@@ -107,11 +107,11 @@ public class CreateGenericStudMemberType_Component : STUDIO.GH.Components.STUDIO
 		StudSection sectionType = StudSection.C;
 		try
 		{
-			sectionType = (StudSection)Enum.Parse(typeof(StudSection), _sectionType);
+			sectionType = (StudSection)Enum.Parse(typeof(StudSection), sectionTypeString);
 		}
 		catch
 		{
-			string message = $"Unable to parse section type '{_sectionType}'. Valid values are: 'C' = Lipped/Stud (Default), 'U' = Unlipped/Track, 'R' = Ribbed";
+			string message = $"Unable to parse section type '{sectionTypeString}'. Valid values are: 'C' = Lipped/Stud (Default), 'U' = Unlipped/Track, 'R' = Ribbed";
 			AddRuntimeMessage(GH_RuntimeMessageLevel.Error, message);
 			return;
 		}
