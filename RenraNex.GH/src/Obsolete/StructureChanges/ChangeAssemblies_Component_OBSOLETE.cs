@@ -36,17 +36,17 @@ namespace RenraNex.GH.Obsolete.StructureChanges
 
         protected override IChange<Structure> GetChange(IGH_DataAccess DA)
         {
-            var adc = new GH_Change<IAssembly>();
-            var acn = new GH_Condition<IAssembly>();
+            var assemblyChange = new GH_Change<IAssembly>();
+            var assemblyCondition = new GH_Condition<IAssembly>();
 
-            if (!DA.GetData(InOffset + 0, ref adc)) return null;
-            // When no condition is connected, acn keeps its default and a null condition value is
-            // passed on; how that is treated is up to ConditionalChange.
-            DA.GetData(InOffset + 1, ref acn);
+            if (!DA.GetData(InOffset + 0, ref assemblyChange)) return null;
+            // When no condition is connected, assemblyCondition keeps its default and a null
+            // condition value is passed on; how that is treated is up to ConditionalChange.
+            DA.GetData(InOffset + 1, ref assemblyCondition);
 
             // The conditional assembly change is wrapped in a proxy so it can be applied to a
             // whole structure.
-            return new AssembliesProxy(new ConditionalChange<IAssembly>(adc.Value, acn.Value));
+            return new AssembliesProxy(new ConditionalChange<IAssembly>(assemblyChange.Value, assemblyCondition.Value));
         }
     }
 }
