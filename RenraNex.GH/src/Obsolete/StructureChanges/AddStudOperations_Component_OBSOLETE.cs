@@ -86,14 +86,14 @@ namespace RenraNex.GH.Obsolete.StructureChanges
                 var intersector = intersectors[Math.Min(i, intersectors.Count - 1)];
 
                 // With no member condition, every member is eligible.
-                var means = memberCondition.Value ?? new TrueCondition<Member>();
+                var condition = memberCondition.Value ?? new TrueCondition<Member>();
 
                 memberChanges.Add(
                     new AddOperation(op, intersector.Value!)
                     {
                         OperationCondition = operationCondition.Value ?? new TrueCondition<MemberOperationPair>(),
                         Tolerance = tolerance
-                    }.When(means)
+                    }.When(condition)
                     );
             }
 
