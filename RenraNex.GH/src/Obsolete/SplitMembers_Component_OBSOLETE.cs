@@ -60,11 +60,11 @@ namespace RenraNex.GH.Obsolete
         protected override void SolveInstance(IGH_DataAccess DA)
         {
             GH_Structure ghstructure = new GH_Structure();
-            List<object> meshList = new List<object>();
+            List<object> geometries = new List<object>();
             STUDIO.GH.Params.GH_Condition<Member> condition = new GH_Condition<Member>();
 
             if (!DA.GetData(0, ref ghstructure)) { return; }
-            if (!DA.GetDataList(1, meshList)) { return; }
+            if (!DA.GetDataList(1, geometries)) { return; }
             DA.GetData(2, ref condition);
 
             if (ghstructure?.Value == null)
@@ -82,11 +82,11 @@ namespace RenraNex.GH.Obsolete
 
             List<IMemberIntersector> intersectors = new List<IMemberIntersector>();
 
-            foreach(object meshItem in meshList)
+            foreach(object geometry in geometries)
             {
                 // Items that cannot be converted are skipped with a warning, so the split still
                 // runs with the valid ones, or with none if all fail.
-                if(IntersectorConverter.TryConvert(meshItem, out IMemberIntersector result))
+                if(IntersectorConverter.TryConvert(geometry, out IMemberIntersector result))
                 {
                     intersectors.Add(result);
                 }
