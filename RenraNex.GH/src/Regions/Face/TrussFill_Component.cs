@@ -77,7 +77,7 @@ namespace RenraNex.GH.Regions.Face
             var bayLeg = 2.0;
             var includeVerticals = true;
             var bayPatternIndex = 0;
-            var userPointsGoo = new List<Point3d>();
+            var userPoints = new List<Point3d>();
             var memberSetupGoo = new GH_MemberSetup();
             double boundaryVertexTolerance = 6.0;
 
@@ -88,7 +88,7 @@ namespace RenraNex.GH.Regions.Face
             DA.GetData(4, ref bayPatternIndex);
             // With no points connected the list stays empty, and UserPoints is set to an empty
             // list rather than null.
-            DA.GetDataList(5, userPointsGoo);
+            DA.GetDataList(5, userPoints);
             DA.GetData(6, ref memberSetupGoo);
             DA.GetData(7, ref boundaryVertexTolerance);
 
@@ -115,7 +115,7 @@ namespace RenraNex.GH.Regions.Face
             return new TrussFill(maxBayWidth, bayPattern, memberSetup)
             {
                 IncludeVerticals = includeVerticals,
-                UserPoints = userPointsGoo.Select(p => p.ToStudioPoint3d()).ToList(),
+                UserPoints = userPoints.Select(p => p.ToStudioPoint3d()).ToList(),
                 BoundaryVertexTolerance = boundaryVertexTolerance
             };
         }
