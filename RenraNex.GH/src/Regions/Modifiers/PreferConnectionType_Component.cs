@@ -48,9 +48,9 @@ namespace RenraNex.GH.Regions.Modifiers
             DA.GetData(1, ref cond);
 
             // With no condition connected the preference applies to every member pair.
-            var connection = cond.Value ?? new TrueCondition<MemberConnectionPair>();
+            var condition = cond.Value ?? new TrueCondition<MemberConnectionPair>();
 
-            PreferConnectionType modifier = new PreferConnectionType(pref.Value, connection);
+            PreferConnectionType modifier = new PreferConnectionType(pref.Value, condition);
 
             DA.SetData(0, new GH_RegionMemberModifier(modifier));
         }
