@@ -38,8 +38,8 @@ namespace RenraNex.GH.Regions.Packs
         {
             // Decorator slots are counted from the end of the base inputs, so with 2 base inputs,
             // parameter index 2 becomes slot 0, Edge Strategy A.
-            int x = index - BaseInputCount;
-            switch (x)
+            int decoratorIndex = index - BaseInputCount;
+            switch (decoratorIndex)
             {
                 case 0:
                     return SetupParm(new EdgeStrategy_Param(), "Edge Strategy A", "A", "Edge Strategy for side A edges", GH_ParamAccess.item, true);
