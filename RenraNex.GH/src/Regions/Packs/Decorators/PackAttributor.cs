@@ -55,15 +55,15 @@ namespace RenraNex.GH.Regions.Packs.Decorators
                 return;
             }
 
-            var p = ghPack.Value;
-            var c = (PackFaceComponentType)componentType;
-            var a = ghAttributeList.Select(attr => attr.Value).ToList();
+            var pack = ghPack.Value;
+            var faceComponentType = (PackFaceComponentType)componentType;
+            var attributes = ghAttributeList.Select(attr => attr.Value).ToList();
 
             // The input pack is wrapped, not altered, so upstream consumers keep the undecorated
             // pack.
-            var ad = new RenraNex.Regions.Strategies.Packs.Decorators.PackAttributor(p, c, a);
+            var attributor = new RenraNex.Regions.Strategies.Packs.Decorators.PackAttributor(pack, faceComponentType, attributes);
 
-            DA.SetData(0, new GH_Pack(ad));
+            DA.SetData(0, new GH_Pack(attributor));
         }
 
         protected override Bitmap Icon => RenraNexGHResources.RenraNex_Red;
