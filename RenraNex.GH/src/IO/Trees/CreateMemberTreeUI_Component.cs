@@ -62,17 +62,15 @@ namespace RenraNex.GH.IO.Trees
                 return;
             }
 
-            var ops = _ops;
-
             // A single assembly goes through the assembly-specific factory; several assemblies
             // have their members pooled into one tree under a "Root" node, named by member name.
             var tree = asmbls.Count switch
             {
                 0 => null,
-                1 => MemberTreeFactory.FromAssembly(asmbls.First().Value, ops),
+                1 => MemberTreeFactory.FromAssembly(asmbls.First().Value, _ops),
                 _ => TreeFactory.Build(
                         asmbls.SelectMany(s => s.Value.GetMembers()),
-                        ops,
+                        _ops,
                         getName: m => m.Name,
                         name: "Root",
                         type: "Root",
