@@ -25,8 +25,8 @@ namespace RenraNex.GH.Drawing.Points.Assemblies
         protected override void RegisterInputParams(GH_Component.GH_InputParamManager pManager)
         {
             pManager.AddVectorParameter("Dim Direction", "D", "2D direction relative to the assembly plane", GH_ParamAccess.item);
-            pManager.AddIntegerParameter("X Justification", "X", "X Justificatione on members. 0 = Left, 1 = Center, 2 = Right.", GH_ParamAccess.item, 1);
-            pManager.AddIntegerParameter("Y Justification", "Y", "Y Justificatione on members. 0 = Bottom, 1 = Middle, 2 = Top.", GH_ParamAccess.item, 0);
+            pManager.AddIntegerParameter("X Justification", "X", "X Justificatione on members. 0 = Left, 1 = Center, 2 = Right.", GH_ParamAccess.item, (int)XJustification.Center);
+            pManager.AddIntegerParameter("Y Justification", "Y", "Y Justificatione on members. 0 = Bottom, 1 = Middle, 2 = Top.", GH_ParamAccess.item, (int)YJustification.Bottom);
             pManager.AddNumberParameter("Dim Justification", "J", "Justification of dimensions normal to dim direction", GH_ParamAccess.item, 1);
             pManager.AddNumberParameter("Dim Offset", "O", "Offset of dimensions normal to dim direction", GH_ParamAccess.item, 0);
             pManager[1].Optional = true;
@@ -45,8 +45,8 @@ namespace RenraNex.GH.Drawing.Points.Assemblies
         protected override void SolveInstance(IGH_DataAccess DA)
         {
             Vector3d direction = Vector3d.Unset;
-            int xJustification = 1;
-            int yJustification = 0;
+            int xJustification = (int)XJustification.Center;
+            int yJustification = (int)YJustification.Bottom;
             // These locals repeat the registered defaults: centre X, bottom Y, justification 1 and
             // zero offset.
             double justification = 1;

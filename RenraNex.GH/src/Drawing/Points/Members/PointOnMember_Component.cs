@@ -25,8 +25,8 @@ namespace RenraNex.GH.Drawing.Points.Members
         protected override void RegisterInputParams(GH_Component.GH_InputParamManager pManager)
         {
             pManager.AddNumberParameter("Axis Parameter", "A", "Axis parameter of the point on the member", GH_ParamAccess.item, 0.5);
-            pManager.AddIntegerParameter("X Justification", "X", "X Justification on members. 0 = Left, 1 = Center, 2 = Right.", GH_ParamAccess.item, 1);
-            pManager.AddIntegerParameter("Y Justification", "Y", "Y Justification on members. 0 = Bottom, 1 = Middle, 2 = Top.", GH_ParamAccess.item, 0);
+            pManager.AddIntegerParameter("X Justification", "X", "X Justification on members. 0 = Left, 1 = Center, 2 = Right.", GH_ParamAccess.item, (int)XJustification.Center);
+            pManager.AddIntegerParameter("Y Justification", "Y", "Y Justification on members. 0 = Bottom, 1 = Middle, 2 = Top.", GH_ParamAccess.item, (int)YJustification.Bottom);
             pManager[0].Optional = true;
             pManager[1].Optional = true;
             pManager[2].Optional = true;
@@ -37,8 +37,8 @@ namespace RenraNex.GH.Drawing.Points.Members
             // These locals repeat the registered defaults, so an input that GetData leaves unset
             // still gets 0.5, centre and bottom.
             double axisParam = 0.5;
-            int xJustification = 1;
-            int yJustification = 0;
+            int xJustification = (int)XJustification.Center;
+            int yJustification = (int)YJustification.Bottom;
             DA.GetData(0, ref axisParam);
             DA.GetData(1, ref xJustification);
             DA.GetData(2, ref yJustification);
