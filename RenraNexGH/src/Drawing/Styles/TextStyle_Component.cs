@@ -56,8 +56,8 @@ namespace RenraNexGH.Drawing.Styles
             {
                 Font = font,
                 Height = height,
-                HJustification = hJust.HasValue ? (STUDIO.Core.Drawings.Objects.HorizontalJustification)hJust.Value : (STUDIO.Core.Drawings.Objects.HorizontalJustification?)null,
-                VJustification = vJust.HasValue ? (STUDIO.Core.Drawings.Objects.VerticalJustification)vJust.Value : (STUDIO.Core.Drawings.Objects.VerticalJustification?)null
+                HJustification = hJust.HasValue ? (STUDIO.Core.Drawings.Objects.HorizontalJustification)hJust.Value : null,
+                VJustification = vJust.HasValue ? (STUDIO.Core.Drawings.Objects.VerticalJustification)vJust.Value : null
             };
 
             DA.SetData(0, new GH_TextStyle(ts));
