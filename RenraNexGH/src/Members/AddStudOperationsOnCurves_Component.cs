@@ -78,8 +78,8 @@ namespace RenraNexGH.Members
             }
             member.MemberType?.FinalizeDetails(member);
 
-            var returnComponent = new RenraNex.GH.Core.Params.GH_Member(member);
-            DA.SetData(0, returnComponent);
+            var wrappedMember = new RenraNex.GH.Core.Params.GH_Member(member);
+            DA.SetData(0, wrappedMember);
         }
 
         protected override System.Drawing.Bitmap Icon => RenraNex.GH.Core.Resources.RenraNexGHResources.AddOperation;
