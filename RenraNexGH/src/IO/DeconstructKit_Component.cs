@@ -49,11 +49,11 @@ namespace RenraNexGH.IO
 
             // Each entry is an (id, stack index, top run) tuple. All three outputs come from the
             // same sequence, so index i in each list describes the same member.
-            var kit = GH_KitData.Value.GetMemberOrder();
+            var memberOrder = GH_KitData.Value.GetMemberOrder();
 
-            var ids = kit.Select(d => d.Item1);
-            var levels = kit.Select(d => d.Item2);
-            var isTopRun = kit.Select(d => d.Item3);
+            var ids = memberOrder.Select(d => d.Item1);
+            var levels = memberOrder.Select(d => d.Item2);
+            var isTopRun = memberOrder.Select(d => d.Item3);
 
             DA.SetDataList(0, ids);
             DA.SetDataList(1, levels);

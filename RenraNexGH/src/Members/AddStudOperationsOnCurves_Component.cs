@@ -43,11 +43,11 @@ namespace RenraNexGH.Members
         protected override void SolveInstance(IGH_DataAccess DA)
         {
             RenraNex.GH.Core.Params.GH_Member gH_MemberGoo = null;
-            List<Curve> lines = new List<Curve>();
+            List<Curve> curves = new List<Curve>();
             string type = string.Empty;
 
             if (!DA.GetData(0, ref gH_MemberGoo)) return;
-            if (!DA.GetDataList(1, lines)) return;
+            if (!DA.GetDataList(1, curves)) return;
             if (!DA.GetData(2, ref type)) return;
 
 
@@ -58,12 +58,12 @@ namespace RenraNexGH.Members
             // One tolerance is used both for finding intersections and for merging overlaps, so
             // results follow the active document's units.
             var absoluteTolerance = Rhino.RhinoDoc.ActiveDoc.ModelAbsoluteTolerance;
-            foreach (var line in lines)
+            foreach (var curve in curves)
             {
                 var axis = member.Axis.Analytical.ToRhinoCurve();
                 // Only point events are kept; where a curve runs along the axis the overlap adds
                 // no operation.
-                var intersections = Rhino.Geometry.Intersect.Intersection.CurveCurve(line, axis, absoluteTolerance, absoluteTolerance).Where(i => i.IsPoint);
+                var intersections = Rhino.Geometry.Intersect.Intersection.CurveCurve(curve, axis, absoluteTolerance, absoluteTolerance).Where(i => i.IsPoint);
                 var points = intersections.Select(i => i.PointA.ToStudioPoint3d());
                 foreach (var point in points)
                 {

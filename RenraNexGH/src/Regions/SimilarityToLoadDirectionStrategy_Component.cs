@@ -41,21 +41,21 @@ namespace RenraNexGH.Regions
         {
             double threshold = 0.0;
             GH_MemberType vMemberType = new GH_MemberType();
-            GH_MemberType lMemberType = new GH_MemberType();
+            GH_MemberType hMemberType = new GH_MemberType();
             bool oneMemberPerEdge = false;
 
             // Threshold and both member types are required; if any is missing the output stays
             // empty for this iteration.
             if (!DA.GetData(0, ref threshold)) return;
             if (!DA.GetData(1, ref vMemberType)) return;
-            if (!DA.GetData(2, ref lMemberType)) return;
+            if (!DA.GetData(2, ref hMemberType)) return;
             // Optional flag; when nothing is connected the default false is kept, giving one
             // member per half edge.
             DA.GetData(3, ref oneMemberPerEdge);
 
             // Only the member type ids are passed on, so the strategy refers to the types by id
             // rather than holding the types themselves.
-            var strategy = new SimilarityToLoadDirection(threshold, vMemberType.Value.Id, lMemberType.Value.Id)
+            var strategy = new SimilarityToLoadDirection(threshold, vMemberType.Value.Id, hMemberType.Value.Id)
             {
                 OnlyOneMemberPerEdge = oneMemberPerEdge
             };
