@@ -91,8 +91,8 @@ namespace RenraNexGH.IO
                 // Parsing ignores case, so "millimeters" and "Millimeters" resolve to the same
                 // enum value. A name that fails to parse keeps the project units and raises a
                 // warning instead of stopping the solve.
-                if (Enum.TryParse(units, true, out LengthUnits l))
-                    unitSystem = l;
+                if (Enum.TryParse(units, true, out LengthUnits parsedUnits))
+                    unitSystem = parsedUnits;
                 else
                     AddRuntimeMessage(GH_RuntimeMessageLevel.Warning,
                         $"Could not find a valid length unit with the name '{units}'. {unitSystem} will be used.");
@@ -101,7 +101,7 @@ namespace RenraNexGH.IO
             ICondition<Member> condition = gH_Condition?.Value ?? new TrueCondition<Member>();
             // Null members are dropped before the condition runs, so Check is never called with
             // null.
-            var list = members.Select(m => m.Value).Where(m => m != null && condition.Check(m)).ToList();
+            var filteredMembers = members.Select(m => m.Value).Where(m => m != null && condition.Check(m)).ToList();
             var schedule =
                 new MemberSchedule(name, unitSystem)
                 {
@@ -109,12 +109,12 @@ namespace RenraNexGH.IO
                     OrderComparer = orderComparer?.Value
                 };
             // Columns are added in input order, which sets the column order of the CSV.
-            foreach (var item in columns)
-                schedule.AddFieldByName(item);
+            foreach (var column in columns)
+                schedule.AddFieldByName(column);
             
             // Members are added after the fields, so the schedule's columns are already defined
             // when the rows arrive.
-            schedule.AddRange(list);
+            schedule.AddRange(filteredMembers);
 
             DA.SetData(0, new GH_CSV(schedule.CreateCSV()));
         }
