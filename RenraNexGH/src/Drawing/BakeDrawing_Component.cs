@@ -40,11 +40,11 @@ namespace RenraNexGH.Drawing
         /// </summary>
         protected override void SolveInstance(IGH_DataAccess DA)
         {
-            Drawing_GH geo = null; 
+            Drawing_GH drawing = null; 
             var viewName = string.Empty;
             var bake = false;
 
-            if(!DA.GetData(0, ref geo))
+            if(!DA.GetData(0, ref drawing))
             {
                 return;
             }
@@ -58,7 +58,7 @@ namespace RenraNexGH.Drawing
                 // setting a layout.
                 if (viewName != string.Empty)
                 {
-                    var success = geo.Value.SetView(viewName);
+                    var success = drawing.Value.SetView(viewName);
 
                     // If the named layout is missing, nothing is baked, rather than falling back
                     // to the default view.
@@ -69,7 +69,7 @@ namespace RenraNexGH.Drawing
                     }
                 }
 
-                geo.Value.Bake();
+                drawing.Value.Bake();
             }
         }
 

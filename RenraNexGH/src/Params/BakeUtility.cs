@@ -67,22 +67,22 @@ namespace RenraNexGH.Params
                     assemblyName = assembly.Name;
                 }
 
-                Layer structureLayerIndex = STUDIO_Layers.GetLayer(structureName, STUDIO_Layers.StructuresLayer);
-                Layer assemblyLayerIndex = structureLayerIndex;
+                Layer structureLayer = STUDIO_Layers.GetLayer(structureName, STUDIO_Layers.StructuresLayer);
+                Layer assemblyLayer = structureLayer;
                 if (!(assembly is Structure))
-                    assemblyLayerIndex = STUDIO_Layers.GetLayer(assemblyName, structureLayerIndex);
+                    assemblyLayer = STUDIO_Layers.GetLayer(assemblyName, structureLayer);
 
                 // Member layers take the assembly colour so baked solids match the viewport
                 // preview.
-                Layer membersLayer = STUDIO_Layers.GetLayer("Members", assemblyLayerIndex);
+                Layer membersLayer = STUDIO_Layers.GetLayer("Members", assemblyLayer);
                 membersLayer.Color = assemblyColor;
                 membersLayer.PlotColor = assemblyColor;
 
-                Layer operationLayer = STUDIO_Layers.GetLayer("Operations", assemblyLayerIndex);
+                Layer operationLayer = STUDIO_Layers.GetLayer("Operations", assemblyLayer);
                 operationLayer.Color = operationColor;
                 operationLayer.PlotColor = operationColor;
 
-                Layer labelLayer = STUDIO_Layers.GetLayer("Labels", assemblyLayerIndex);
+                Layer labelLayer = STUDIO_Layers.GetLayer("Labels", assemblyLayer);
                 labelLayer.Color = labelColor;
                 labelLayer.PlotColor = labelColor;
 
@@ -164,9 +164,9 @@ namespace RenraNexGH.Params
                     structureName = "S";
 
 
-                Layer structureLayerIndex = STUDIO_Layers.GetLayer(structureName, STUDIO_Layers.StructuresLayer);
-                Layer membersLayer = STUDIO_Layers.GetLayer("Members", structureLayerIndex);
-                Layer operationLayer = STUDIO_Layers.GetLayer("Operations", structureLayerIndex);
+                Layer structureLayer = STUDIO_Layers.GetLayer(structureName, STUDIO_Layers.StructuresLayer);
+                Layer membersLayer = STUDIO_Layers.GetLayer("Members", structureLayer);
+                Layer operationLayer = STUDIO_Layers.GetLayer("Operations", structureLayer);
 
                 att = doc.CreateDefaultAttributes();
                 att.ObjectColor = memberColor;

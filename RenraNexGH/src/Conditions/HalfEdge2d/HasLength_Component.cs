@@ -37,15 +37,15 @@ namespace RenraNexGH.Conditions.HalfEdge2d
             // Define inputs
             Interval domain = Interval.Unset;
             // The default of true matches the Strict input's registered default.
-            bool limit = true;
+            bool strict = true;
 
             // The domain has no default, so an unconnected Domain input produces no condition.
             if (!DA.GetData(0, ref domain)) return;
-            if (!DA.GetData(1, ref limit)) return;
+            if (!DA.GetData(1, ref strict)) return;
 
             // The Rhino Interval is converted to the core library's domain type. The Strict flag
             // is passed unchanged to the core HasLength condition, which evaluates it later.
-            var condition = new STUDIO.Core.Conditions.HalfEdge2d.HasLength(domain.ToSFDomain(), limit);
+            var condition = new STUDIO.Core.Conditions.HalfEdge2d.HasLength(domain.ToSFDomain(), strict);
 
             // Data management
             var ghCondition = new GH_Condition(condition);

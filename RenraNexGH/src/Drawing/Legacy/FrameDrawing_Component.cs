@@ -51,14 +51,14 @@ namespace RenraNexGH.Drawing.Legacy
         protected override void SolveInstance(IGH_DataAccess DA)
         {
             GH_Assembly assGoo = new GH_Assembly();
-            var planeGoo = Plane.Unset;
+            var drawingPlane = Plane.Unset;
             var labelOffsetFromMember = 0.0;
             var labelOffsetAlongMember = 0.0;
             // Frame input is required; with no assembly the component stops and sets no output.
             if (!DA.GetData(0, ref assGoo))
                 return;
-            if (!DA.GetData(1, ref planeGoo))
-                planeGoo = Plane.WorldXY;
+            if (!DA.GetData(1, ref drawingPlane))
+                drawingPlane = Plane.WorldXY;
             DA.GetData(2, ref labelOffsetFromMember);
             DA.GetData(3, ref labelOffsetAlongMember);
             IPlanarAssembly frame;
@@ -114,7 +114,7 @@ namespace RenraNexGH.Drawing.Legacy
             }).Generate(frame);
             // The drawing is built in frame coordinates and only tied to the chosen plane when it
             // is wrapped here.
-            DA.SetData(0, new GH_Drawing(drawing, planeGoo));
+            DA.SetData(0, new GH_Drawing(drawing, drawingPlane));
         }
         protected override Bitmap Icon => RenraNexGHResources.RenraNex_Red;
         public override Guid ComponentGuid => new Guid("d91101bb-711c-41bf-8674-ed12bdeadfac");
