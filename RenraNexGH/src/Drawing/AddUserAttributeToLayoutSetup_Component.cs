@@ -42,11 +42,11 @@ namespace RenraNexGH.Drawing
         /// </summary>
         protected override void SolveInstance(IGH_DataAccess DA)
         {
-            GH_LayoutSetup gh = null;
+            GH_LayoutSetup ghLayoutSetup = null;
             var kKeys = new List<string>();
             var kValues = new List<string>();
 
-            if (!DA.GetData(0, ref gh)) return;
+            if (!DA.GetData(0, ref ghLayoutSetup)) return;
             DA.GetDataList(1, kKeys);
             DA.GetDataList(2, kValues);
 
@@ -62,7 +62,7 @@ namespace RenraNexGH.Drawing
             {
                 // Works on a duplicate so the incoming setup, which may be shared by other
                 // components, is not modified.
-                var layoutSetup = gh.Value.Duplicate();
+                var layoutSetup = ghLayoutSetup.Value.Duplicate();
 
                 for (int i = 0; i < kKeys.Count; i++)
                 {

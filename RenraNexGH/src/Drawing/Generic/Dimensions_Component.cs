@@ -55,14 +55,14 @@ namespace RenraNexGH.Drawing.Generic
         /// </summary>
         protected override IDrawingGenerator CreateBase(IGH_DataAccess DA)
         {
-            var list = new List<GH_PointGenerator>();
+            var pointGenerators = new List<GH_PointGenerator>();
             var origin = new GH_PointGenerator();
             var gen = new GH_DimGenerator();
             // Default direction is the X axis; it is kept when the optional direction input is
             // left empty.
             var dir = new Vector3d(1, 0, 0);
 
-            if (!DA.GetDataList(0, list)) return null;
+            if (!DA.GetDataList(0, pointGenerators)) return null;
             DA.GetData(1, ref origin);
             DA.GetData(2, ref gen);
             DA.GetData(3, ref dir);
@@ -89,7 +89,7 @@ namespace RenraNexGH.Drawing.Generic
 
             try
             {
-                return DimensionsFactory.Create(UnwrapPts(list), template, vec2d, originPt);
+                return DimensionsFactory.Create(UnwrapPts(pointGenerators), template, vec2d, originPt);
             }
             catch (System.Exception e)
             {
