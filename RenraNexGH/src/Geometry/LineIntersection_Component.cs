@@ -38,16 +38,16 @@ namespace RenraNexGH.Geometry
         protected override void SolveInstance(IGH_DataAccess DA)
         {
             List<Line> lines = new List<Line>();
-            Line boolLine = Line.Unset;
+            Line projectionLine = Line.Unset;
 
             if (!DA.GetDataList(0, lines)) return;
             // When no projection line is given, the first line in the list is used; the list read
             // above has already succeeded at this point.
-            if (!DA.GetData(1, ref boolLine)) boolLine = lines.FirstOrDefault();
+            if (!DA.GetData(1, ref projectionLine)) projectionLine = lines.FirstOrDefault();
 
-            // Every line is considered along boolLine, so which line is chosen as the projection
-            // line affects the result.
-            var output = STUDIO.Core.Geometry.Line.CreateBooleanIntersection(lines.Select(l => l.ToSFLine()), boolLine.ToSFLine());
+            // Every line is considered along projectionLine, so which line is chosen as the
+            // projection line affects the result.
+            var output = STUDIO.Core.Geometry.Line.CreateBooleanIntersection(lines.Select(l => l.ToSFLine()), projectionLine.ToSFLine());
 
             DA.SetData(0, output.ToRhinoLine());
         }

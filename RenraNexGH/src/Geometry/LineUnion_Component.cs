@@ -39,16 +39,16 @@ namespace RenraNexGH.Geometry
         protected override void SolveInstance(IGH_DataAccess DA)
         {
             List<Line> lines = new List<Line>();
-            Line boolLine = Line.Unset;
+            Line projectionLine = Line.Unset;
 
             if (!DA.GetDataList(0, lines)) return;
             // When no projection line is connected, the first input line is used as the projection
             // line.
-            if (!DA.GetData(1, ref boolLine)) boolLine = lines.FirstOrDefault();
+            if (!DA.GetData(1, ref projectionLine)) projectionLine = lines.FirstOrDefault();
 
             // The result is a list rather than one line, so each piece of the union comes out as
             // its own line.
-            var output = STUDIO.Core.Geometry.Line.CreateBooleanUnion(lines.Select(l => l.ToSFLine()), boolLine.ToSFLine());
+            var output = STUDIO.Core.Geometry.Line.CreateBooleanUnion(lines.Select(l => l.ToSFLine()), projectionLine.ToSFLine());
 
             DA.SetDataList(0, output.Select(l => l.ToRhinoLine()).ToList());
         }

@@ -58,11 +58,11 @@ namespace RenraNexGH.Geometry.RayGenerators
         protected override void SolveInstance(IGH_DataAccess DA)
         {
             var generator = new GH_RayGenerator<IBoundable2d>();
-            var dimensions = new List<double>();
+            var spacings = new List<double>();
             
             if (!DA.GetData(0, ref generator)) return;
             // The pattern is a list of spacings; with no list at all, nothing is output.
-            if (!DA.GetDataList(1, dimensions)) return;
+            if (!DA.GetDataList(1, spacings)) return;
             
             var rawGenerator = generator.Value;
             // The wrapper can exist while holding no generator, so the inner value is checked
@@ -75,7 +75,7 @@ namespace RenraNexGH.Geometry.RayGenerators
             
             // The output is untyped, so the pattern can feed any component that takes a general
             // ray generator.
-            var result = new OffsetPattern(rawGenerator, dimensions);
+            var result = new OffsetPattern(rawGenerator, spacings);
             DA.SetData(0, new GH_RayGenerator(result));
         }
 
