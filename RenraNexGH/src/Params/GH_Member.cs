@@ -141,8 +141,8 @@ namespace RenraNexGH.Params
             // Without a mesh only the analytical axis is shown, in the component's preview colour.
             if (MemberMesh != null)
             {
-                var l = new Rhino.Display.DisplayMaterial() { Diffuse = Color.LightGray };
-                args.Pipeline.DrawMeshShaded(MemberMesh, l);
+                var material = new Rhino.Display.DisplayMaterial() { Diffuse = Color.LightGray };
+                args.Pipeline.DrawMeshShaded(MemberMesh, material);
 
                 foreach (Curve e in MeshEdges)
                 {
@@ -183,11 +183,11 @@ namespace RenraNexGH.Params
                 }
             }
 
-            foreach (var item in MemberCurves)
+            foreach (var curve in MemberCurves)
             {
-                if (item != null)
+                if (curve != null)
                 {
-                    args.Pipeline.DrawCurve(item, Color.Red);
+                    args.Pipeline.DrawCurve(curve, Color.Red);
                 }
             }
         }
@@ -212,8 +212,8 @@ namespace RenraNexGH.Params
         public override BoundingBox GetBoundingBox(Transform xform)
         {
             // Transforms a copy and measures it, so the held member is not moved.
-            var bBox = Transform(xform);
-            return bBox.Boundingbox;
+            var transformed = Transform(xform);
+            return transformed.Boundingbox;
         }
 
         public override IGH_GeometricGoo Transform(Transform xform)

@@ -43,12 +43,12 @@ namespace RenraNexGH.Utility
             var obj = gh_sfObject?.Value;
             // Serialises using the runtime type, so the output includes the properties of derived
             // objects and not just those of the declared type.
-            Type params_type = obj.GetType();
+            Type type = obj.GetType();
 
             // A null options argument means the System.Text.Json defaults are used.
-            var json_strings = JsonSerializer.Serialize(obj, params_type, (JsonSerializerOptions)null);
+            var json = JsonSerializer.Serialize(obj, type, (JsonSerializerOptions)null);
 
-            DA.SetData(0, json_strings);
+            DA.SetData(0, json);
         }
 
         protected override Bitmap Icon => RenraNexGHResources.RenraNex_Red;

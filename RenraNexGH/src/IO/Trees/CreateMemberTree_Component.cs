@@ -78,7 +78,7 @@ namespace RenraNexGH.IO.Trees
             var members = assemblies.SelectMany(s => s.Value.GetMembers()).ToList();
 
             // Create ops
-            var op = new List<ITreeOp<Member>>();
+            var opList = new List<ITreeOp<Member>>();
 
             foreach(var o in ops)
             {
@@ -86,7 +86,7 @@ namespace RenraNexGH.IO.Trees
                 // operations still run.
                 if(_opDict.TryGetValue(o, out var treeOp))
                 {
-                    op.Add(treeOp);
+                    opList.Add(treeOp);
                 }
                 else
                 {
@@ -106,11 +106,11 @@ namespace RenraNexGH.IO.Trees
                     break;
 
                 case 1:
-                    tree = MemberTreeFactory.FromAssembly(assemblies.First().Value, op);
+                    tree = MemberTreeFactory.FromAssembly(assemblies.First().Value, opList);
                     break;
 
                 default:
-                    tree = TreeFactory.Build(assemblies.SelectMany(s => s.Value.GetMembers()), op, m => m.Name, "Root", "Root", "Root");
+                    tree = TreeFactory.Build(assemblies.SelectMany(s => s.Value.GetMembers()), opList, m => m.Name, "Root", "Root", "Root");
                     break;
             }
 

@@ -49,14 +49,14 @@ namespace RenraNexGH.Members.Naming
             Vector3d primaryVector = new Vector3d( 1, 0, 0);
             Vector3d secondaryVector = new Vector3d(0, -1, 0);
             bool combineMembers = false;
-            bool considerAssemblyOrientationDefaultValue = true;
+            bool considerAssemblyOrientation = true;
 
             DA.GetData(0, ref conditionGoo);
             DA.GetData(1, ref prefix);
             DA.GetData(2, ref primaryVector);
             DA.GetData(3, ref secondaryVector);
             DA.GetData(4, ref combineMembers);
-            DA.GetData(5, ref considerAssemblyOrientationDefaultValue);
+            DA.GetData(5, ref considerAssemblyOrientation);
 
             // With no condition connected, a condition that is always true is used, so every
             // member gets named by this setup.
@@ -70,7 +70,7 @@ namespace RenraNexGH.Members.Naming
             // constructor sets.
             SortedNamingSetup naming = new(condition, prefix, primaryDirection, secondaryDirection, combineMembers )
             {
-                ConsiderAssemblyOrientation = considerAssemblyOrientationDefaultValue
+                ConsiderAssemblyOrientation = considerAssemblyOrientation
             };
 
             DA.SetData(0, new GH_NamingSetup( naming ));
