@@ -74,7 +74,7 @@ namespace RenraNexGH.IO
         {
             var path = string.Empty;
             var name = "RenraNexProject";
-            var s_goo = new List<GH_Structure>();
+            var structures_goo = new List<GH_Structure>();
 
             var machines_goo = new List<GH_Machine>();
             var memberTypes_goo = new List<GH_MemberType>();
@@ -86,7 +86,7 @@ namespace RenraNexGH.IO
 
             DA.GetData(0, ref path);
             DA.GetData(1, ref name);
-            DA.GetDataList(2, s_goo);
+            DA.GetDataList(2, structures_goo);
 
             // Optional inputs exist only when the count exceeds the fixed four, so each is read
             // only if present. Index 3 is machines, 4 member types, 5 connection types, 6 recipes,
@@ -113,7 +113,7 @@ namespace RenraNexGH.IO
 
             // Lazy query: it is enumerated again by each AddRange below, and null structures are
             // dropped before any member access.
-            var structures = s_goo.Select(x => x.Value).Where(x => x != null);
+            var structures = structures_goo.Select(x => x.Value).Where(x => x != null);
             project.Structures.AddRange(structures);
             // Machines are collected from the member types of each structure; member types without
             // a machine are skipped. Duplicates are not removed here.

@@ -77,12 +77,12 @@ namespace RenraNexGH.Members
 
             // This default wrapper is overwritten by GetData. The solve returns before use if no
             // member arrives.
-            GH_Member ghSelf = new GH_Member();
+            GH_Member ghMember = new GH_Member();
 
             int colorRuleNumber = 0;
 
             // Get inputs
-            if (!DA.GetData(0, ref ghSelf)) return;
+            if (!DA.GetData(0, ref ghMember)) return;
             if (!DA.GetData(1, ref colorRuleNumber)) return;
 
             IColorByRule<Member> colorRule;
@@ -112,7 +112,7 @@ namespace RenraNexGH.Members
 
             // The colour comes entirely from the chosen rule. This component adds no colour logic
             // of its own.
-            Color color = colorRule.GetColor(ghSelf.Value);
+            Color color = colorRule.GetColor(ghMember.Value);
 
             DA.SetData(0, color);
 

@@ -110,10 +110,10 @@ namespace RenraNexGH.IO.Trees
             // 1) Let Grasshopper/STUDIO add their parameter options:
             base.AppendAdditionalMenuItems(menu);
 
-            var custom = new ToolStripMenuItem("Edit Member Tree Recipe…");
-            custom.Click += (_, __) => EditRecipe();
+            var edit = new ToolStripMenuItem("Edit Member Tree Recipe…");
+            edit.Click += (_, __) => EditRecipe();
 
-            menu.Items.Add(custom);
+            menu.Items.Add(edit);
         }
 
 
