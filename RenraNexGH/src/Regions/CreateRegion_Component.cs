@@ -60,7 +60,7 @@ namespace RenraNexGH.Regions
                 GH_PlanarSubdivision planarSubdivision = null;
                 GH_Recipe recipe = null;
                 List<GH_MemberType> memberTypes = new List<GH_MemberType>();
-                List<GH_ConnectionType> connections = new List<GH_ConnectionType>();
+                List<GH_ConnectionType> connectionTypes = new List<GH_ConnectionType>();
                 string name = "R";
 
                 if (!DA.GetData(0, ref planarSubdivision))
@@ -70,7 +70,7 @@ namespace RenraNexGH.Regions
 
                 DA.GetData(1, ref recipe);
                 DA.GetDataList(2, memberTypes);
-                DA.GetDataList(3, connections);
+                DA.GetDataList(3, connectionTypes);
                 DA.GetData(4, ref name);
 
                 // With no recipe connected the first recipe in the type library is used; an empty
@@ -89,9 +89,9 @@ namespace RenraNexGH.Regions
                 if (memberTypes.Count > 0)
                     region.MemberTypeIds = memberTypes.Select(t => t.Value.Id).ToList();
 
-                if (connections.Count > 0)
+                if (connectionTypes.Count > 0)
                 {
-                    region.ConnectionTypeIds = connections.Select(t => t.Value.Id).ToList();
+                    region.ConnectionTypeIds = connectionTypes.Select(t => t.Value.Id).ToList();
                 }
                     
                 // The recipe has to run before Compute, which works on the result the recipe

@@ -53,9 +53,9 @@ namespace RenraNexGH.Regions
             var setups = gh_edgeSetups.Select(g => g.Value).ToList();
 
 
-            var edges = new EdgesStrategy(setups);
+            var strategy = new EdgesStrategy(setups);
 
-            DA.SetData(0, new GH_RegionStrategy(edges));
+            DA.SetData(0, new GH_RegionStrategy(strategy));
 
         }
 

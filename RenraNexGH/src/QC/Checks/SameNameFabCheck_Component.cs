@@ -38,8 +38,8 @@ namespace RenraNexGH.QC.Checks
             if (!DA.GetData(0, ref tol)) { return; }
             if (!DA.GetData(1, ref considerAssemblyDirection)) { return; }
             // The tolerance is passed as given. Zero or negative values are not screened here.
-            var comp = new SameNameFabCheck(tol, considerAssemblyDirection);
-            DA.SetData(0, new GH_HealthCheck(comp));
+            var check = new SameNameFabCheck(tol, considerAssemblyDirection);
+            DA.SetData(0, new GH_HealthCheck(check));
         }
         protected override System.Drawing.Bitmap Icon => RenraNex.GH.Core.Resources.RenraNexGHResources.RenraNex_Red;
         /// <summary>

@@ -58,7 +58,7 @@ namespace RenraNexGH.Regions.Modify
         {
             string name = string.Empty;
             GH_RayGenerator<Region> gen = new GH_RayGenerator<Region>();
-            GH_RayLineStrategy line = new GH_RayLineStrategy();
+            GH_RayLineStrategy lineStrategy = new GH_RayLineStrategy();
 
             GH_Condition<Member> memberCondition = new GH_Condition<Member>();
             GH_Condition<MemberOperationPair> operationCondition = new GH_Condition<MemberOperationPair>();
@@ -67,13 +67,13 @@ namespace RenraNexGH.Regions.Modify
             // outputs nothing.
             if (!DA.GetData(0, ref name)) { return; }
             if (!DA.GetData(1, ref gen)) { return; }
-            if (!DA.GetData(2, ref line)) { return; }
+            if (!DA.GetData(2, ref lineStrategy)) { return; }
             // Optional inputs: a missing value leaves Value null, which the defaults below
             // replace.
             DA.GetData(3, ref memberCondition);
             DA.GetData(4, ref operationCondition);
 
-            var result = new OperationsOnRays(name, gen.Value, line.Value);
+            var result = new OperationsOnRays(name, gen.Value, lineStrategy.Value);
             // Null conditions become TrueCondition, so by default every member and every operation
             // is kept.
             result.MemberCondition = memberCondition.Value ?? new TrueCondition<Member>();
