@@ -55,7 +55,7 @@ namespace RenraNexGH.Regions.PSubs
 
             // The goo wrappers are unwrapped so the strategy receives bare generators. An empty
             // wrapper gives a null entry in the list.
-            var list = gens.Select(g => g.Value).ToList();
+            var rayGenerators = gens.Select(g => g.Value).ToList();
             // An unconnected or empty strategy input falls back to Complete(false), so the
             // strategy never receives a null line strategy.
             var lineStrat = ghStrat.Value ?? new Complete(false);
@@ -63,7 +63,7 @@ namespace RenraNexGH.Regions.PSubs
             var setup = ghSetup.Value ?? new RenraNex.Regions.Utility.MemberSetup();
 
             // Both intersection flags default to true when their inputs are not connected.
-            var strat = new RenraNex.Regions.Strategies.PSubs.MembersOnRays(list, lineStrat, setup) { IntersectAxes = intAxes, IntersectEdges = intEdges };
+            var strat = new RenraNex.Regions.Strategies.PSubs.MembersOnRays(rayGenerators, lineStrat, setup) { IntersectAxes = intAxes, IntersectEdges = intEdges };
             DA.SetData(0, new RenraNex.GH.Core.Params.GH_RegionStrategy(strat));
         }
         protected override System.Drawing.Bitmap Icon => RenraNex.GH.Core.Resources.RenraNexGHResources.RenraNex_Red;
