@@ -69,12 +69,12 @@ namespace RenraNexGH.Structures
 			{
 				// The structure value is passed in without duplicating it here. The output is
 				// whatever Execute returns.
-				var transforms = new RenraNex.Transforms.MemberArray(structure.Value)
+				var memberArray = new RenraNex.Transforms.MemberArray(structure.Value)
 				{
 					Plane = plane.ToSFPlane()
 				};
 
-				var result = transforms.Execute();
+				var result = memberArray.Execute();
 
 				DA.SetData(0, new GH_Structure(result));
 			}

@@ -51,14 +51,14 @@ namespace RenraNexGH.Structures.Changes
             // Uses the active project's distance tolerance read at solve time, so changing the
             // project tolerance changes the split results.
             var tolerance = RenraNexProject.ActiveProject.DistanceTolerance;
-            var goos = new List<RenraNex.Members.DetailGenerators.Intersectors.IMemberIntersector>();
+            var memberIntersectors = new List<RenraNex.Members.DetailGenerators.Intersectors.IMemberIntersector>();
             foreach (var intersector in intersectors)
             {
                 // Inputs that cannot be converted are skipped instead of aborting, so the
                 // remaining valid geometry still splits members.
-                if (IntersectorConverter.TryConvert(intersector, out RenraNex.Members.DetailGenerators.Intersectors.IMemberIntersector goo))
+                if (IntersectorConverter.TryConvert(intersector, out RenraNex.Members.DetailGenerators.Intersectors.IMemberIntersector memberIntersector))
                 {
-                    goos.Add(goo);
+                    memberIntersectors.Add(memberIntersector);
                     
                 }
                 else
@@ -69,7 +69,7 @@ namespace RenraNexGH.Structures.Changes
                 }
             }
             // If every input failed, the change still runs with an empty intersector list.
-            return new SplitMembers(goos, tolerance, memberCondition?.Value);
+            return new SplitMembers(memberIntersectors, tolerance, memberCondition?.Value);
 
 
         }

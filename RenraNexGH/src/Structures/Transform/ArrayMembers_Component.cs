@@ -56,8 +56,8 @@ namespace RenraNexGH.Structures.Transform
             // The plane must be converted to the core plane type before Execute runs, because
             // MemberArray reads it from its Plane property.
             memberArray.Plane = plane.ToStudioPlane();
-            var trans = memberArray.Execute();
-            DA.SetData(0, new GH_Structure(trans));
+            var newStructure = memberArray.Execute();
+            DA.SetData(0, new GH_Structure(newStructure));
         }
 
         protected override System.Drawing.Bitmap Icon => RenraNex.GH.Core.Resources.RenraNexGHResources.RenraNex_Red;

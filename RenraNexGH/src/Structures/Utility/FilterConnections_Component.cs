@@ -64,8 +64,8 @@ namespace RenraNexGH.Structures.Utility
 
             var cond = condition.Value;
             // The condition runs once per connection. Anything it throws is not caught here.
-            var members = structure.Value.Connections.Where(m => cond.Check(m)).ToList();
-            DA.SetDataList(0, members.Select(c => new GH_Connection(c)));
+            var connections = structure.Value.Connections.Where(c => cond.Check(c)).ToList();
+            DA.SetDataList(0, connections.Select(c => new GH_Connection(c)));
         }
 
         protected override System.Drawing.Bitmap Icon => RenraNex.GH.Core.Resources.RenraNexGHResources.RenraNex_Red;
