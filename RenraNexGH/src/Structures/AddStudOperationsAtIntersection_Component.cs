@@ -105,9 +105,9 @@ namespace RenraNexGH.Structures
 
 			// Generators run in input order against the same structure, so later ones see the
 			// operations added by earlier ones.
-			foreach (var item in intersectOperationGenerators)
+			foreach (var generator in intersectOperationGenerators)
 			{
-				item.Execute(structure);
+				generator.Execute(structure);
 			}
 
 			var newStructure = new GH_Structure(structure);

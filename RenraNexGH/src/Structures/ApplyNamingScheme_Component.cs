@@ -64,18 +64,18 @@ namespace RenraNexGH.Structures
 
 
 			// Names are applied to the duplicate, not to the incoming structure value.
-			var t = input_structure.Value.DuplicateStructure();
+			var newStructure = input_structure.Value.DuplicateStructure();
 			// All groups go into a single scheme instead of being applied one after another.
 			var scheme = new MemberNamingScheme(input_scheme_goo.Select(g => g.Value));
 
 			// The scheme is applied once per assembly, so only members reached through
-			// t.Assemblies are renamed.
-			foreach (var group in t.Assemblies)
+			// newStructure.Assemblies are renamed.
+			foreach (var assembly in newStructure.Assemblies)
 			{
-				scheme.Apply(group);
+				scheme.Apply(assembly);
 			}
 
-			DA.SetData(0, new GH_Structure(t));
+			DA.SetData(0, new GH_Structure(newStructure));
 		}
 
 		/// <summary>

@@ -100,7 +100,7 @@ namespace RenraNexGH.Structures
 
             //First add member types
             List<IMemberType> memTypes = gh_MemberTypes.Select(g => g.Value).ToList();
-            Dictionary<string, IMemberType> mtd = new Dictionary<string, IMemberType>();
+            Dictionary<string, IMemberType> memberTypesDict = new Dictionary<string, IMemberType>();
             // The name map only warns on duplicates; the full list, duplicates included, was
             // already given to the builder.
             if (memTypes.Count > 0)
@@ -110,30 +110,30 @@ namespace RenraNexGH.Structures
                 foreach (IMemberType memType in memTypes)
                 {
                     // The first type with a name wins in the map; later ones only raise a warning.
-                    if (mtd.ContainsKey(memType.Name))
+                    if (memberTypesDict.ContainsKey(memType.Name))
                         this.AddRuntimeMessage(GH_RuntimeMessageLevel.Warning, "Multiple member types with the same name detected.");
                     else
-                        mtd[memType.Name] = memType;
+                        memberTypesDict[memType.Name] = memType;
                 }
             }
             //Add members
             List<Member> memberList = new List<Member>();
             // Members are duplicated so the builder never alters the upstream members shared with
             // other components.
-            foreach(GH_Member gh in gh_Members)
+            foreach(GH_Member ghMember in gh_Members)
             {
                 // A null wrapper value throws here, outside the try block below.
-                Member m = gh.Value.Duplicate();
+                Member m = ghMember.Value.Duplicate();
                 memberList.Add(m);
             }
             
             builder.AddMembers(memberList);
 
             //Add connection types
-            IEnumerable<ConnectionType> conns = gh_ConnectionTypes.Select(g => g.Value);
+            IEnumerable<ConnectionType> connTypes = gh_ConnectionTypes.Select(g => g.Value);
             // Connection types are always passed, even when the list is empty, unlike connections
             // and assemblies.
-            builder.AddConnectionTypes(conns);
+            builder.AddConnectionTypes(connTypes);
 
             //Add connections
             List<Connection> connList = gh_Connections.Select(c => c.Value).ToList();

@@ -64,19 +64,19 @@ namespace RenraNexGH.Structures
         protected override void SolveInstance(Grasshopper.Kernel.IGH_DataAccess DA)
         {
             // A missing input ends the solve before any output is set.
-            GH_Structure gh_s = null;
+            GH_Structure structureGoo = null;
             //Extract structure from input
-            if (!DA.GetData(0, ref gh_s)) return;
+            if (!DA.GetData(0, ref structureGoo)) return;
 
             //Get structure name
-            DA.SetData(0, gh_s.Value.Name);
+            DA.SetData(0, structureGoo.Value.Name);
 
             // The null-conditional turns a null collection into a null list rather than an
             // exception.
-            DA.SetDataList(1, gh_s.Value.Members?.Select(m => new GH_Member(m)));
+            DA.SetDataList(1, structureGoo.Value.Members?.Select(m => new GH_Member(m)));
             // Assemblies and connections use the same null handling as members.
-            DA.SetDataList(2, gh_s.Value.Assemblies?.Select(a => new GH_Assembly(a)));
-            DA.SetDataList(3, gh_s.Value.Connections?.Select(c => new GH_Connection(c)));
+            DA.SetDataList(2, structureGoo.Value.Assemblies?.Select(a => new GH_Assembly(a)));
+            DA.SetDataList(3, structureGoo.Value.Connections?.Select(c => new GH_Connection(c)));
         }
 
         /// <summary>

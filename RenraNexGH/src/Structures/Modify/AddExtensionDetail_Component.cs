@@ -79,9 +79,9 @@ namespace RenraNexGH.Structures.Modify
 
             // The input is duplicated so the extension details are added to a copy; the structure
             // held by the upstream parameter is never modified.
-            var strt = gH_Structure?.Value?.DuplicateStructure();
+            var structure = gH_Structure?.Value?.DuplicateStructure();
 
-            if (strt == null)
+            if (structure == null)
             {
                 AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "Structure was null");
                 return;
@@ -93,9 +93,9 @@ namespace RenraNexGH.Structures.Modify
                 // Geometry that cannot be converted is skipped with a warning rather than
                 // aborting, so the detail still runs with the remaining intersectors, possibly
                 // none.
-                if (IntersectorConverter.TryConvert(g, out var intrsctr))
+                if (IntersectorConverter.TryConvert(g, out var intersector))
                 {
-                    intersectors.Add(intrsctr);
+                    intersectors.Add(intersector);
                 }
                 else
                 {
@@ -117,11 +117,11 @@ namespace RenraNexGH.Structures.Modify
             }
 
             List<StudExtendableConnectionType> extendableConnectionTypes = new List<StudExtendableConnectionType>();
-            foreach (var mt in connectionTypes)
+            foreach (var ct in connectionTypes)
             {
                 // A single connection type that is not extendable, or is null, aborts the solve;
                 // no partial list is passed on.
-                if (mt?.Value is not StudExtendableConnectionType studExtendableConnectionType)
+                if (ct?.Value is not StudExtendableConnectionType studExtendableConnectionType)
                 {
                     AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "Connection Type must be a Stud Extendable Connection Type");
                     return;
@@ -137,8 +137,8 @@ namespace RenraNexGH.Structures.Modify
             var func = new AddExtendableDetail(setup);
             // Execute changes the duplicated structure in place, and that same instance is wrapped
             // for output.
-            func.Execute(strt);
-            DA.SetData(0, new GH_Structure(strt));
+            func.Execute(structure);
+            DA.SetData(0, new GH_Structure(structure));
         }
 
         /// <summary>
