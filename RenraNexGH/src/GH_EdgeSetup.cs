@@ -16,7 +16,7 @@ namespace RenraNexGH
 
         public GH_EdgeSetup() : base() { }
 
-        public GH_EdgeSetup(EdgeSetup openingSetup) : base() { Value = openingSetup; }
+        public GH_EdgeSetup(EdgeSetup edgeSetup) : base() { Value = edgeSetup; }
 
         /// <summary>
         /// Shares the same EdgeSetup instance rather than copying it.
