@@ -63,9 +63,9 @@ public class ControlBindingMap<TControlIdentifier>
         StructureToSFObject.Remove(structureId);
     }
 
-    public void RemoveBindings(List<IControlBinding<TControlIdentifier>> bindingMap)
+    public void RemoveBindings(List<IControlBinding<TControlIdentifier>> bindings)
     {
-        foreach (var binding in bindingMap)
+        foreach (var binding in bindings)
         {
             ControlToSFObject.Remove(binding.ControlIdentifier);
             SFObjectToControl.Remove(binding.RenraNexObjectId);
