@@ -82,8 +82,8 @@ namespace RenraNex.UI.ViewModels.Services.ControlModes.Sync
         private void ProcessControlEvents()
         {
             foreach (var (control, eventType) in _controlEvents)
-                foreach (var mgr in _service.ControlModes.Where(m => m.Handles(control)))
-                    mgr.ProcessControlEvent(control, eventType);
+                foreach (var mode in _service.ControlModes.Where(m => m.Handles(control)))
+                    mode.ProcessControlEvent(control, eventType);
         }
 
         public void UpdatePlatform()
