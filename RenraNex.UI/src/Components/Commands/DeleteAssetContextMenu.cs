@@ -128,7 +128,7 @@ namespace RenraNex.UI.Components.Commands
 
                 // The returned flag is passed back to the caller, but the refresh below runs
                 // whether it is true or false.
-                bool rData = await Api.Post<bool>(Api.ApiType.TypeScriptApi, "DeleteAssets", serializeData);
+                bool deleteResult = await Api.Post<bool>(Api.ApiType.TypeScriptApi, "DeleteAssets", serializeData);
 
                 // Library is reloaded before Refresh so the caller's data store is rebuilt from
                 // current types.
@@ -141,7 +141,7 @@ namespace RenraNex.UI.Components.Commands
 
                 Dialog.Close();
 
-                return rData;
+                return deleteResult;
             }
             catch(Exception err)
             {
