@@ -222,13 +222,13 @@ public class SFObjectPanel<T> : Panel
 
         if (type == typeof(RenraNex.Structures.Structure))
         {
-            RenraNex.Structures.Structure object_ = ViewModel.SelectedObject as RenraNex.Structures.Structure;
-            SFObjectForm = new Forms.StructureForm(ViewModel, object_);
+            RenraNex.Structures.Structure structure = ViewModel.SelectedObject as RenraNex.Structures.Structure;
+            SFObjectForm = new Forms.StructureForm(ViewModel, structure);
         }
         else if (type == typeof(RenraNex.Regions.Region))
         {
-            RenraNex.Regions.Region object_ = ViewModel.SelectedObject as RenraNex.Regions.Region;
-            SFObjectForm = new Forms.RegionForm(ViewModel, object_);
+            RenraNex.Regions.Region region = ViewModel.SelectedObject as RenraNex.Regions.Region;
+            SFObjectForm = new Forms.RegionForm(ViewModel, region);
         }
         else if (ViewModel.SelectedObject as RenraNex.Assemblies.Assembly is RenraNex.Assemblies.Assembly assembly)
         {
@@ -236,8 +236,8 @@ public class SFObjectPanel<T> : Panel
         }
         else if (type == typeof(RenraNex.Members.Member))
         {
-            RenraNex.Members.Member object_ = ViewModel.SelectedObject as RenraNex.Members.Member;
-            SFObjectForm = new Forms.MemberForm(ViewModel, object_);
+            RenraNex.Members.Member member = ViewModel.SelectedObject as RenraNex.Members.Member;
+            SFObjectForm = new Forms.MemberForm(ViewModel, member);
         }
         else
             MessageBox.Show($"Objects of type {ViewModel.SelectedObject.GetType()}, are not yet supported by the Object Explorer panel.", "RenraNex", MessageBoxType.Error);
@@ -274,13 +274,13 @@ public class SFObjectPanel<T> : Panel
 
         if (type == typeof(RenraNex.Structures.Structure))
         {
-            RenraNex.Structures.Structure object_ = ViewModel.SelectedObject as RenraNex.Structures.Structure;
-            headerMessage = $"Structure: {object_.Name}";
+            RenraNex.Structures.Structure structure = ViewModel.SelectedObject as RenraNex.Structures.Structure;
+            headerMessage = $"Structure: {structure.Name}";
         }
         else if (type == typeof(RenraNex.Regions.Region))
         {
-            RenraNex.Regions.Region object_ = ViewModel.SelectedObject as RenraNex.Regions.Region;
-            headerMessage = $"Region: {object_.Name}";
+            RenraNex.Regions.Region region = ViewModel.SelectedObject as RenraNex.Regions.Region;
+            headerMessage = $"Region: {region.Name}";
         }
         else if (ViewModel.SelectedObject as RenraNex.Assemblies.Assembly is RenraNex.Assemblies.Assembly assembly)
         {
@@ -290,8 +290,8 @@ public class SFObjectPanel<T> : Panel
         }
         else if (type == typeof(RenraNex.Members.Member))
         {
-            RenraNex.Members.Member object_ = ViewModel.SelectedObject as RenraNex.Members.Member;
-            headerMessage = $"Structure: {object_.Structure.Name} < Assembly: {object_.Assembly.Name} < Member: {object_.Name}";
+            RenraNex.Members.Member member = ViewModel.SelectedObject as RenraNex.Members.Member;
+            headerMessage = $"Structure: {member.Structure.Name} < Assembly: {member.Assembly.Name} < Member: {member.Name}";
         }
         else
             MessageBox.Show($"Objects of type {ViewModel.SelectedObject.GetType()}, are not yet supported by the Object Explorer panel.", "RenraNex", MessageBoxType.Error);
