@@ -177,9 +177,9 @@ public class SFObjectPanel<T> : Panel
         {
             IsUndoRedo = true;
             CurrentIndex--;
-            RenraNex.Projects.RenraNexObject nextEntry = GetRenraNexObjectById(History[CurrentIndex]);
+            RenraNex.Projects.RenraNexObject previousEntry = GetRenraNexObjectById(History[CurrentIndex]);
 
-            if (nextEntry == null)
+            if (previousEntry == null)
             {
                 Header.Text = "This RenraNexObject no longer exists in the active project.";
                 SFObjectForm.Content = null;
@@ -187,7 +187,7 @@ public class SFObjectPanel<T> : Panel
             }
             else
             {
-                ViewModel.SelectedObject = nextEntry;
+                ViewModel.SelectedObject = previousEntry;
                 Update.Visible = true;
             }
 
