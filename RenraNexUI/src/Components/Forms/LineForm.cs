@@ -30,7 +30,7 @@ namespace RenraNexUI.Components.Forms
             // The bindings below resolve against the line given to the constructor.
             DataContext = line;
 
-            Label lS = new Label
+            Label startLabel = new Label
             {
                 Text = "Start:",
                 VerticalAlignment = VerticalAlignment.Top,
@@ -40,7 +40,7 @@ namespace RenraNexUI.Components.Forms
             startY.TextBinding.BindDataContext((Line l) => l.Start.Y.ToString());
             startZ.TextBinding.BindDataContext((Line l) => l.Start.Z.ToString());
 
-            Label lE = new Label()
+            Label endLabel = new Label()
             {
                 Text = "End:",
                 VerticalAlignment = VerticalAlignment.Top,
@@ -50,29 +50,29 @@ namespace RenraNexUI.Components.Forms
             endY.TextBinding.BindDataContext((Line l) => l.End.Y.ToString());
             endZ.TextBinding.BindDataContext((Line l) => l.End.Z.ToString());
 
-            TableLayout m = new TableLayout
+            TableLayout layout = new TableLayout
             {
                 Spacing = new Size(5, 5),
                 Rows =
                 {
-                    new TableRow(lS, startX, startY, startZ),
-                    new TableRow(lE, endX, endY, endZ),
+                    new TableRow(startLabel, startX, startY, startZ),
+                    new TableRow(endLabel, endX, endY, endZ),
                 }
             };
 
-            this.Content = m;
+            this.Content = layout;
         }
         public override Line GetModifiedObject()
         {
-            Triple sP = new Triple(
+            Triple start = new Triple(
                                   Convert.ToDouble(this.startX.Text),
                                   Convert.ToDouble(this.startY.Text),
                                   Convert.ToDouble(this.startZ.Text));
-            Triple eP = new Triple(
+            Triple end = new Triple(
                                   Convert.ToDouble(this.endX.Text),
                                   Convert.ToDouble(this.endY.Text),
                                   Convert.ToDouble(this.endZ.Text));
-            return new Line(sP, eP);
+            return new Line(start, end);
         }
     }
 
