@@ -46,19 +46,19 @@ namespace RenraNexUI.Components.Forms
         {
             var vm = this.DataContext as BaseViewModel;
 
-            Member nm = (vm.SelectedObject as Member).Duplicate();
+            Member modifiedMember = (vm.SelectedObject as Member).Duplicate();
 
-            nm.Name = NameTextBox.Text;
-            nm.Color = ColorPicker.Value.ToSD();
+            modifiedMember.Name = NameTextBox.Text;
+            modifiedMember.Color = ColorPicker.Value.ToSD();
             // The dropdown index is used directly to index the full MemberTypes list, so the
             // dropdown items must follow that list's order.
-            nm.MemberTypeId = TypeLibrary.Instance.MemberTypes[MemberTypeDropDown.SelectedIndex].Id;
+            modifiedMember.MemberTypeId = TypeLibrary.Instance.MemberTypes[MemberTypeDropDown.SelectedIndex].Id;
             // The stepper's double value is truncated toward zero, so 2.9 becomes 2.
-            nm.Priority = (int)PriorityNumericStepper.Value;
-            nm.Normal = NormalTripleForm.GetModifiedObject();
-            nm.AnalyticalAxis = AnalyticalAxisLineForm.GetModifiedObject();
+            modifiedMember.Priority = (int)PriorityNumericStepper.Value;
+            modifiedMember.Normal = NormalTripleForm.GetModifiedObject();
+            modifiedMember.AnalyticalAxis = AnalyticalAxisLineForm.GetModifiedObject();
 
-            return nm;
+            return modifiedMember;
         }
     }
 }

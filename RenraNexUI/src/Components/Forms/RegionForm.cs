@@ -120,16 +120,16 @@ namespace RenraNexUI.Components.Forms
         public override RenraNexObject GetModifiedObject()
         {
             var vm = this.DataContext as BaseViewModel;
-            Region nr = (vm.SelectedObject as Region).Duplicate();
+            Region modifiedRegion = (vm.SelectedObject as Region).Duplicate();
 
-            nr.Name = this.NameTextBox.Text;
-            nr.Color = this.ColorPicker.Value.ToSD();
+            modifiedRegion.Name = this.NameTextBox.Text;
+            modifiedRegion.Color = this.ColorPicker.Value.ToSD();
             // SelectedIndex indexes the visible recipes, so it depends on the filter in the
             // constructor.
             if (this.RecipeDropDown.SelectedIndex >= 0)
-                nr.Recipe = TypeLibrary.Instance.Recipes.Where(r => r.IsVisible).ToList()[this.RecipeDropDown.SelectedIndex];
-            nr.Plane = this.PlaneForm.GetModifiedObject();
-            return nr;
+                modifiedRegion.Recipe = TypeLibrary.Instance.Recipes.Where(r => r.IsVisible).ToList()[this.RecipeDropDown.SelectedIndex];
+            modifiedRegion.Plane = this.PlaneForm.GetModifiedObject();
+            return modifiedRegion;
         }
     }
 }

@@ -108,9 +108,9 @@ namespace RenraNexUI.Components.Forms
         public override RenraNex.Projects.RenraNexObject GetModifiedObject()
         {
             // Place holder main view model object
-            BaseViewModel baseObject = (DataContext as BaseViewModel);
+            BaseViewModel viewModel = (DataContext as BaseViewModel);
             // Copy the base object and cast as a structure
-            Structure structure = ((((baseObject.SelectedObject)) as Structure).DuplicateStructure());
+            Structure structure = ((((viewModel.SelectedObject)) as Structure).DuplicateStructure());
             // Change the name based on the text box
             structure.Name = NameTextBox.Text;
 
