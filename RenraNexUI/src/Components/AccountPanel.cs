@@ -20,7 +20,7 @@ namespace RenraNexUI.Components
             viewModel = vm;
             DataContext = viewModel;
 
-            var settingsLabel = new Label() { Text = "User: " + STUDIOAuthenticationManager.Instance.CurrentUsername };
+            var userLabel = new Label() { Text = "User: " + STUDIOAuthenticationManager.Instance.CurrentUsername };
 
             // Build Logout Button & logic
             logoutCommand.Executed += LogoutButton_Click;
@@ -39,7 +39,7 @@ namespace RenraNexUI.Components
             {
                 Rows =
                 {
-                    new TableRow(settingsLabel),
+                    new TableRow(userLabel),
                     new TableRow(new Panel(){Height = 10 }),
                     new TableRow(logoutButton),
                     new TableRow(new Panel(){Height = 10 }),

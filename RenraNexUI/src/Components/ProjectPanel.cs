@@ -64,7 +64,7 @@ public class ProjectPanel : TreeGridBasePanel
             }
         };
 
-        TableLayout dynamicLayout = new()
+        TableLayout tableLayout = new()
         {
             Rows =
             {
@@ -74,7 +74,7 @@ public class ProjectPanel : TreeGridBasePanel
             }
         };
 
-        Content = dynamicLayout;
+        Content = tableLayout;
 
         foreach (RenraNex.Structures.Structure structure in viewModel.ActiveProject.Structures)
         {
