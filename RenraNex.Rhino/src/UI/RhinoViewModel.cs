@@ -43,7 +43,7 @@ namespace RenraNex.Rhino.UI
 
         protected override IControlModeService<RhinoDoc, RhinoObject, Guid> CreateControlService()
         {
-            var statusBarService = new ControlModeService<RhinoDoc, RhinoObject, Guid>(
+            var modeService = new ControlModeService<RhinoDoc, RhinoObject, Guid>(
                 new List<IControlMode<RhinoDoc, RhinoObject, Guid>>
                 {
                     new MemberControlMode(),
@@ -56,9 +56,9 @@ namespace RenraNex.Rhino.UI
             // The event manager receives the project current at creation time; a later project
             // swap does not reach it through this call.
             eventManager.SetActiveProject(ActiveProject);
-            statusBarService.SetEventManager(eventManager, PlatformContext);
+            modeService.SetEventManager(eventManager, PlatformContext);
 
-            return statusBarService;
+            return modeService;
         }
 
         private void UpdateRenraNexDisplayStyles(RhinoDoc rhinoDoc, double scaleFactor)
