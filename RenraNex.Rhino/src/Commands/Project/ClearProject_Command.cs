@@ -32,8 +32,8 @@ namespace RenraNex.Rhino.Commands.Project
             using (var option = new global::Rhino.Input.Custom.GetOption())
             {
                 option.AcceptNothing(true);
-                var toggleIndex = new global::Rhino.Input.Custom.OptionToggle(toggle, "No", "Yes");
-                option.AddOptionToggle("Proceed", ref toggleIndex);
+                var proceedToggle = new global::Rhino.Input.Custom.OptionToggle(toggle, "No", "Yes");
+                option.AddOptionToggle("Proceed", ref proceedToggle);
                 option.SetCommandPrompt($"Clear RenraNex Project");
 
                 global::Rhino.Input.GetResult res;
@@ -53,7 +53,7 @@ namespace RenraNex.Rhino.Commands.Project
 
                 // The toggle value is read after the loop because the option object updates it
                 // while the loop runs.
-                toggle = toggleIndex.CurrentValue;
+                toggle = proceedToggle.CurrentValue;
             }
 
             if (toggle)

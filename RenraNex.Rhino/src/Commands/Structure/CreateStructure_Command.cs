@@ -56,8 +56,8 @@ namespace RenraNex.Rhino.Commands.Structure
             go.SetCommandPrompt("Select member axes for the structure");
 
             var deleteInput = true;
-            var optionUpdate = new OptionToggle(deleteInput, "False", "True");
-            go.AddOptionToggle("Delete Input", ref optionUpdate);
+            var optionDeleteInput = new OptionToggle(deleteInput, "False", "True");
+            go.AddOptionToggle("Delete Input", ref optionDeleteInput);
 
             var name = "S";
             var nameIndex = go.AddOption("Name");
@@ -135,7 +135,7 @@ namespace RenraNex.Rhino.Commands.Structure
             }
 
             // Read after the loop so toggles made during selection are honoured.
-            deleteInput = optionUpdate.CurrentValue;
+            deleteInput = optionDeleteInput.CurrentValue;
 
             var members = new List<Member>();
 
