@@ -68,8 +68,8 @@ namespace RenraNex.Rhino.Commands.Member
 
           else if (res == GetResult.Point)
           {
-            var point = new PointMemberIntersector(go.Point().ToStudioPoint3d());
-            var intersectorChange = new Changes.Members.AddOperation(prototype, point);
+            var intersector = new PointMemberIntersector(go.Point().ToStudioPoint3d());
+            var intersectorChange = new Changes.Members.AddOperation(prototype, intersector);
 
             // The operation is addressed by structure id, like the multi-member commands.
             command = new AddOperations(member.StructureId, new List<Changes.Members.AddOperation>(1) { intersectorChange });
