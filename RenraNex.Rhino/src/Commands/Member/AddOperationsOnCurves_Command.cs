@@ -78,7 +78,7 @@ namespace RenraNex.Rhino.Commands.Member
           {
             //Locate the base curves and intersectors
             var curves = go.Objects().Select(obj => obj.Curve().ToStudioCurve());
-            var curveIntersectors = new List<AddOperation>();
+            var curveOperations = new List<AddOperation>();
             // One operation per curve, whatever number of members it touches; the members it
             // affects come from the intersector.
             foreach (Curve curve in curves)
@@ -86,15 +86,15 @@ namespace RenraNex.Rhino.Commands.Member
               var intersector = new CurveMemberIntersector(curve);
               var intersectorChange = new AddOperation(prototype, intersector);
 
-              curveIntersectors.Add(intersectorChange);
+              curveOperations.Add(intersectorChange);
             }
             // Only the structure id reaches each AddOperations, so every structure gets the same
             // list of operations and all members of that structure are covered.
-            var operationsByMember = members.GroupBy(m => m.RenraNexObject.StructureId);
+            var membersByStructure = members.GroupBy(m => m.RenraNexObject.StructureId);
             var commands = new List<ICommand>();
-            foreach (var member in operationsByMember)
+            foreach (var structureGroup in membersByStructure)
             {
-              commands.Add(new AddOperations(member.Key, curveIntersectors));
+              commands.Add(new AddOperations(structureGroup.Key, curveOperations));
             }
               
             command = new CompositeCommand(commands);

@@ -74,7 +74,7 @@ namespace RenraNex.Rhino.Commands.Member
           {
             //Locate the base planes and intersectors
             ObjRef[] objs = go.Objects();
-            var planeIntersectors = new List<AddOperation>();
+            var planeOperations = new List<AddOperation>();
 
             foreach (ObjRef obj in objs)
             {
@@ -85,17 +85,17 @@ namespace RenraNex.Rhino.Commands.Member
               {
                 var intersector = new PlaneMemberIntersector(plane.ToStudioPlane());
                 var intersectorChange = new AddOperation(prototype, intersector);
-                planeIntersectors.Add(intersectorChange);
+                planeOperations.Add(intersectorChange);
               }
             }
 
             // Members are grouped only to find their structures; every structure receives the same
             // list of plane operations.
-            var operationsByMember = members.GroupBy(m => m.RenraNexObject.StructureId);
+            var membersByStructure = members.GroupBy(m => m.RenraNexObject.StructureId);
             var commands = new List<ICommand>();
-            foreach (var member in operationsByMember)
+            foreach (var structureGroup in membersByStructure)
             {
-              commands.Add(new AddOperations(member.Key, planeIntersectors));
+              commands.Add(new AddOperations(structureGroup.Key, planeOperations));
             }
 
             command = new CompositeCommand(commands);
