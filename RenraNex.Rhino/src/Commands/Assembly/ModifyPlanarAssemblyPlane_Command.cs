@@ -67,16 +67,16 @@ namespace RenraNex.Rhino.Commands.Assembly
 
             // Assembly ids are only compared within one structure, so members are grouped by
             // structure first.
-            var assemblyGroupings = members.GroupBy(m => m.RenraNexObject.StructureId);
+            var structureGroupings = members.GroupBy(m => m.RenraNexObject.StructureId);
             var composite = new CompositeCommand();
-            foreach (var assemblyGrouping in assemblyGroupings)
+            foreach (var structureGrouping in structureGroupings)
             {
                 // Several picked members of one assembly yield a single modification, not one per
                 // member.
-                var memberIds = assemblyGrouping.Select( m => m.RenraNexObject.AssemblyId).Distinct();
-                foreach(var memberId in memberIds)
+                var assemblyIds = structureGrouping.Select( m => m.RenraNexObject.AssemblyId).Distinct();
+                foreach(var assemblyId in assemblyIds)
                 {
-                    composite.Add(new ModifyPlanarAssemblyPlane(assemblyGrouping.Key, memberId, flipX, flipY, alignToWolrd));
+                    composite.Add(new ModifyPlanarAssemblyPlane(structureGrouping.Key, assemblyId, flipX, flipY, alignToWolrd));
                 }
 
             }

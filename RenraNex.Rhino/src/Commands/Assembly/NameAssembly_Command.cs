@@ -44,17 +44,17 @@ namespace RenraNex.Rhino.Commands.Assembly
             }
             var newName = gs.StringResult();
 
-            var assemblyGroupings = members.GroupBy(m => m.RenraNexObject.StructureId);
+            var structureGroupings = members.GroupBy(m => m.RenraNexObject.StructureId);
             var composite = new CompositeCommand();
-            foreach (var assemblyGrouping in assemblyGroupings)
+            foreach (var structureGrouping in structureGroupings)
             {
                 // Duplicate assembly ids within a structure collapse, so each assembly is renamed
                 // once.
-                var memberIds = assemblyGrouping.Select(m => m.RenraNexObject.AssemblyId).Distinct();
-                foreach (var memberId in memberIds)
+                var assemblyIds = structureGrouping.Select(m => m.RenraNexObject.AssemblyId).Distinct();
+                foreach (var assemblyId in assemblyIds)
                 {
                     // Every selected assembly receives the same name.
-                    composite.Add(new ModifyName(assemblyGrouping.Key, memberId, newName));
+                    composite.Add(new ModifyName(structureGrouping.Key, assemblyId, newName));
 
                 }
             }
