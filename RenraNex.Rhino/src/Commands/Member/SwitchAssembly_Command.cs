@@ -39,10 +39,10 @@ namespace RenraNex.Rhino.Commands.Member
             if (result != global::Rhino.Commands.Result.Success) return result;
 
 
-            var prompt2 = "Select an existing member of the assembly to switch to" ;
-            var result2 = new GetMemberObject().GetRenraNexObjects(prompt2, 1, 1, out var newAssemblyMember);
+            var assemblyPrompt = "Select an existing member of the assembly to switch to" ;
+            var assemblyResult = new GetMemberObject().GetRenraNexObjects(assemblyPrompt, 1, 1, out var newAssemblyMember);
 
-            if (result2 != global::Rhino.Commands.Result.Success) return result2;
+            if (assemblyResult != global::Rhino.Commands.Result.Success) return assemblyResult;
 
             // Exactly one member is requested, so First holds one element; its assembly may lie in
             // a different structure than the members being moved.
