@@ -94,8 +94,8 @@ namespace RenraNex.Rhino.UI.Services.ControlModes
                     // Throws if the structure id is not in the project; First throws if no object
                     // in it has the bound id.
                     var structure = RenraNexProject.ActiveProject.Structures[add.StructureId];
-                    var obj = GetObjects(structure).First(o => o.Id == add.RenraNexObjectId);
-                    _displayConduit?.Add(obj);
+                    var sfObject = GetObjects(structure).First(o => o.Id == add.RenraNexObjectId);
+                    _displayConduit?.Add(sfObject);
                 }
             }
 
