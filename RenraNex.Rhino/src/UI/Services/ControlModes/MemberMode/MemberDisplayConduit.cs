@@ -217,7 +217,7 @@ namespace RenraNex.Rhino.UI.Services.ControlModes.MemberMode
 
         private Dictionary<Color, List<TextEntity>> BuildLabels(IEnumerable<MemberDisplayData> displayData)
         {
-            Dictionary<Color, List<TextEntity>> colorMeshes = new Dictionary<Color, List<TextEntity>>();
+            Dictionary<Color, List<TextEntity>> colorLabels = new Dictionary<Color, List<TextEntity>>();
             foreach (var memberData in displayData)
             {
                 if (memberData.MemberLabel == null)
@@ -226,17 +226,17 @@ namespace RenraNex.Rhino.UI.Services.ControlModes.MemberMode
                 }
 
                 var highlightColor = GetHighlightColor(memberData); 
-                if (colorMeshes.TryGetValue(highlightColor, out var labels))
+                if (colorLabels.TryGetValue(highlightColor, out var labels))
                 {
                     labels.Add(memberData.MemberLabel); 
                 }
                 else
                 {
-                    colorMeshes.Add(highlightColor, new List<TextEntity> { memberData.MemberLabel });
+                    colorLabels.Add(highlightColor, new List<TextEntity> { memberData.MemberLabel });
                 }
             }
 
-            return colorMeshes; 
+            return colorLabels; 
         }
 
         private Dictionary<DisplayMaterial, Mesh> BuildMeshes(IEnumerable<MemberDisplayData> members)
