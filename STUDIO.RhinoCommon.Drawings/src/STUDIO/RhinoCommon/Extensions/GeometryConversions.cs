@@ -214,14 +214,14 @@ namespace STUDIO.RhinoCommon.Extensions
             return new Rhino.Geometry.Point2d(point.X, point.Y);
         }
 
-        public static STUDIO.Core.Geometry.Vector2d ToStudioVector2d(this Rhino.Geometry.Vector2d point)
+        public static STUDIO.Core.Geometry.Vector2d ToStudioVector2d(this Rhino.Geometry.Vector2d vector)
         {
-            return new STUDIO.Core.Geometry.Vector2d(point.X, point.Y);
+            return new STUDIO.Core.Geometry.Vector2d(vector.X, vector.Y);
         }
 
-        public static Rhino.Geometry.Vector2d ToRhinoVector2d(this STUDIO.Core.Geometry.Vector2d point)
+        public static Rhino.Geometry.Vector2d ToRhinoVector2d(this STUDIO.Core.Geometry.Vector2d vector)
         {
-            return new Rhino.Geometry.Vector2d(point.X, point.Y);
+            return new Rhino.Geometry.Vector2d(vector.X, vector.Y);
         }
         
         public static Rhino.Geometry.Brep ToRhinoBrep(this Polygon polygon, Rhino.Geometry.Plane referencePlane)
