@@ -24,7 +24,7 @@ namespace RenraNexRhino.MeshStructure
                 var count = 0;
                 // Sums the connection count over all edges; 3 edges with 1, 0 and 2 connections
                 // give 3.
-                foreach(var connection in ConnectionPoints) { count += connection.Count; }
+                foreach(var edgeConnections in ConnectionPoints) { count += edgeConnections.Count; }
                 return count;
             }
         }
@@ -94,7 +94,7 @@ namespace RenraNexRhino.MeshStructure
             for (var i = 0; i < rawAxis.Count; i++)
             {
                 var startPt = rawAxis[i].PointAt(0);
-                var x = new List<Point3d>();
+                var intersections = new List<Point3d>();
 
                 for (var j = 0; j < rawAxis.Count; j++)
                 {
@@ -105,15 +105,15 @@ namespace RenraNexRhino.MeshStructure
                     if (Intersection.LineLine(rawAxis[i], rawAxis[j], out at, out bt))
                     {
                         var p = rawAxis[i].PointAt(at);
-                        x.Add(p);
+                        intersections.Add(p);
 
                     }
                 }
 
-                x.Sort((a, b) => a.DistanceTo(startPt).CompareTo(b.DistanceTo(startPt)));
+                intersections.Sort((a, b) => a.DistanceTo(startPt).CompareTo(b.DistanceTo(startPt)));
                 // The second-nearest intersection is used, which needs at least two hits; fewer
                 // throws.
-                var intersectPt = x[1];
+                var intersectPt = intersections[1];
                 finalAxisLines.Add(new Line(startPt, intersectPt));
             }
 
