@@ -286,9 +286,9 @@ namespace RenraNexRhinoCommon.Extensions
                 {
                     var t = localDomain.Start;
                     var point = member.Axis.PointAtParameter(t).ToRhinoPoint3d();
-                    var normalVector = member.Axis.DirectionAtParameter(t).ToRhinoVector3d();
+                    var directionVector = member.Axis.DirectionAtParameter(t).ToRhinoVector3d();
                     var localNormal = member.Axis.NormalAt(t).ToRhinoVector3d();
-                    var widthVector = Rhino.Geometry.Vector3d.CrossProduct(normalVector, localNormal);
+                    var widthVector = Rhino.Geometry.Vector3d.CrossProduct(directionVector, localNormal);
                     widthVector.Unitize();
 
                     var plane = new Rhino.Geometry.Plane(point, widthVector, localNormal);
