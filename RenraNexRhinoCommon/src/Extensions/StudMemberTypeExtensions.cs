@@ -73,7 +73,7 @@ namespace RenraNexRhinoCommon.Extensions
 
             // The label is moved along the axis direction by 1.25 times the section height, so it
             // stands clear of the member start.
-            var normal = member.Axis.DirectionAtParameter(0) * memberType.Height * 1.25;
+            var offsetVector = member.Axis.DirectionAtParameter(0) * memberType.Height * 1.25;
 
             var dimStyleName = "RenraNexDisplay::" + memberType.Name + "_3D";
             var dimStyle = Rhino.RhinoDoc.ActiveDoc.DimStyles.FindName(dimStyleName);
@@ -109,7 +109,7 @@ namespace RenraNexRhinoCommon.Extensions
                 }
             }
 
-            var transform = Rhino.Geometry.Transform.Translation(normal.ToRhinoVector3d());
+            var transform = Rhino.Geometry.Transform.Translation(offsetVector.ToRhinoVector3d());
             plane.Transform(transform);
 
             return TextEntity.Create(member.Name, plane, dimStyle, false, 0, 0);
