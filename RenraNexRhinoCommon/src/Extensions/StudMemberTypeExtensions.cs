@@ -564,9 +564,8 @@ namespace RenraNexRhinoCommon.Extensions
                 normal = normal.Normalized();
                 normal *= h;
 
-                // Despite its name this is the width offset towards the opposite flange, the
-                // reverse of the cross vector.
-                var normalRev = new STUDIO.Core.Geometry.Vector3d(cross.X * -1, cross.Y * -1, cross.Z * -1);
+                // The width offset towards the opposite flange, the reverse of the cross vector.
+                var crossRev = new STUDIO.Core.Geometry.Vector3d(cross.X * -1, cross.Y * -1, cross.Z * -1);
 
                 var v3 = (v1 + normal + cross).ToRhinoPoint3d();
                 var v4 = (v2 + normal + cross).ToRhinoPoint3d();
@@ -574,27 +573,27 @@ namespace RenraNexRhinoCommon.Extensions
                 var v5 = (v1 + cross).ToRhinoPoint3d();
                 var v6 = (v2 + cross).ToRhinoPoint3d();
 
-                var v7 = (v1 + normal + normalRev).ToRhinoPoint3d();
-                var v8 = (v2 + normal + normalRev).ToRhinoPoint3d();
+                var v7 = (v1 + normal + crossRev).ToRhinoPoint3d();
+                var v8 = (v2 + normal + crossRev).ToRhinoPoint3d();
 
-                var v9 = (v1 + normalRev).ToRhinoPoint3d();
-                var v10 = (v2 + normalRev).ToRhinoPoint3d();
+                var v9 = (v1 + crossRev).ToRhinoPoint3d();
+                var v10 = (v2 + crossRev).ToRhinoPoint3d();
 
                 // The lip corners follow the same rules as in GetProfileFaceBoundaries, so both
                 // methods must be changed together.
                 if (memberType.Section == StudSection.SigmaStud)
                 {
-                    normalRev = normalRev + (normal.Normalized()) * memberType.LipWidth;
+                    crossRev = crossRev + (normal.Normalized()) * memberType.LipWidth;
                     cross = cross + (normal.Normalized()) * memberType.LipWidth;
                 }
                 else
                 {
                     cross = (cross.Normalized() * (w / 2 - lip));
-                    normalRev = (normalRev.Normalized() * (w / 2 - lip));
+                    crossRev = (crossRev.Normalized() * (w / 2 - lip));
                 }
 
-                var v11 = (v1 + normalRev + normal).ToRhinoPoint3d();
-                var v12 = (v2 + normalRev + normal).ToRhinoPoint3d();
+                var v11 = (v1 + crossRev + normal).ToRhinoPoint3d();
+                var v12 = (v2 + crossRev + normal).ToRhinoPoint3d();
 
                 var v13 = (v1 + cross + normal).ToRhinoPoint3d();
                 var v14 = (v2 + cross + normal).ToRhinoPoint3d();
