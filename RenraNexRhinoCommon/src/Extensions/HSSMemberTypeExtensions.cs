@@ -29,10 +29,10 @@ namespace RenraNexRhinoCommon.Extensions
 
             // Outer profile is centred on the axis, e.g. width 100 spans -50 to 50 along the plane
             // X axis.
-            var rectangle = new Rectangle3d(plane, new Interval(-1 * width / 2, width / 2), new Interval(-1 * height / 2, height / 2));
-            var outsideToeCurve = rectangle.ToNurbsCurve();
+            var outsideRectangle = new Rectangle3d(plane, new Interval(-1 * width / 2, width / 2), new Interval(-1 * height / 2, height / 2));
+            var outsideToeCurve = outsideRectangle.ToNurbsCurve();
             if (memberType.OutsideRadius > 0)
-                outsideToeCurve = Curve.CreateFilletCornersCurve(rectangle.ToNurbsCurve(), memberType.OutsideRadius, 0.001, 0.001);
+                outsideToeCurve = Curve.CreateFilletCornersCurve(outsideRectangle.ToNurbsCurve(), memberType.OutsideRadius, 0.001, 0.001);
 
             // The plane read back from the outer curve becomes the frame the inner curve is mapped
             // into, so both profiles agree before extrusion.
@@ -43,10 +43,10 @@ namespace RenraNexRhinoCommon.Extensions
             // 90.
             var insideWidth = width - (memberType.Thickness * 2);
             var insideHeight = height - (memberType.Thickness * 2);
-            var rectangle2 = new Rectangle3d(plane, new Interval(-1 * insideWidth / 2, insideWidth / 2), new Interval(-1 * insideHeight / 2, insideHeight / 2));
-            var insideToeCurve = rectangle2.ToNurbsCurve();
+            var insideRectangle = new Rectangle3d(plane, new Interval(-1 * insideWidth / 2, insideWidth / 2), new Interval(-1 * insideHeight / 2, insideHeight / 2));
+            var insideToeCurve = insideRectangle.ToNurbsCurve();
             if (memberType.InsideRadius > 0)
-                insideToeCurve = Curve.CreateFilletCornersCurve(rectangle2.ToNurbsCurve(), memberType.InsideRadius, 0.001, 0.001);
+                insideToeCurve = Curve.CreateFilletCornersCurve(insideRectangle.ToNurbsCurve(), memberType.InsideRadius, 0.001, 0.001);
 
             var xform = Transform.ChangeBasis(Plane.WorldXY, worldPlane);
             insideToeCurve.Transform(xform);
