@@ -201,7 +201,7 @@ namespace RenraNexRhinoCommon.Drawing
         private void CreateHiddenLineDrawing()
         {
             var originPoint = Frame.Plane.Origin;
-            var viewDirection = originPoint.ToRhinoPoint3d();
+            var viewTarget = originPoint.ToRhinoPoint3d();
 
             var hatchReorient = Transform.PlaneToPlane(Frame.Plane.ToRhinoPlane(), DrawingPlane);
             var hatchProject = Transform.PlanarProjection(DrawingPlane);
@@ -211,16 +211,16 @@ namespace RenraNexRhinoCommon.Drawing
             var highestStuds = Frame.GetMembers().Select(m => Math.Abs(m.Priority) + 1).Max();
             highestStuds = Math.Max(highestStuds, 10);
             var cameraLocation = (originPoint + Frame.Plane.Z * highestStuds).ToRhinoPoint3d();
-            var viewTransform = new Rhino.DocObjects.ViewportInfo();
-            viewTransform.IsParallelProjection = true;
+            var viewport = new Rhino.DocObjects.ViewportInfo();
+            viewport.IsParallelProjection = true;
             var up = Frame.Plane.Y.ToRhinoVector3d();
-            viewTransform.SetCameraDirection(viewDirection - cameraLocation);
-            viewTransform.SetCameraLocation(cameraLocation);
-            viewTransform.SetCameraUp(up);
+            viewport.SetCameraDirection(viewTarget - cameraLocation);
+            viewport.SetCameraLocation(cameraLocation);
+            viewport.SetCameraUp(up);
 
             var hld = new Rhino.Geometry.HiddenLineDrawingParameters();
             hld.AbsoluteTolerance = Tolerance;
-            hld.SetViewport(viewTransform);
+            hld.SetViewport(viewport);
 
 
             foreach (var member in Frame.GetMembers())
@@ -246,7 +246,7 @@ namespace RenraNexRhinoCommon.Drawing
 
                     memberOutline.Transform(projection);
                     var memberOutlines = new Curve[] { memberOutline };
-                    var hatches = Rhino.Geometry.Brep.CreatePlanarBreps(memberOutline, Tolerance);
+                    var outlineBreps = Rhino.Geometry.Brep.CreatePlanarBreps(memberOutline, Tolerance);
 
                     // Only closed face curves can take part in the union. Their union is cut out
                     // of the outline, so operation openings on the facing side are neither filled
@@ -255,7 +255,7 @@ namespace RenraNexRhinoCommon.Drawing
                     if (overlaps.Any())
                     {
                         memberOutlines = Curve.CreateBooleanDifference(memberOutline, overlaps, Tolerance);
-                        hatches = Rhino.Geometry.Brep.CreatePlanarBreps(memberOutlines, Tolerance);
+                        outlineBreps = Rhino.Geometry.Brep.CreatePlanarBreps(memberOutlines, Tolerance);
                     }
 
                     // Hatches are built from copies because the originals still feed the planar
@@ -267,7 +267,7 @@ namespace RenraNexRhinoCommon.Drawing
                     var actualHatches = Hatch.Create(hatchCurves, 0, 0.0, 1.0, Tolerance);
                     Hatches.AddRange(actualHatches);
 
-                    foreach (var brep in hatches)
+                    foreach (var brep in outlineBreps)
                         hld.AddGeometry(brep, member.Name);
                 }
             }
@@ -349,13 +349,13 @@ namespace RenraNexRhinoCommon.Drawing
 
                 // Get location for label. Along member is X direction, from member is Y direction (to support bendy track redesign)
                 var labelLocation = member.GetPlane(YJustification.Top, parameter).Project(member.Axis.PointAtParameter(parameter));
-                var diff = member.Axis.DirectionAtParameter(0).Normalized();
+                var direction = member.Axis.DirectionAtParameter(0).Normalized();
                 var distance = 0.0;
                 var alongOffset = LabelOffsetAlongMember;
                 var frontOffset = LabelOffsetFromMember;
 
                 // Move point along member and perpendicular member
-                var labelPlaneOrigin = labelLocation + diff * alongOffset;
+                var labelPlaneOrigin = labelLocation + direction * alongOffset;
 
                 // Have to use a project to plane instead of grabbing the face of the member because geometrically we want to offset even if the label would project into the member
                 var projection = Transform.PlanarProjection(Frame.Plane.ToRhinoPlane());
@@ -368,7 +368,7 @@ namespace RenraNexRhinoCommon.Drawing
                 // The label's X runs along the member's start direction, and its Y lies in the
                 // frame plane, perpendicular to it. This keeps text aligned with the member on
                 // curved track as well.
-                var labelPlane = new Plane(labelPlaneOrigin.ToRhinoPoint3d(), diff.ToRhinoVector3d(), diff.Cross(Frame.Plane.Z).ToRhinoVector3d());
+                var labelPlane = new Plane(labelPlaneOrigin.ToRhinoPoint3d(), direction.ToRhinoVector3d(), direction.Cross(Frame.Plane.Z).ToRhinoVector3d());
                 labelPlane.Transform(drawingTransform);
 
                 // Create a hardside text label with size and orientation criteria
