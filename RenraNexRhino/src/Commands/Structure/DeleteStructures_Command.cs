@@ -25,13 +25,13 @@ namespace RenraNexRhino.Commands.Structure {
             command = null;
 
             var prompt = "Select at least one member from each structure to delete";
-            Result z = new GetMemberObject().GetRenraNexObjects(
+            Result getResult = new GetMemberObject().GetRenraNexObjects(
                 prompt,
                 minimumNumber: 1,
                 maximumNumber: 0,
                 out var results);
-            if (z != Result.Success)
-                return z;
+            if (getResult != Result.Success)
+                return getResult;
 
             // Distinct stops a structure from being listed twice when several of its members are
             // picked.

@@ -27,13 +27,13 @@ namespace RenraNexRhino.Commands.Structure {
             command = null;
 
             var prompt = "Select members to disconnect";
-            Result z = new GetMemberObject().GetRenraNexObjects(
+            Result getResult = new GetMemberObject().GetRenraNexObjects(
                 prompt,
                 minimumNumber: 1,
                 maximumNumber: 0,
                 out var results);
-            if (z != Result.Success)
-                return z;
+            if (getResult != Result.Success)
+                return getResult;
 
 
             var members = results.Select(mo => mo.RenraNexObject);

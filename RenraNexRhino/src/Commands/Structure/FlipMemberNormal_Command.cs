@@ -24,13 +24,13 @@ namespace RenraNexRhino.Commands.Structure {
             command = null;
 
             var prompt = "Select members to flip normal";
-            Result z = new GetMemberObject().GetRenraNexObjects(
+            Result getResult = new GetMemberObject().GetRenraNexObjects(
                 prompt,
                 minimumNumber: 1,
                 maximumNumber: 0,
                 out var results);
-            if (z != Result.Success)
-                return z;
+            if (getResult != Result.Success)
+                return getResult;
 
 
             var commands = new List<ICommand>();
