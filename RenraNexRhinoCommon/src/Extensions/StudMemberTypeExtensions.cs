@@ -166,9 +166,7 @@ namespace RenraNexRhinoCommon.Extensions
 
             // The outline is the axis chord and its copy shifted by the adjusted height, closed
             // back to the start point; any bend in the axis is not followed.
-            var polyline = new PolylineCurve(new List<Point3d>() { l1, l2, u2, u1, l1 }); ;
-
-            return polyline;
+            return new PolylineCurve(new List<Point3d>() { l1, l2, u2, u1, l1 });
         }
         private static List<Line> GetMemberSegements(RenraNex.Members.Member member)
         {
