@@ -35,9 +35,9 @@ public sealed class GH_Converter<T> : GH_GenericInterfaceGooBaseIn<IConverter, T
 
         // Checked before the base cast so a goo holding a T becomes a constant, not a failed
         // converter cast.
-        if (source is IGH_Goo goo && goo.ScriptVariable() is T v2)
+        if (source is IGH_Goo goo && goo.ScriptVariable() is T unwrappedValue)
         {
-            Value = new ExplicitValue<T>(v2);
+            Value = new ExplicitValue<T>(unwrappedValue);
             return true;
         }
 

@@ -50,9 +50,9 @@ public class GH_Converter : GH_InterfaceGooBase<IConverter>
         if (source is IGH_Goo goo)
         {
             source = goo.ScriptVariable();
-            if (source is IConverter converter2)
+            if (source is IConverter unwrappedConverter)
             {
-                Value = converter2;
+                Value = unwrappedConverter;
                 return true;
             }
         }
@@ -62,8 +62,8 @@ public class GH_Converter : GH_InterfaceGooBase<IConverter>
 
         // Any other value becomes a constant converter of its own runtime type, for example a
         // number becomes ExplicitValue<double> that always returns that number.
-        var exp = Activator.CreateInstance(typeof(ExplicitValue<>).MakeGenericType(source.GetType()), source);
-        if (exp is not IConverter value) return false;
+        var explicitValue = Activator.CreateInstance(typeof(ExplicitValue<>).MakeGenericType(source.GetType()), source);
+        if (explicitValue is not IConverter value) return false;
 
         Value = value;
         return true;
