@@ -63,14 +63,14 @@ namespace RenraNex.Revit.Interop.FromRevit
                 throw new ArgumentException("Provide at least one converter.", nameof(converters));
 
             var inputType = GenericFactory.FindMostDerivedInputType(list.Cast<object>(), OpenType);
-            var abstraction = GenericFactory.GetAssignableList(list.Cast<object>(), OpenType, inputType);
+            var typedConverters = GenericFactory.GetAssignableList(list.Cast<object>(), OpenType, inputType);
             var listType = typeof(List<>).MakeGenericType(OpenType.MakeGenericType(inputType));
 
             return (IConverter)GenericFactory.NewClosed(
                 typeof(CompositeConverter<>),
                 new[] { inputType },
                 new[] { listType },
-                new object[] { abstraction });
+                new object[] { typedConverters });
         }
     }
 }
