@@ -32,14 +32,14 @@ namespace RenraNex.Revit.Interop.Members
 
             var doc = context.Document;
 
-            var loadedfamilies = new FilteredElementCollector(doc)
+            var loadedSymbols = new FilteredElementCollector(doc)
                .OfClass(typeof(FamilySymbol))
                .ToElements()
                 .Cast<FamilySymbol>();
 
             // Reuse is decided only by the stored SF_MemberType_Id, so renaming a type does not
             // cause a duplicate to be made.
-            var filteredSymbol = loadedfamilies
+            var filteredSymbol = loadedSymbols
                 .Where(s => s.LookupParameter("SF_MemberType_Id")?.AsString() == _memberType.Id.ToString())
                 .FirstOrDefault();
 

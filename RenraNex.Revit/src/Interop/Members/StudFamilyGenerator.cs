@@ -32,14 +32,14 @@ namespace RenraNex.Revit.Interop.Members
 
             var doc = context.Document;
 
-            var loadedfamilies = new FilteredElementCollector(doc)
+            var loadedSymbols = new FilteredElementCollector(doc)
                .OfClass(typeof(FamilySymbol))
                .ToElements()
                 .Cast<FamilySymbol>();
 
             // Reuse is decided only by the stored SF_MemberType_Id, so an existing type keeps its
             // original dimensions even if the member type has changed.
-            var filteredSymbol = loadedfamilies
+            var filteredSymbol = loadedSymbols
                 .Where(s => s.LookupParameter("SF_MemberType_Id")?.AsString() == _memberType.Id.ToString())
                 .FirstOrDefault();
 
