@@ -42,18 +42,18 @@ namespace RenraNex.GH.Core.Params
             
             switch (source)
             {
-                case GH_Assembly ass:
-                    if (ass.Value is Region reg)
+                case GH_Assembly assemblyGoo:
+                    if (assemblyGoo.Value is Region assemblyRegion)
                     {
-                        Value = reg.Duplicate();
+                        Value = assemblyRegion.Duplicate();
                         return true;
                     }
                     break;
 
-                case GH_Structure str:
-                    if (str.Value is Region reg2)
+                case GH_Structure structureGoo:
+                    if (structureGoo.Value is Region structureRegion)
                     {
-                        Value = reg2.Duplicate();
+                        Value = structureRegion.Duplicate();
                         return true;
                     }
                     break;
