@@ -43,9 +43,9 @@ namespace RenraNex.Sandbox.GH.WorkPackages.Components
 
             // The asset wraps the same CSV object the input holds, and a later export writes the
             // asset name onto that CSV.
-            CsvAsset ass = new CsvAsset(csv.Value);
+            CsvAsset asset = new CsvAsset(csv.Value);
 
-            DA.SetData(0, new GH_RenraNexObject(ass));
+            DA.SetData(0, new GH_RenraNexObject(asset));
         }
 
         protected override Bitmap Icon => RenraNexGHResources.RenraNex_Red;

@@ -44,9 +44,9 @@ namespace RenraNex.Sandbox.GH.WorkPackages.Components
 
             // The file is read right away, so a bad path throws during solving and there is no
             // output.
-            FileAsset ass = new FileAsset(name, path);
+            FileAsset asset = new FileAsset(name, path);
 
-            DA.SetData(0, new GH_RenraNexObject(ass));
+            DA.SetData(0, new GH_RenraNexObject(asset));
         }
 
         protected override Bitmap Icon => RenraNexGHResources.RenraNex_Red;
