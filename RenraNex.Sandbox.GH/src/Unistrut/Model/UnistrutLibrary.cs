@@ -43,9 +43,9 @@ namespace RenraNex.Sandbox.GH.Unistrut.Model
         /// </summary>
         public UnistrutProfile GetSetup(string name)
         {
-            if(Setups.TryGetValue(name, out var staggerSetup))
+            if(Setups.TryGetValue(name, out var profile))
             {
-                return staggerSetup;
+                return profile;
             }
             else
             {
