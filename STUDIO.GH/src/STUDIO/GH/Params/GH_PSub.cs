@@ -197,9 +197,9 @@ namespace STUDIO.GH.Params
             {
                 // Edges are taken from GetEdges rather than walking the half-edges, so each edge
                 // is drawn once.
-                foreach (var he in Value.GetEdges())
+                foreach (var edge in Value.GetEdges())
                 {
-                    var line = he.To3d(Plane3d.ToStudioPlane()).ToRhinoLine();
+                    var line = edge.To3d(Plane3d.ToStudioPlane()).ToRhinoLine();
                     args.Pipeline.DrawLine(line, Color.Black);
                 }
             }
