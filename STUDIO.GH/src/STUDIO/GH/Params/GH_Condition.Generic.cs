@@ -42,9 +42,9 @@ namespace STUDIO.GH.Params
             {
                 // A non-generic condition is taken only if its runtime object implements
                 // ICondition<T>; otherwise later checks still run.
-                if (conditionNonGeneric.Value is ICondition<T> conditionGenericType)
+                if (conditionNonGeneric.Value is ICondition<T> typedCondition)
                 {
-                    Value = conditionGenericType;
+                    Value = typedCondition;
                     return true;
                 }
             }
