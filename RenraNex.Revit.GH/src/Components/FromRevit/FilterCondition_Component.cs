@@ -40,9 +40,9 @@ namespace RenraNex.Revit.GH.Components.FromRevit
             // The filter is required; stop when it is missing or invalid rather than wrap null.
             if (access.HasErrors) { return; }
 
-            var cd = new FilterCondition(f);
+            var condition = new FilterCondition(f);
 
-            access.SetOutput("Condition", new GH_Condition(cd));
+            access.SetOutput("Condition", new GH_Condition(condition));
         }
     }
 }
