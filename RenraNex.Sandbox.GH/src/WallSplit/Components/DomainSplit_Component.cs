@@ -50,7 +50,7 @@ namespace RenraNex.Sandbox.GH.WallSplit.Components
             // end.
             foreach (var space in protoSpaces)
             {
-                (space as ISpace1d).Attributes.Add("Add", "true");
+                space.Attributes.Add("Add", "true");
             }
 
             // No input ever sets KeepOut, so the wall starts with no blocked spans.
