@@ -85,18 +85,15 @@ namespace RenraNex.Sandbox.GH.Unistrut.Model.Spec
 
             if (geometry is Rhino.Geometry.Curve curve)
             {
-                var punchCurve = curve.ToStudioCurve();
-                return (type, punchCurve);
+                return (type, curve.ToStudioCurve());
             }
             else if (geometry is Rhino.Geometry.Point3d point)
             {
-                var geom = point.ToStudioPoint3d();
-                return (type, geom);
+                return (type, point.ToStudioPoint3d());
             }
             else if (geometry is Rhino.Geometry.Plane plane)
             {
-                var geom = plane.ToStudioPlane();
-                return (type, geom);
+                return (type, plane.ToStudioPlane());
             }
 
             throw new Exception($"Unsupported geometry type for punch {type}");
