@@ -115,7 +115,7 @@ namespace Rhino.FileIO
             {
                 case 1:
                     if (r.ReadBoolean()) { var pl = ReadPlane(r); var rad = r.ReadDouble(); g = new ArcCurve(new Arc(new Circle(pl, rad), new Interval(r.ReadDouble(), r.ReadDouble()))); }
-                    else { var pts = ReadPoints(r); g = r.ReadBoolean() ? new LineCurve(pts[0], pts[pts.Count - 1]) : (GeometryBase)new PolylineCurve(pts); }
+                    else { var pts = ReadPoints(r); g = r.ReadBoolean() ? new LineCurve(pts[0], pts[pts.Count - 1]) : new PolylineCurve(pts); }
                     break;
                 case 2: g = new Rhino.Geometry.Point(ReadPoints(r)[0]); break;
                 case 3:
