@@ -9,7 +9,7 @@ using STUDIO.RhinoCommon.Extensions;
 using System;
 using Grasshopper.Kernel.Parameters;
 using GH_IO.Serialization;
-using Param_Vector3d = Grasshopper.Kernel.Parameters.Param_Vector3d;
+using Param_Vector = Grasshopper.Kernel.Parameters.Param_Vector;
 
 namespace RenraNexGH.Geometry.RayGenerators
 {

@@ -8,7 +8,7 @@ using STUDIO.RhinoCommon.Extensions;
 using System;
 using Param_Point = Grasshopper.Kernel.Parameters.Param_Point;
 using GH_IO.Serialization;
-using Param_Vector3d = Grasshopper.Kernel.Parameters.Param_Vector3d;
+using Param_Vector = Grasshopper.Kernel.Parameters.Param_Vector;
 
 namespace RenraNexGH.Geometry.RayGenerators
 {

@@ -7,7 +7,7 @@ using System;
 using Rhino.Geometry;
 using STUDIO.RhinoCommon.Extensions;
 using GH_IO.Serialization;
-using Param_Vector = Grasshopper.Kernel.Parameters.Param_Vector3d;
+using Param_Vector = Grasshopper.Kernel.Parameters.Param_Vector;
 
 namespace RenraNexGH.Geometry.RayGenerators
 {
