@@ -61,7 +61,7 @@ public class DrawingTests
 
         // The dimension measures the member's axis from end to end on the drawing plane.
         var dim = Assert.IsType<R.LinearDimension>(objects[2].Geometry);
-        Assert.Equal(1000, dim.Distance, 9);
+        Assert.Equal(1000, dim.NumericValue, 9);
         Assert.Equal(new R.Point3d(0, 0, 500), dim.Plane.PointAt(dim.ExtensionLine1End.X, dim.ExtensionLine1End.Y));
         Assert.Equal(new R.Point3d(1000, 0, 500), dim.Plane.PointAt(dim.ExtensionLine2End.X, dim.ExtensionLine2End.Y));
         Assert.Equal(doc.DimStyles.First().Id, dim.DimensionStyleId);

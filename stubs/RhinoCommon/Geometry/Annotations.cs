@@ -69,6 +69,7 @@ namespace Rhino.Geometry
     public abstract class Dimension : AnnotationBase
     {
         protected virtual double GetDistance() => 0;
+        public double NumericValue => GetDistance();
     }
 
     /// <summary>A linear dimension in its plane: two extension-line points and a point on the dimension line (plane coordinates).</summary>
@@ -85,7 +86,6 @@ namespace Rhino.Geometry
         public Point2d DimensionLinePoint { get; set; }
         /// <summary>Distance measured along the plane's X axis.</summary>
         protected override double GetDistance() => Math.Abs(ExtensionLine2End.X - ExtensionLine1End.X);
-        public double Distance => GetDistance();
         protected internal override IEnumerable<Point3d> BoundingPoints()
         {
             var p = Plane;
