@@ -9,7 +9,6 @@ namespace Rhino.Display
 {
     public enum PointStyle { Simple = 0, Circle = 6 }
     public enum DefinedViewportProjection { None = 0, Top = 1, Perspective = 7, TwoPointPerspective = 8 }
-    public enum ActiveSpace { None = 0, ModelSpace = 1, PageSpace = 2 }
 
     public class DisplayModeDescription
     {

@@ -17,6 +17,7 @@ namespace Rhino.DocObjects
     public enum ObjectPlotWeightSource { PlotWeightFromLayer = 0, PlotWeightFromObject = 1 }
     public enum ObjectLinetypeSource { LinetypeFromLayer = 0, LinetypeFromObject = 1 }
     public enum ObjectMode { Normal = 0, Hidden = 1, Locked = 2 }
+    public enum ActiveSpace { None = 0, ModelSpace = 1, PageSpace = 2 }
     public enum TextHorizontalAlignment { Left = 0, Center = 1, Right = 2 }
     public enum TextVerticalAlignment { Top = 0, Middle = 3, Bottom = 5 }
     public enum TextOrientation { InPlane = 0 }
