@@ -1,6 +1,7 @@
 // Stand-in for RhinoCommon (Rhino is not available here): plug-in defined document objects, plain data only.
 using Rhino.Display;
 using Rhino.Geometry;
+using Rhino.Input.Custom;
 using System.Collections.Generic;
 
 namespace Rhino.DocObjects.Custom
@@ -38,7 +39,7 @@ namespace Rhino.DocObjects.Custom
     }
 }
 
-namespace Rhino.DocObjects
+namespace Rhino.Input.Custom
 {
     /// <summary>What a pick in a view looks at (no views pick here).</summary>
     public class PickContext
