@@ -64,8 +64,9 @@ namespace RenraNexGH.Drawing
             DA.GetData(5, ref fitColumns);
             DA.GetData(6, ref standardizeColumns);
 
-            // Collapses single-branch trees so the path count matches the rows the grid builds.
-            geo.Simplify(GH_SimplificationMode.CollapseAllSingleBranch);
+            // Collapses the path indices that all branches share, so each path stands for one row
+            // the grid builds.
+            geo.Simplify(GH_SimplificationMode.CollapseAllOverlaps);
 
             var geometry = new List<List<GeometryBase>>();
             foreach (var p in geo.Paths)
