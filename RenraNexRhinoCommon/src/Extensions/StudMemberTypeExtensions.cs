@@ -105,7 +105,7 @@ namespace RenraNexRhinoCommon.Extensions
                     // the shared document style used by other labels.
                     dimStyle = dimStyle.Duplicate();
                     dimStyle.TextHorizontalAlignment = TextHorizontalAlignment.Right;
-                    dimStyle.SetFieldOverride((DimensionStyle.Field)94);
+                    dimStyle.SetFieldOverride(DimensionStyle.Field.TextHorizontalAlignment);
                 }
             }
 
