@@ -2,11 +2,7 @@
 namespace Rhino.Runtime.InteropWrappers
 {
     /// <summary>A string handed between managed and native code (plain managed string here).</summary>
-    public class StringWrapper : IDisposable
+    public class StringWrapper
     {
-        public StringWrapper() { }
-        public override string ToString() => Value;
-        public string Value { get; private set; }
-        public void Dispose() { }
     }
 }

@@ -167,7 +167,6 @@ namespace Rhino.Display
             }
         }
         public ActiveSpace SpaceFilter { get; set; } = ActiveSpace.None;
-        public uint DocumentSerialNumberFilter { get; set; }
         protected virtual void OnEnable(bool enable) { }
         protected virtual void CalculateBoundingBox(CalculateBoundingBoxEventArgs e) { }
         protected virtual void PreDrawObjects(DrawEventArgs e) { }
@@ -179,7 +178,6 @@ namespace Rhino.Display
         {
             foreach (var c in _enabledConduits.ToList())
             {
-                if (c.DocumentSerialNumberFilter != 0 && c.DocumentSerialNumberFilter != view.Document.RuntimeSerialNumber) continue;
                 if (c.SpaceFilter == ActiveSpace.PageSpace && !(view is RhinoPageView)) continue;
                 if (c.SpaceFilter == ActiveSpace.ModelSpace && view is RhinoPageView) continue;
                 var pipeline = new DisplayPipeline(view.MainViewport);
