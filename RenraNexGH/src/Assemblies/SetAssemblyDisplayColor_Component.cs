@@ -45,8 +45,9 @@ namespace RenraNexGH.Assemblies
       if (!DA.GetData(0, ref assemblyGH)) return;
       if (!DA.GetData(1, ref clr)) return;
 
-      // The wrapper is changed in place rather than copied, so upstream holders of the same
-      // wrapper and assembly also see the new colour.
+      // The colour goes onto a copy of the assembly, so upstream holders of the same wrapper and
+      // assembly keep theirs.
+      assemblyGH = new Assembly_GH(assemblyGH.Value.Duplicate());
       assemblyGH.DisplayColor = clr;
       assemblyGH.Value.Color = clr;
 
