@@ -224,5 +224,18 @@ namespace RenraNex.Tests
             var command = new RenraNex.Commands.Structures.AddValidConnectionsOfType(Guid.NewGuid(), Fixture.InPlane.Id);
             Assert.False(RenraNex.Commands.CommandManager.Instance.Execute(command));
         }
+
+        [Fact]
+        public void TheConnectMembersCommandConnectsOnlyTheChosenMembers()
+        {
+            Fixture.NewProject();
+            var structure = Fixture.Build(Fixture.ThreeMembers(), connect: false);
+            var chosen = structure.Members.Where(m => m.Name != "B").Select(m => m.Id).ToList();
+
+            Assert.True(RenraNex.Commands.CommandManager.Instance.Execute(new RenraNex.Commands.Structures.ConnectMembers(structure.Id, chosen, Fixture.InPlane.Id)));
+
+            var connection = Assert.Single(RenraNex.Projects.RenraNexProject.ActiveProject.Structures.Get(structure.Id).Connections);
+            Assert.All(connection.MemberIds, id => Assert.Contains(id, chosen));
+        }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Serialization;
+using STUDIO.Core.Conditions.Identifiables;
 using STUDIO.Core.Utility.Interfaces;
 using RenraNex.Commands.Utilities;
 using RenraNex.Connections;
@@ -43,9 +44,9 @@ public class ConnectMembers : StructureReplacingCommandBase
 		}
 		double distanceTolerance = RenraNexProject.ActiveProject.DistanceTolerance;
 		double angularTolerance = RenraNexProject.ActiveProject.AngularTolerance;
-		// The connection step receives the whole structure and the project tolerances; MemberIds
-		// is not passed to it.
-		new global::RenraNex.Changes.Structures.ConnectMembers(connectionType, distanceTolerance, angularTolerance).Apply(newStructure);
+		// The connection step receives the whole structure and the project tolerances; only the
+		// members in MemberIds are connected.
+		new global::RenraNex.Changes.Structures.ConnectMembers(connectionType, distanceTolerance, angularTolerance, new HasId(MemberIds.ToList())).Apply(newStructure);
 		return true;
 	}
 }
