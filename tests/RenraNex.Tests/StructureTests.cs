@@ -237,5 +237,23 @@ namespace RenraNex.Tests
             var connection = Assert.Single(RenraNex.Projects.RenraNexProject.ActiveProject.Structures.Get(structure.Id).Connections);
             Assert.All(connection.MemberIds, id => Assert.Contains(id, chosen));
         }
+
+        [Fact]
+        public void UndoingTheRemovalOfEveryMemberBringsTheStructureBack()
+        {
+            Fixture.NewProject();
+            var structure = Fixture.Build(Fixture.ThreeMembers(), connect: true);
+            var structures = RenraNex.Projects.RenraNexProject.ActiveProject.Structures;
+            var manager = RenraNex.Commands.CommandManager.Instance;
+
+            Assert.True(manager.Execute(new RenraNex.Commands.Structures.RemoveMembers(structure.Id, structure.Members.Select(m => m.Id).ToList())));
+            Assert.False(structures.Contains(structure.Id));
+
+            Assert.True(manager.Undo());
+            Assert.Equal(3, structures.Get(structure.Id).Members.Count);
+
+            Assert.True(manager.Redo());
+            Assert.False(structures.Contains(structure.Id));
+        }
     }
 }

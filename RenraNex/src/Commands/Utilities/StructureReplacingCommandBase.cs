@@ -29,8 +29,8 @@ public abstract class StructureReplacingCommandBase : ICommand
 		{
 			throw new InvalidOperationException("Structure does not exist in project.");
 		}
-		// On redo the stored result is reapplied as a fresh duplicate instead of running
-		// ModifyStructure again.
+		// On redo a stored result is reapplied as a fresh duplicate instead of running
+		// ModifyStructure again; after undoing a removal none is stored, so it runs again.
 		if (_executedStructure != null)
 		{
 			RenraNexProject.ActiveProject.Structures.Replace(_executedStructure.Duplicate());
@@ -62,7 +62,9 @@ public abstract class StructureReplacingCommandBase : ICommand
 		{
 			if (!RenraNexProject.ActiveProject.Structures.TryGet(StructureId, out var currentStructure))
 			{
-				throw new InvalidOperationException("Structure does not exist in project.");
+				// Execute removed the structure (no members left), so the original is added back.
+				RenraNexProject.ActiveProject.Structures.Add(_originalStructure);
+				return true;
 			}
 			// Captures the current state so a later redo can restore it.
 			_executedStructure = currentStructure;
