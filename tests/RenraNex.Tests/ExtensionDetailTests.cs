@@ -6,6 +6,7 @@ using RenraNex.Commands.Structures;
 using RenraNex.Connections;
 using RenraNex.Members;
 using RenraNex.Members.DetailGenerators.Intersectors;
+using RenraNex.Operations;
 using RenraNex.Projects;
 using RenraNex.Stud.ConnectionTypes.Extendable;
 using RenraNex.Stud.ConnectionTypes.Extendable.AxisAdjusters;
@@ -90,6 +91,29 @@ namespace RenraNex.Tests
             var ribs = s1.Members.Where(m => m.Name.EndsWith(".R")).ToList();
             Assert.All(ribs, r => Assert.Equal(2250, r.Axis.Start.Z, 6));
             Assert.DoesNotContain(s1.Connections, c => c.ConnectionType is StudExtendableConnectionType);
+        }
+
+        [Fact]
+        public void APointOperationOnTheExtendableTypePunchesATrackJoinedToItsRibPiece()
+        {
+            // The extendable type takes a U track with an R piece as it does a C stud; a dimple at the
+            // overlap start lands on the track's cut end.
+            Fixture.NewProject();
+            var track = RenraNexProject.ActiveProject.MemberTypes.First(t => t.Name == "T350");
+            var members = new List<Member> { Fixture.Stud(0, 0, 0, 2500, "A") };
+            members[0].MemberTypeId = track.Id;
+            var s1 = Fixture.Build(members, connect: false);
+            RenraNexProject.ActiveProject.AddAsset<IConnectionType>(Fixture.Library.ConnectionTypes.First(t => t.Name == "Stud Extendable"));
+            var extendable = RenraNexProject.ActiveProject.ConnectionTypes.OfType<StudExtendableConnectionType>().First();
+            extendable.UserDetails.Add(new StudExtendablePointOperation("Dimple", StudExtendablePoint.OverlapStart, 0));
+            var rib = RenraNexProject.ActiveProject.MemberTypes.OfType<StudMemberType>().First(t => t.Section == StudSection.R);
+            var setup = new ExtendableDetailSetup(extendable, rib, new PlaneMemberIntersector(new Plane(new Point3d(0, 0, 2400), new Vector3d(0, 0, 1))), new TrueCondition<Member>(), new SetLength(150), false);
+
+            new AddExtendableDetail(new[] { setup }).Apply(s1);
+
+            var lower = s1.Members.Single(m => m.MemberType == track);
+            var dimple = Assert.Single(lower.Operations.OfType<Machine1dPunch>(), o => o.Name == "Dimple");
+            Assert.Equal(2400, lower.Axis.PointAtParameter(dimple.Location).Z, 3);
         }
     }
 }

@@ -9,7 +9,7 @@ using STUDIO.Core.Geometry.Utility.Comparers;
 namespace RenraNex.Stud.ConnectionTypes.Extendable
 {
     /// <summary>
-    /// Points along an extension, built from the first C member and the first R member in the
+    /// Points along an extension, built from the first C or U member and the first R member in the
     /// connection.
     /// </summary>
     public static class StudExtenablePointHelpers
@@ -41,8 +41,7 @@ namespace RenraNex.Stud.ConnectionTypes.Extendable
         }
 
         /// <summary>
-        /// Throws when no member has the section, so every helper here needs both a C member and an
-        /// R member. A U member does not count as C.
+        /// Throws when no member has the section, so every helper here needs an R member.
         /// </summary>
         private static Member GetMemberWithSection(Connection connection, StudSection section)
         {
@@ -55,7 +54,7 @@ namespace RenraNex.Stud.ConnectionTypes.Extendable
         /// </summary>
         private static Point3d GetOverlapStart(Connection connection)
         {
-            var cMember = GetMemberWithSection(connection, StudSection.C);
+            var cMember = connection.Members.First(m => m.MemberType is StudMemberType stud && (stud.Section == StudSection.C || stud.Section == StudSection.U));
             var rMember = GetMemberWithSection(connection, StudSection.R);
             return ( new List<Point3d>(2) { cMember.Axis.Start, cMember.Axis.End } ).OrderBy(c => c.DistanceTo(rMember.Axis.Start) + c.DistanceTo(rMember.Axis.End)).First();
         }
@@ -89,7 +88,7 @@ namespace RenraNex.Stud.ConnectionTypes.Extendable
         /// </summary>
         public static Vector3d GetExtensionDirection(Connection connection)
         {
-            var cMember = GetMemberWithSection(connection, StudSection.C);
+            var cMember = connection.Members.First(m => m.MemberType is StudMemberType stud && (stud.Section == StudSection.C || stud.Section == StudSection.U));
             var overlapStart = GetOverlapStart(connection);
 
             return overlapStart.DistanceTo(cMember.Axis.Start) < overlapStart.DistanceTo(cMember.Axis.End)

@@ -9,7 +9,7 @@ using System.Linq;
 namespace RenraNex.Stud.ConnectionTypes.Extendable
 {
     /// <summary>
-    /// Resolves named overlap points for a connection holding one C and one R section member.
+    /// Resolves named overlap points for a connection holding one C or U and one R section member.
     /// </summary>
     public static class StudExtendablePointHelpers
     {
@@ -40,8 +40,8 @@ namespace RenraNex.Stud.ConnectionTypes.Extendable
         }
         private static Point3d GetOverlapStart(Connection connection)
         {
-            // Looks for a C section only, so a U section member in the joint causes a throw here.
-            var cMember = GetMemberWithSection(connection, StudSection.C);
+            // The C or U member is the one the R member extends.
+            var cMember = connection.Members.First(m => m.MemberType is StudMemberType s && (s.Section == StudSection.C || s.Section == StudSection.U));
             var rMember = GetMemberWithSection(connection, StudSection.R);
 
             var cPoints = new List<Point3d>(2) { cMember.Axis.Start, cMember.Axis.End };
@@ -72,7 +72,7 @@ namespace RenraNex.Stud.ConnectionTypes.Extendable
 
         public static Vector3d GetExtensionDirection(Connection connection)
         {
-            var cMember = GetMemberWithSection(connection, StudSection.C);
+            var cMember = connection.Members.First(m => m.MemberType is StudMemberType s && (s.Section == StudSection.C || s.Section == StudSection.U));
             var overlapStart = GetOverlapStart(connection);
 
             bool isAtStart = overlapStart.DistanceTo(cMember.Axis.Start) < overlapStart.DistanceTo(cMember.Axis.End);
