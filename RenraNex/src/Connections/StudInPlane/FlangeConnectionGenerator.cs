@@ -50,9 +50,9 @@ namespace RenraNex.Connections.StudInPlane
             // The horizontal offset moves along this member's local direction at the joint, so its
             // sign follows that direction rather than the global axis.
             connectionPoint += connection.GetLocalMemberDirection(member.Id) * setup.HorizontalOffset;
-            // The point is converted to a parameter on this member's axis, which is the coordinate
+            // The point is converted to a length along this member's axis, which is the coordinate
             // the operation is stored in.
-            double operationParameter = member.Axis.ParameterAtPoint(connectionPoint);
+            double operationParameter = member.Axis.ParameterAtPoint(connectionPoint) * member.Axis.Length;
             StudOperation operation = new StudOperation(operationType, operationParameter, OperationSource.Connection, connection.Id);
             member.Operations.Add(operation);
         }
