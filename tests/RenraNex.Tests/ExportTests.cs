@@ -205,5 +205,19 @@ namespace RenraNex.Tests
             Assert.Contains("COMPONENT,A,", text);
             Assert.DoesNotContain("COMPONENT,X,", text);
         }
+
+        private class PlanarCheck : RenraNex.Drawings.Assemblies.PlanarAssemblyDrawingGenerator
+        {
+            public override IEnumerable<STUDIO.Core.Drawings.IDrawingElement> Generate(RenraNex.Assemblies.IPlanarAssembly item, STUDIO.Core.Drawings.ViewSettings view) => throw new NotSupportedException();
+            public static bool[] Check(RenraNex.Assemblies.IPlanarAssembly item, Plane view) => new[] { IsParallelToView(item, new(view)), IsPerpToView(item, new(view)) };
+        }
+
+        [Fact]
+        public void AFrameIsParallelToAViewOfItsOwnPlaneAndPerpendicularToASideView()
+        {
+            var frame = new RenraNex.Assemblies.Frame(Plane.XY);
+            Assert.Equal(new[] { true, false }, PlanarCheck.Check(frame, Plane.XY));
+            Assert.Equal(new[] { false, true }, PlanarCheck.Check(frame, new Plane(Point3d.Origin, Vector3d.WorldX)));
+        }
     }
 }

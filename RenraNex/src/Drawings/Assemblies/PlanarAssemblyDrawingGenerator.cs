@@ -14,9 +14,9 @@ namespace RenraNex.Drawings.Assemblies
         /// </summary>
         protected static bool IsParallelToView(IPlanarAssembly planarAssembly, ViewSettings view)
         {
-            // A dot product of the normals near zero means the assembly plane is perpendicular to
-            // the view plane. The 0.01 tolerance allows roughly 0.6 degrees of deviation.
-            return System.Math.Abs(planarAssembly.Plane.Z.Normalized().Dot(view.Plane.Z)) < 0.01;
+            // A dot product of the normals near 1 or -1 means the planes are parallel, facing
+            // either way. The view normal is not normalized here.
+            return System.Math.Abs(System.Math.Abs(planarAssembly.Plane.Z.Normalized().Dot(view.Plane.Z)) - 1) < 0.01;
         }
         
         /// <summary>
@@ -24,9 +24,9 @@ namespace RenraNex.Drawings.Assemblies
         /// </summary>
         protected static bool IsPerpToView(IPlanarAssembly planarAssembly, ViewSettings view)
         {
-            // A dot product of the normals near 1 or -1 means the planes are parallel, facing
-            // either way. The view normal is not normalized here.
-            return System.Math.Abs(System.Math.Abs(planarAssembly.Plane.Z.Normalized().Dot(view.Plane.Z)) - 1) < 0.01;
+            // A dot product of the normals near zero means the assembly plane is perpendicular to
+            // the view plane. The 0.01 tolerance allows roughly 0.6 degrees of deviation.
+            return System.Math.Abs(planarAssembly.Plane.Z.Normalized().Dot(view.Plane.Z)) < 0.01;
         }
     }
 }
