@@ -102,13 +102,14 @@ namespace RenraNex.Regions.DivideStrategies
         }
 
         /// <summary>
-        /// Lengths and Origin are scaled, while Direction is left as it is.
+        /// Lengths, Origin and the child recipe are scaled, while Direction is left as it is.
         /// </summary>
         public override void Scale(double factor)
         {
             MaxPanelSize *= factor;
             MinPanelSize *= factor;
             Origin?.Transform(Transform.CreateScale(factor));
+            ChildrenRecipe?.Scale(factor);
         }
     }
 }
