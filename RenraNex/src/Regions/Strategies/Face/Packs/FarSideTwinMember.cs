@@ -42,5 +42,11 @@ namespace RenraNex.Regions.Strategies.Face.Packs
                 region.AddMemberOnHalfedge(halfedge, member);
             }
         }
+
+        public override void Scale(double factor)
+        {
+            base.Scale(factor);
+            BasePack.Scale(factor);
+        }
     }
 }
