@@ -41,5 +41,11 @@ namespace RenraNex.Regions.Strategies.Face.Packs
                 region.AddMemberOnHalfedge(twin, member);
             }
         }
+
+        public override void Scale(double factor)
+        {
+            base.Scale(factor);
+            this.BasePack.Scale(factor);
+        }
     }
 }
