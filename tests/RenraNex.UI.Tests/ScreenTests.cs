@@ -6,6 +6,7 @@ using RenraNex.IO.Export.Trees.Ops.Sort;
 using RenraNex.Members;
 using RenraNex.Projects;
 using RenraNex.UI.Components;
+using RenraNex.UI.Recipes.Core.Kits.Conditions;
 using RenraNex.UI.Recipes.Core.Kits.MemberTrees;
 using RenraNex.UI.Recipes.Eto.Kits;
 using STUDIO.Core.DataStructures.Trees.Ops;
@@ -212,6 +213,14 @@ namespace RenraNex.UI.Tests
 
             Assert.True(canceled);
             Assert.Collection(compiled, op => Assert.IsType<GroupByMemberType>(op), op => Assert.IsType<SortByName>(op));
+        }
+
+        [Fact]
+        public void ConditionsRegistryListsTheTrueAndTheLengthStep()
+        {
+            var steps = new ConditionsCoreKit().CreateRegistry().List();
+
+            Assert.Equal(new[] { "True", "Length" }, steps.Select(s => s.name));
         }
 
         [Fact]

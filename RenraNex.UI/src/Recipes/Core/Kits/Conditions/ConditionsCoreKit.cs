@@ -16,9 +16,8 @@ public class ConditionsCoreKit : IRecipeEditorCoreKit<ICondition>
     {
         var registry = new StepRegistry<ICondition>();
 
-        // Both steps are registered under the same key.
-        registry.Register<TrueConditionStep>("membertree.groupby.structure");
-        registry.Register<LengthStep>("membertree.groupby.structure");
+        registry.Register<TrueConditionStep>("conditions.generic.true");
+        registry.Register<LengthStep>("conditions.members.length");
 
         return registry;
     }
