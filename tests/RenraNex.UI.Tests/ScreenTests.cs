@@ -1,6 +1,7 @@
 // The screens open under Eto.Platform.Gtk, and the rules the UI jobs rest on.
 using System.Reflection;
 using Eto.Forms;
+using RenraNex.Assemblies;
 using RenraNex.IO.Export.Trees.Ops.Group;
 using RenraNex.IO.Export.Trees.Ops.Sort;
 using RenraNex.Members;
@@ -221,6 +222,23 @@ namespace RenraNex.UI.Tests
             var steps = new ConditionsCoreKit().CreateRegistry().List();
 
             Assert.Equal(new[] { "True", "Length" }, steps.Select(s => s.name));
+        }
+
+        [Fact]
+        public void UpdateSelectionPicksUpTheNewInstanceOfASelectedFrame()
+        {
+            var project = Model.NewProject();
+            var wall = Model.AddWall(project);
+            var frame = new Frame(wall.Members.First()) { Parent = wall };
+            wall.Assemblies.Add(frame);
+            var vm = new TestViewModel { ActiveProject = project, SelectedObject = frame };
+            var rebuilt = wall.Duplicate();
+            project.Structures.Remove(wall.Id);
+            project.Structures.Add(rebuilt);
+
+            vm.UpdateSelection();
+
+            Assert.Same(rebuilt.Assemblies.Get(frame.Id), vm.SelectedObject);
         }
 
         [Fact]

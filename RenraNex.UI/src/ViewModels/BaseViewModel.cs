@@ -386,7 +386,7 @@ namespace RenraNex.UI.ViewModels
                     Type t = this.SelectedObject.GetType();
 
                     // Exact type tests, so subclasses of Structure, Region or Member are not
-                    // refetched; assemblies are matched by direct base type.
+                    // refetched; assemblies are matched through IAssembly.
                     if (t == typeof(Structure))
                     {
                         SelectedObject =
@@ -399,7 +399,7 @@ namespace RenraNex.UI.ViewModels
                             RenraNexProject.ActiveProject.
                             Structures.Get((this.SelectedObject as Region).Id) as Region;
                     }
-                    else if (t.BaseType == typeof(IAssembly))
+                    else if (this.SelectedObject is IAssembly)
                     {
                         SelectedObject =
                             RenraNexProject.ActiveProject.

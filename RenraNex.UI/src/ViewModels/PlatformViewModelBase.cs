@@ -249,8 +249,9 @@ public abstract class PlatformViewModelBase<TPlatformContext, TPlatformObject, T
 
     /// <summary>
     /// Replaces the selected object with the instance from the active project, so the panel shows
-    /// current data after the model is rebuilt. Exact type matches are used, so subclasses fall
-    /// through unchanged.
+    /// current data after the model is rebuilt. Structures, regions and members are matched by
+    /// exact type, so their subclasses fall through unchanged; assemblies are matched through
+    /// IAssembly.
     /// </summary>
     public void UpdateSelection()
     {
@@ -267,7 +268,7 @@ public abstract class PlatformViewModelBase<TPlatformContext, TPlatformObject, T
                 {
                     SelectedObject = (RenraNexProject.ActiveProject.Structures.Get((SelectedObject as RenraNex.Regions.Region)!.Id) as RenraNex.Regions.Region)!;
                 }
-                else if (selectedObjectType.BaseType == typeof(IAssembly))
+                else if (SelectedObject is IAssembly)
                 {
                     SelectedObject = RenraNexProject.ActiveProject.Structures.Get((SelectedObject as IAssembly)!.Parent.Id).Assemblies.Get(((IAssembly)SelectedObject).Id);
                 }
