@@ -385,7 +385,7 @@ namespace RenraNex.UI.Components
         public static IRenraNexObject GetRenraNexObjectById(Guid objectId)
         {
             // Searches only structures, their assemblies and those assemblies' members; a region
-            // id is never found, so a region in History counts as no longer existing.
+            // is a structure kept in the same table, so it is found by the first check.
             foreach (Structure structure in RenraNexProject.ActiveProject.Structures)
             {
                 if (structure.Id == objectId)
