@@ -199,6 +199,25 @@ namespace RenraNex.UI.Tests
         }
 
         [Fact]
+        public void MemberTypeFormLeavesTheMemberTypeUnchangedWhenAWidthIsNotANumber()
+        {
+            var project = Model.NewProject();
+            Model.AddWall(project);
+            var memberType = (StudMemberType)project.MemberTypes.Single();
+            var vm = new TestViewModel { ActiveProject = project };
+
+            Ui.Run(() =>
+            {
+                var form = new MemberTypeForm(vm, memberType);
+                form.Children.OfType<DropDown>().First().SelectedIndex = (int)RenraNex.Stud.MemberTypes.StudSection.U;
+                form.Children.OfType<TextBox>().ElementAt(1).Text = "wide";
+                Assert.Throws<FormatException>(() => form.GetModifiedObject());
+            });
+
+            Assert.Equal(RenraNex.Stud.MemberTypes.StudSection.C, memberType.Section);
+        }
+
+        [Fact]
         public void DeletingBothControlsOfAMemberResolvesToOneDelete()
         {
             var member = Model.AddWall(Model.NewProject()).Members.First();

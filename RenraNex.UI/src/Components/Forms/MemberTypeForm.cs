@@ -83,6 +83,12 @@ namespace RenraNex.UI.Components.Forms
             // The form's DataContext is the StudMemberType being edited
             StudMemberType modifiedMemberType = DataContext as StudMemberType;
 
+            // The numbers are read before anything is written, so a box that does not hold a
+            // number throws with the member type still unchanged.
+            double width = Convert.ToDouble(WidthTextBox.Text);
+            double height = Convert.ToDouble(HeightTextBox.Text);
+            double lipWidth = Convert.ToDouble(LipWidthTextBox.Text);
+
             // Update the StudMemberType instance with values from the input fields
             modifiedMemberType.Name = NameTextBox.Text;
             modifiedMemberType.Color = ColorPicker.Value.ToSD();
@@ -90,9 +96,9 @@ namespace RenraNex.UI.Components.Forms
             // The index maps back through Enum.GetValues, which has the same order as the names
             // list. With no selection (-1), GetValue throws IndexOutOfRangeException.
             modifiedMemberType.Section = (StudSection)sectionValues.GetValue(SectionDropDown.SelectedIndex);
-            modifiedMemberType.Width = Convert.ToDouble(WidthTextBox.Text);
-            modifiedMemberType.Height = Convert.ToDouble(HeightTextBox.Text);
-            modifiedMemberType.LipWidth = Convert.ToDouble(LipWidthTextBox.Text);
+            modifiedMemberType.Width = width;
+            modifiedMemberType.Height = height;
+            modifiedMemberType.LipWidth = lipWidth;
             Array unitsValues = Enum.GetValues(typeof(LengthUnits));
             modifiedMemberType.LengthUnits = (LengthUnits)unitsValues.GetValue(UnitsDropDown.SelectedIndex);
 

@@ -75,18 +75,21 @@ namespace RenraNexUI.Components.Forms
 		public override RenraNexObject GetModifiedObject()
 		{
 			// Mutates and returns the object given to the constructor. If DataContext is not a
-			// StudMemberType, this is null and the next line throws.
+			// StudMemberType, this is null and the first write throws.
 			var memberType = DataContext as StudMemberType;
+			// Parsed in the current culture. Empty or non-numeric text throws FormatException
+			// before anything is written, so the member type stays unchanged.
+			double width = Convert.ToDouble(WidthTextBox.Text);
+			double height = Convert.ToDouble(HeightTextBox.Text);
+			double lipWidth = Convert.ToDouble(LipWidthTextBox.Text);
 			memberType.Name = NameTextBox.Text;
 			memberType.Color = ColorPicker.Value.ToSD();
 			var sections = Enum.GetValues(typeof(StudSection));
 			// Throws when nothing is selected, because the index is -1.
 			memberType.Section = (StudSection)sections.GetValue(SectionDropDown.SelectedIndex);
-			// Parsed in the current culture. Empty or non-numeric text throws FormatException
-			// after Name, Color and Section are already set.
-			memberType.Width = Convert.ToDouble(WidthTextBox.Text);
-			memberType.Height = Convert.ToDouble(HeightTextBox.Text);
-			memberType.LipWidth = Convert.ToDouble(LipWidthTextBox.Text);
+			memberType.Width = width;
+			memberType.Height = height;
+			memberType.LipWidth = lipWidth;
 			var lengthUnits = Enum.GetValues(typeof(LengthUnits));
 			// Uses the same index-to-value mapping as Section, and -1 throws here.
 			memberType.LengthUnits = (LengthUnits)lengthUnits.GetValue(UnitsDropDown.SelectedIndex);
