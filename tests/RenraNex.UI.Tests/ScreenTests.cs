@@ -225,6 +225,17 @@ namespace RenraNex.UI.Tests
         }
 
         [Fact]
+        public void LengthStepLoadsTheDomainOfASavedLengthCondition()
+        {
+            var saved = new RenraNex.Conditions.Members.Length(new STUDIO.Core.Geometry.Domain(300, 2400), true);
+
+            var step = new ConditionsCoreKit().CreateRegistry().CreateFromOp(saved);
+
+            var rebuilt = Assert.IsType<RenraNex.Conditions.Members.Length>(step.ToOp());
+            Assert.Equal((300.0, 2400.0), (rebuilt.AcceptedRange.Start, rebuilt.AcceptedRange.End));
+        }
+
+        [Fact]
         public void UpdateSelectionPicksUpTheNewInstanceOfASelectedFrame()
         {
             var project = Model.NewProject();

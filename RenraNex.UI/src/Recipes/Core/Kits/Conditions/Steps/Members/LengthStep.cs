@@ -26,9 +26,12 @@ public class LengthStep : StepBase<ICondition>
 
     public override bool TryLoadFrom(ICondition op)
     {
-        // Any Length op is accepted, but its domain is not copied back into the step.
-        if (op is Length)
+        // Any Length op is accepted, and its domain is copied back into the step.
+        if (op is Length length)
+        {
+            _domain.Value = length.AcceptedRange;
             return true;
+        }
 
         return false;
     }
