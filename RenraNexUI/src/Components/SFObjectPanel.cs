@@ -301,7 +301,7 @@ public class SFObjectPanel<T> : Panel
 
     /// <summary>
     /// Depth-first search of the active project: structures, then their assemblies, then members.
-    /// Regions are not searched, so a Region in history resolves to null.
+    /// A Region is a structure kept in the same table, so it is found by the first check.
     /// </summary>
     public static RenraNex.Projects.RenraNexObject GetRenraNexObjectById(Guid objectId)
     {
