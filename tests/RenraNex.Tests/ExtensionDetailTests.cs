@@ -59,7 +59,7 @@ namespace RenraNex.Tests
             // The far end stays at the top; the joint end moves 50 down into the lower stud.
             Assert.All(ribs, r => Assert.Equal(2350, Math.Min(r.Axis.Start.Z, r.Axis.End.Z), 6));
             Assert.Equal(2, result.Connections.Count(c => c.ConnectionType is StudExtendableConnectionType));
-            Assert.Equal(2, result.Connections.Count(c => c.ConnectionType == Fixture.InPlane));
+            Assert.Equal(2, result.Connections.Count(c => c.ConnectionTypeId == Fixture.InPlane.Id));
         }
 
         [Fact]

@@ -75,6 +75,20 @@ namespace RenraNex.Tests
         }
 
         [Fact]
+        public void ChangingTheUnitsOfANewProjectLeavesTheLibraryAndTheNextNewProjectInMillimetres()
+        {
+            var first = Fixture.NewProject();
+            first.SetLengthUnits(STUDIO.Core.Geometry.Units.LengthUnits.Inches);
+            RenraNexProject.OpenNew();
+
+            Assert.Equal(41.3, TypeLibrary.Instance.MemberTypes.First(t => t.Name == "S350").Height, 6);
+            Assert.Equal(88.9, Assert.IsType<StudMachine>(TypeLibrary.Instance.Machines.Single()).Width, 6);
+            Assert.Equal(41.3, Fixture.S350.Height, 6);
+            Assert.Equal(41.3 / 25.4, first.MemberTypes.First(t => t.Name == "S350").Height, 6);
+            Assert.Equal(88.9 / 25.4, Assert.IsType<StudMachine>(first.Machines.Single()).Width, 6);
+        }
+
+        [Fact]
         public void PostsAlsoNeedSignIn()
         {
             var error = Assert.ThrowsAny<Exception>(() => Api.Post<string>(Api.ApiType.TypeScriptApi, "GetAssets", "{}").GetAwaiter().GetResult());

@@ -133,8 +133,9 @@ namespace RenraNex.Projects
         }
 
         /// <summary>
-        /// Template items come from the shared library; ids missing there are skipped silently. Any
-        /// exception gives an empty project.
+        /// Template items are copies of the shared library's, so scaling them leaves the library and
+        /// other projects as they are; ids missing there are skipped silently. Any exception gives
+        /// an empty project.
         /// </summary>
         private static RenraNexProject GetTemplatePropject()
         {
@@ -150,7 +151,7 @@ namespace RenraNex.Projects
                 };
                 foreach (var type in memberTypes)
                     if (TypeLibrary.Instance.MemberTypes.TryGet(type, out IMemberType MemberType))
-                        project.AddAsset(MemberType);
+                        project.AddAsset(JsonSerializer.Deserialize<IMemberType>(JsonSerializer.Serialize(MemberType)));
 
                 // Added even if that member type was not found, so GetDefaultItems may skip it.
                 project.MemberTypes.DefaultIds.Add(Guid.Parse("{fd7cb2ec-0ec2-43ae-bb46-eac4502432e5}"));
@@ -161,7 +162,7 @@ namespace RenraNex.Projects
                 };
                 foreach (var type in ConnectionTypes)
                     if (TypeLibrary.Instance.ConnectionTypes.TryGet(type, out IConnectionType ConnectionType))
-                        project.AddAsset(ConnectionType);
+                        project.AddAsset(JsonSerializer.Deserialize<IConnectionType>(JsonSerializer.Serialize(ConnectionType)));
 
 
                 project.ConnectionTypes.DefaultIds.Add(Guid.Parse("{cf7d7a7f-f068-4fbd-b66c-0e89eb361061}"));
@@ -174,7 +175,7 @@ namespace RenraNex.Projects
                 };
                 foreach (var recipe in Recipes)
                     if (TypeLibrary.Instance.Recipes.TryGet(recipe, out Recipe recipeType))
-                        project.AddAsset(recipeType);
+                        project.AddAsset(JsonSerializer.Deserialize<Recipe>(JsonSerializer.Serialize(recipeType)));
 
                 return project;
             }
@@ -270,12 +271,12 @@ namespace RenraNex.Projects
             }
 
             table.Add(asset);
-            // Adding a member type also pulls in its machine from the library, converted to
-            // project units, when the project lacks it.
+            // Adding a member type also pulls in a copy of its machine from the library, converted
+            // to project units, when the project lacks it.
             if (asset is IMemberType mType)
                 if (mType.MachineId != Guid.Empty && !Machines.Contains(mType.MachineId))
                 {
-                    var machine = TypeLibrary.Instance.Machines.Get(mType.MachineId);
+                    var machine = JsonSerializer.Deserialize<IMachine>(JsonSerializer.Serialize(TypeLibrary.Instance.Machines.Get(mType.MachineId)));
                     if (machine != null && !Machines.Contains(machine))
                     {
                         if (machine.LengthUnits != LengthUnits)
