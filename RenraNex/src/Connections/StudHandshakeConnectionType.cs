@@ -275,8 +275,10 @@ namespace RenraNex.Connections {
                 }
                 return null;
             }
-            // Allowable normals are normal to the connection
-            var connectionNormal = connection.GetPlanarConnectionNormal().Normalized();
+            // Allowable normals are normal to the connection. Non-planar members have no planar
+            // normal, so, as above, no restriction can be given.
+            var connectionNormal = connection.GetPlanarConnectionNormal()?.Normalized();
+            if( connectionNormal == null ) { return null; }
             var validNormals = new List<Triple>() { connectionNormal, connectionNormal.Reverse() };
             // Remove the other member's normal if coping is not allowed and the other member has a valid normal
             if( !AllowCopedHandshakes && otherMember.Normal != null ) {
