@@ -255,9 +255,9 @@ namespace RenraNex.Sandbox.GH.Tests
             List<Member> Matching(int output, int step) =>
                 m.Where(((STUDIO.GH.Params.GH_Condition)steps.Out(output)[step]).Value.Check).ToList();
             Assert.Equal(new[] { m[0] }, Matching(1, 0));
-            Assert.Equal(new[] { m[2], m[3] }, Matching(1, 1));
+            Assert.Equal(new[] { m[1], m[2], m[3] }, Matching(1, 1));
             Assert.Equal(new[] { m[0] }, Matching(0, 1));
-            Assert.Equal(new[] { m[1] }, Matching(1, 2));
+            Assert.Empty(Matching(1, 2));
         }
 
         [Fact]

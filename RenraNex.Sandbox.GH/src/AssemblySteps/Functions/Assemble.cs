@@ -40,10 +40,6 @@ public class Assemble
             // this step counts as added.
             var existing = new List<Guid>(parent.Members);
 
-            // Release sees only children from earlier steps. Children added below are checked the
-            // next time this target is used.
-            AddDependents(parent, ref dependencies);
-
             foreach (var add in step.Add)
             {
                 if (!subassemblies.TryGetValue(add, out var child))
@@ -51,6 +47,9 @@ public class Assemble
 
                 parent.Add(child);
             }
+
+            // Release sees the children added at this step as well.
+            AddDependents(parent, ref dependencies);
 
             var added = parent.Members.Except(existing).ToList();
 
