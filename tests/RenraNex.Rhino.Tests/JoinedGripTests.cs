@@ -86,6 +86,25 @@ namespace RenraNex.Rhino.Tests
         }
 
         [Fact]
+        public void AMeshStructureKeepsItsConnectionsThroughSaveAndOpen()
+        {
+            Wall.NewDocument();
+            var structure = AddMeshStructure();
+            var at = RhinoSession.Ui(() => structure.MeshGeometry.TopologyEdges.EdgeLine(2)).PointAt(0.25);
+            RhinoSession.Run("AddConnectionToEdge", $"{structure.Id}#2", FormattableString.Invariant($"{at.X},{at.Y},{at.Z}"));
+            var file = Path.Combine(Wall.TempDir(), "t.3dm");
+            Assert.True(RhinoSession.Ui(() => RhinoSession.Doc.SaveAs(file)));
+            Wall.NewDocument();
+
+            RhinoSession.Ui(() => global::Rhino.RhinoDoc.Open(file, out _));
+
+            var data = RhinoSession.Ui(() => ((Mesh)RhinoSession.Doc.Objects.FindId(structure.Id).Geometry).UserData.Find(typeof(MeshStructureData)) as MeshStructureData);
+            Assert.Equal(5, data.ConnectionCount);
+            Assert.Equal(new[] { 0.6, 0.25 }, data.ConnectionPoints[2].Select(t => Math.Round(t, 9)));
+            Assert.Equal(5, RhinoSession.Ui(() => data.GetAxisLines()).Count);
+        }
+
+        [Fact]
         public void AddConnectionToEdgeTakesOnlyEdgesOfMeshStructures()
         {
             Wall.NewDocument();

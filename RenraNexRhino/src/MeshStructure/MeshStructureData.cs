@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.InteropServices;
 using Rhino;
 using Rhino.Collections;
@@ -16,7 +17,7 @@ namespace RenraNexRhino.MeshStructure
     {
         public int IntegerData { get; set; }
         public string StringData { get; set; }
-        public Mesh Mesh { get; }
+        public Mesh Mesh { get; private set; }
         public int ConnectionCount
         {
             get
@@ -34,8 +35,8 @@ namespace RenraNexRhino.MeshStructure
         /// Indexed by topology edge; each value is a parameter along that edge's line, from 0 at
         /// its start to 1 at its end.
         /// </summary>
-        public List<double> [] ConnectionPoints { get; }
-        public List<int>[] FaceEdges { get; }
+        public List<double> [] ConnectionPoints { get; private set; }
+        public List<int>[] FaceEdges { get; private set; }
 
         public MeshStructureData() {}
 
@@ -149,13 +150,20 @@ namespace RenraNexRhino.MeshStructure
 
         protected override bool Read(BinaryArchiveReader archive)
         {
-            // Only the integer and string fields are read back; connection points, face edges and
-            // mesh are not part of the archive.
+            // The mesh and each edge's connection points are read back; face edges are rebuilt
+            // from the mesh.
             var dictionary = archive.ReadDictionary();
             if (dictionary.ContainsKey("IntegerData") && dictionary.ContainsKey("StringData"))
             {
                 IntegerData = (int)dictionary["IntegerData"];
                 StringData = dictionary["StringData"] as string;
+            }
+            if (dictionary.ContainsKey("Mesh"))
+            {
+                var data = new MeshStructureData((Mesh)dictionary["Mesh"]);
+                Mesh = data.Mesh;
+                FaceEdges = data.FaceEdges;
+                ConnectionPoints = data.ConnectionPoints.Select((_, i) => ((IEnumerable<double>)dictionary["ConnectionPoints" + i]).ToList()).ToArray();
             }
             return true;
         }
@@ -165,6 +173,14 @@ namespace RenraNexRhino.MeshStructure
             var dictionary = new ArchivableDictionary(1, "MyCustomData");
             dictionary.Set("IntegerData", IntegerData);
             dictionary.Set("StringData", StringData);
+            // A copy without this data is written, as the mesh's own user data would write it again.
+            if (Mesh != null)
+            {
+                var mesh = Mesh.DuplicateMesh();
+                mesh.UserData.Remove(mesh.UserData.Find(typeof(MeshStructureData)));
+                dictionary.Set("Mesh", mesh);
+                for (var i = 0; i < ConnectionPoints.Length; i++) dictionary.Set("ConnectionPoints" + i, ConnectionPoints[i]);
+            }
             archive.WriteDictionary(dictionary);
             return true;
         }

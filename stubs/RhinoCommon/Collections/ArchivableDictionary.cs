@@ -18,6 +18,8 @@ namespace Rhino.Collections
         public bool Set(string key, string val) { _items[key] = val; return true; }
         public bool Set(string key, int val) { _items[key] = val; return true; }
         public bool Set(string key, Guid val) { _items[key] = val; return true; }
+        public bool Set(string key, IEnumerable<double> val) { _items[key] = val.ToArray(); return true; }
+        public bool Set(string key, GeometryBase val) { _items[key] = val; return true; }
         public IEnumerator<KeyValuePair<string, object>> GetEnumerator() => _items.GetEnumerator();
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
     }

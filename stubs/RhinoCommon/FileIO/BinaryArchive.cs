@@ -47,6 +47,10 @@ namespace Rhino.FileIO
                 case int[] a: _w.Write((byte)13); _w.Write(a.Length); foreach (var x in a) _w.Write(x); break;
                 case double[] a: _w.Write((byte)14); _w.Write(a.Length); foreach (var x in a) _w.Write(x); break;
                 case Guid[] a: _w.Write((byte)15); _w.Write(a.Length); foreach (var x in a) _w.Write(x.ToByteArray()); break;
+                case Mesh m:
+                    _w.Write((byte)16); _w.Write(m.V.Count); foreach (var p in m.V) { _w.Write(p.X); _w.Write(p.Y); _w.Write(p.Z); }
+                    _w.Write(m.F.Count); foreach (var f in m.F) { _w.Write(f.A); _w.Write(f.B); _w.Write(f.C); _w.Write(f.D); }
+                    break;
                 default: WriteErrorOccured = true; throw new BinaryArchiveException($"Cannot write a value of type {v.GetType()}");
             }
         }
@@ -112,6 +116,13 @@ namespace Rhino.FileIO
                 case 13: return Enumerable.Range(0, _r.ReadInt32()).Select(_ => _r.ReadInt32()).ToArray();
                 case 14: return Enumerable.Range(0, _r.ReadInt32()).Select(_ => _r.ReadDouble()).ToArray();
                 case 15: return Enumerable.Range(0, _r.ReadInt32()).Select(_ => new Guid(_r.ReadBytes(16))).ToArray();
+                case 16:
+                    var m = new Mesh();
+                    m.Vertices.AddVertices(Enumerable.Range(0, _r.ReadInt32()).Select(_ => new Point3d(_r.ReadSingle(), _r.ReadSingle(), _r.ReadSingle())).ToList());
+                    int nf = _r.ReadInt32();
+                    for (int i = 0; i < nf; i++) m.Faces.AddFace(new MeshFace(_r.ReadInt32(), _r.ReadInt32(), _r.ReadInt32(), _r.ReadInt32()));
+                    m.RebuildNormals();
+                    return m;
                 default: throw new BinaryArchiveException($"Unknown value tag {t}");
             }
         }
