@@ -264,6 +264,32 @@ namespace RenraNex.GH.Tests
         }
 
         [Fact]
+        public void StandardNamingWithAVerticalCutoffOfOneNamesTheStudsAsHorizontals()
+        {
+            var members = MemberStructureJobTests.Members();
+            var frame = new CreateFrame_Component();
+            frame.Set(0, "F1");
+            frame.Set(1, members.Select(m => (object)m.Value.Id).ToArray());
+            frame.Set(2, new Plane(Point3d.Origin, Vector3d.XAxis, Vector3d.ZAxis));
+            frame.SolveBehindSignIn();
+            var structure = new CreateStructure_Component();
+            structure.Set(0, members.ToArray());
+            structure.Set(2, Stud350);
+            structure.Set(4, frame.Out(0).ToArray());
+            structure.SolveBehindSignIn();
+
+            var naming = new RenraNex.GH.Obsolete.ApplyStandardNaming_Component_OBSOLETE();
+            naming.Set(0, structure.Out(0).Single());
+            naming.Set(2, 1.0);
+            naming.SolveBehindSignIn();
+
+            // No dot product with the frame's vertical exceeds 1, so the studs are named with the track, along X
+            // (the default 0.5 names the track 1 and the studs after it).
+            var named = ((Structure)naming.Out(0).Single().ScriptVariable()).Members;
+            Assert.Equal(new[] { "1", "3", "2" }, members.Select(m => named[m.Value.Id].Name));
+        }
+
+        [Fact]
         public void MemberTreeScheduleCountsLikeMembers()
         {
             var tree = new CreateMemberTree_Component();

@@ -54,14 +54,12 @@ namespace RenraNex.GH.Obsolete
                 return;
             }
             DA.GetData(1, ref addAssemblyPrefix);
-            // The vertical cutoff is read here but never passed to the practicizer, so changing it
-            // has no effect on the result.
             DA.GetData(2, ref verticalCutoff);
 
             // Work on a duplicate so the upstream structure, which other components may share, is
             // not renamed in place.
             Structure structure = ghStructure.Value.Duplicate();
-            MemberBestPracticizer practicizer = new MemberBestPracticizer(addAssemblyPrefix);
+            MemberBestPracticizer practicizer = new MemberBestPracticizer(addAssemblyPrefix) { VerticalCutoff = verticalCutoff };
             practicizer.Apply(structure);
             DA.SetData(0, new GH_Structure(structure));
         }

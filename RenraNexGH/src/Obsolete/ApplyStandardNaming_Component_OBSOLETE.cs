@@ -83,7 +83,7 @@ namespace RenraNexGH.Obsolete
             // orientations.
             RenraNex.Structures.Structure newStructure = structure.Value.Duplicate();
 
-            new MemberBestPracticizer(assemblyPrefix).Apply(newStructure);
+            new MemberBestPracticizer(assemblyPrefix) { VerticalCutoff = verticalCutoff }.Apply(newStructure);
 
             DA.SetData(0, new RenraNex.GH.Core.Params.GH_Structure(newStructure));
         }

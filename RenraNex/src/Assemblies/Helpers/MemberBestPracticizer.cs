@@ -20,6 +20,7 @@ namespace RenraNex.Assemblies.Helpers
   {
     #region External Properties
     public bool IncludePrefix { get; set; } = includePrefix;
+    public double VerticalCutoff { get; set; } = 0.5;
     #endregion
 
     #region Methods
@@ -43,8 +44,8 @@ namespace RenraNex.Assemblies.Helpers
 
       List<Member> members = assembly.GetMembers();
 
-      // With 0.5, members within about 60 degrees of the plane's Y axis count as vertical.
-      double horizontalCutOffAngle = 0.5;
+      // With the default 0.5, members within about 60 degrees of the plane's Y axis count as vertical.
+      double horizontalCutOffAngle = VerticalCutoff;
       Apply(members, assembly.Plane, prefix, horizontalCutOffAngle);
       // Set guids.
       assembly.MemberIds = [.. members.OrderBy(m => m.Name).Select(m => m.Id)];
