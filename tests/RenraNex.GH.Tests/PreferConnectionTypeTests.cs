@@ -1,3 +1,4 @@
+using Grasshopper.Kernel;
 using RenraNex.GH.Core.Params;
 using RenraNex.GH.Regions.Edge;
 using RenraNex.GH.Regions.Face;
@@ -6,12 +7,13 @@ using RenraNex.GH.Regions.Modifiers;
 using RenraNex.Members;
 using RenraNex.Projects;
 using RenraNex.Regions;
+using RenraNex.Structures;
 using Rhino.Geometry;
 using Xunit;
 
 namespace RenraNex.GH.Tests
 {
-    /// <summary>[MOD] Prefer Connection Type on a wall fill's member setup, through Create Region behind the sign-in check.</summary>
+    /// <summary>[MOD] Prefer Connection Type on a wall fill's member setup, through Create Region behind the sign-in check; the obsolete Prefer Connection Types on a structure.</summary>
     public class PreferConnectionTypeTests
     {
         [Fact]
@@ -36,6 +38,31 @@ namespace RenraNex.GH.Tests
             Assert.All(result.Members, m => Assert.Equal(YJustification.Bottom, m.YJustification));
             Assert.Equal(12, result.Connections.Count);
             Assert.All(result.Connections, c => Assert.Equal(handshake.Id, c.ConnectionTypeId));
+        }
+
+        [Fact]
+        public void PreferConnectionTypesFallsBackToTheNextTypeWhereTheFirstDoesNotFit()
+        {
+            var library = TypeLibrary.Instance.ConnectionTypes;
+            var inPlane = new GH_ConnectionType(library.First(t => t.Name == "Stud In Plane"));
+            var handshake = new GH_ConnectionType(library.First(t => t.Name == "Stud Handshake"));
+            var extendable = new GH_ConnectionType(library.First(t => t.Name == "Stud Extendable"));
+            var connect = new RenraNex.GH.Structures.Changes.ConnectMembers_Component();
+            connect.Set("Structure", new GH_Structure(MemberStructureJobTests.Structure("S1", inPlane, handshake, extendable)));
+            connect.Set("Connection Type", inPlane);
+            connect.Solve();
+
+            // The extendable type needs an R section, so neither corner of the S350 frame takes it: both become
+            // handshakes, not whatever type the solver falls back on.
+            foreach (var prefer in new GH_Component[] { new Obsolete.StructureChanges.PreferConnectionTypes_Component_OBSOLETE(), new Obsolete.PreferConnectionTypes_Component_OBSOLETE() })
+            {
+                prefer.Set(0, connect.Out("Structure").Single());
+                prefer.Set(1, extendable, handshake);
+                prefer.SolveBehindSignIn();
+                var result = (Structure)prefer.Out(0).Single().ScriptVariable();
+                Assert.Equal(2, result.Connections.Count);
+                Assert.All(result.Connections, c => Assert.Equal(handshake.Value.Id, c.ConnectionTypeId));
+            }
         }
 
         // Wall fill (Spacing 600, the handshake preferred) then Member On Edge, both S350 at the given Y justification

@@ -68,11 +68,10 @@ namespace RenraNex.GH.Obsolete
 			
 			List<IConnectionType> connectionTypes = ghConnectionTypes.Select(ct => ct.Value).ToList();
 			
-			// Only the first, highest priority type is applied here, even though the input accepts
-			// a prioritized list.
-			var modifyConnection = new ModifyConnection()
+			// Each connection takes the first type in the prioritized list that is valid for it.
+			var modifyConnection = new PreferConnectionTypes()
 			{
-				ConnectionType = connectionTypes.First()
+				RankedConnectionTypes = connectionTypes
 			};
 
 			// With no condition connected the condition object keeps its default value.

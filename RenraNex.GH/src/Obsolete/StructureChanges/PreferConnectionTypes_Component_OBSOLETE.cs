@@ -59,9 +59,9 @@ namespace RenraNex.GH.Obsolete.StructureChanges
       // The types are collected in priority order, lowest index first.
       var ctList = connTypes.Select(ct => ct.Value).ToList();
 
-      // Only the highest-priority type is applied, so for types [A, B] every matching connection
-      // is set to A.
-      return new ConnectionsProxy(new ModifyConnection() { ConnectionType = ctList.First() }.When(connCond?.Value));
+      // Each matching connection takes the first type valid for it, so for types [A, B] a
+      // connection where A does not fit is set to B.
+      return new ConnectionsProxy(new PreferConnectionTypes() { RankedConnectionTypes = ctList }.When(connCond?.Value));
     }
   }
 }
