@@ -23,6 +23,7 @@ namespace RenraNexGH.Structures
         {
             pManager.AddParameter(new Structure_Param(), "Structure", "S", "Structure", GH_ParamAccess.item);
             pManager.AddParameter(new Guid_Param(), "Member IDs", "MI", "Optional IDs of members to be included. If ommitted, all assembly members will be included.", GH_ParamAccess.list);
+            pManager[1].Optional = true;
             // List order is the priority: index 0 is preferred over index 1, and so on.
             pManager.AddParameter(new ConnectionType_Param(), "Connection Types", "CT", "Preferred connection types for members, in prioritized order (lower index types will be preferred over higher index).", GH_ParamAccess.list);
         }
@@ -40,12 +41,8 @@ namespace RenraNexGH.Structures
             {
                 return;
             }
-            // GetDataList fails on an empty input here, so this step stops before any member ID
-            // reaches the solve.
-            if (!DA.GetDataList(1, memberIds))
-            {
-                return;
-            }
+            // An empty input leaves the list empty, and every member is then included below.
+            DA.GetDataList(1, memberIds);
             if (!DA.GetDataList(2, geometricConnectionTypes))
             {
                 return;
@@ -59,12 +56,15 @@ namespace RenraNexGH.Structures
             // Work happens on a duplicate so the incoming structure is left unchanged by the
             // preference and the solve.
             Structure duplicateStructure = structure.Value.DuplicateStructure();
+            if (memberIds.Count == 0)
+            {
+                memberIds.AddRange(duplicateStructure.Members.Select(m => m.Id));
+            }
             // Only the type IDs are passed, in the same order as the input list, so priority is
             // kept.
             StructureHelpers.PreferConnectionTypes(duplicateStructure, memberIds, geometricConnectionTypes.Select(ct => ct.Value.Id));
 
-            // The solve is seeded from the first member ID; the earlier list check ensures at
-            // least one ID is present.
+            // The solve is seeded from the first member ID.
             duplicateStructure.Solve(memberIds.First());
 
             GH_Structure output = new GH_Structure(duplicateStructure);
