@@ -236,17 +236,7 @@ namespace RenraNex.GH.Tests
         public void SortedNamingGivesPrefixedNamesAlongX()
         {
             var members = MemberStructureJobTests.Members();
-            var frame = new CreateFrame_Component();
-            frame.Set(0, "F1");
-            frame.Set(1, members.Select(m => (object)m.Value.Id).ToArray());
-            frame.Set(2, new Plane(Point3d.Origin, Vector3d.XAxis, Vector3d.ZAxis));
-            frame.SolveBehindSignIn();
-
-            var structure = new CreateStructure_Component();
-            structure.Set(0, members.ToArray());
-            structure.Set(2, Stud350);
-            structure.Set(4, frame.Out(0).ToArray());
-            structure.SolveBehindSignIn();
+            var structure = FramedStructure(members);
 
             var setup = new SortedNamingSchemeSetup_Component();
             setup.Set(1, "W");
@@ -263,10 +253,9 @@ namespace RenraNex.GH.Tests
             Assert.Equal("W1", names[0]);
         }
 
-        [Fact]
-        public void StandardNamingWithAVerticalCutoffOfOneNamesTheStudsAsHorizontals()
+        // The members in one frame on the XZ plane, made into a structure of S350 studs.
+        static CreateStructure_Component FramedStructure(List<GH_Member> members)
         {
-            var members = MemberStructureJobTests.Members();
             var frame = new CreateFrame_Component();
             frame.Set(0, "F1");
             frame.Set(1, members.Select(m => (object)m.Value.Id).ToArray());
@@ -277,6 +266,14 @@ namespace RenraNex.GH.Tests
             structure.Set(2, Stud350);
             structure.Set(4, frame.Out(0).ToArray());
             structure.SolveBehindSignIn();
+            return structure;
+        }
+
+        [Fact]
+        public void StandardNamingWithAVerticalCutoffOfOneNamesTheStudsAsHorizontals()
+        {
+            var members = MemberStructureJobTests.Members();
+            var structure = FramedStructure(members);
 
             var naming = new RenraNex.GH.Obsolete.ApplyStandardNaming_Component_OBSOLETE();
             naming.Set(0, structure.Out(0).Single());
