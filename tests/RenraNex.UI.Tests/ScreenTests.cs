@@ -253,6 +253,24 @@ namespace RenraNex.UI.Tests
         }
 
         [Fact]
+        public void ProjectTreeShowsTheStructuresOfAProjectThatBecomesActive()
+        {
+            var loaded = Model.NewProject("Wall_A");
+            var wall = Model.AddWall(loaded);
+            var vm = new TestViewModel { ActiveProject = Model.NewProject("Empty") };
+
+            var tags = Ui.Run(() =>
+            {
+                var panel = new ProjectPanel(vm);
+                RenraNexProject.ActiveProject = loaded;
+                var rows = (TreeGridItemCollection)typeof(TreeGridBasePanel).GetField("rootItems", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(panel);
+                return rows.Select(row => ((TreeGridItem)row).Tag).ToList();
+            });
+
+            Assert.Equal(new object[] { wall.Id }, tags);
+        }
+
+        [Fact]
         public void RemoveHostDialogAnswersNoOnCancel()
         {
             var (closed, result) = Ui.Run(() =>

@@ -170,7 +170,7 @@ public abstract class TreeGridBasePanel : Panel
 
     /// <summary>
     /// When the project changes, the old rows are cleared, because they belong to the previous
-    /// project.
+    /// project, and the new project's structures are added.
     /// </summary>
     private void ViewModel_PropertyChanged(object? sender, PropertyChangedEventArgs e)
     {
@@ -178,6 +178,8 @@ public abstract class TreeGridBasePanel : Panel
         {
             SetActiveProject(viewModel.ActiveProject);
             rootItems.Clear();
+            foreach (var structure in viewModel.ActiveProject.Structures)
+                AddStructureToTree(structure);
             treeGridView.ReloadData();
         }
     }

@@ -58,6 +58,8 @@ namespace RenraNexUI.Components
             {
                 case nameof(RenraNexUI.ViewModels.BaseViewModel.ActiveProject):
                     rootItems.Clear();
+                    foreach (var structure in viewModel.ActiveProject.Structures)
+                        AddStructureToTree(structure);
                     treeGridView.ReloadData();
                     break;
                 case nameof(RenraNexUI.ViewModels.BaseViewModel.StructuresAdded):
