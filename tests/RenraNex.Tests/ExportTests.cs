@@ -143,6 +143,26 @@ namespace RenraNex.Tests
         }
 
         [Fact]
+        public void HowickCsvInInchesPlacesTheMembersOnAFramePlaneAwayFromTheOrigin()
+        {
+            Fixture.NewProject();
+            var structure = Fixture.Build(Fixture.ThreeMembers(), connect: true);
+            Howick().ExportUnits = LengthUnits.Inches;
+            string csv = ExportOne(structure);
+            var frame = new Plane(new Point3d(1000, 0, 500), new Vector3d(1, 0, 0), new Vector3d(0, 0, 1));
+
+            var atOrigin = new HowickCsvImporter(WorldXZ, new[] { Fixture.S350 }, LengthUnits.Millimeters).ImportFromString(csv);
+            var onFrame = new HowickCsvImporter(frame, new[] { Fixture.S350 }, LengthUnits.Millimeters).ImportFromString(csv);
+
+            Assert.All(atOrigin.Members.Zip(onFrame.Members, (a, b) => b.Axis.Start - a.Axis.Start), shift =>
+            {
+                Assert.Equal(1000, shift.X, 6);
+                Assert.Equal(0, shift.Y, 6);
+                Assert.Equal(500, shift.Z, 6);
+            });
+        }
+
+        [Fact]
         public void HowickCsvInInchesPutsTheOperationsBackWhereTheyWere()
         {
             Fixture.NewProject();

@@ -172,10 +172,11 @@ public abstract class StudCsvImporter
 
     private Line GetAxis3d(StudCsvComponent component, LengthUnits csvLengthUnits)
     {
-        // Scaling happens after placement on the frame plane; the frame is then scaled too, which
-        // only matches plain unit scaling when the plane origin suits it.
-        var axis3d = (component.Axis.To3d(FrameLocation));
-        axis3d.Scale(LengthUnitHelpers.GetConversionFactor(csvLengthUnits, ContextUnits));
+        // The axis is scaled in frame coordinates and then placed on the frame plane, so the frame
+        // location itself is not scaled.
+        var axis2d = component.Axis.Duplicate();
+        axis2d.Transform(Transform2d.CreateScale(LengthUnitHelpers.GetConversionFactor(csvLengthUnits, ContextUnits)));
+        var axis3d = (axis2d.To3d(FrameLocation));
         return axis3d;
     }
 
