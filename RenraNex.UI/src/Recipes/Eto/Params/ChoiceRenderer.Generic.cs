@@ -9,7 +9,7 @@ namespace RenraNex.UI.Recipes.Eto.Params
   {
   internal class ChoiceRenderer<T> : IParamRenderer<Control, ChoiceParam<T>>
     {
-    public Control Render(ChoiceParam<T> param)
+    public Control Render(ChoiceParam<T> param, RenderContext<Control> context)
       {
       var dd = new DropDown();
 

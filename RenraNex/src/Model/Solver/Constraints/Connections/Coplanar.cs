@@ -25,7 +25,7 @@ namespace RenraNex.Model.Solver.Constraints.Connections
         }
 
         public override List<IConstraint> CreateConstraints(
-            ContextCsp csp,
+            IContextCsp csp,
             Connection component,
             IConnectionType type)
         {
@@ -121,6 +121,6 @@ namespace RenraNex.Model.Solver.Constraints.Connections
         /// Implementations must return one variable per member, in the same order as
         /// component.MemberIds, because BuildContext pairs the lists by index.
         /// </summary>
-        protected abstract List<IVariable<Member, TJustification>> GetJustificationVariables(ContextCsp csp, Connection component);
+        protected abstract List<IVariable<Member, TJustification>> GetJustificationVariables(IContextCsp csp, Connection component);
     }
 }
